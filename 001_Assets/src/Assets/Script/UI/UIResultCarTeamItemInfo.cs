@@ -1,0 +1,6 @@
+using zenvodor.data;
+
+public class UIResultCarTeamItemInfo : PhaseInfomation
+{
+    public GoldenResult_info m_GoldenResult;
+}

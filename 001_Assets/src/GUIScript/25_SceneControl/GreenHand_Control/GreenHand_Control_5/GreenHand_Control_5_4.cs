@@ -1,0 +1,82 @@
+using UnityEngine;
+
+public class GreenHand_Control_5_4 : GreenHand_Control_Base
+{
+    private bool mIsStartCheck;
+
+    public void HitTrigger(GamePropsTrigger Target)
+    {
+        if (!GetIsActive()) { return; }
+        mIsActive    = true;
+        m_GreenHandID = 3;
+        //创建界面
+        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_GAME_STOP, 2);
+        SetNextFunction(GreenHandNext_0, 0.03f);
+    }
+
+    private void GreenHandNext_0()
+    {
+        SetNextFunction(GreenHandNext_2, 0.05f);
+    }
+
+    private void GreenHandNext_1()
+    {
+        SetNextFunction(GreenHandNext_2, m_CommonDuration);
+    }
+
+    private void GreenHandNext_2()
+    {
+        string[] Text = { "当在转向时按刹车进行漂移！", "当在转向时按刹车进行漂移！" };
+        m_Hint.ShowGreenHandHint("漂移", Text,4);
+        SetNextFunction(GreenHandNext_20, m_ControlDuration);
+        StartBreakButtonCheck();
+    }
+
+    protected override void Update()
+    {
+        if (!mIsActive) { return; }
+        base.Update();
+        UpdateCheckBreak();
+    }
+
+    private void GreenHandNext_20()
+    {
+        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_GAME_CONTINUE, 0);
+        gameObject.SetActive(false);
+        m_Hint.HideGreenHandHint();
+        transform.parent.SendMessage("ActiveGreenHand", gameObject, SendMessageOptions.DontRequireReceiver);
+        GreenHandOver();
+    }
+
+    private void StartBreakButtonCheck()
+    {
+        m_GreenHandUI.SetClickBreakCallBack(ClickBreakCallBack);
+    }
+
+    private void StartNo2ButtonCheck()
+    {
+        m_Car.mNo2Value = m_Car.mParameter.GetNo2();
+        m_GreenHandUI.SetClickNo2CallBack(ClickNo2CallBack);
+    }
+
+    private void ClickNo2CallBack()
+    {
+        GreenHandNext_20();
+    }
+
+    private void ClickBreakCallBack()
+    {
+        mIsStartCheck = true;
+    }
+
+
+    private void UpdateCheckBreak()
+    {
+        if (m_Car.mIsDrift && mIsStartCheck)
+        {
+            GreenHandNext_20();
+        }
+
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UIRacing_PVP_SelectType : MonoBehaviour {
+    void Start() {
+
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PathDirector : MonoBehaviour 
+{
+    public bool IsRevert;
+}

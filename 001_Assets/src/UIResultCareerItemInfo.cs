@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIResultCareerItemInfo : PhaseInfomation {
+
+    public UIResultCareerInfo m_ResultInfo;
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace LitJson
+{
+	internal delegate Object ImporterFunc (Object input);
+	public delegate TValue ImporterFunc<TJson, TValue> (TJson input);
+}

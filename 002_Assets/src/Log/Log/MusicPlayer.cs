@@ -1,0 +1,10 @@
+using UnityEngine;
+
+internal enum EAudioLoopBackType
+{
+	None,
+	MainUI,
+	MainGame,
+	MainUI_Girl,
+	MainUI_Unit
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace zenvodor.app.cooldown
+{
+	[Flags]
+	public enum CooldownFlags_1
+	{
+		CDF_NONE = 0,
+		CDF_NEEDSAVE = 1,
+		CDF_NEEDSENDTOCLIENT = 2
+	}
+
+	public enum CooldownFlags_2
+	{
+		CDT_NORMAL = 1,
+		CDT_DAILY_RET
+	}
+}

@@ -1,0 +1,2 @@
+public delegate void DownloadProgressCB(int progress);
+public delegate void DownloadSucceedCB(bool Succeed);
