@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class TaskDataManager : DataUserBase
 {
@@ -102,7 +102,7 @@ public class TaskDataManager : DataUserBase
             return null;
         }
         TaskInfo hasInfo = GetTaskInfo(info.taskID);
-        switch (info.updata_event)
+        switch ((zenvodor.app.task.TaskUpdataEvent)info.updata_event)
         {
             case zenvodor.app.task.TaskUpdataEvent.kAccdClientAward://领取任务奖励
                 base.SendEvent(GameEvent.EventTask.TASK_DRAW_AWARD, info.taskID);

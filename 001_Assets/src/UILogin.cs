@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameEvent;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.ss2c;
 
 public class LoadProgressManager : Controller
 {

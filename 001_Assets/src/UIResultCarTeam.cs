@@ -1,9 +1,5 @@
 using UnityEngine;
-using zenvodor.data;
-using fogs.proto.msg;
-using zenvodor.logic.sport;
 
-using proto.fleet;
 using zenvodor.app.scene;
 
 public class UIResultCarTeam : UIResultBase

@@ -1,9 +1,6 @@
 using UnityEngine;
-using zenvodor.data;
-using fogs.proto.msg;
 using zenvodor.app.scene;
 using System;
-using proto.fleet;
 
 public class UIResultCarTeamLeftMgr : UIResultLeftMgrBase
 {

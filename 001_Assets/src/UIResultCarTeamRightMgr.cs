@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.data;
-using fogs.proto.msg;
 using zenvodor.app.scene;
 
-using proto.fleet;
-using zenvodor.app.tutorial.trigger;
 
 /// <summary>
 /// 第1个面板

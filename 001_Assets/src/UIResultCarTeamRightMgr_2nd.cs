@@ -1,7 +1,5 @@
 using UnityEngine;
-using fogs.proto.msg;
 using zenvodor.app.scene;
-using zenvodor.data;
 using zenvodor.app.unit;
 
 /// <summary>

@@ -66,6 +66,7 @@ public class GlobalValueManager
     public static void SetGlobalQuality(int level) { PlayerPrefs.SetInt(CONFIGURE_GLOBAL_QUALITY, level); }
     public static void SetIsEnableArrow(bool IsEnable) { SetBool(CONFIGURE_GAME_ARROW, IsEnable); }
     public static void SetIsClickControl(bool IsClick) { SetBool(CONFIGHT_UI_CONTROL_BUTTON, IsClick); }
+    public const int kLoginType_Formal = 1, kLoginType_Tourist = 2;  public enum eLoginType { eNone = 0, e360Login = kLoginType_Formal, eTourist = kLoginType_Tourist }
     public static int GetLoginType() { return PlayerPrefs.GetInt(CONFIGURE_TOURIST_LOGIN, 0); }
     public static void SetLoginType(int TargetType) { PlayerPrefs.SetInt(CONFIGURE_TOURIST_LOGIN, TargetType); }
     public static void SetIsEnableOtherControl(int ControlIndex) { PlayerPrefs.SetInt(CONFIGURE_CONTROL_INDEX, ControlIndex); }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using xc;
 using zenvodor.protocol;
 
 // NPC 车辆控制

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using xc;
 
 // NPC碰撞逻辑控制
 public class GameCarNPCCollider : GameCarCollider 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using xc;
 using zenvodor.protocol;
 
 // 带网络表现逻辑的车

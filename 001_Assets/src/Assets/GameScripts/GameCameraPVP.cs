@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 
 /// <summary>
 /// Î²Ëæ×·¾¯

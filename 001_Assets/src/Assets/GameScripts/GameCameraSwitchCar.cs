@@ -1,5 +1,5 @@
 using System.Collections;
-using GameEvent;
+using static GameEvent;
 using UnityEngine;
 /// <summary>
 /// ÇÐ»»½ÇÉ«Ê±Ï²»Ïà»ú²Ù×÷

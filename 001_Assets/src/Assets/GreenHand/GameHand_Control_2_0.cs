@@ -1,16 +1,9 @@
-using MathLib;
 
 using System.Xml.Serialization;
 
 using System.Timers;
-using CalsaRa.UI;
 using UnityEngine;
-using GameEvent;
-using Grail.MessageBox;
-using Grail;
-using Grail.StateMachine;
-using Grail.Logger;
-using Grail.Data;
+using static GameEvent;
 
 public class GameHand_Control_2_0 : GameHand_Base
 {

@@ -151,7 +151,7 @@ public class MainGame : Controller
         }
         else
         {
-            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new Common.ShowUIInfo("UIMainGame_GreenHand", true));
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIMainGame_GreenHand", true));
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame_GreenHand_Hint");
         }
         Application.targetFrameRate = 40;

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 public class ShopItemView : UIBase {
 	// Use this for initialization

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Engine.Utility;
 
-using SPORTS.RPC;
 using zenvodor.app.scene;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using App;
 
 public class UISetting_Account : Controller 
 {

@@ -1,4 +1,4 @@
-using GameEvent;
+using static GameEvent;
 using UnityEngine;
 public class CameraOptimizeBase : Controller
 {

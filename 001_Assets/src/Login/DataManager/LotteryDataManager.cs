@@ -1,10 +1,9 @@
 using System;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 using zenvodor.app.treasure;
-using zenvodor.data;
 
 public class LotteryDataManager : DataUserBase
 {
@@ -70,7 +69,7 @@ public class LotteryDataManager : DataUserBase
             return null;
         }
         needClear = true;
-        SendEvent(EventLottery.EVENT_LOTTERY_COMEBACK, tmpList);
+        SendEvent(GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK, tmpList);
 
         return null;
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameObjectProperty;
 
 /// <summary>
 ///扩展模型类

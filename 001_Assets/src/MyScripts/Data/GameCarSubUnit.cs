@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameObjectProperty;
 
 /// <summary>
 /// 耗损模型类

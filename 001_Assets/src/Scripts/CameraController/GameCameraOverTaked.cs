@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using GameEvent;
+using static GameEvent;
 
 public class GameCameraOverTaked : Controller
 {

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using ProtoTip;
-using site.net;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 
 public class UIRewardRacingStartInterface :UIRaceStartBase {

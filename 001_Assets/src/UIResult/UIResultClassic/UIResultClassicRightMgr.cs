@@ -72,7 +72,7 @@ public class UIResultClassicRightMgr : UIResultRightMgrBase
             if ((myRankInfo == null) || (myRankInfo != null && curDistance > myRankInfo.score))
             {
                 LogManager.Log("玩家没上榜 || 成绩变好，更新排行榜 Value：" + curDistance);               
-                m_LevelRankInfo.UpdateRankWithValue(playerId, DataUserManager.Singleton().GetUserInfo().UserName, curDistance, CompetitionType.COMPETITION_CLASSICAL, (uint)0);
+                m_LevelRankInfo.UpdateRankWithValue(playerId, DataUserManager.Singleton().GetUserInfo().UserName, curDistance, CompetitionType.COMPETITION_CLASSICAL, 0);
             }
             else
             {

@@ -1,5 +1,6 @@
 public enum EventWebEnum
 {
+    kMSGIDX_NULL                                        = 0,
     // 自定义增加的消息
     kMSGIDX_DEBUG_COMMAND                               = 5002,
 

@@ -1,4 +1,4 @@
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 public class GlobalCacheValueManager
 {

@@ -203,6 +203,9 @@ public static class GlobalConst
 		low = 0,
 		mid,
 		high,
+		LOW = low,
+		MIDDLE = mid,
+		HIGH = high,
 	}
 	
 	public const int RESOURCES_OPERATE_ADD = 0;

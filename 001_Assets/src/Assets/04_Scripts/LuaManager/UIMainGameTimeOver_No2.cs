@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
-using zenvodor.msgtype;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app;
 using zenvodor.app.shop;
 
@@ -40,13 +39,13 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
     protected override void OnEnable()
     {
         base.OnEnable();
-        RegistEvent(zenvodor.protocol.GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, OnHandleBuyTimeSuccess);
+        RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, OnHandleBuyTimeSuccess);
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        UnRegistEvent(zenvodor.protocol.GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, OnHandleBuyTimeSuccess);
+        UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, OnHandleBuyTimeSuccess);
     }
 
     public override void ShowUI(object pSender)
@@ -135,7 +134,7 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
 
         mShowTime += 5;
         ReqInstanceBuyItem lReq = new ReqInstanceBuyItem();
-        SendEvent(zenvodor.protocol.GameEvent.WebEvent.kMSGIDX_REQ_INSTANCE_BUY_ITEM, lReq);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_INSTANCE_BUY_ITEM, lReq);
     }
 
     public override void ClickClose()

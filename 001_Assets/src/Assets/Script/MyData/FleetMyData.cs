@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using zenvodor.app.team;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class FleetMyData : FleetInfo
@@ -307,7 +307,7 @@ public class FleetMyData : FleetInfo
     {
         get
         {
-            return managerNum >= FleetInfo.maxManageNum;
+            return managerNum >= maxManageNum;
         }
     }
 
@@ -315,14 +315,14 @@ public class FleetMyData : FleetInfo
     {
         get
         {
-            return fleet_funds >= FleetInfo.maintainCost;
+            return fleet_funds >= maintainCost;
         }
     }
     public bool isEnoughUpgrade
     {
         get
         {
-            return fleet_funds >= FleetInfo.upgradeCost;
+            return fleet_funds >= upgradeCost;
         }
     }
 }

@@ -1,4 +1,3 @@
-using zenvodor.data;
 
 public class UIResultCarTeamItemInfo : PhaseInfomation
 {

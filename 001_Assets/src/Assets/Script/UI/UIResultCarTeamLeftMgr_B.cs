@@ -1,8 +1,5 @@
 using UnityEngine;
-using zenvodor.data;
 using zenvodor.app.scene;
-using fogs.proto.msg;
-using proto.fleet;
 
 public class UIResultCarTeamLeftMgr_B : UIResultLeftMgrBase
 {

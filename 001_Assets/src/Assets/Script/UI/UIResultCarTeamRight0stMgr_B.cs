@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.data;
-using fogs.proto.msg;
 using zenvodor.app.scene;
 
 public class UIResultCarTeamRight0stMgr_B : UIResultRight0stMgrBase

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.data;
 using zenvodor.app.scene;
 
 public class UIResultCarTeamRight1stMgr_B : UIResultRight1stMgrBase

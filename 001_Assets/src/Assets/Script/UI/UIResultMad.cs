@@ -1,14 +1,12 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameEvent;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.ss2c;
 using System.Linq;
-using zenvodor.gametype;
 using zenvodor.app.item;
-using zenvodor.webSocket;
 using zenvodor.app;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 
 public class UIResultMad : UIBase

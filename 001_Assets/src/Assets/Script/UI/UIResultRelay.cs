@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using GameEvent;
-using zenvodor.gametype;
+using static GameEvent;
 using zenvodor.app.item;
-using zenvodor.protocol.ss2c;
-using zenvodor.webSocket;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app;
 
 

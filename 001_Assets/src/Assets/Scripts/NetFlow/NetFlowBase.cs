@@ -1,6 +1,3 @@
-using Packet;
-using Common;
-using Button = Common.Button;
 
 
 

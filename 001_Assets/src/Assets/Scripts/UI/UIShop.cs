@@ -1,10 +1,9 @@
 using UnityEngine;
 using System.Collections;
-using Framework;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class UIShop : UIBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Framework;
 
 public class UIShowCarDetail : UIBase
 {

@@ -1,9 +1,9 @@
 using System.Collections;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.award;
-using GameEvent;
+using static GameEvent;
 
 public class UILoginReward : UIBase
 {

@@ -1,7 +1,6 @@
-using zenvodor.app.root_lottery;
 using UnityEngine;
 using System.Collections;
-using GameEvent;
+using static GameEvent;
 
 public class UILotteryCar : Controller {
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GameEvent;
+using static GameEvent;
 
 public class UIShowLogo : UIBase {
 	public GameObject mainPanel;

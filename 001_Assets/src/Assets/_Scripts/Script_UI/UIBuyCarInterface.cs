@@ -180,7 +180,7 @@ public class UIBuyCarInterface : UIBase
     //未用到该方法，则不执行；
     private bool GetIsInGreenHand()
     {
-        UserCarPort _UserCarPort = DataUserManager.Singleton().GetUserCarPort();
+        DataUserCarPort _UserCarPort = DataUserManager.Singleton().GetUserCarPort();
         return _UserCarPort.GetCarCount() <= 0;
     }
 

@@ -236,7 +236,7 @@ public class UIFriendsRankPanel : Controller
 
     LevelRankInfo GetRankList()
     {
-        UserInstance _UserInstance = DataUserManager.Singleton().GetUserInstance();
+        DataUserInstance _UserInstance = DataUserManager.Singleton().GetUserInstance();
         uint selectRewardLevel = 1;  //默认为比赛ID为1的练习赛
 
         for (uint index = 4; index > 0; index--)

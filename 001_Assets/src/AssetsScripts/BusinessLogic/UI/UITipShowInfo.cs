@@ -26,6 +26,11 @@ public class UITipShowInfo
 		m_EnableDefaultAudio = vEnableDefaultAudio;
 	}
 
+	public enum MsgBoxIndex { MBI_Ok }
+	public enum UITIP_TAG { UITIP_TAG_LOGIN = 1 }
+
+	public static string[] DefaultS { get { return new string[] { Localization.Get("UITIP_OK") }; } }
+
 	public int m_Tag = -1;
 	public string m_Title;
 	public string m_Message;

@@ -39,7 +39,7 @@ public class GameHand_Base : Controller
 		{
 			if (m_car == null) 
 			{
-				m_car								= ((GameSceneGreenHand)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer;
+				m_car								= ((GameSceneGreenHand_0)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer;
 			}
 			return m_car;
 		}

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.protocol;
 using zenvodor.app.activity;
-using GameEvent;
+using static GameEvent;
 
 public class DataUserActivity : DataUserBase
 {

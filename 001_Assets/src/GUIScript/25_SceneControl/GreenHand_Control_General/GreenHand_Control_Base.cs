@@ -59,7 +59,7 @@ public class GreenHand_Control_Base : Controller
         {
             if (m_car == null)
             {
-                m_car = ((GameSceneGreenHand)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer as GameCarPlayerGreenHand;
+                m_car = ((GameSceneGreenHand_0)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer as GameCarPlayerGreenHand;
             }
             return m_car;
         }

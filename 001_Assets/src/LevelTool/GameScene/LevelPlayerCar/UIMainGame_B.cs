@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GameEvent;
+using static GameEvent;
 using System.Collections.Generic;
 
 public class UIMainGame_B : UIBase

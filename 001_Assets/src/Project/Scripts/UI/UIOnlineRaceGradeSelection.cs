@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 public class UIOnlineRaceGradeSelection : UIBase
 {

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Xml.Serialization;
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 public class OnlinePlayerInfo 
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 using zenvodor.app.game_notice;
 
 public class UIMessageItemBase:MonoBehaviour

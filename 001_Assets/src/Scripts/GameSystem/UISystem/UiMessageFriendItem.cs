@@ -1,6 +1,6 @@
 using UnityEngine;
-using GameEvent;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.mail;
 
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 using zenvodor.app.game_notice;
 
 /// <summary>

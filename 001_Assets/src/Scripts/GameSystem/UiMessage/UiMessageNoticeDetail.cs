@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
-using GameEvent;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.game_notice;
 public class UiMessageNoticeDetail : UIBase
 {

@@ -4,13 +4,10 @@ using zenvodor.app.item;
 using System.Collections.Generic;
 using zenvodor.app.unit;
 using zenvodor.app.car;
-using zenvodor.app.config;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.award;
-using zenvodor.protocol.global;
-using zenvodor.app.indiana;
 
 public class UIPack: UIBase {
 

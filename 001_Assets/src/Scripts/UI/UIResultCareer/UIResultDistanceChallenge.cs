@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.data.part;
-using zenvodor.data;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.item;
 
 public class UIResultDistanceChallenge : UIBase {
@@ -153,7 +151,7 @@ public class UIResultDistanceChallenge : UIBase {
 		LevelDataInfo DistanceLevelInfo = DataConfigLevel.Singleton().GetLevelInfoByID(m_Info.resultInfo.m_ID);
 		if (m_Info.m_repResult.score > 0) 
 		{
-			List<InstanceRewardConfigInfo> infos =  DataConfigInstanceReward.Singleton().GetRewardConfigInfo(DistanceLevelInfo.MainType,m_Info.resultInfo.m_LevelIndex + 1);
+			List<InstanceRewardConfigInfo> infos =  DataConfigInstanceReward.Singleton().GetRewardConfigInfo((uint)DistanceLevelInfo.MainType,(uint)(m_Info.resultInfo.m_LevelIndex + 1));
 			LogManager.Log("mainType:"+DistanceLevelInfo.MainType+"   index:"+m_Info.resultInfo.m_LevelIndex);
 			foreach(InstanceRewardConfigInfo reward in infos)
 			{

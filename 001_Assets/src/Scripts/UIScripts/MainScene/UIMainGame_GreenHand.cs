@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 
 public class UIMainGame_GreenHand : UIMainGame_B
 {

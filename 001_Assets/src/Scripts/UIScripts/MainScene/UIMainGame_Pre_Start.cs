@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 public class UIMainGame_Pre_Start : UIBase
 {
     public UILabel m_NumLabel;

@@ -1,7 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using System.Collections.Generic;
-using zenvodor.logic;
 using zenvodor.app.scene;
 
 //车队领奖界面

@@ -33,6 +33,9 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
     uint m_CurrentLevelEntryfee = 0;		//当前关卡的入场费
     RaceInfo raceInfo;
     InstanceRewardConfigInfo rewardInfo;
+    ClientCompetitionEle currentCompete;
+    LevelRankInfo currentRankInfo;
+    int subStationID;
     protected override void OnEnable()
     {
         base.OnEnable();
@@ -111,7 +114,7 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
             return null;
 
         LogManager.Log("更新大奖赛数据！");
-        UserInstance instance = DataUserManager.Singleton().GetUserInstance();
+        DataUserInstance instance = DataUserManager.Singleton().GetUserInstance();
         currentCompete = instance.GetDailyRewardCompition((uint)raceInfo.carQuality, (uint)raceInfo.param);
         m_RacingID = currentCompete.scene_id;
         currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 using zenvodor.protocol;
 
 public class NetEventHandlerBase : Controller

@@ -14,12 +14,20 @@ namespace zenvodor.app.award
 	{
 		ONLINE_EVERYDAY_TYPE,
 		ONLINE_VIP_TYPE,
-		ONLINE_VACATION_TYPE
+		ONLINE_VACATION_TYPE,
+		ONLINE_SIGN,
+		kOnlineAward = ONLINE_EVERYDAY_TYPE,
+		kOnlineAwards = ONLINE_EVERYDAY_TYPE,
+		KVacationOnlineAwards = ONLINE_VACATION_TYPE
 	}
 
 	public enum OpOnlineAwardsType
 	{
 		OP_TYPE_ONLINE_UPDATA,
-		OP_TYPE_ONLINE_ACCEPT_AWARDS
+		OP_TYPE_ONLINE_ACCEPT_AWARDS,
+		kOnlineAwards,
+		KVacationOnlineAwards,
+		OP_RECV_AWARDS = OP_TYPE_ONLINE_ACCEPT_AWARDS,
+		kRecvAck = OP_TYPE_ONLINE_ACCEPT_AWARDS
 	}
 }

@@ -2,16 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.data;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.app.user;
-using zenvodor.app.guide;
-using com.garvelor.app.user;
-using com.garvelor.app.player;
-using com.garvelor.app.scene;
-using com.garvelor.ui;
 
 public class GameSceneMainGame : GameSceneBase
 {

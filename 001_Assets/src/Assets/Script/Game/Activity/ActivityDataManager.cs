@@ -1,9 +1,8 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
 using zenvodor.app.scene;
-using zenvodor.app.practice;
 using zenvodor.app.award;
 
 /// <summary>

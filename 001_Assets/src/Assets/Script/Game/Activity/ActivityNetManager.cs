@@ -1,6 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.constants;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// 活动网络控制器

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.item;
 using zenvodor.app.scene;
 
@@ -274,7 +274,7 @@ public class CarGirlDataManager : DataUserBase
 	/// <summary>
 	/// 请求升级指定ID的女郎
 	/// </summary>
-	public void ReqUpLvGirl( uint id, int num, bool showWarn = true )
+	public void ReqUpLvGirl( uint id, int num = 1, bool showWarn = true )
 	{
         if (!CanUpLvGirl(id, showWarn))
         {

@@ -1,11 +1,7 @@
-using DataGameEvent;
-using GameEvent;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using Framework;
+using static GameEvent;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.team;
-using zenvodor.app.report;
-using zenvodor.app.common;
 using zenvodor.protocol;
 
 public class FleetNetManager : DataUserBase

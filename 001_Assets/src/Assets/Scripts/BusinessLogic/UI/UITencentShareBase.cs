@@ -60,7 +60,7 @@ public class UITencentShareBase : UIBase {
 	
 	private object OnHandleRepShare(object arg){
 		TencentNormalResult result = arg as TencentNormalResult;
-		if(result.m_Flag == EFlag.EFlag_Succ)
+		if(result.m_Flag == TencentFlag.eFlag_Succ)
 			SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI,this.gameObject.name);
 		
 		return null;

@@ -1,6 +1,5 @@
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
-using zenvodor.sharedres;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 public class GameSceneMainCarrer : GameSceneMainGame

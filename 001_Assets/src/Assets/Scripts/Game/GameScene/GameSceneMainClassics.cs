@@ -1,7 +1,6 @@
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.sharedres;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>
@@ -76,8 +75,8 @@ public class GameSceneMainClassics : GameSceneMainGame
 
 		StructResult_Info tInfo = new StructResult_Info();
 		tInfo.m_ID = m_ID;
-		tInfo.m_MainType = (ECompetitionMainType)m_MainType;
-		tInfo.m_SubType = (ECompetitionSubType)m_SubType;
+		tInfo.m_MainType = m_MainType;
+		tInfo.m_SubType = m_SubType;
 		tInfo.m_LevelIndex = levelIndex;
 
 		tInfo.m_PlayerInfo.Name = (m_GameCarPlayer.mParameter.m_Info.Name);

@@ -1,7 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.sharedres;
-using zenvodor.app.user;
+using static zenvodor.protocol.c2ss;
 
 public class GameSceneMainClassicsPursue : GameSceneMainClassics
 {

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 public class ResultClassicHelper
 {
 	public static List<RewardElemInfo> dealList(List<RewardElemInfo> list)

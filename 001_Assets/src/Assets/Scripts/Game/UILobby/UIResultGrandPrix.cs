@@ -1,9 +1,8 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.data;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 
 public class UIResultGrandPrix : UIBase

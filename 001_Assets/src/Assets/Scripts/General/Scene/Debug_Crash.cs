@@ -5,7 +5,6 @@ using System.IO;
 using System.Text;
 using System.Net;
 using System.Collections.Generic;
-using UnityEngine.Networking;
 
 public class Debug_Crash : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using zenvodor.protocol;
 using c2ss = zenvodor.protocol.c2ss;
 using ss2c = zenvodor.protocol.ss2c;
-using LogUtils;
 
 public class UICarPaintPane : Controller {
 	public UILabel m_leftTitle;

@@ -1,8 +1,8 @@
 using System;
 using zenvodor.app.shop;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class UIMainCarAttributesPanel : Controller
@@ -80,13 +80,13 @@ public class UIMainCarAttributesPanel : Controller
 
 	private void OnEnable()
 	{
-		this.m_Parent.RegistFunctionWithButtonID(ButtonID.UIMainInterface.CarModificationButton, new Controller.RegistFunction(this.CarModificationButtonOnClick));
+		this.m_Parent.RegistFunctionWithButtonID(ButtonID.UIMainInterface.CarModificationButton, new RegistFunction(this.CarModificationButtonOnClick));
 		this.isFirst = true;
 	}
 
 	private void OnDisable()
 	{
-		this.m_Parent.UnRegistFunctionWithButtonID(ButtonID.UIMainInterface.CarModificationButton, new Controller.RegistFunction(this.CarModificationButtonOnClick));
+		this.m_Parent.UnRegistFunctionWithButtonID(ButtonID.UIMainInterface.CarModificationButton, new RegistFunction(this.CarModificationButtonOnClick));
 	}
 
 	private void Start()

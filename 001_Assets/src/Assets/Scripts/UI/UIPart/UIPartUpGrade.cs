@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.app.item;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 public class UIPartUpGrade : UIBase {
 	public static int selectedMaterNum;
 	public static int selectedPaperNum = 0;

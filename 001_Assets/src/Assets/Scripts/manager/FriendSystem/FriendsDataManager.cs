@@ -1,12 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.unit;
 using zenvodor.app.scene;
-using zenvodor.app.club;
 using zenvodor.app.girl;
-using GameEvent;
+using static GameEvent;
 
 public class FriendsDataManager : DataUserBase
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameConfigure;
-using GameDataConfigure;
-using GameUserData;
 
 public class GamePropsCollider : GamePropsBase {
     public int m_AddColliderValue;

@@ -1,7 +1,4 @@
 using UnityEngine;
-using GameConfigure;
-using GameDataConfigure;
-using GameUserData;
 
 public class GamePropsFix : GamePropsBase {
     public float m_AddValue;

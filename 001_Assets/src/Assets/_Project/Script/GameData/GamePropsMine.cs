@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using GameConfigure;
-using GameDataConfigure;
-using GameUserData;
 
 public class GamePropsMine : GamePropsBase {
     public float m_HurtValue;

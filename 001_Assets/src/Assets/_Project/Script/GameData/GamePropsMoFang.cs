@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using GameConfigure;
-using GameDataConfigure;
-using GameUserData;
 
 
 public class GamePropsMoFang : GamePropsBase {

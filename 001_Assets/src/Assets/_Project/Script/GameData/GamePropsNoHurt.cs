@@ -1,7 +1,4 @@
 using UnityEngine;
-using GameConfigure;
-using GameDataConfigure;
-using GameUserData;
 
 public class GamePropsNoHurt : GamePropsBase {
     public float m_AddTime;

@@ -36,7 +36,7 @@ public class UIGetNewCar : UIBase
         }
         else
         {
-            if (GameSceneManager.Singleton().mCurrentLevel.GetType() == typeof(GameSceneGreenHand))
+            if (GameSceneManager.Singleton().mCurrentLevel.GetType() == typeof(GameSceneGreenHand_0))
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame_GreenHand_Over");
             }
@@ -48,7 +48,7 @@ public class UIGetNewCar : UIBase
         }
 
 
-        UserCarPort _UserCarPort = DataUserManager.Singleton().GetUserCarPort();
+        DataUserCarPort _UserCarPort = DataUserManager.Singleton().GetUserCarPort();
         if (_UserCarPort.GetCarCount() < 2)
         {
             UIGuideManager.Singleton().setCurGuideId(120);

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol;
 using zenvodor.app.unit;
 using zenvodor.app.rank;
@@ -1876,7 +1876,7 @@ public class DataUserInstance : DataUserBase
 	/// <returns>The scene I.</returns>
 	/// <param name="InstanceIdx">Instance idx.</param>
 	/// <param name="competitionType">Competition type.</param>
-	public uint GetSceneID(byte InstanceIdx, CompetitionType competitionType)
+	public uint GetSceneID(byte InstanceIdx, CompetitionType competitionType = CompetitionType.SoloTour)
 	{
 		uint tIndex = 0;
 		switch (competitionType)

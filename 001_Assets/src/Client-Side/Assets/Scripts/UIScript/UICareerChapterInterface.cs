@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ConfigData;
 
 public class UICareerChapterInterface : UIBase
 {

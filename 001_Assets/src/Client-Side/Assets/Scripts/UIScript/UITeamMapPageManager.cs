@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ConfigData;
 public class UITeamMapPageManager : Controller 
 {
     public GameObject NodePrefab;
@@ -18,7 +17,7 @@ public class UITeamMapPageManager : Controller
     {
 
     }
-    public void InitLevelWithInfoList(int index,int StoryID, List<LevelDataInfo> PageInfo, UITeamRacingInterface TargetFather, UICareerMapPathManager PathControl, uint CurrentRefresh)
+    public void InitLevelWithInfoList(int index,int StoryID, List<LevelDataInfo> PageInfo, UITeamRacingInterface TargetFather, UICareerMapPathManager PathControl, uint CurrentRefresh = 0)
     {
         m_Father = TargetFather;
         List<LevelDataInfo> StoryLevelInfo = DataConfigLevel.Singleton().GetLevelInfoByChapterID((uint)StoryID);

@@ -1,11 +1,10 @@
 using UnityEngine;
-using GameEvent;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using System.Collections.Generic;
 using zenvodor.app.activity;
 using zenvodor.app.scene;
-using zenvodor.data;
 
 public class UIDistanceChallengeInterface : UIRaceStartBase
 {

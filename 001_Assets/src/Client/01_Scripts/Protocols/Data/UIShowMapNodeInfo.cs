@@ -1,8 +1,7 @@
 using UnityEngine;
-using GameEvent;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.data;
+using static GameEvent;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
 
 public class UIShowMapNodeInfo : Controller {
@@ -40,12 +39,12 @@ public class UIShowMapNodeInfo : Controller {
 
     void OnEnable()
     {
-        RegistEvent(EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
+        RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
     }
 
     void OnDisable()
     {
-        UnRegistEvent(EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
+        UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
     }
 
     public void ShowCurrentRaceInfo(LevelDataInfo curLevel, CarrerClientEle ele, int StarCount, bool isLevelOpen) {

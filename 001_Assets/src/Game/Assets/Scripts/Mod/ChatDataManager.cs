@@ -3,9 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using zenvodor.app.chat;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using GameEvent;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 using System.Text.RegularExpressions;
 using zenvodor.app.scene;
 using zenvodor.app.unit;
@@ -300,7 +300,7 @@ public class ChatDataManager : DataUserBase
         }
         mGuildChatInfoList.InsertRange(0, tempInfoList);
 
-        SendEvent(EventChat.EVENT_GUIDE_CHAT_INFO_UPDATE);
+        SendEvent(GameEvent.EventChat.EVENT_GUIDE_CHAT_INFO_UPDATE);
     }
 
     private bool isShowTip = false;
@@ -453,7 +453,7 @@ public class ChatDataManager : DataUserBase
         }
 
         lastChatInfo = info;
-        SendEvent(EventChat.EVENT_INFO_UPDATE,info);
+        SendEvent(GameEvent.EventChat.EVENT_INFO_UPDATE,info);
     }
 
 

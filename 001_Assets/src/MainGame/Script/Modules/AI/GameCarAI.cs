@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using AnimationOrTween;
-using GameEvent;
+using static GameEvent;
 using UnityEngine;
 
 public class StructAIDiscreet {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using zenvodor.app.team;
-using zenvodor.protocol.ss2c;
-using zenvodor.logic;
+using static zenvodor.protocol.ss2c;
 
 public class UIFleetMemberItem : Controller
 {

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
-using zenvodor.logic;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 public class UIFleetRank : Controller {
 

@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using zenvodor.logic;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.team;
 
 //车队玩法

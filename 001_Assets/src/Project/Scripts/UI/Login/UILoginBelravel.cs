@@ -1,7 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using Priveza;
-using GameEvent;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 
 public class UILoginBelravel : UILoginBase
 {

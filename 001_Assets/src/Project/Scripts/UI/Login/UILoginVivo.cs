@@ -1,7 +1,6 @@
 using UnityEngine;
-using Priveza;
-using zenvodor.protocol.ss2c;
-using GameEvent;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 
 public class UILoginVivo : UILoginBase
 {

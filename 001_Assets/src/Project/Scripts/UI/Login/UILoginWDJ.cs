@@ -1,6 +1,5 @@
 using UnityEngine;
-using Priveza;
-using GameEvent;
+using static GameEvent;
 
 public class UILoginWDJ : UILoginBase
 {

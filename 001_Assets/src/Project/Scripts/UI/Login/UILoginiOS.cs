@@ -1,6 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using GameEvent;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 
 public class UILoginiOS : UILoginBase
 {

@@ -3,7 +3,7 @@ using zenvodor.app.unit;
 using zenvodor.app.scene;
 using zenvodor.app.team;
 using zenvodor.app.item;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using System.Text;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using zenvodor.app.team;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class UIFleetItem : Controller

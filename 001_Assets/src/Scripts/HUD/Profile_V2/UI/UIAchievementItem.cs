@@ -6,8 +6,7 @@ using System.Collections;
 using zenvodor.protocol;
 using zenvodor.app.unit;
 using zenvodor.app.achievement;
-using zenvodor.protocol.ss2c;
-using zenvodor.app.recent_ride;
+using static zenvodor.protocol.ss2c;
 
 public class UIAchievementItem : Controller {
 

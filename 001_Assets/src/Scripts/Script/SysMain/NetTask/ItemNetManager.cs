@@ -1,10 +1,8 @@
 using UnityEngine;
-using Cyrivan.Effect;
 using zenvodor.protocol;
 using zenvodor.app;
 using zenvodor.app.item;
 using zenvodor.app.unit;
-using Cyrivan;
 
 public class ItemNetManager:DataUserBase
 {

@@ -3,7 +3,6 @@ using System.Xml;
 using System.Collections.Generic;
 using zenvodor.app.scene;
 using UnityEngine;
-using Cyrivan;
 
 public class LevelDataInfo
 {

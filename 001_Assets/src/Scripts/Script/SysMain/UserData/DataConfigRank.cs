@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using Cyrivan;
 using UnityEngine;
 
 public class RankDataInfo

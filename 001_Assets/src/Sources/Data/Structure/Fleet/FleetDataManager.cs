@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.protocol.rl2c;
 using zenvodor.app.scene;
 using zenvodor.app.team;
@@ -1584,7 +1584,7 @@ public class FleetDataManager : DataUserBase
 		}
 		
 		DataUserInfo userInfo = DataUserManager.Singleton().GetUserInfo();
-		UserInstanceDataManager instanceMgr = DataUserManager.Singleton().GetUserInstance();
+		DataUserInstance instanceMgr = DataUserManager.Singleton().GetUserInstance();
 		if (!instanceMgr.CanRaceEnter(CompetitionType.CAR_TEAM)) {
 			if (showWarn) {
 				TaskConfigInfo taskInfo = DataConfigTask.Singleton().GetConfigInfo(raceInfo.TaskOpenID);

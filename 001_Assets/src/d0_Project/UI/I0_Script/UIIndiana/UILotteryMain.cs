@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.treasure;
-using zenvodor.data;
 
 
 

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.app.carport;
 using Object = UnityEngine.Object;
 
 public class UIRaceBase : UIBase
@@ -24,13 +23,13 @@ public class UIRaceBase : UIBase
     protected LevelDataInfo currentLevelData;
 
     /// <summary> 客户端竞技场元素. </summary>
-    protected ClientCompetitionEle competitionEle;
+    protected ClientCompetitionEle hk;
 
     /// <summary> 关卡数据. </summary>
     protected List<LevelDataInfo> m_LevelData;
 
     /// <summary> 关卡排行榜数据. </summary>
-    protected LevelRankInfo levelRankInfo;
+    protected LevelRankInfo hl;
 
     /// <summary> 用于特殊关卡往往赛事，如航海图，一帆风顺等. </summary>
     protected float param;

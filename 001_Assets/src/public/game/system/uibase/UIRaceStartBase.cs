@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.app.carport;
 
 public class UIRaceStartBase : UIRaceBase
 {
@@ -186,7 +185,7 @@ public class UIRaceStartBase : UIRaceBase
             vLevelSendData.mMainCharacterInfo[0].No2Level_3 = ProfileDataManager.Instance.GetSelectDriveLevel(4);
             vLevelSendData.mMainCharacterInfo[0].Pos = 0;
 
-            vLevelSendData.rankInfo = levelRankInfo;
+            vLevelSendData.rankInfo = hl;
 
             vLevelSendData.mEnemyInfo = new List<DataLevelEnemySendInfo>();
 

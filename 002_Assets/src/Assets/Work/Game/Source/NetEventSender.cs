@@ -349,7 +349,7 @@ public class NetEventSender
 		else
 		{
 			zenvodor.protocol.ss2c.RepInstancePassInfo repInstancePassInfo = new zenvodor.protocol.ss2c.RepInstancePassInfo();
-			repInstancePassInfo.amount = 3u;
+			repInstancePassInfo.amount = (ushort)3u;
 			repInstancePassInfo.pass_info = new zenvodor.app.unit.CarrerClientEle[(int)repInstancePassInfo.amount];
 			for (int num = 0; (long)num < (long)((ulong)repInstancePassInfo.amount); num++)
 			{
@@ -382,7 +382,7 @@ public class NetEventSender
 		else
 		{
 			zenvodor.protocol.ss2c.RankOperatorResultList rankOperatorResultList = new zenvodor.protocol.ss2c.RankOperatorResultList();
-			rankOperatorResultList.amount = 6u;
+			rankOperatorResultList.amount = (ushort)6u;
 			zenvodor.protocol.c2ss.ReqRankObj reqRankObj = arg as zenvodor.protocol.c2ss.ReqRankObj;
 			rankOperatorResultList.rank_type = reqRankObj.rank_type;
 			rankOperatorResultList.rank_time_type = reqRankObj.rank_time_type;

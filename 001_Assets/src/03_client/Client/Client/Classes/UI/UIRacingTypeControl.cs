@@ -110,7 +110,7 @@ public class UIRacingTypeControl : Controller
 		//是否显示介绍按钮
 		raceDataInfo = raceInfo;
 
-		if(raceInfo.MainType == zenvodor.protocol.app.RaceType.Main)
+		if(raceInfo.MainType == MainType.MainRace)
 		{
 			introButton.SetActive(true);
             starCountObj.SetActive(false);

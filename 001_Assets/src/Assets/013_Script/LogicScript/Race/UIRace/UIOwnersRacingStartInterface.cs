@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 public class UIOwnersRacingStartInterface : UIRaceStartBase
 {
@@ -35,6 +35,8 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
     private uint currentLevelEntryfee;
 
     List<ClientCompetitionEle> carMasterData;
+    ClientCompetitionEle carMaster;
+    LevelRankInfo m_RankData;
     protected override void OnEnable()
     {
         base.OnEnable();

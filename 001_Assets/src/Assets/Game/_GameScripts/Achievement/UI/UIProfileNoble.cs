@@ -250,7 +250,7 @@ public class UIProfileNoble : Controller
     private bool isDrawVipRewardFinished()
     {
         int step = 1 << m_VipLv;
-        return (DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & step) != 0;
+        return (DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & (ulong)step) != 0;
     }
 
 

@@ -86,7 +86,7 @@ public class UIVipItem : Controller
     private bool isDrawVipRewardFinished()
     {
         int step = 1 << m_vipLv;
-        return (DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & step) != 0;
+        return (DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & (ulong)step) != 0;
     }
 
     //收到vip领取标志改变

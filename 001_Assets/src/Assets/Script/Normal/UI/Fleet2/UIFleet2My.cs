@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class UIFleet2My : Controller
 {

@@ -2,10 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using Protocol.Struct;
-using zenvodor.data;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 
 public class UIClassicRacingLevelInterface : UIRaceBase

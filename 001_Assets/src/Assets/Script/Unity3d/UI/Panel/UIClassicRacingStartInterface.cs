@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.data;
-using Protocol.Web;
-using Protocol.Struct;
 public class UIClassicRacingStartControl : UIRaceStartBase
 {
     #region UI对象
@@ -31,6 +28,8 @@ public class UIClassicRacingStartControl : UIRaceStartBase
 
     private uint m_CurrentCostType;//当前关卡扣费类型
     private uint m_CurrentLevelEntryfee = 0;
+    private LevelRankInfo myRank;
+    private ClientCompetitionEle rankData;
 
     protected override void OnEnable()
     {

@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Net.DataHandler;
 using zenvodor.app.scene;
 using zenvodor.app.activity;
-using Protocol.Web;
+using static zenvodor.protocol.ss2c;
 
 public class UIDailyRewardRaceInterface : UIRaceBase
 {

@@ -35,7 +35,7 @@ public class GameSceneMainTeam : GameSceneMainGame
     protected override void UpdateInstanceResult()
     {
         IsOverTeamActivity = !DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.Team);
-        if (IsOverTeamActivity && m_RaceCallBackInfoBase == null)
+        if (IsOverTeamActivity && gu == null)
         {
             if (mIsGameEnd && false == mIsOpenTransferScene)
             {

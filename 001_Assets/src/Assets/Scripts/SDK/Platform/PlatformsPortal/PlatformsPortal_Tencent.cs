@@ -1,5 +1,4 @@
 using System.Xml;
-using DataCenter;
 using UnityEngine;
 
 public class PlatformsPortal_Tencent : PlatformsPortalBase

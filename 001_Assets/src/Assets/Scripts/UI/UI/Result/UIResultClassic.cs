@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class StructResult_Car_MainPlayer
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class UIResultClassicLeftMgr : UIResultLeftMgrBase
 {
@@ -94,7 +94,7 @@ public class UIResultClassicLeftMgr : UIResultLeftMgrBase
                 break;
             case 1:
                 GameCarPlayer playerInfo = m_Info.m_ClassicResultInfo.carPlayerInfo;
-                vItem.ScrollValueTo(0, (uint)playerInfo.mCurrentGold);
+                vItem.ScrollValueTo(0, (uint)playerInfo.mCurrentGold, string.Empty);
                 break;
             case 3:
                 StartCoroutine(OnWaitTimeSetContinueBoxCliderVisible(m_Info.m_PhaseSpeed));

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 using Object = UnityEngine.Object;
 

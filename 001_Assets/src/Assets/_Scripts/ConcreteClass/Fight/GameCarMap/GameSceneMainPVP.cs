@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 using Object = UnityEngine.Object;
 
@@ -216,7 +216,7 @@ public class GameSceneMainPVP : GameSceneMainGame
 
          mResultInfo.rankInfo = rankInfo;
 
-         uint mPvPReward = DataConfigPVPReward.Singleton().GetPVPRewardValue((uint)(m_GameCarList.Count > 2 ? 2 : 1), m_GameCarPlayer.mParameter.m_Info.Quality);
+         uint mPvPReward = DataConfigPVPReward.Singleton().GetPVPRewardValue((uint)(m_GameCarList.Count > 2 ? 2 : 1), (uint)m_GameCarPlayer.mParameter.m_Info.Quality);
 
          int mPlayerRank = 0;
 

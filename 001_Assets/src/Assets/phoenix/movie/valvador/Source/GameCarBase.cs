@@ -343,7 +343,7 @@ public class GameCarBase : Controller
     }
 
     private StructShowGameHint TmpSaveHintStruct = null;
-    protected StructShowGameHint GetShowStruct(EGameHintType TargetType, object Values, int HintState = 0, object SubValues = null)
+    protected StructShowGameHint GetShowStruct(EGameHintType TargetType, object Values = null, int HintState = 0, object SubValues = null)
     {
         if (TmpSaveHintStruct == null)
         {

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
-using table;
 using zenvodor.app.item;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class UIUpdateCarInterface : UIBase
@@ -283,7 +282,7 @@ public class UIUpdateCarInterface : UIBase
         {
             for (int i = 0; i < 5; i++)
             {
-                table.DataConfigMainUnitInfo levelConfig= DataConfigMainUnit.Singleton().getMainUnitConfigInfo(currentCar.m_Data.m_MainUnit[i].m_ID);
+                DataConfigMainUnitInfo levelConfig= DataConfigMainUnit.Singleton().getMainUnitConfigInfo(currentCar.m_Data.m_MainUnit[i].m_ID);
                 sum += (int)levelConfig.Level;
             }
         }

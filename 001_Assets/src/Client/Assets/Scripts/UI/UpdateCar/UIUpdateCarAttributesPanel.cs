@@ -163,13 +163,13 @@ public class UIUpdateCarAttributesPanel : UIBase
         }
         if (isSubUnitSelect)
         {
-            if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo == null)
+            if (currentCar.mSubUnitList[m_CurrentItemPos].m_UnitInfo == null)
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("PART_30"),
                 null, null, null, null, true, true));
                 return null;
             }
-            if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID == 0)
+            if (currentCar.mSubUnitList[m_CurrentItemPos].m_UnitInfo.NextID == 0)
                 return null;
             PartScreenParamInfo pPartScreenParamInfo = new PartScreenParamInfo();
             pPartScreenParamInfo.carInfo = currentCar;
@@ -182,7 +182,7 @@ public class UIUpdateCarAttributesPanel : UIBase
         }
         else
         {
-            if (!currentCar.mMainUnitList[(int)m_CurrentItemPos].GetIsUPLevel())
+            if (!currentCar.mMainUnitList[m_CurrentItemPos].GetIsUPLevel())
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("PART_31"),
                 new string[] { Localization.Get("COMMON_KNOW") }, null, null, null, true, true));
@@ -191,10 +191,10 @@ public class UIUpdateCarAttributesPanel : UIBase
                 m_TipScaleTw.PlayForward();
                 return null;
             }
-            int costValue = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
-            if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
+            int costValue = currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
+            if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
             {
-                if (costValue > DataUserManager.Singleton().GetUserInfo().CoinCount)
+                if ((ulong)costValue > DataUserManager.Singleton().GetUserInfo().CoinCount)
                 {
                     SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("COMMON_BUY"), Localization.Get("SHOP_21"),
                         new string[] { Localization.Get("COMMON_BUY") }, null, OnUITipButtonClicked2, null, true, true));
@@ -208,9 +208,9 @@ public class UIUpdateCarAttributesPanel : UIBase
                 }
 
             }
-            if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+            if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
             {
-                if (costValue > DataUserManager.Singleton().GetUserInfo().DiamondCount)
+                if ((ulong)costValue > DataUserManager.Singleton().GetUserInfo().DiamondCount)
                 {
                     SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("COMMON_BUY"), Localization.Get("SHOP_0"),
                     new string[] { Localization.Get("COMMON_BUY") }, null, OnUITipButtonClicked2, null, true, true));
@@ -223,10 +223,10 @@ public class UIUpdateCarAttributesPanel : UIBase
                     return null;
                 }
             }
-            if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
+            if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
             {
-                int matterCount = DataUserManager.Singleton().GetItemDataManager().GetHasItemCount((uint)currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
-                m_mater_list = DataUserManager.Singleton().GetItemDataManager().GetItemList((uint)currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
+                int matterCount = DataUserManager.Singleton().GetItemDataManager().GetHasItemCount((uint)currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
+                m_mater_list = DataUserManager.Singleton().GetItemDataManager().GetItemList((uint)currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
                 if (matterCount < 1 || costValue > (matterCount * m_mater_list[0].itemConfig.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_SWALLOW_UP_EXP)))
                 {
                     SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("PART_2"),
@@ -266,7 +266,7 @@ public class UIUpdateCarAttributesPanel : UIBase
             {
                 zenvodor.protocol.c2ss.PartsCompostElem elem;
                 DataItemInfo item;
-                int tempValue = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
+                int tempValue = currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
                 for (int i = 0; i < m_mater_list.Count; i++)
                 {
                     item = m_mater_list[i];
@@ -304,7 +304,7 @@ public class UIUpdateCarAttributesPanel : UIBase
             ShowUIInfo arg = new ShowUIInfo();
             arg.UIName = "UIShop";
 
-            if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+            if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
             {
                 arg.pSender = Convert.ToUInt32(ShopType.Shop_Diamond);
             }
@@ -376,23 +376,23 @@ public class UIUpdateCarAttributesPanel : UIBase
         float presentN2oMaxSpeed = ((float)decimal.Round((decimal)(currentCar.GetNo2MaxSpeed(1)), 2));
 
         //获取下一级性能信息
-        if (currentCar.mMainUnitList[(int)m_CurrentItemPos].GetIsUPLevel())
+        if (currentCar.mMainUnitList[m_CurrentItemPos].GetIsUPLevel())
         {
             SetIsShowUPLevel(true);//属性进度条显示
 
             uint tempItemId;
             if (isSubUnitSelect)
             {
-                tempItemId = currentCar.mSubUnitList[(int)m_CurrentItemPos].m_ItemID;
-                if (tempItemId > 0 && (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID > 0))
+                tempItemId = currentCar.mSubUnitList[m_CurrentItemPos].m_ItemID;
+                if (tempItemId > 0 && (currentCar.mSubUnitList[m_CurrentItemPos].m_UnitInfo.NextID > 0))
                 {
-                    currentCar.UpdateSubUnitItem(m_CurrentItemPos, currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID);
+                    currentCar.UpdateSubUnitItem(m_CurrentItemPos, currentCar.mSubUnitList[m_CurrentItemPos].m_UnitInfo.NextID);
                 }
             }
             else
             {
-                tempItemId = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.ID;
-                currentCar.UpdateMainUnitItem(m_CurrentItemPos, currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextLevelID);
+                tempItemId = currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.ID;
+                currentCar.UpdateMainUnitItem(m_CurrentItemPos, currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.NextLevelID);
             }
             //先隐藏进度条
             m_AccelerationBar_NextLevel.gameObject.SetActive(false);
@@ -570,7 +570,7 @@ public class UIUpdateCarAttributesPanel : UIBase
             diamondSprite.SetActive(false);
             m_itemIcon.gameObject.SetActive(false);
             costLabel.text = string.Empty;
-            if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo == null)
+            if (currentCar.mSubUnitList[m_CurrentItemPos].m_UnitInfo == null)
             {
                 //隐藏
                 m_btn.SetActive(false);
@@ -580,11 +580,11 @@ public class UIUpdateCarAttributesPanel : UIBase
             {
                 m_btn.SetActive(true);
                 setBg(2);//有配件
-                if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.StarsUp_Paper_ID > 0)
+                if (currentCar.mSubUnitList[m_CurrentItemPos].m_UnitInfo.StarsUp_Paper_ID > 0)
                 {
                     buttonLabel.text = Localization.Get("PART_17");
                 }
-                else  if(currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID == 0)
+                else  if(currentCar.mSubUnitList[m_CurrentItemPos].m_UnitInfo.NextID == 0)
                 {
                     //最高级
                     buttonLabel.text = Localization.Get("PART_32");
@@ -600,7 +600,7 @@ public class UIUpdateCarAttributesPanel : UIBase
         {
             m_btn.SetActive(true);
             costLabel.transform.localPosition = new Vector3(75f, 275, 0);
-            if (!currentCar.mMainUnitList[(int)m_CurrentItemPos].GetIsUPLevel())
+            if (!currentCar.mMainUnitList[m_CurrentItemPos].GetIsUPLevel())
             {
                 buttonLabel.text = Localization.Get("PART_32");
                 costLabel.gameObject.SetActive(false);
@@ -613,43 +613,43 @@ public class UIUpdateCarAttributesPanel : UIBase
             {
                 costLabel.gameObject.SetActive(true);
                 setBg(1);
-                if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type != 8)
+                if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type != 8)
                 {
                     if (isInit)
                     {
                         costLabel.text =
-                       currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value.ToString();
+                       currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value.ToString();
                     }
                     else
                     {
-                        costLabel.SlideTo(currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value, 20f);
+                        costLabel.SlideTo(currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value, 20f);
                     }
                 }
 
                 buttonLabel.text = Localization.Get("PART_33");
-                if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
+                if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
                 {
                     m_itemIcon.gameObject.SetActive(false);
                     coinSprite.SetActive(true);
                     diamondSprite.SetActive(false);
                 }
-                else if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+                else if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
                 {
                     m_itemIcon.gameObject.SetActive(false);
                     coinSprite.SetActive(false);
                     diamondSprite.SetActive(true);
                 }
-                else if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
+                else if (currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
                 {
                     m_itemIcon.gameObject.SetActive(true);
                     coinSprite.SetActive(false);
                     diamondSprite.SetActive(false);
 
-                    ItemConfigInfo iteminfo = DataConfigItem.Singleton().getItemConfigInfo((uint)currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
+                    ItemConfigInfo iteminfo = DataConfigItem.Singleton().getItemConfigInfo((uint)currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
                     if (iteminfo != null)
                     {
                         m_itemIcon.setInfo(iteminfo);
-                        costLabel.text = "[83ff37]材料 " + currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value + "[-]/[f6ff00]" +
+                        costLabel.text = "[83ff37]材料 " + currentCar.mMainUnitList[m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value + "[-]/[f6ff00]" +
                             DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(iteminfo.ID) + "[-]\n" + iteminfo.Name;
                     }
                     costLabel.transform.localPosition = new Vector3(-75f, 275, 0);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using PDNetwork;
 using TextEncode;
 using System.Xml;
 
@@ -163,7 +162,7 @@ public class			PlatformsPortalBase : Controller
 		return null;
 	}
 
-	protected virtual void RequestLogin(int vIndex, object vObj)
+	protected virtual void RequestLogin(int vIndex = 0, object vObj = null)
 	{
 		GlobalValueManager.SetLoginType(GlobalValueManager.kLoginType_Formal);
 		string url = GetLoginURL();

@@ -4,7 +4,6 @@ using System.Text;
 using System.Text.RegularExpressions;//正则表达式
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using PDNetwork;
 using System.Net.NetworkInformation;
 using System.Xml;
 

@@ -39,7 +39,7 @@ public class GameHand_Control_Gril_Base : Controller
         {
             if (m_car == null)
             {
-                m_car = (GameSceneManager.Singleton().mCurrentLevel as GameSceneGreenHand).m_GameCarPlayer as GameCarPlayerGreenHand;
+                m_car = (GameSceneManager.Singleton().mCurrentLevel as GameSceneGreenHand_0).m_GameCarPlayer as GameCarPlayerGreenHand;
             }
 
             return m_car;

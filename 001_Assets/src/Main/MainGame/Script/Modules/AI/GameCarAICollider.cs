@@ -1,7 +1,7 @@
 using System;
 using AnimationOrTween;
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 
 public class GameCarAICollider : GameCarNetWork {
 

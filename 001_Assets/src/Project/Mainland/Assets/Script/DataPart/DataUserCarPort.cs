@@ -1,12 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameEvent;
+using static GameEvent;
 using zenvodor.app.unit;
 using zenvodor.app;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
-using zenvodor.data;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.item;
 using zenvodor.app.scene;
 using zenvodor.protocol;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Priveza;
 
 public class UILoginAccount : UIBase
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using zenvodor.app.scene;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using System;
 
 //车队赛界面

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using Bx;
 
 public class UIFleet2Main : UIBase
 {

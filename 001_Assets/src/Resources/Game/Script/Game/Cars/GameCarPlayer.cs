@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GameEvent;
-using UI;
+using static GameEvent;
 
 public class GameCarPlayer : GameCarHint
 {

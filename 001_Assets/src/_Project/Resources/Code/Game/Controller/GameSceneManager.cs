@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GameEvent;
+using static GameEvent;
 
 /// <summary>
 /// Game Scene Manager. 游戏内场景管理器.

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 
 /** UIPlayerInfo

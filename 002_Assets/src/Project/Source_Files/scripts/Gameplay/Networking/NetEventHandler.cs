@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GameEvent;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.ss2c;
 using zenvodor.protocol.fep2c;
 using zenvodor.protocol.ws2c;
 using zenvodor.protocol.ls2c;
 using zenvodor.protocol.rl2c;
 using Net;
-using RC;
 public class NetEventHandler : NetEventHandlerBase {
     protected static NetEventHandler _Instance;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Net;
-using GameEvent;
-using zenvodor.app.common;
+using static GameEvent;
 using zenvodor.app.unit;
 using zenvodor.app.item;
 using zenvodor.app.treasure;
@@ -14,8 +13,6 @@ using zenvodor.app.achievement;
 using zenvodor.app.activity;
 using zenvodor.app.team;
 using zenvodor.app.rank;
-using zenvodor.app.season;
-using zenvodor.app.game;
 
 
 namespace  zenvodor.protocol {
@@ -28,6 +25,12 @@ namespace  zenvodor.protocol {
 
 		public const ushort kMSGIDX_SCENE_RES_LOADED = 5001; 	//场景加载完成消息	
 		public const ushort kMSGIDX_DEBUG_COMMAND = 5002; 	//测试按钮消息
+
+		public enum AttributeType	// 奖励的属性类型 (值同 UnitModType)
+		{
+			GOLD = 4,		// 金币
+			HONOUR = 57,	// 荣誉
+		}
 
 
 		public class SceneResLoaded : PackBaseCTS

@@ -132,7 +132,7 @@ public class UIGameSettingMainUI : UIBase
                 m_QualitySwitch[1].value = false;
                 m_QualitySwitch[2].value = false;
                 break;
-            case GlobalConst.EQuality.middle:
+            case GlobalConst.EQuality.mid:
                 m_QualitySwitch[0].value = false;
                 m_QualitySwitch[1].value = true;
                 m_QualitySwitch[2].value = false;

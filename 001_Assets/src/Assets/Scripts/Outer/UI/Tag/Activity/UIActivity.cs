@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Instruction;
 
 public class UIActivity : UIBase
 {

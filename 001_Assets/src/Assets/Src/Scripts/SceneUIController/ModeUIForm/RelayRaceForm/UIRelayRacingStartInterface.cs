@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using System;
 using zenvodor.app.scene;
 
@@ -26,6 +26,8 @@ public class UIRelayRacingStartInterface : UIRaceStartBase
     private RaceDataInfo raceData;
     private DataUserActivity userActivity;
     private List<ClientCompetitionEle> carRelayData;
+    private ClientCompetitionEle relayRaceTimeData;
+    private LevelRankInfo rankInfo;
     #endregion
     protected override void Awake()
     {

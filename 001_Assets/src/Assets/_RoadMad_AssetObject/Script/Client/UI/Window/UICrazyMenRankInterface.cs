@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.app.settlement;
 using zenvodor.app.activity;
 public class UICrazyMenRankInterface : UIRaceStartBase
 {
@@ -35,6 +34,7 @@ public class UICrazyMenRankInterface : UIRaceStartBase
     private int currentPage;
     private InstanceRuleType currentRuleType;
     private DataUserInstance m_UserInstance;
+    private ClientCompetitionEle clientCompetitionEle;
 
     List<GameObject> rankObjPool = new List<GameObject>();
 

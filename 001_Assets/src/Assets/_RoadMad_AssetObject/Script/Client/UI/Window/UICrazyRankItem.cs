@@ -1,6 +1,6 @@
 using UnityEngine;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 public class UICrazyRankItem : Controller
 {
     public UILabel playerNameLabel;

@@ -1,9 +1,8 @@
-using com.dreamer;
 using System;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class UIResultRankAnimationInfo

@@ -22,7 +22,7 @@ public class UIGreatMapPageManager : Controller {
     }
 
     public void InitLevelWithInfoList(int StoryID, List<LevelDataInfo> PageInfo,
-        UIDailyRewradLevelInterface TargetFather,uint RaceLevel, UICareerMapPathManager PathControl, uint CurrentRefresh)
+        UIDailyRewradLevelInterface TargetFather,uint RaceLevel, UICareerMapPathManager PathControl, uint CurrentRefresh = 0)
     {
         m_Father = TargetFather;
         List<LevelDataInfo> InfoList = DataConfigLevel.Singleton().GetLevelInfoByChapterID((uint)StoryID);

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Text;
 
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 public class UISignSetting : UIBase {
 

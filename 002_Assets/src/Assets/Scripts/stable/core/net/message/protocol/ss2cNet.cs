@@ -15,7 +15,7 @@ using zenvodor.app.treasure;
 using zenvodor.app.team;
 using zenvodor.app.rank;
 using System.Collections.Generic;
-using zenvodor.app.chat.mgr;
+using zenvodor.app.achievement;
 
 
 namespace zenvodor.protocol
@@ -3416,6 +3416,12 @@ namespace zenvodor.protocol
                 ERep_Rank_Opt_Result_Server_Busy = 3, // 服务器忙不要重试
                 ERep_Rank_Opt_Result_Not_Refresh = 4, // 未到刷新时间
                 ERep_Rank_Opt_Result_Refreshing = 5,  // 刷新中
+                OptErr = ERep_Rank_Opt_Result_Fail,
+                OptSuccess = ERep_Rank_Opt_Result_Succ,
+                NotExist = ERep_Rank_Opt_Result_Not_RankObj,
+                ServerBusy = ERep_Rank_Opt_Result_Server_Busy,
+                AlreadyLatest = ERep_Rank_Opt_Result_Not_Refresh,
+                Updating = ERep_Rank_Opt_Result_Refreshing,
             }
 
             public ERankOptResult result = ERankOptResult.ERep_Rank_Opt_Result_Fail;
@@ -4821,6 +4827,7 @@ namespace zenvodor.protocol
             public RepNoticeSystem notice_info = null;                                 //通知信息结构体
             public string chat_txt = string.Empty;                                                  // 聊天信息
             public string sender_name = string.Empty;                                               // 发送人名字
+            public string client_uid = null;                                                        // 客户端标识 (不在协议里)
 
             public ChatInfo()
             {

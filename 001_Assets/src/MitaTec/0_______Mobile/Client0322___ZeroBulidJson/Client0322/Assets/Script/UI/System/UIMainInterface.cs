@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using GameEvent;
+using static GameEvent;
 using UnityEngine;
 
 /// <summary>
@@ -215,14 +215,14 @@ public class UIMainInterface : UIBase
 
         this.RegistEvent(WebEvent.kMSGIDX_REP_MARKET_RESULT, OnHandleBuyCarResult);
         this.RegistEvent(WebEvent.kMSGIDX_REP_TASK_CHANGE, OnHandleTaskUpdate);
-        this.RegistEvent(EventActivity.ACT_UPDATE, OnHandleActUpdate);
-        this.RegistEvent(EventChat.EVENT_INFO_UPDATE, OnHandleChatInfoUpdate);
+        this.RegistEvent(GameEvent.EventActivity.ACT_UPDATE, OnHandleActUpdate);
+        this.RegistEvent(GameEvent.EventChat.EVENT_INFO_UPDATE, OnHandleChatInfoUpdate);
 
         this.RegistListen(FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleListenInitLevelFinish);
         this.RegistListen(WebEvent.kMSGIDX_RACE_CAR_ADD, OnListenUpdateCarList);
         this.RegistListen(WebEvent.kMSGIDX_UPDATE_MAIL_SHOW, this.ChangeTipSprite);
 
-        this.RegistEvent(EventGuide.EVENT_GUIDE_OPEN_MENU_BAR, this.OnHandleOpenButtonBar);
+        this.RegistEvent(GameEvent.EventGuide.EVENT_GUIDE_OPEN_MENU_BAR, this.OnHandleOpenButtonBar);
     }
 
     void OnDisable()
@@ -255,14 +255,14 @@ public class UIMainInterface : UIBase
 
         this.UnRegistEvent(WebEvent.kMSGIDX_REP_MARKET_RESULT, OnHandleBuyCarResult);
         this.UnRegistEvent(WebEvent.kMSGIDX_REP_TASK_CHANGE, OnHandleTaskUpdate);
-        this.UnRegistEvent(EventActivity.ACT_UPDATE, OnHandleActUpdate);
-        this.UnRegistEvent(EventChat.EVENT_INFO_UPDATE, OnHandleChatInfoUpdate);
+        this.UnRegistEvent(GameEvent.EventActivity.ACT_UPDATE, OnHandleActUpdate);
+        this.UnRegistEvent(GameEvent.EventChat.EVENT_INFO_UPDATE, OnHandleChatInfoUpdate);
 
         this.UnRegistListen(FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleListenInitLevelFinish);
         this.UnRegistListen(WebEvent.kMSGIDX_RACE_CAR_ADD, OnListenUpdateCarList);
         this.UnRegistListen(WebEvent.kMSGIDX_UPDATE_MAIL_SHOW, this.ChangeTipSprite);
 
-        this.UnRegistEvent(EventGuide.EVENT_GUIDE_OPEN_MENU_BAR, this.OnHandleOpenButtonBar);
+        this.UnRegistEvent(GameEvent.EventGuide.EVENT_GUIDE_OPEN_MENU_BAR, this.OnHandleOpenButtonBar);
     }
 
     /// <summary>

@@ -1,11 +1,10 @@
 using CodeStage;
-using Framework;
-using GameEvent;
+using static GameEvent;
 using Net;
 using System;
 using System.Collections.Generic;
 using zenvodor.app.unit;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class DataUserInfo : DataUserBase
@@ -522,9 +521,9 @@ public class DataUserInfo : DataUserBase
         for (int i = 0; i < (int)notifyCharModification.mod_count; i++)
         {
             ushort num = 0;
-            byteArray.Get_(ref num);
+            byteArray.Get_(out num);
             byte b = 0;
-            byteArray.Get_(ref b);
+            byteArray.Get_(out b);
             byte[] byteArray_ = byteArray.GetByteArray_((int)b);
             Debug.Log((UnitModType)num);
             HandleCharacterInfoFieldChange handleCharacterInfoFieldChange;

@@ -1,0 +1,6 @@
+// Camera view of a race mode.
+public enum EViewType
+{
+    PVPFighting,
+    GrandPrix,
+}

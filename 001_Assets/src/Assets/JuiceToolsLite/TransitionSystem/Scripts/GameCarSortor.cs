@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 名次排序：圈数多的在前，同圈时本圈跑得远的在前。
+/// </summary>
+public class GameCarSortor : IComparer<GameCarPathNode>
+{
+    public int Compare(GameCarPathNode x, GameCarPathNode y)
+    {
+        if (x == y)
+        {
+            return 0;
+        }
+        if (x.mCurrentLap != y.mCurrentLap)
+        {
+            return y.mCurrentLap.CompareTo(x.mCurrentLap);
+        }
+        return y.GetDistance().CompareTo(x.GetDistance());
+    }
+}

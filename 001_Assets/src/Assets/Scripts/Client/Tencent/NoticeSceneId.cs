@@ -1,0 +1,6 @@
+// 腾讯MSDK公告的场景
+public enum NoticeSceneId
+{
+    ShowAlertBeforeLogin = 1,
+    ShowScrollAfterLogin = 2,
+}

@@ -1,0 +1,8 @@
+// 腾讯支付回调结果
+public enum PayResult
+{
+	PAYRESULT_ERROR = -1,
+	PAYRESULT_SUCC = 0,
+	PAYRESULT_CANCEL = 2,
+	PAYRESULT_PARAMERROR = 3,
+}

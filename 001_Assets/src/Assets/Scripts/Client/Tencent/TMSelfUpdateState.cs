@@ -1,0 +1,7 @@
+// 应用宝自更新检查结果
+public enum TMSelfUpdateState
+{
+	STATUS_OK = 0,
+	STATUS_CHECKUPDATE_FAILURE = 1,
+	STATUS_CHECKUPDATE_RESPONSE_IS_NULL = 2,
+}

@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+
+// Huawei渠道SDK管理: 调用Java层的Huawei SDK, 并接收其UnitySendMessage回调(回调对象名即本对象名 "SDKHuaweiManager").
+public class SDKHuaweiManager : Controller
+{
+	private static SDKHuaweiManager m_Interface = null;
+
+	private PlatformSDK mSDK = new PlatformSDK();
+
+	public static SDKHuaweiManager Singleton()
+	{
+		return m_Interface;
+	}
+
+	private void Awake()
+	{
+		m_Interface = this;
+		mSDK.mSDKClassName = "com.belravel.ent.car.MainActivityHuawei";
+		mSDK.mSDKGetInstanceFuncName = "getInstance";
+	}
+
+	public void Login()
+	{
+		bool rc = false;
+		mSDK.InvokeJavaMethod(false, "login", null, ref rc);
+	}
+
+	public void Logout()
+	{
+		bool rc = false;
+		mSDK.InvokeJavaMethod(false, "logout", null, ref rc);
+	}
+
+	public void DoPay(string UID, string UserName, string BillNO, string ItemName, uint ProductID, int Price, string NotifyURI)
+	{
+		bool rc = false;
+		mSDK.InvokeJavaMethod(false, "pay", new object[] { UID, UserName, BillNO, ItemName, ProductID.ToString(), Price, NotifyURI }, ref rc);
+		if (rc)
+		{
+			SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED);
+		}
+	}
+
+	/*--------Java call back-------*/
+	void onLogin(string str)
+	{
+		string[] strs = str.Split('|');
+		bool logined = strs[0].Equals("success");
+		if (logined && strs.Length > 2)
+		{
+			GlobalCacheValueManager.Token_keyHuawei = strs[2];
+		}
+		Debug.Log("Huawei Login:" + str);
+		SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_RESULT, logined);
+	}
+
+	void onLogout(string str)
+	{
+		SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_OUT);
+	}
+
+	void onPay(string str)
+	{
+		Debug.Log("Huawei Pay Result:" + str);
+		if (str.Equals("success"))
+		{
+			SendEvent(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS);
+		}
+		else
+		{
+			SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED);
+		}
+	}
+}

@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+
+// Lenovo渠道SDK管理: 调用Java层的Lenovo SDK, 并接收其UnitySendMessage回调(回调对象名即本对象名 "SDKLenovoManager").
+public class SDKLenovoManager : Controller
+{
+	private static SDKLenovoManager m_Interface = null;
+
+	private PlatformSDK mSDK = new PlatformSDK();
+
+	public static SDKLenovoManager Singleton()
+	{
+		return m_Interface;
+	}
+
+	private void Awake()
+	{
+		m_Interface = this;
+		mSDK.mSDKClassName = "com.belravel.ent.car.MainActivityLenovo";
+		mSDK.mSDKGetInstanceFuncName = "getInstance";
+	}
+
+	public void Login()
+	{
+		bool rc = false;
+		mSDK.InvokeJavaMethod(false, "login", null, ref rc);
+	}
+
+	public void Logout()
+	{
+		bool rc = false;
+		mSDK.InvokeJavaMethod(false, "logout", null, ref rc);
+	}
+
+	public void DoPay(string UID, string BillNO, string ItemName, uint ProductID, int PlatID, int Price)
+	{
+		bool rc = false;
+		mSDK.InvokeJavaMethod(false, "pay", new object[] { UID, BillNO, ItemName, ProductID.ToString(), PlatID, Price }, ref rc);
+		if (rc)
+		{
+			SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED);
+		}
+	}
+
+	/*--------Java call back-------*/
+	void onLogin(string str)
+	{
+		string[] strs = str.Split('|');
+		bool logined = strs[0].Equals("success");
+		if (logined && strs.Length > 2)
+		{
+			GlobalCacheValueManager.Token_Lenovo = strs[2];
+		}
+		Debug.Log("Lenovo Login:" + str);
+		SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_RESULT, logined);
+	}
+
+	void onLogout(string str)
+	{
+		SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_OUT);
+	}
+
+	void onPay(string str)
+	{
+		Debug.Log("Lenovo Pay Result:" + str);
+		if (str.Equals("success"))
+		{
+			SendEvent(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS);
+		}
+		else
+		{
+			SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED);
+		}
+	}
+}

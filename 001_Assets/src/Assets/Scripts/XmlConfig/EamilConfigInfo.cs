@@ -1,0 +1,24 @@
+using System.Xml;
+
+public class EamilConfigInfo
+{
+    /// <summary> 邮件类型 </summary>
+    public uint ID;
+    /// <summary> 0为关闭后删除 </summary>
+    public uint AutoDelete;
+    /// <summary> 领取后弹出的提示，空或"0"为不弹 </summary>
+    public string Content_1;
+    public string Button_1;
+
+    public EamilConfigInfo(XmlElement xe = null)
+    {
+        if (xe == null)
+        {
+            return;
+        }
+        ID = XmlConvert.ToUInt32(xe.GetAttribute("ID"));
+        AutoDelete = XmlConvert.ToUInt32(xe.GetAttribute("AutoDelete"));
+        Content_1 = xe.GetAttribute("Content_1");
+        Button_1 = xe.GetAttribute("Button_1");
+    }
+}

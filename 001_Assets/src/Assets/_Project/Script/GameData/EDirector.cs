@@ -1,0 +1,6 @@
+// Side (left or right) a prop or start point faces.
+public enum EDirector
+{
+    Left,
+    Right,
+}

@@ -1,0 +1,5 @@
+// Whose car an event is about.
+public enum ActorState
+{
+    SELF,
+}

@@ -1,0 +1,9 @@
+// Kind of car in a race.
+public enum ECarType
+{
+    Player,
+    AI,
+    NPC,
+    Rob,
+    Pursue,
+}

@@ -1,0 +1,10 @@
+// How a car is driven over the network.
+public enum EGameCarNetType
+{
+    None,
+    MainCharacter,
+    MainCharacterRobot,
+    OtherRobot,
+    AI,
+    Received,
+}

@@ -1,0 +1,2 @@
+// Called back by the tutorial screens when the guided step is done.
+public delegate void GreenHandCallBack();

@@ -1,0 +1,7 @@
+// Axis of a camera shake.
+public enum EShackDirector
+{
+    X,
+    Y,
+    Z,
+}

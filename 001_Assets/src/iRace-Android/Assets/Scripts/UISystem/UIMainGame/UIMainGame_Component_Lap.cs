@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class UIMainGame_Component_Lap : MonoBehaviour {
+
+	public UILabel LapLabel;
+	private int mLapCount = 1;
+
+	public void InitWithLapCount(int LapCount)
+	{
+		mLapCount = LapCount;
+		LapLabel.text = "1/" + mLapCount;
+	}
+
+	//跑过的距离和一圈的距离: 第几圈
+	public void SetRankValue(float Distance, float LapDistance)
+	{
+		int tLap = LapDistance > 0 ? (int)(Distance / LapDistance) + 1 : 1;
+		LapLabel.text = Mathf.Clamp(tLap, 1, mLapCount) + "/" + mLapCount;
+	}
+}

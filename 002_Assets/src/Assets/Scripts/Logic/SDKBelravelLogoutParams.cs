@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SDKBelravelLogoutParams : SDKLogoutParams
+{
+	public bool resetAutoLogin = true;
+}

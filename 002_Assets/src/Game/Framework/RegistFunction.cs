@@ -1,0 +1,1 @@
+public delegate object RegistFunction(object pSender = null);

@@ -1,0 +1,4 @@
+public enum ChildActivityType
+{
+    kType_Sign,
+}

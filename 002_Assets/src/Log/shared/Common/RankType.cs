@@ -1,0 +1,6 @@
+public enum RankType
+{
+    ClassicScore,
+    CupCount,
+    OnlinePK,
+}

@@ -1,0 +1,5 @@
+public enum RewardElemType
+{
+    RT_DIAMOND,
+    RT_GOLD,
+}

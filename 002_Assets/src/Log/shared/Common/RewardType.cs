@@ -1,0 +1,7 @@
+public enum RewardType
+{
+    ATTR,
+    CAR,
+    GIRL,
+    ITEM,
+}

@@ -1,0 +1,8 @@
+namespace zenvodor.app.activity
+{
+    public enum StatusInChange
+    {
+        Gaming,
+        StartUp,
+    }
+}

@@ -1,0 +1,7 @@
+namespace zenvodor.app.game_notice
+{
+    public enum ECharNoticeAwardResultType
+    {
+        ECNART_INVALID,
+    }
+}

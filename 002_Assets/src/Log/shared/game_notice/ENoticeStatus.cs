@@ -1,0 +1,7 @@
+namespace zenvodor.app.game_notice
+{
+    public enum ENoticeStatus
+    {
+        EN_INVALID,
+    }
+}

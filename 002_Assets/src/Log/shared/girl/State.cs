@@ -1,0 +1,7 @@
+namespace zenvodor.app.girl
+{
+    public enum State
+    {
+        kUnlock,
+    }
+}

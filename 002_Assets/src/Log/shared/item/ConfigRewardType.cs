@@ -1,0 +1,7 @@
+namespace zenvodor.app.item
+{
+    public enum ConfigRewardType
+    {
+        Car,
+    }
+}

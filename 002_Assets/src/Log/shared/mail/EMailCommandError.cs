@@ -1,0 +1,7 @@
+namespace zenvodor.app.mail
+{
+    public enum EMailCommandError
+    {
+        ENONE = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace zenvodor.app.mail
+{
+    public enum EMailCommandType
+    {
+        EONE_DEL,
+    }
+}

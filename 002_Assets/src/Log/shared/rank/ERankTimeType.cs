@@ -1,0 +1,9 @@
+namespace zenvodor.app.rank
+{
+    /**
+    @brief 排行时间类型
+    */
+    public enum ERankTimeType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace zenvodor.app.rank
+{
+    /**
+    @brief 排行类型
+    */
+    public enum ERankType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace zenvodor.app.rank
+{
+    public enum MadManRankType
+    {
+        Easy,
+    }
+}

@@ -1,0 +1,8 @@
+namespace zenvodor.app.scene
+{
+    public enum DropItemID
+    {
+        DropItemID_SysCoin,
+        DropItemID_SysDollar,
+    }
+}

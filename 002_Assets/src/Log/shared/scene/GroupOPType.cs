@@ -1,0 +1,10 @@
+namespace zenvodor.app.scene
+{
+    public enum GroupOPType
+    {
+        Del,
+        JOIN,
+        OP_QUIT,
+        QUIT,
+    }
+}

@@ -1,0 +1,12 @@
+namespace zenvodor.app.scene
+{
+    public enum Quality
+    {
+        Blue,
+        Gray,
+        Orange,
+        Purple,
+        White,
+        Yellow,
+    }
+}

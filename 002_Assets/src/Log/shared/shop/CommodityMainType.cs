@@ -1,0 +1,7 @@
+namespace zenvodor.app.shop
+{
+    public enum CommodityMainType
+    {
+        ECMT_NONE = 0,
+    }
+}

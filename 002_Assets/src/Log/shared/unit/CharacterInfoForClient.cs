@@ -1,0 +1,156 @@
+using Net;
+
+namespace zenvodor.app.unit
+{
+    /**
+    @brief 客户端角色信息
+    */
+    public class CharacterInfoForClient : CharacterBase
+    {
+        public uint account_id;
+        public byte pic_id;
+        public ulong gold;
+        public ulong copper;
+        public ulong max_copper;
+        public ushort title;
+        public ushort title_max;
+        public float physical;
+        public byte vip_level;
+        public uint cup;
+        public uint car_team_idx;
+        public uint total_star;
+        public uint total_buy_diamond;
+        public byte be_present_energy_count;
+        public uint online_record_day;
+        public byte last_enter_day_count;
+        public uint vip_verify_day;
+        public uint morale;
+        public byte online_awards;
+        public byte vip_online_awards;
+        public byte vacation_online_awards;
+        public ulong vip_forever_reward_flag;
+        public byte treasure_box_free_count;
+        public byte reaction_level;
+        public byte control_level;
+        public byte drift_level;
+        public byte injection_two_level;
+        public byte injection_ultimate_level;
+        public ushort treasure_step_count;
+        public uint treasure_play_count;
+        public ushort treasure_free_count;
+        public ushort treasure_honour_count;
+        public byte cost_gift_count;
+        public uint instance_backup_id;
+        public uint last_update_physical_time;
+        public uint cur_server_time_sec;
+        public uint instance_backup_duration;
+        public ushort buy_physical_count;
+        public byte physical_auto_recover_count;
+        public byte select_reaction_level;
+        public byte select_control_level;
+        public byte select_drift_level;
+        public byte select_injection_two_level;
+        public byte select_injection_ultimate_level;
+        public uint pvp_score;
+        public uint pvp_total_times;
+        public uint pvp_win_times;
+        public ushort hand_award_step;
+        public uint chater_reward_flag;
+        public uint car_team_period;
+        public uint honor;
+        public uint realm_idx;
+        public uint classical_total_score;
+        public byte vip_card_lv;
+        public uint vip_card_end_time;
+        public bool has_rec_vip_card_reward;
+        public uint code_key_flag;
+        public uint noble_gift_lv;
+        public uint create_time;
+        public byte lottery_free_count;
+        public byte lottery_copper_count;
+        public uint lottery_op_time;
+        public ushort active_sum;
+        public ushort active_award_flag;
+        public uint group;
+        public uint group_gift_flag;
+        public byte has_exchange_classical_integral;
+        public string sign_name = string.Empty;
+        public CharacterClientSettings bin_client_settings = new CharacterClientSettings();
+        public CharacterDecalsFlagData decalsFlagData = new CharacterDecalsFlagData();
+
+        public new void FromBin(ByteArray bin)
+        {
+            base.FromBin(bin);
+            bin.Get_(out account_id);
+            bin.Get_(out pic_id);
+            bin.Get_(out gold);
+            bin.Get_(out copper);
+            bin.Get_(out max_copper);
+            bin.Get_(out title);
+            bin.Get_(out title_max);
+            bin.Get_(out physical);
+            bin.Get_(out vip_level);
+            bin.Get_(out cup);
+            bin.Get_(out car_team_idx);
+            bin.Get_(out total_star);
+            bin.Get_(out total_buy_diamond);
+            bin.Get_(out be_present_energy_count);
+            bin.Get_(out online_record_day);
+            bin.Get_(out last_enter_day_count);
+            bin.Get_(out vip_verify_day);
+            bin.Get_(out morale);
+            bin.Get_(out online_awards);
+            bin.Get_(out vip_online_awards);
+            bin.Get_(out vacation_online_awards);
+            bin.Get_(out vip_forever_reward_flag);
+            bin.Get_(out treasure_box_free_count);
+            bin.Get_(out reaction_level);
+            bin.Get_(out control_level);
+            bin.Get_(out drift_level);
+            bin.Get_(out injection_two_level);
+            bin.Get_(out injection_ultimate_level);
+            bin.Get_(out treasure_step_count);
+            bin.Get_(out treasure_play_count);
+            bin.Get_(out treasure_free_count);
+            bin.Get_(out treasure_honour_count);
+            bin.Get_(out cost_gift_count);
+            bin.Get_(out instance_backup_id);
+            bin.Get_(out last_update_physical_time);
+            bin.Get_(out cur_server_time_sec);
+            bin.Get_(out instance_backup_duration);
+            bin.Get_(out buy_physical_count);
+            bin.Get_(out physical_auto_recover_count);
+            bin.Get_(out select_reaction_level);
+            bin.Get_(out select_control_level);
+            bin.Get_(out select_drift_level);
+            bin.Get_(out select_injection_two_level);
+            bin.Get_(out select_injection_ultimate_level);
+            bin.Get_(out pvp_score);
+            bin.Get_(out pvp_total_times);
+            bin.Get_(out pvp_win_times);
+            bin.Get_(out hand_award_step);
+            bin.Get_(out chater_reward_flag);
+            bin.Get_(out car_team_period);
+            bin.Get_(out honor);
+            bin.Get_(out realm_idx);
+            bin.Get_(out classical_total_score);
+            bin.Get_(out vip_card_lv);
+            bin.Get_(out vip_card_end_time);
+            bin.Get_(out has_rec_vip_card_reward);
+            bin.Get_(out code_key_flag);
+            bin.Get_(out noble_gift_lv);
+            bin.Get_(out create_time);
+            bin.Get_(out lottery_free_count);
+            bin.Get_(out lottery_copper_count);
+            bin.Get_(out lottery_op_time);
+            bin.Get_(out active_sum);
+            bin.Get_(out active_award_flag);
+            bin.Get_(out group);
+            bin.Get_(out group_gift_flag);
+            bin.Get_(out has_exchange_classical_integral);
+            sign_name = bin.GetStringData(91);
+            bin_client_settings.FromBin(bin);
+            decalsFlagData.FromBin(bin);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace zenvodor.app.unit
+{
+    public enum FriendOperatorType
+    {
+        AddFriend,
+        RemoveFriend,
+    }
+}

@@ -1,0 +1,15 @@
+namespace zenvodor.app.unit
+{
+    public enum PresentResult
+    {
+        PRESENT_RESULT_SUCESS = 0,
+        AlreadyPresent,
+        BeGivenFull,
+        already_present,
+        full_reciver,
+        myself_not_exit,
+        receiver_not_exit,
+        Success = PRESENT_RESULT_SUCESS,
+        success = PRESENT_RESULT_SUCESS,
+    }
+}

@@ -1,0 +1,51 @@
+namespace zenvodor.app.unit
+{
+    /**
+    @brief 角色属性字段; 数值即 EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER 的偏移
+    */
+    public enum UnitModType
+    {
+        Type_Gold = 3,
+        Type_Copper = 4,
+        Type_Physical = 7,
+        Type_VIP = 9,
+        Field_Car_Team_Idx = 10,
+        Type_Cup = 15,
+        Type_VIP_Forever_Reward_Flag = 19,
+        Field_Total_Buy_Diamond = 20,
+        Field_Physical_Recover_Count = 21,
+        Field_Last_Enter_Day_Count = 25,
+        Field_Treasure_Box_Free_Count = 26,
+        Type_Morale = 29,
+        Type_React = 32,
+        Type_Handle = 33,
+        Type_Slide = 34,
+        Type_Two_Jet = 35,
+        Type_Ult_Jet = 36,
+        Field_Treasure_Step_Count = 37,
+        Field_Treasure_Play_Count = 38,
+        Field_Treasure_Free_Count = 39,
+        Field_Buy_Physical_Count = 40,
+        Field_Cost_Gift_Count = 43,
+        Field_Hand_Award_Step = 55,
+        Type_Chater_Reward_Flag = 56,
+        Type_Honour = 57,
+        Type_Vip_Card_Lv = 60,
+        Type_Vip_Card_Has_Reward = 62,
+        Type_Noble_Gift_Lv = 63,
+        Type_Lottery_Free_Count = 65,
+        Type_Lottery_Op_Time = 66,
+        Type_Lottery_Copper_Count = 67,
+        Type_Activite_Sum = 68,
+        Type_Activite_Award_Flag = 69,
+        Type_Treasure_Honour_Count = 70,
+        Type_Code_Key_Flag = 72,
+        Type_Car_Team_Id = 73,
+        Type_ExchangeClassicFlag = 74,
+        Cup = Type_Cup,
+        GOLD = Type_Gold,
+        MONEY = Type_Copper,
+        RECHARGE_COUNT = 80,
+        VIPPoint = 81,
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for CodeStage Anti-Cheat Toolkit's ObscuredUInt (the older namespace CodeStage the game names): a uint kept XOR-ed with a key in memory.
+namespace CodeStage
+{
+	[System.Serializable]
+	public struct ObscuredUInt : System.IEquatable<ObscuredUInt>
+	{
+		const int cryptoKey = 0x3C5A96;
+
+		uint hiddenValue;
+
+		ObscuredUInt(uint v) { hiddenValue = Encrypt(v); }
+
+		static uint Encrypt(uint v) { return v ^ (uint)cryptoKey; }
+		static uint Decrypt(uint e) { return e ^ (uint)cryptoKey; }
+
+		uint Value { get { return Decrypt(hiddenValue); } }
+
+		public static implicit operator ObscuredUInt(uint value) { return new ObscuredUInt(value); }
+		public static implicit operator uint(ObscuredUInt value) { return value.Value; }
+
+	public static ObscuredUInt operator ++(ObscuredUInt o) { return new ObscuredUInt((uint)(o.Value + 1)); }
+	public static ObscuredUInt operator --(ObscuredUInt o) { return new ObscuredUInt((uint)(o.Value - 1)); }
+
+		public bool Equals(ObscuredUInt other) { return hiddenValue == other.hiddenValue; }
+		public override bool Equals(object obj) { return obj is ObscuredUInt && Equals((ObscuredUInt)obj); }
+		public override int GetHashCode() { return Value.GetHashCode(); }
+		public override string ToString() { return Value.ToString(); }
+	}
+}

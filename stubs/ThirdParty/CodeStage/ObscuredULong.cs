@@ -1,0 +1,29 @@
+// Stand-in for CodeStage Anti-Cheat Toolkit's ObscuredULong (the older namespace CodeStage the game names): a ulong kept XOR-ed with a key in memory.
+namespace CodeStage
+{
+	[System.Serializable]
+	public struct ObscuredULong : System.IEquatable<ObscuredULong>
+	{
+		const int cryptoKey = 0x3C5A96;
+
+		ulong hiddenValue;
+
+		ObscuredULong(ulong v) { hiddenValue = Encrypt(v); }
+
+		static ulong Encrypt(ulong v) { return v ^ (ulong)cryptoKey; }
+		static ulong Decrypt(ulong e) { return e ^ (ulong)cryptoKey; }
+
+		ulong Value { get { return Decrypt(hiddenValue); } }
+
+		public static implicit operator ObscuredULong(ulong value) { return new ObscuredULong(value); }
+		public static implicit operator ulong(ObscuredULong value) { return value.Value; }
+
+	public static ObscuredULong operator ++(ObscuredULong o) { return new ObscuredULong((ulong)(o.Value + 1)); }
+	public static ObscuredULong operator --(ObscuredULong o) { return new ObscuredULong((ulong)(o.Value - 1)); }
+
+		public bool Equals(ObscuredULong other) { return hiddenValue == other.hiddenValue; }
+		public override bool Equals(object obj) { return obj is ObscuredULong && Equals((ObscuredULong)obj); }
+		public override int GetHashCode() { return Value.GetHashCode(); }
+		public override string ToString() { return Value.ToString(); }
+	}
+}
