@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Text;
+using System.Xml;
 using UnityEngine;
 
 // Does Unity's part for the game's one scene: the root objects that the game's code finds by name,
 // with the game's own components on them.
 public static class GameScene
 {
-    public const int ServerPort = 9701;
     public static GameObject Main;
     public static GameServer Server;
 
@@ -15,8 +15,10 @@ public static class GameScene
     {
         if (Server == null)
         {
+            XmlDocument tServerList = new XmlDocument();
+            tServerList.LoadXml(((TextAsset)Resources.Load("AppMaster")).text);
             Server = new GameServer();
-            Server.Start(ServerPort);
+            Server.Start(int.Parse(((XmlElement)tServerList.SelectSingleNode("AppMaster/Info")).GetAttribute("Server_Port")));
         }
         EngineLoop.Reset();
         Controller.ClearAllEvent();
@@ -38,6 +40,9 @@ public static class GameScene
         Main.AddComponent<NetClient>();
         Main.AddComponent<GameSceneManager>();
         Main.AddComponent<LoadProgressManager>();
+        Main.AddComponent<GamePlatformManager>();
+        Main.AddComponent<CrashListener>();
+        Main.AddComponent<Debug_Crash>();
         Main.AddComponent<DataUserManager>();
         // The scene's other starts stay off; the game's screens reach them through Main.
         Main.AddComponent<MainGreenHand>().enabled = false;
@@ -55,6 +60,28 @@ public static class GameScene
                 return tFound;
         }
         return null;
+    }
+
+    // The user's click on a visible object, as NGUI delivers it.
+    public static bool Click(string vPath)
+    {
+        GameObject tObj = Find(vPath);
+        return tObj != null && UICamera.Click(tObj);
+    }
+
+    // The user's typing into a visible input (or the label that stands for it).
+    public static bool Type(string vPath, string vText)
+    {
+        GameObject tObj = Find(vPath);
+        if (tObj == null)
+            return false;
+        if (tObj.GetComponents<UIInput>().Length > 0)
+            tObj.GetComponents<UIInput>()[0].value = vText;
+        else if (tObj.GetComponents<UILabel>().Length > 0)
+            tObj.GetComponents<UILabel>()[0].text = vText;
+        else
+            return false;
+        return true;
     }
 
     private static GameObject Find(Transform vTrans, string vPath)

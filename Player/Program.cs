@@ -25,13 +25,9 @@ public static class Program
                 case "wait": EngineLoop.RunFor(tWords.Length > 1 ? float.Parse(tWords[1]) : 1f); break;
                 case "frames": EngineLoop.Step(int.Parse(tWords[1])); break;
                 case "click":
-                    {
-                        GameObject tObj = GameScene.Find(tWords[1]);
-                        if (tObj == null) Console.WriteLine("no visible object named " + tWords[1]);
-                        else UICamera.Click(tObj);
-                        EngineLoop.Step();
-                        break;
-                    }
+                    if (!GameScene.Click(tWords[1])) Console.WriteLine("no visible object named " + tWords[1]);
+                    EngineLoop.Step();
+                    break;
                 case "key":
                     {
                         KeyCode tKey = (KeyCode)Enum.Parse(typeof(KeyCode), tWords[1], true);
@@ -43,15 +39,9 @@ public static class Program
                         break;
                     }
                 case "type":
-                    {
-                        GameObject tObj = GameScene.Find(tWords[1]);
-                        string tText = tWords.Length > 2 ? tWords[2] : "";
-                        if (tObj == null) Console.WriteLine("no visible input named " + tWords[1]);
-                        else if (tObj.GetComponent<UIInput>() != null) tObj.GetComponent<UIInput>().value = tText;
-                        else if (tObj.GetComponent<UILabel>() != null) tObj.GetComponent<UILabel>().text = tText;
-                        EngineLoop.Step();
-                        break;
-                    }
+                    if (!GameScene.Type(tWords[1], tWords.Length > 2 ? tWords[2] : "")) Console.WriteLine("no visible input named " + tWords[1]);
+                    EngineLoop.Step();
+                    break;
                 case "show": tLast = null; break;
                 case "log": EngineLoop.LogOutput = tWords.Length > 1 && tWords[1] == "on" ? Console.Out : System.IO.TextWriter.Null; break;
                 case "quit": return 0;

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+// Plays the game as a user of the Player does: a fresh scene, waits, clicks and typing.
+public static class Play
+{
+    public static void Start()
+    {
+        PlayerPrefs.DeleteAll();
+        GameScene.Build();
+        EngineLoop.Step();
+    }
+
+    // From the start through the loading screen to the login screen.
+    public static void ToLogin()
+    {
+        Start();
+        EngineLoop.RunFor(8);
+    }
+
+    public static void LogIn(string vAccount, string vPassword)
+    {
+        GameScene.Type("m_Account", vAccount);
+        GameScene.Type("m_Password", vPassword);
+        GameScene.Click("UILogin_Login");
+        EngineLoop.RunFor(2);
+    }
+
+    // A new account: registered by its first login, then a character named after it.
+    public static void NewPlayer(string vAccount)
+    {
+        ToLogin();
+        LogIn(vAccount, "pw");
+        GameScene.Type("m_NameInput", vAccount);
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(2);
+    }
+
+    public static bool Shows(string vScreen)
+    {
+        return UIManager.Singleton().GetCurrentUIWithName(vScreen) != null;
+    }
+}
