@@ -9,6 +9,12 @@ public static class GameScene
 {
     public static GameObject Main;
     public static GameServer Server;
+    public static PortalServer Portal;
+
+    // The scene's channel setting (GamePlatformManager.m_Channel, the Player's --platform): empty for the game's own
+    // account login, else one of 360, Amigo, Anzhi, Baidu, Belravel, Coolpad, Huawei, Lenovo, Oppo, PP, Tencent, UC,
+    // Vivo, WDJ, Xiaomi, iOS. A channel's package runs on the phone (Android; iOS on the iPhone).
+    public static string Channel = string.Empty;
 
     // Starts the server stand-in (on the port that the data's server list names) and builds the scene.
     public static void Build()
@@ -19,6 +25,8 @@ public static class GameScene
             tServerList.LoadXml(((TextAsset)Resources.Load("AppMaster")).text);
             Server = new GameServer();
             Server.Start(int.Parse(((XmlElement)tServerList.SelectSingleNode("AppMaster/Info")).GetAttribute("Server_Port")));
+            Portal = new PortalServer();
+            Portal.Start(Server.Port);
         }
         EngineLoop.Reset();
         Controller.ClearAllEvent();
@@ -32,6 +40,10 @@ public static class GameScene
         tCamera.AddComponent<UIManager>();
         new GameObject("UserDataConfigInfo");
         Main = new GameObject("Main");
+        bool tChannel = !string.IsNullOrEmpty(Channel);
+        EngineLoop.Platform = !tChannel ? RuntimePlatform.WindowsPlayer : Channel == "iOS" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android;
+        if (tChannel)
+            Main.SetActive(false);    // as in a scene: the fields are set before Awake
         Main.AddComponent<NetSocketClient>();
         Main.AddComponent<NetEventSender>();
         Main.AddComponent<NetEventHandler>();
@@ -40,7 +52,14 @@ public static class GameScene
         Main.AddComponent<NetClient>();
         Main.AddComponent<GameSceneManager>();
         Main.AddComponent<LoadProgressManager>();
-        Main.AddComponent<GamePlatformManager>();
+        GamePlatformManager tPlatform = Main.AddComponent<GamePlatformManager>();
+        if (tChannel)
+        {
+            tPlatform.m_Channel = Channel;
+            tPlatform.m_Platform = Channel == "Tencent" ? Platform.Tencent : Platform.ThirdParty;
+            BuildChannelReceivers();
+        }
+        Main.AddComponent<IxvoNoThirdParty>().mPortalURL = Portal.URL;
         Main.AddComponent<CrashListener>();
         Main.AddComponent<Debug_Crash>();
         Main.AddComponent<DataUserManager>();
@@ -48,11 +67,83 @@ public static class GameScene
         Main.AddComponent<MainGreenHand>().enabled = false;
         Main.AddComponent<MainPVP>().enabled = false;
         Main.AddComponent<MainUI>();
+        if (tChannel)
+        {
+            Main.SetActive(true);
+            PlatformsPortalBase tPortal = Main.GetComponent<PlatformsPortalBase>();
+            if (tPortal != null)
+                tPortal.mURL = Portal.URL;
+        }
+    }
+
+    // The channel SDK's objects of the scene: the Java side calls back to them by name (UnitySendMessage).
+    private static void BuildChannelReceivers()
+    {
+        switch (Channel)
+        {
+            case "360":
+                new GameObject("SDK360JavaMsgReceiver").AddComponent<SDK360JavaMsgReceiver>();
+                new GameObject("SDK360Manager").AddComponent<SDK360Manager>();
+                break;
+            case "Belravel":
+                new GameObject("SDKBelravelJavaMsgReceiver").AddComponent<SDKBelravelJavaMsgReceiver>();
+                new GameObject("SDKBelravelManager").AddComponent<SDKBelravelManager>();
+                break;
+            case "Tencent":
+                GameObject tTencent = new GameObject("TencentPlatform");
+                tTencent.AddComponent<TencentPlatform>();
+                tTencent.AddComponent<TencentUserDataMgr>();
+                tTencent.AddComponent<TencentPayMgr>();
+                break;
+            case "PP":
+                new GameObject("PPHelper").AddComponent<PPHelper>();
+                break;
+            case "iOS":
+                break;
+            default:
+                GameObject tManager = new GameObject("SDK" + Channel + "Manager");
+                tManager.AddComponent(System.Type.GetType("SDK" + Channel + "Manager, Assembly-CSharp"));
+                break;
+        }
+    }
+
+    // The scene that starts a race directly: Main holds MainGame instead of MainUI (which has not started yet), with
+    // its fields set as a race scene sets them (the player's car, the level, its map, the AI, the lap and time limits;
+    // AutoDrive lets the game's own AI drive the player's car).
+    public static MainGame BuildRace(int vLevelID, EGameMainType vMainType, int vLaps, float vTime, int vAICount, bool vAutoDrive)
+    {
+        Build();
+        Object.DestroyImmediate(Main.GetComponent<MainUI>());
+        MainGame tGame = Main.AddComponent<MainGame>();
+        tGame.MainType = vMainType;
+        tGame.SubType = EGameRuleType.None;
+        tGame.MapID = "Map_01";
+        tGame.LevelID = vLevelID;
+        tGame.mCarInfo = new TmpMainGameCarInfo[] { new TmpMainGameCarInfo { CarID = 1001, CarMainUnit = new int[0], CarSubUnit = new int[0] } };
+        tGame.ModelID = new int[0];
+        tGame.LimitLap = vLaps;
+        tGame.LimitTime = vTime;
+        tGame.LimitBossHP = -1;
+        tGame.ActiveAI = vAICount > 0;
+        tGame.AICount = vAICount;
+        tGame.AutoDrive = vAutoDrive;
+        tGame.IsLocal = true;
+        return tGame;
     }
 
     // Finds an active object by name, or by a path of names ending in it ("UILogin/Login").
+    // "name#n": the n-th (from 1) of the active objects of that name (copies of one template share their name).
     public static GameObject Find(string vPath)
     {
+        int tAt = vPath.LastIndexOf('#');
+        int tNth;
+        if (tAt > 0 && int.TryParse(vPath.Substring(tAt + 1), out tNth))
+        {
+            List<GameObject> tAll = new List<GameObject>();
+            foreach (GameObject tRoot in EngineLoop.RootObjects)
+                FindAll(tRoot.transform, vPath.Substring(0, tAt), tAll);
+            return tNth >= 1 && tNth <= tAll.Count ? tAll[tNth - 1] : null;
+        }
         foreach (GameObject tRoot in EngineLoop.RootObjects)
         {
             GameObject tFound = Find(tRoot.transform, vPath);
@@ -69,7 +160,7 @@ public static class GameScene
         return tObj != null && UICamera.Click(tObj);
     }
 
-    // The user's typing into a visible input (or the label that stands for it).
+    // The user's typing into a visible input (or the label that stands for it), or dragging a slider to a value.
     public static bool Type(string vPath, string vText)
     {
         GameObject tObj = Find(vPath);
@@ -79,6 +170,8 @@ public static class GameScene
             tObj.GetComponents<UIInput>()[0].value = vText;
         else if (tObj.GetComponents<UILabel>().Length > 0)
             tObj.GetComponents<UILabel>()[0].text = vText;
+        else if (tObj.GetComponents<UISlider>().Length > 0)
+            tObj.GetComponents<UISlider>()[0].value = float.Parse(vText, System.Globalization.CultureInfo.InvariantCulture);
         else
             return false;
         return true;
@@ -97,6 +190,16 @@ public static class GameScene
                 return tFound;
         }
         return null;
+    }
+
+    private static void FindAll(Transform vTrans, string vPath, List<GameObject> vFound)
+    {
+        if (!vTrans.gameObject.activeInHierarchy)
+            return;
+        if (vTrans.name == vPath || (vPath.EndsWith("/" + vTrans.name) && PathOf(vTrans).EndsWith(vPath)))
+            vFound.Add(vTrans.gameObject);
+        for (int i = 0; i < vTrans.childCount; i++)
+            FindAll(vTrans.GetChild(i), vPath, vFound);
     }
 
     private static string PathOf(Transform vTrans)

@@ -4,13 +4,33 @@ using UnityEngine;
 // The start: builds the scene, runs the frame loop and reads the user's actions as typed lines.
 //   wait <seconds> | frames <n> | click <name or path> | key <KeyCode> [hold|release]
 //   type <input name or path> <text> | show | log on|off | quit
+// Options: -v (the game's log), --platform <channel>, --sdk-account <name> <password>,
+//   --race <level id> [--laps n] [--time seconds] [--ai count] [--auto]
+// Held LeftArrow/RightArrow also tilt the device (Input.acceleration), as a tilt-steered race screen reads.
 public static class Program
 {
     public static int Main(string[] args)
     {
         bool tLog = Array.IndexOf(args, "-v") >= 0;
         EngineLoop.LogOutput = tLog ? Console.Error : System.IO.TextWriter.Null;
-        GameScene.Build();
+        // --platform <channel>: the scene's channel setting; --sdk-account <name> <password>: what the user types into
+        // that channel SDK's own sign-in dialog (the game's screens have no inputs for it).
+        int tAt = Array.IndexOf(args, "--platform");
+        if (tAt >= 0 && tAt + 1 < args.Length)
+            GameScene.Channel = args[tAt + 1];
+        tAt = Array.IndexOf(args, "--sdk-account");
+        if (tAt >= 0 && tAt + 2 < args.Length)
+        {
+            PlatformAccount.TypedName = args[tAt + 1];
+            PlatformAccount.TypedPassword = args[tAt + 2];
+        }
+        // --race <level id> [--laps n] [--time seconds] [--ai count] [--auto]: starts that career race directly.
+        tAt = Array.IndexOf(args, "--race");
+        if (tAt >= 0 && tAt + 1 < args.Length)
+            GameScene.BuildRace(int.Parse(args[tAt + 1]), EGameMainType.GAME_CAREER, Option(args, "--laps", 2),
+                Option(args, "--time", 600), Option(args, "--ai", 3), Array.IndexOf(args, "--auto") >= 0);
+        else
+            GameScene.Build();
         EngineLoop.Step();
         string tLast = Show(null);
         string tLine;
@@ -34,6 +54,8 @@ public static class Program
                         string tHow = tWords.Length > 2 ? tWords[2] : "press";
                         if (tHow == "hold") EngineLoop.HoldKey(tKey);
                         else if (tHow == "release") EngineLoop.ReleaseKey(tKey);
+                        if (tKey == KeyCode.LeftArrow || tKey == KeyCode.RightArrow)
+                            EngineLoop.Acceleration = new Vector3(tHow != "hold" ? 0f : tKey == KeyCode.LeftArrow ? -1f : 1f, 0f, -1f);
                         else EngineLoop.PressKey(tKey);
                         EngineLoop.Step();
                         break;
@@ -52,6 +74,12 @@ public static class Program
                 return 0;
         }
         return 0;
+    }
+
+    private static int Option(string[] vArgs, string vName, int vDefault)
+    {
+        int tAt = Array.IndexOf(vArgs, vName);
+        return tAt >= 0 ? int.Parse(vArgs[tAt + 1]) : vDefault;
     }
 
     private static string Show(string vLast)

@@ -28,9 +28,9 @@ public static class CarHandlers
             }
             for (int i = 0; i < 5; ++i)
             {
-                ba.Put((byte)0);
-                ba.Put((byte)0);
-                ba.Put((uint)0);
+                ba.Put(car.Colors1[i]);
+                ba.Put(car.Colors2[i]);
+                ba.Put(car.AgeingTimes[i]);
             }
         }
         return ServerPacket.End(ba);

@@ -15,6 +15,7 @@ public class GameClient
     readonly Thread m_Thread;
     readonly List<byte[]> m_Replies = new List<byte[]>();
     readonly yw.YwEncrypt m_Encrypt = new yw.YwEncrypt();
+    readonly object m_SendLock = new object();
     bool m_Keyed;
 
     public readonly int ConnectionIndex;
@@ -63,6 +64,20 @@ public class GameClient
     public void Reply(byte[] packet)
     {
         m_Replies.Add(packet);
+    }
+
+    // Sends a packet to this client now, outside its own requests (another player's chat line or mail).
+    public void Push(byte[] packet)
+    {
+        if (m_Keyed)
+            m_Encrypt.Encode(packet);
+        try
+        {
+            lock (m_SendLock)
+                m_Socket.Send(packet);
+        }
+        catch (SocketException) { }
+        catch (ObjectDisposedException) { }
     }
 
     void Run()
@@ -132,6 +147,7 @@ public class GameClient
             at += reply.Length;
         }
         m_Replies.Clear();
-        m_Socket.Send(data);
+        lock (m_SendLock)
+            m_Socket.Send(data);
     }
 }

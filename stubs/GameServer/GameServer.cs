@@ -31,6 +31,14 @@ public class GameServer
         ItemHandlers.Register(this);
         ResultHandlers.Register(this);
         ShopHandlers.Register(this);
+        LotteryHandlers.Register(this);
+        SocialHandlers.Register(this);
+        GarageHandlers.Register(this);
+        ActivityHandlers.Register(this);
+        FleetHandlers.Register(this);
+        ItemGirlHandlers.Register(this);
+        SceneHandlers.Register(this);
+        RaceHandlers.Register(this);
     }
 
     public void Handle(ushort header, RequestHandler handler)
@@ -93,6 +101,12 @@ public class GameServer
                 m_Clients.Add(client);
             client.Start();
         }
+    }
+
+    // The clients connected now.
+    public GameClient[] Clients
+    {
+        get { lock (m_Clients) return m_Clients.ToArray(); }
     }
 
     internal void Remove(GameClient client)

@@ -176,12 +176,14 @@ public static class LoginHandlers
         client.Account.LastLoginIp = client.RemoteIp;
 
         client.Reply(CarHandlers.RaceCarList(character));
+        ActivityHandlers.SendLists(client);
 
         ByteArray scene = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ENTER_SCENE);
         scene.Put(character.SceneTypeIdx);
         scene.Put(character.SceneObjIdx);
         scene.Put((byte)0);     // CreateInstanceRule.sub_rule_type
         client.Reply(ServerPacket.End(scene));
+        SocialHandlers.EnterGame(client);
     }
 
     // zenvodor.app.unit.CharacterInfoForClient, in the order of its FromBin.
@@ -205,10 +207,10 @@ public static class LoginHandlers
         ba.Put((uint)0);        // total_buy_diamond
         ba.Put((byte)0);        // be_present_energy_count
         ba.Put((uint)0);        // online_record_day
-        ba.Put((byte)0);        // last_enter_day_count
+        ba.Put(ActivityHandlers.LastEnterDayCount(c));
         ba.Put((uint)0);        // vip_verify_day
         ba.Put((uint)0);        // morale
-        ba.Put((byte)0);        // online_awards
+        ba.Put(ActivityHandlers.OnlineAwards(c));
         ba.Put((byte)0);        // vip_online_awards
         ba.Put((byte)0);        // vacation_online_awards
         ba.Put((ulong)0);       // vip_forever_reward_flag
@@ -246,7 +248,7 @@ public static class LoginHandlers
         ba.Put((byte)0);        // vip_card_lv
         ba.Put((uint)0);        // vip_card_end_time
         ba.Put(false);          // has_rec_vip_card_reward
-        ba.Put((uint)0);        // code_key_flag
+        ba.Put(ActivityHandlers.CodeKeyFlag(c));
         ba.Put((uint)0);        // noble_gift_lv
         ba.Put(c.CreateTime);
         ba.Put((byte)0);        // lottery_free_count
@@ -254,7 +256,7 @@ public static class LoginHandlers
         ba.Put((uint)0);        // lottery_op_time
         ba.Put((ushort)0);      // active_sum
         ba.Put((ushort)0);      // active_award_flag
-        ba.Put((uint)0);        // group
+        ba.Put(FleetHandlers.GroupOf(c));   // group
         ba.Put((uint)0);        // group_gift_flag
         ba.Put((byte)0);        // has_exchange_classical_integral
         ba.Put(string.Empty, 91);   // sign_name

@@ -104,6 +104,7 @@ public static class ResultHandlers
             ClassicResult(client, character, r, level);
         else
             AnswerInstanceResult(client, character, r, level, mainType);
+        ActivityHandlers.OnRaceFinished(client, r.instance_type_idx);
     }
 
     // ss2c.RepInstanceResult { byte is_finish, byte compition_type, byte star, byte cup_amount, uint copper,

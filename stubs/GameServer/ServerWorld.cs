@@ -7,6 +7,9 @@ public class ServerWorld
     uint m_NextCharId = 10001;
     ulong m_NextCarIdx = 1;
 
+    // The draws (the treasure hunt's dice) come from one seeded generator, so that runs repeat.
+    public readonly System.Random Random = new System.Random(1);
+
     // A new character starts with the free starting car (Car.xml TypeId 1001, cost 0), some coins and full energy.
     public const uint StartCarTemplate = 1001;
     public const ulong StartCopper = 10000;
@@ -35,6 +38,7 @@ public class ServerWorld
         ServerCar car = new ServerCar();
         car.CarIdx = m_NextCarIdx++;
         car.TemplateIdx = templateIdx;
+        GarageHandlers.FitOut(car);
         return car;
     }
 
@@ -78,6 +82,8 @@ public class ServerCharacter
     public zenvodor.app.unit.CharacterClientSettings ClientSettings = new zenvodor.app.unit.CharacterClientSettings();
     public uint SceneTypeIdx;
     public uint SceneObjIdx;
+    public ushort TreasureStep;        // the treasure hunt's cell (0 = the start)
+    public ushort TreasureFreeCount;   // free draws used
 }
 
 public class ServerCar
@@ -88,6 +94,10 @@ public class ServerCar
     public readonly uint[] ModuleExps = new uint[5];
     public readonly uint[] PartTypes = new uint[5];
     public readonly uint[] PartExps = new uint[5];
+    // the 5 colour groups in SRaceCarColorInfo's order: body_rim, both_sides, top, front_cover, back_cover
+    public readonly byte[] Colors1 = new byte[5];
+    public readonly byte[] Colors2 = new byte[5];
+    public readonly uint[] AgeingTimes = new uint[5];
 }
 
 public class ServerItem

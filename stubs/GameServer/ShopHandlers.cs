@@ -92,7 +92,7 @@ public static class ShopHandlers
         client.Reply(ServerPacket.End(ba));
     }
 
-    static void Gain(GameClient client, uint gainType, uint gainValue)
+    public static void Gain(GameClient client, uint gainType, uint gainValue)
     {
         ServerCharacter character = client.Character;
         if (gainType == ResDiamond)

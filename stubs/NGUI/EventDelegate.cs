@@ -1,10 +1,16 @@
-// Stand-in for NGUI's EventDelegate: a list entry holding a callback, with Set/Add/Remove/Execute.
+// Stand-in for NGUI's EventDelegate: a list entry holding a callback, or a target and the name of its method (as a
+// prefab sets it), with Set/Add/Remove/Execute.
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	Callback mCallback;
 	public bool oneShot = false;
 
@@ -12,10 +18,17 @@ public class EventDelegate
 
 	public EventDelegate(Callback call) { mCallback = call; }
 
+	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+
 	public void Set(Callback call) { mCallback = call; }
 
 	public bool Execute()
 	{
+		if (mCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
+		{
+			MethodInfo method = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+			mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), mTarget, method);
+		}
 		if (mCallback == null) return false;
 		mCallback();
 		return true;

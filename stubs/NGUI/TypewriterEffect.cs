@@ -1,5 +1,5 @@
 // Stand-in for NGUI's TypewriterEffect: shows the label's text a few characters at a time;
-// mText keeps the full text.
+// mText keeps the full text. It runs on real time (RealTime.deltaTime), as NGUI's does, so it types while the game is paused.
 using UnityEngine;
 
 public class TypewriterEffect : MonoBehaviour
@@ -23,7 +23,7 @@ public class TypewriterEffect : MonoBehaviour
 	void Update()
 	{
 		if (mLabel == null || mText == null || mOffset >= mText.Length) return;
-		mNextChar += Time.deltaTime * Mathf.Max(1, charsPerSecond);
+		mNextChar += RealTime.deltaTime * Mathf.Max(1, charsPerSecond);
 		while (mNextChar >= 1f && mOffset < mText.Length)
 		{
 			mNextChar -= 1f;

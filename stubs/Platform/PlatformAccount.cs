@@ -16,8 +16,13 @@ public static class PlatformAccount
 	// The SDK's user id and session token for the typed name (the same name always gives the same ones).
 	public static string UserId()
 	{
+		return UserIdOf(TypedName);
+	}
+
+	public static string UserIdOf(string name)
+	{
 		uint hash = 2166136261;
-		foreach (char c in TypedName)
+		foreach (char c in name)
 		{
 			hash = (hash ^ c) * 16777619;
 		}
@@ -27,5 +32,11 @@ public static class PlatformAccount
 	public static string Token()
 	{
 		return "token_" + TypedName;
+	}
+
+	// The channel's server side: whose session a token is (the signed-in user's), or null.
+	public static string NameOfToken(string token)
+	{
+		return HasTypedAccount() && token == Token() ? TypedName : null;
 	}
 }

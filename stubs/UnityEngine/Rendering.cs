@@ -180,10 +180,12 @@ namespace UnityEngine
         public int sortingOrder;
         Material[] m_Materials = new Material[0];
         bool m_Instanced;
-        public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = false; } }
+        public Material[] sharedMaterials { get { PlaceholderMaterial(); return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = false; } }
+        // A renderer on a placeholder stands for the missing prefab's, which had a material.
+        void PlaceholderMaterial() { if (m_Materials.Length == 0 && gameObject != null && gameObject.isPlaceholder) m_Materials = new[] { new Material((Shader)null) }; }
         public Material sharedMaterial
         {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+            get { PlaceholderMaterial(); return m_Materials.Length > 0 ? m_Materials[0] : null; }
             set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; m_Instanced = false; }
         }
         // The first read gives this renderer its own copies of the materials, as Unity does.

@@ -92,6 +92,8 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 object v = f.GetValue(c);
                 if (v != null) continue;
+                // a field hidden from the Inspector was never set in the prefab: it stays as the code leaves it
+                if (f.IsDefined(typeof(HideInInspector), true)) continue;
                 if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
                 if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
                 if (!typeof(Object).IsAssignableFrom(ft) || go.m_PlaceholderDepth >= MaxPlaceholderDepth) continue;

@@ -22,6 +22,8 @@ namespace UnityEngine
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index)
         {
+            // A blank placeholder stands for prefab content that is not there: its missing children are placeholders too.
+            while (m_GameObject.m_Placeholder && index >= m_Children.Count && m_GameObject.m_PlaceholderDepth < 3) m_GameObject.NewPlaceholderChild("Child_" + m_Children.Count);
             if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
             return m_Children[index];
         }

@@ -7,13 +7,15 @@ namespace CodeStage
 		const int cryptoKey = 0x3C5A96;
 
 		byte hiddenValue;
+		// a value never set (a field left as it is) reads as the default, as in the toolkit
+		bool inited;
 
-		ObscuredByte(byte v) { hiddenValue = Encrypt(v); }
+		ObscuredByte(byte v) { hiddenValue = Encrypt(v); inited = true; }
 
 		static byte Encrypt(byte v) { return (byte)(v ^ 0x96); }
 		static byte Decrypt(byte e) { return (byte)(e ^ 0x96); }
 
-		byte Value { get { return Decrypt(hiddenValue); } }
+		byte Value { get { return inited ? Decrypt(hiddenValue) : default(byte); } }
 
 		public static implicit operator ObscuredByte(byte value) { return new ObscuredByte(value); }
 		public static implicit operator byte(ObscuredByte value) { return value.Value; }
@@ -21,7 +23,7 @@ namespace CodeStage
 	public static ObscuredByte operator ++(ObscuredByte o) { return new ObscuredByte((byte)(o.Value + 1)); }
 	public static ObscuredByte operator --(ObscuredByte o) { return new ObscuredByte((byte)(o.Value - 1)); }
 
-		public bool Equals(ObscuredByte other) { return hiddenValue == other.hiddenValue; }
+		public bool Equals(ObscuredByte other) { return Value == other.Value; }
 		public override bool Equals(object obj) { return obj is ObscuredByte && Equals((ObscuredByte)obj); }
 		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }

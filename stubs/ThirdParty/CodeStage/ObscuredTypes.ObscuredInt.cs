@@ -7,13 +7,15 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		const int cryptoKey = 0x3C5A96;
 
 		int hiddenValue;
+		// a value never set (a field left as it is) reads as the default, as in the toolkit
+		bool inited;
 
-		ObscuredInt(int v) { hiddenValue = Encrypt(v); }
+		ObscuredInt(int v) { hiddenValue = Encrypt(v); inited = true; }
 
 		static int Encrypt(int v) { return v ^ cryptoKey; }
 		static int Decrypt(int e) { return e ^ cryptoKey; }
 
-		int Value { get { return Decrypt(hiddenValue); } }
+		int Value { get { return inited ? Decrypt(hiddenValue) : default(int); } }
 
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 		public static implicit operator int(ObscuredInt value) { return value.Value; }
@@ -21,7 +23,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	public static ObscuredInt operator ++(ObscuredInt o) { return new ObscuredInt((int)(o.Value + 1)); }
 	public static ObscuredInt operator --(ObscuredInt o) { return new ObscuredInt((int)(o.Value - 1)); }
 
-		public bool Equals(ObscuredInt other) { return hiddenValue == other.hiddenValue; }
+		public bool Equals(ObscuredInt other) { return Value == other.Value; }
 		public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
 		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }

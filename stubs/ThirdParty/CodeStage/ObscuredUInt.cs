@@ -7,13 +7,15 @@ namespace CodeStage
 		const int cryptoKey = 0x3C5A96;
 
 		uint hiddenValue;
+		// a value never set (a field left as it is) reads as the default, as in the toolkit
+		bool inited;
 
-		ObscuredUInt(uint v) { hiddenValue = Encrypt(v); }
+		ObscuredUInt(uint v) { hiddenValue = Encrypt(v); inited = true; }
 
 		static uint Encrypt(uint v) { return v ^ (uint)cryptoKey; }
 		static uint Decrypt(uint e) { return e ^ (uint)cryptoKey; }
 
-		uint Value { get { return Decrypt(hiddenValue); } }
+		uint Value { get { return inited ? Decrypt(hiddenValue) : default(uint); } }
 
 		public static implicit operator ObscuredUInt(uint value) { return new ObscuredUInt(value); }
 		public static implicit operator uint(ObscuredUInt value) { return value.Value; }
@@ -21,7 +23,7 @@ namespace CodeStage
 	public static ObscuredUInt operator ++(ObscuredUInt o) { return new ObscuredUInt((uint)(o.Value + 1)); }
 	public static ObscuredUInt operator --(ObscuredUInt o) { return new ObscuredUInt((uint)(o.Value - 1)); }
 
-		public bool Equals(ObscuredUInt other) { return hiddenValue == other.hiddenValue; }
+		public bool Equals(ObscuredUInt other) { return Value == other.Value; }
 		public override bool Equals(object obj) { return obj is ObscuredUInt && Equals((ObscuredUInt)obj); }
 		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }

@@ -7,13 +7,15 @@ namespace CodeStage
 		const int cryptoKey = 0x3C5A96;
 
 		ulong hiddenValue;
+		// a value never set (a field left as it is) reads as the default, as in the toolkit
+		bool inited;
 
-		ObscuredULong(ulong v) { hiddenValue = Encrypt(v); }
+		ObscuredULong(ulong v) { hiddenValue = Encrypt(v); inited = true; }
 
 		static ulong Encrypt(ulong v) { return v ^ (ulong)cryptoKey; }
 		static ulong Decrypt(ulong e) { return e ^ (ulong)cryptoKey; }
 
-		ulong Value { get { return Decrypt(hiddenValue); } }
+		ulong Value { get { return inited ? Decrypt(hiddenValue) : default(ulong); } }
 
 		public static implicit operator ObscuredULong(ulong value) { return new ObscuredULong(value); }
 		public static implicit operator ulong(ObscuredULong value) { return value.Value; }
@@ -21,7 +23,7 @@ namespace CodeStage
 	public static ObscuredULong operator ++(ObscuredULong o) { return new ObscuredULong((ulong)(o.Value + 1)); }
 	public static ObscuredULong operator --(ObscuredULong o) { return new ObscuredULong((ulong)(o.Value - 1)); }
 
-		public bool Equals(ObscuredULong other) { return hiddenValue == other.hiddenValue; }
+		public bool Equals(ObscuredULong other) { return Value == other.Value; }
 		public override bool Equals(object obj) { return obj is ObscuredULong && Equals((ObscuredULong)obj); }
 		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }

@@ -14,7 +14,8 @@ public class SoundManager
 
     public static SoundManager Singleton()
     {
-        if (m_Interface == null)
+        // a new scene (the tests build one each) takes the old sound object with it
+        if (m_Interface == null || m_Interface.m_Root == null)
             m_Interface = new SoundManager();
         return m_Interface;
     }

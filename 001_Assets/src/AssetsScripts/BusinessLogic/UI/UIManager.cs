@@ -38,6 +38,7 @@ public class UIManager : Controller
 		{ "UIItemInfoBox", "UIItemInfoShow" },
 		{ "UILottery", "UILotteryNew" },
 		{ "UILogo", "UIShowLogo" },
+		{ "UIMainGame", "UIMainGame_B" },
 		{ "UIMainGame_GreenHand_Gril_Hint", "UIMainGame_GreenHand_Hint" },
 		{ "UIOnlineRaceCarSelection", "UIOnlineSelectCar" },
 		{ "UIOnlineRaceModelSelection", "UIOnlineRaceModelSlection" },
@@ -135,6 +136,8 @@ public class UIManager : Controller
 		return null;
 	}
 
+	private readonly List<UIBase> m_Showing = new List<UIBase>();
+
 	public UIBase ShowUI(string vName, object pSender)
 	{
 		UIBase tUI = GetUI(vName);
@@ -143,7 +146,19 @@ public class UIManager : Controller
 		m_ShowList.Remove(tUI);
 		m_ShowList.Add(tUI);
 		tUI.gameObject.SetActive(true);
-		tUI.ShowUI(pSender);
+		// A screen that asks for itself again while it is being shown (the channel login screens' logout re-shows the
+		// login screen) is already showing.
+		if (m_Showing.Contains(tUI))
+			return tUI;
+		m_Showing.Add(tUI);
+		try
+		{
+			tUI.ShowUI(pSender);
+		}
+		finally
+		{
+			m_Showing.Remove(tUI);
+		}
 		return tUI;
 	}
 
@@ -175,7 +190,7 @@ public class UIManager : Controller
 		tObject.transform.parent = transform;
 		tObject.transform.localPosition = Vector3.zero;
 		tObject.transform.localScale = Vector3.one;
-		if (!tObject.isPlaceholder)
+		if (tPrefab != null)
 			tUI = tObject.GetComponent<UIBase>();
 		if (tUI == null)
 			tUI = tObject.AddComponent(tClassName) as UIBase;

@@ -17,7 +17,7 @@ public class NetSocketClient : Controller
 {
 	private const int CONNECT_TIME_OUT_MS = 5000;
 	private const int WAIT_MAX_MS = 2000;
-	private const int WAIT_QUIET_MS = 20;
+	private const int WAIT_QUIET_MS = 50;
 
 	private class AwaitReply
 	{
@@ -206,7 +206,7 @@ public class NetSocketClient : Controller
 				m_AwaitReplies.ForEach(a => a.waited = true);
 				break;
 			}
-			if (!waiting && now - m_LastActivity >= WAIT_QUIET_MS)
+			if (!waiting && now - Math.Max(m_LastActivity, start) >= WAIT_QUIET_MS)
 				break;
 			m_Socket.Poll(1000, SelectMode.SelectRead);
 		}

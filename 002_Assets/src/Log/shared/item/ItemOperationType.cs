@@ -6,9 +6,9 @@ namespace zenvodor.app.item
         ITEM_OPERATION_TYPE_AMOUNT_UPDATE,
         ITEM_OPERATION_TYPE_DATA_CHANGE,
         ITEM_OPERATION_TYPE_POSITION_CHANGE,
-        Type_Add,
-        Type_Amount,
-        Type_Replace,
+        Type_Add = ITEM_OPERATION_TYPE_ADD_ITEM,
+        Type_Amount = ITEM_OPERATION_TYPE_AMOUNT_UPDATE,
+        Type_Replace = ITEM_OPERATION_TYPE_DATA_CHANGE,
         Type_Sell,
     }
 }

@@ -4,7 +4,7 @@ namespace zenvodor.app.task
     {
         UPDATA_TASK_EVENT_TASK_STATE,
         UPDATE_TASK_EVENT_AWARD,
-        kAccdClientAward,
-        kUpdateInfo,
+        kAccdClientAward = UPDATE_TASK_EVENT_AWARD,
+        kUpdateInfo = UPDATA_TASK_EVENT_TASK_STATE,
     }
 }

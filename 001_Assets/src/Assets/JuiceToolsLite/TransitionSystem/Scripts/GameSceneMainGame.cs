@@ -93,7 +93,7 @@ public class GameSceneMainGame : GameSceneBase
         RegistEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_LAP_CHANGE, new RegistFunction(OnHandleCarLapChange));
         RegistEvent(GameEvent.FightingEvent.EVENT_FIGHT_GAME_READY, new RegistFunction(OnHandleGameReady));
 
-        RegistListen(GameEvent.FightingEvent.EVENT_FIGHT_GAME_BEGIN, new RegistFunction(OnListenStartUI));
+        RegistListen(GameEvent.FightingEvent.EVENT_FIGHT_GAME_START, new RegistFunction(OnListenStartUI));
         RegistListen(GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER, new RegistFunction(OnListenGameOver));
         RegistListen(GameEvent.WebEvent.EVENT_WEB_RELOGIN_FINISH, new RegistFunction(OnHandleReLogin));
         UICamera.list[0].allowMultiTouch = true;
@@ -112,7 +112,7 @@ public class GameSceneMainGame : GameSceneBase
         UnRegistEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_LAP_CHANGE, new RegistFunction(OnHandleCarLapChange));
         UnRegistEvent(GameEvent.FightingEvent.EVENT_FIGHT_GAME_READY, new RegistFunction(OnHandleGameReady));
 
-        UnRegistListen(GameEvent.FightingEvent.EVENT_FIGHT_GAME_BEGIN, new RegistFunction(OnListenStartUI));
+        UnRegistListen(GameEvent.FightingEvent.EVENT_FIGHT_GAME_START, new RegistFunction(OnListenStartUI));
         UnRegistListen(GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER, new RegistFunction(OnListenGameOver));
         UnRegistListen(GameEvent.WebEvent.EVENT_WEB_RELOGIN_FINISH, new RegistFunction(OnHandleReLogin));
         if (UICamera.list.size > 0 && UICamera.list[0] != null)

@@ -3,7 +3,7 @@ using System.IO;
 
 /// <summary>
 /// 平台服务器的 HTTP GET 请求, 结果经回调返回: 失败时 error 为原因, reply 为空.
-/// 本地文件 (file://) 直接读取; 本程序不连外网, 其余地址以失败回调.
+/// 本地文件 (file://) 直接读取, 本机 (127.0.0.1) 的 http 地址照常请求; 本程序不连外网, 其余地址以失败回调.
 /// </summary>
 public class HttpRequest
 {
@@ -30,6 +30,20 @@ public class HttpRequest
             try
             {
                 reply = File.ReadAllText(new Uri(url).LocalPath);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+        }
+        else if (url.StartsWith("http://127.0.0.1:") || url.StartsWith("http://127.0.0.1/"))
+        {
+            try
+            {
+                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+                {
+                    reply = client.GetStringAsync(url).GetAwaiter().GetResult();
+                }
             }
             catch (Exception e)
             {

@@ -273,7 +273,7 @@ public class UITask : UIBase {
 
     private object OnActivation(object arg) {
 
-        UITagItem tag = arg as UITagItem;
+        UIActivityTagItem tag = arg as UIActivityTagItem;
 
         if (tag == null) {
             return null;

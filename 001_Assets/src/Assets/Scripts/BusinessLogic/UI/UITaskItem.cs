@@ -6,7 +6,7 @@ public class UITaskItem : Controller{
     public UISprite m_sprTaskFlag;
     public UILabel m_txtTitle;
 
-    public UITagItem m_tag;
+    public UIActivityTagItem m_tag;
 
     public TaskInfo m_info;
     private UITagInfo tagInfo;

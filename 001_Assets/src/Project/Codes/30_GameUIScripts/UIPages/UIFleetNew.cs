@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class UIFleetNew : UIBase 
 {
-    public UITagList m_tagList;
+    public UIActivityTagList m_tagList;
     public int group = 0;
     public List<GameObject> m_contentList = new List<GameObject>();
     public GameObject m_myFleetObj;
@@ -76,7 +76,7 @@ public class UIFleetNew : UIBase
 
     object OnActivation(object arg)
     {
-        UITagItem tagItem = arg as UITagItem;
+        UIActivityTagItem tagItem = arg as UIActivityTagItem;
         if (tagItem == null)
         {
             return null;

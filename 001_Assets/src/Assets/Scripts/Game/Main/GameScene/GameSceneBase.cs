@@ -62,7 +62,7 @@ public class GameSceneBase : Controller
     /// </summary>
     public virtual void InitSceneOver()
     {
-        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, this);
+        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, m_MainType);
     }
 
     /// <summary>

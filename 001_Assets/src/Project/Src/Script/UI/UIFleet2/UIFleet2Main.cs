@@ -4,7 +4,7 @@ using zenvodor.app.scene;
 
 public class UIFleet2Main : UIBase
 {
-    public UITagList m_tagList;
+    public UIActivityTagList m_tagList;
     public int group = 0;
 
     private const uint FLEET_GAME = 1;
@@ -107,7 +107,7 @@ public class UIFleet2Main : UIBase
 
     private object OnActivation(object arg)
     {
-        UITagItem item = arg as UITagItem;
+        UIActivityTagItem item = arg as UIActivityTagItem;
         if (item == null)
             return null;
         switch ((uint)item.tagID)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 充值记录：记下每笔完成的商城充值；腾讯渠道的充值先存订单，再通知服务器去腾讯查账
+/// 商城充值：向渠道(Portal)请求订单并付款；腾讯渠道的充值先存订单，再通知服务器去腾讯查账
 /// </summary>
 public class PayDataManager : DataUserBase
 {
@@ -19,15 +19,11 @@ public class PayDataManager : DataUserBase
         m_Instance = this;
     }
 
-    //本次登录完成的充值（商城ID）
-    public List<uint> m_PayList = new List<uint>();
-
-    /// <summary> 记下一笔完成的充值 </summary>
+    /// <summary> 发送交易请求：渠道的Portal取订单号后调起SDK付款，结果由SDK回调 </summary>
     public void Pay(uint vShopID)
     {
-        m_PayList.Add(vShopID);
-        ShopConfigInfo config = DataConfigShop.Singleton().getShopConfigInfo(vShopID);
-        LogManager.Log("充值完成：shopID=" + vShopID + (config != null ? " " + config.ShopName + " x" + config.Buy_Resource_Value : string.Empty));
+        LogManager.Log("请求充值：shopID=" + vShopID);
+        SendEvent(GameEvent.SysEvent.kMSGIDX_REQ_BILL, vShopID);
     }
 
     /// <summary> 腾讯渠道付款后：保存当前订单并通知服务器查账 </summary>
@@ -38,6 +34,5 @@ public class PayDataManager : DataUserBase
             return;
         ShopDataManager.addChargeBillRecord(ShopDataManager.CUR_TENCENT_BILL_NO, config.Buy_Resource_Value.ToString());
         IxvoNoThirdParty.Singleton().ReqTencentPayNoticeServer(config.Buy_Resource_Value);
-        Pay(vProductID);
     }
 }

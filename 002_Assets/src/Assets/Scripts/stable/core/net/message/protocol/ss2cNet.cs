@@ -1520,6 +1520,7 @@ namespace zenvodor.protocol
                     switch ( action_type )
                     {
                         case ItemAction.ITEM_ACTION_COMPOSE:
+                        case ItemAction.ITEM_ACTION_HANDCRAFT:
                             composeItem.FromBin ( bin );
                             break;
                             

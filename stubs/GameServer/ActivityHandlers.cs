@@ -1,0 +1,352 @@
+// Stand-in for the game's server: the daily sign-in (login reward), activation codes, tasks and achievements of each
+// character, in the layouts that the game's c2ss classes write and its ss2c classes read.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Xml;
+using Net;
+using zenvodor.app.award;
+using zenvodor.app.task;
+using zenvodor.app.achievement;
+using zenvodor.app.unit;
+
+public static class ActivityHandlers
+{
+    // What the server keeps of a character for these requests.
+    class State
+    {
+        public DateTime SignDay = DateTime.MinValue;   // the server's day of the last sign-in
+        public byte SignCount;                         // days signed in so far (CharacterInfo.last_enter_day_count)
+        public uint CodeKeyFlag;                       // the code types taken, bit (type << 1) (ActivityCodeCheck)
+        public readonly List<string> UsedCodes = new List<string>();
+        public List<ServerTask> Tasks;
+        public uint RacesFinished;                     // achievement type 1's progress
+        public byte RaceAchievementDrawn;              // achievement type 1's stages taken
+    }
+
+    class ServerTask
+    {
+        public uint Id;
+        public uint MainType;
+        public byte Pos;
+        public TaskState State = TaskState.kTaskStateDoing;
+        public uint[] Progress = new uint[2];
+        public uint[] Target;
+        public uint RewardId, RewardValue;
+    }
+
+    static readonly ConditionalWeakTable<ServerCharacter, State> s_States = new ConditionalWeakTable<ServerCharacter, State>();
+
+    // The activation codes the server accepts (ActivityCodeCheck's form: type in chars 1 and 7, platform 0 in 3 and
+    // 5, number in 9 and 11-15, check digits in the even places), each usable once per character, and their diamonds.
+    public static readonly Dictionary<string, uint> Codes = new Dictionary<string, uint>
+    {
+        { "606020d1314e46a0", 20 },
+        { "607020c2315e46a1", 30 },
+        { "604020f3316e46a2", 50 },
+    };
+
+    // The sign-in days: LoginReward.xml's first seven rows (UILoginReward shows days 1-7, the eighth is the vacation one).
+    const int SignDays = 7;
+    // Task 1 of Task.xml ("finish career level 1001") counts the finished races of that level.
+    const uint RaceTaskLevel = 1001;
+    // Achievement type 1 of Achievement.xml counts finished races.
+    const byte RaceAchievementType = 1;
+
+    public static void Register(GameServer server)
+    {
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_ONLINE_RECEIVE_AWARDS, ReqOnlineReceiveAwards);
+        server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_GET_ACTIVE_CODE_PRIZE, ReqActiveCodePrize);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_GET_TASK_AWARD, ReqGetTaskAward);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_GET_ACHIEVEMENT_AWARD, ReqGetAchievementAward);
+    }
+
+    static State Of(ServerCharacter character)
+    {
+        State state = s_States.GetOrCreateValue(character);
+        if (state.Tasks == null)
+        {
+            state.Tasks = new List<ServerTask>();
+            foreach (XmlElement e in Rows("Task.xml", "Task"))
+            {
+                ServerTask task = new ServerTask();
+                task.Id = UInt(e.GetAttribute("ID"));
+                task.MainType = UInt(e.GetAttribute("MainType"));
+                task.Pos = (byte)state.Tasks.Count;
+                task.Target = UInts(e.GetAttribute("TargetValue"), '|');
+                task.RewardId = UInt(e.GetAttribute("RewardID"));
+                task.RewardValue = UInt(e.GetAttribute("RewardValue"));
+                state.Tasks.Add(task);
+            }
+        }
+        return state;
+    }
+
+    // CharacterInfoForClient.last_enter_day_count and online_awards (1: today's sign-in not taken yet).
+    public static byte LastEnterDayCount(ServerCharacter character)
+    {
+        return Of(character).SignCount;
+    }
+
+    public static byte OnlineAwards(ServerCharacter character)
+    {
+        State state = Of(character);
+        return (byte)(state.SignDay == DateTime.Now.Date || state.SignCount >= SignDays ? 0 : 1);
+    }
+
+    public static uint CodeKeyFlag(ServerCharacter character)
+    {
+        return Of(character).CodeKeyFlag;
+    }
+
+    // After the character enters the scene: ss2c.RepShowTaskList { ushort num, TaskInfo2c[num] { uint id, byte state,
+    // byte pos, uint progress_count[2] } } and ss2c.RepShowAchievementList { ushort amount, BinAchievementData2C[amount]
+    // { byte type, uint progress_count, byte achievement_stage, byte drawAwardFlag } }.
+    public static void SendLists(GameClient client)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        State state = Of(character);
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_SHOW_TASK_LIST_INFO);
+        ba.Put((ushort)state.Tasks.Count);
+        foreach (ServerTask task in state.Tasks)
+            PutTask(ba, task);
+        client.Reply(ServerPacket.End(ba));
+
+        ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_SHOW_ACHIEVEMENT_LIST_INFO);
+        ba.Put((ushort)1);
+        ba.Put(RaceAchievementType);
+        ba.Put(state.RacesFinished);
+        ba.Put(state.RaceAchievementDrawn);
+        ba.Put(state.RaceAchievementDrawn);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    static void PutTask(ByteArray ba, ServerTask task)
+    {
+        ba.Put(task.Id);
+        ba.Put((byte)task.State);
+        ba.Put(task.Pos);
+        ba.Put(task.Progress[0]);
+        ba.Put(task.Progress[1]);
+    }
+
+    // c2ss.ReqOnlineReceiveAwards { byte online_type }: the day's sign-in, once a server day, while LoginReward.xml has
+    // one of its seven days left. Credits that day's reward (MainType 0: TypeArray 4 coins, 3 diamonds), raises the day count, and
+    // answers ss2c.NotifyCharModification and ss2c.RepOnlineAwardsData { byte online_type, byte op_type (accepted) }.
+    // Refused: nothing is credited and the answer says op_type OP_TYPE_ONLINE_UPDATA.
+    static void ReqOnlineReceiveAwards(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        byte onlineType;
+        bin.Get_(out onlineType);
+        State state = Of(character);
+        OpOnlineAwardsType op = OpOnlineAwardsType.OP_TYPE_ONLINE_UPDATA;
+        if (OnlineAwards(character) == 1)
+        {
+            XmlElement day = Rows("LoginReward.xml", "LoginReward")[state.SignCount];
+            state.SignDay = DateTime.Now.Date;
+            state.SignCount++;
+            List<byte[]> mods = new List<byte[]>();
+            mods.Add(Mod(UnitModType.Field_Last_Enter_Day_Count, new byte[] { state.SignCount }));
+            if (UInt(day.GetAttribute("MainType")) == 0)
+                mods.Add(Credit(character, UInt(day.GetAttribute("TypeArray")), UInt(day.GetAttribute("ValueArray"))));
+            client.Reply(CharModification(mods));
+            op = OpOnlineAwardsType.kRecvAck;
+        }
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ONLINE_AWARDS_INFO);
+        ba.Put(onlineType);
+        ba.Put((byte)op);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // c2ss.ReqActiveCodePrize { string code (codeLen + 1 bytes) } -> ss2c.RepActiveCodeResult { byte result }:
+    // 1 taken (the code's diamonds and its type's bit in code_key_flag), 0 used already by this character, 2 not a code.
+    static void ReqActiveCodePrize(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        byte[] raw = bin.GetByteArray_(bin.Length - bin.mRP);
+        int end = Array.IndexOf(raw, (byte)0);
+        string code = System.Text.Encoding.UTF8.GetString(raw, 0, end < 0 ? raw.Length : end);
+        State state = Of(character);
+        byte result;
+        uint diamonds;
+        if (!Codes.TryGetValue(code, out diamonds))
+            result = 2;
+        else if (state.UsedCodes.Contains(code))
+            result = 0;
+        else
+        {
+            result = 1;
+            state.UsedCodes.Add(code);
+            state.CodeKeyFlag |= (uint)(Convert.ToInt32(code.Substring(1, 1) + code.Substring(7, 1), 16) << 1);
+            client.Reply(CharModification(new List<byte[]> {
+                Credit(character, 3, diamonds),
+                Mod(UnitModType.Type_Code_Key_Flag, BitConverter.GetBytes(state.CodeKeyFlag)) }));
+        }
+        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT);
+        ba.Put(result);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // A race's result (ResultHandlers): the race task and the race achievement go forward.
+    // ss2c.RepTaskChange { byte updata_event (task state), uint taskID, uint progress_count[2], byte state } and
+    // ss2c.RepAchievementChange { byte type, byte updata_event (progress), uint progress_count }.
+    public static void OnRaceFinished(GameClient client, uint levelId)
+    {
+        ServerCharacter character = client.Character;
+        State state = Of(character);
+        foreach (ServerTask task in state.Tasks)
+        {
+            if (task.Id != 1 || levelId != RaceTaskLevel || task.State != TaskState.kTaskStateDoing)
+                continue;
+            task.Progress[0] = Math.Min(task.Progress[0] + 1, task.Target[0]);
+            if (task.Progress[0] >= task.Target[0])
+                task.State = TaskState.kTaskStateCanGet;
+            ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_TASK_CHANGE);
+            ba.Put((byte)TaskUpdataEvent.kUpdateInfo);
+            ba.Put(task.Id);
+            ba.Put(task.Progress[0]);
+            ba.Put(task.Progress[1]);
+            ba.Put((byte)task.State);
+            client.Reply(ServerPacket.End(ba));
+        }
+
+        state.RacesFinished++;
+        ByteArray change = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACHIEVEMENT_CHANGE);
+        change.Put(RaceAchievementType);
+        change.Put((byte)AchievementUpdataEvent.UPDATA_ACHIEVEMENT_EVENT_PROGRESS_COUNT);
+        change.Put(state.RacesFinished);
+        client.Reply(ServerPacket.End(change));
+    }
+
+    // c2ss.ReqGetTaskAward { byte task_type, byte pos }: the task at pos of that type, if finished and not yet taken,
+    // gives its reward (RewardID 4 coins, 3 diamonds) and is done: ss2c.NotifyCharModification and ss2c.RepTaskChange
+    // { byte updata_event (award), uint taskID, TaskInfo2c info (the task, now finished) }. Otherwise nothing.
+    static void ReqGetTaskAward(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        byte type, pos;
+        bin.Get_(out type);
+        bin.Get_(out pos);
+        ServerTask task = Of(character).Tasks.Find(t => t.Pos == pos && t.MainType == type);
+        if (task == null || task.State != TaskState.kTaskStateCanGet)
+            return;
+        task.State = TaskState.kTaskStateFinish;
+        client.Reply(CharModification(new List<byte[]> { Credit(character, task.RewardId, task.RewardValue) }));
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_TASK_CHANGE);
+        ba.Put((byte)TaskUpdataEvent.kAccdClientAward);
+        ba.Put(task.Id);
+        PutTask(ba, task);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // c2ss.ReqGetAchievementAward { byte achievement_type, byte award_progress }: the next stage of the race
+    // achievement, once reached, gives its reward (Achievement.xml RewardType 3 diamonds, 4 coins) and moves on:
+    // ss2c.NotifyCharModification and ss2c.RepAchievementChange { byte type, byte updata_event (praise stage), uint stage }.
+    static void ReqGetAchievementAward(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        byte type, progress;
+        bin.Get_(out type);
+        bin.Get_(out progress);
+        State state = Of(character);
+        if (type != RaceAchievementType)
+            return;
+        XmlElement stage = Rows("Achievement.xml", "Achievement").Find(e =>
+            UInt(e.GetAttribute("MainType")) == type && UInt(e.GetAttribute("Progress")) == state.RaceAchievementDrawn);
+        if (stage == null || state.RacesFinished < UInt(stage.GetAttribute("TargetValue")))
+            return;
+        state.RaceAchievementDrawn++;
+        client.Reply(CharModification(new List<byte[]> {
+            Credit(character, UInt(stage.GetAttribute("RewardType")), UInt(stage.GetAttribute("RewardValue"))) }));
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACHIEVEMENT_CHANGE);
+        ba.Put(type);
+        ba.Put((byte)AchievementUpdataEvent.UPDATA_ACHIEVEMENT_EVENT_PRAISE_AWARD_STAGE);
+        ba.Put((uint)state.RaceAchievementDrawn);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // Adds coins (attribute 4) or diamonds (attribute 3) and returns the modification that says so.
+    static byte[] Credit(ServerCharacter character, uint attribute, uint value)
+    {
+        if (attribute == 3)
+        {
+            character.Gold += value;
+            return Mod(UnitModType.Type_Gold, BitConverter.GetBytes(character.Gold));
+        }
+        character.Copper += value;
+        if (character.Copper > character.MaxCopper)
+            character.MaxCopper = character.Copper;
+        return Mod(UnitModType.Type_Copper, BitConverter.GetBytes(character.Copper));
+    }
+
+    static byte[] Mod(UnitModType type, byte[] value)
+    {
+        ByteArray mod = new ByteArray();
+        mod.Put((ushort)type);
+        mod.Put((byte)value.Length);
+        mod.Put(value);
+        return mod.GetData();
+    }
+
+    // ss2c.NotifyCharModification { ushort length (of the whole packet), ushort mod_count, mods }.
+    static byte[] CharModification(List<byte[]> mods)
+    {
+        ByteArray body = new ByteArray();
+        foreach (byte[] mod in mods)
+            body.Put(mod);
+        byte[] data = body.GetData();
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+        ba.Put((ushort)(10 + 2 + 2 + data.Length));
+        ba.Put((ushort)mods.Count);
+        ba.Put(data);
+        return ServerPacket.End(ba);
+    }
+
+    static readonly Dictionary<string, List<XmlElement>> s_Rows = new Dictionary<string, List<XmlElement>>();
+
+    // The rows of a data file of Resources/ (the files the game's DataConfig classes read).
+    static List<XmlElement> Rows(string file, string root)
+    {
+        List<XmlElement> rows;
+        if (s_Rows.TryGetValue(file, out rows))
+            return rows;
+        rows = new List<XmlElement>();
+        string path = Path.Combine(UnityEngine.Resources.Folder, file);
+        if (File.Exists(path))
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            foreach (XmlNode node in doc.SelectSingleNode(root).ChildNodes)
+                if (node is XmlElement)
+                    rows.Add((XmlElement)node);
+        }
+        return s_Rows[file] = rows;
+    }
+
+    static uint UInt(string s)
+    {
+        uint v;
+        return uint.TryParse(s, out v) ? v : 0;
+    }
+
+    static uint[] UInts(string s, char separator)
+    {
+        string[] parts = s.Split(separator);
+        uint[] values = new uint[parts.Length];
+        for (int i = 0; i < parts.Length; ++i)
+            values[i] = UInt(parts[i]);
+        return values;
+    }
+}

@@ -1,0 +1,126 @@
+// Stand-in for the game's platform portal (the web server at PlatformsPortalBase.mURL, "<portal>/pp/..."): it checks the
+// channel SDK's session token with the channel (PlatformAccount), answers the login with the game server's address and
+// the login token/check that the game server then accepts (LoginHandlers.ReqLogin, portal form), and gives bill numbers.
+// Plain HTTP/1.0 GET on 127.0.0.1; the answers are the <belravel> documents that PlatformsPortalBase reads.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+
+public class PortalServer
+{
+    TcpListener m_Listener;
+    int m_GamePort;
+    int m_BillCount;
+
+    public int Port { get; private set; }
+
+    // The portal's address as the game's portals take it (PlatformsPortalBase.mURL).
+    public string URL { get { return "http://127.0.0.1:" + Port + "/portal"; } }
+
+    // Starts listening on a free port; logins are sent on to the game server at gamePort.
+    public void Start(int gamePort)
+    {
+        m_GamePort = gamePort;
+        m_Listener = new TcpListener(IPAddress.Loopback, 0);
+        m_Listener.Start();
+        Port = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
+        new Thread(AcceptLoop) { IsBackground = true, Name = "PortalServer accept" }.Start();
+    }
+
+    void AcceptLoop()
+    {
+        while (true)
+        {
+            TcpClient client;
+            try
+            {
+                client = m_Listener.AcceptTcpClient();
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            new Thread(() => Serve(client)) { IsBackground = true }.Start();
+        }
+    }
+
+    void Serve(TcpClient client)
+    {
+        using (client)
+        {
+            NetworkStream stream = client.GetStream();
+            StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+            string requestLine = reader.ReadLine();
+            string line;
+            while (!string.IsNullOrEmpty(line = reader.ReadLine()))
+            {
+            }
+            string body = Answer(requestLine == null ? string.Empty : requestLine.Split(' ')[1]);
+            byte[] content = Encoding.UTF8.GetBytes(body);
+            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: "
+                + content.Length + "\r\nConnection: close\r\n\r\n");
+            stream.Write(head, 0, head.Length);
+            stream.Write(content, 0, content.Length);
+        }
+    }
+
+    string Answer(string target)
+    {
+        int q = target.IndexOf('?');
+        string path = q < 0 ? target : target.Substring(0, q);
+        Dictionary<string, string> query = new Dictionary<string, string>();
+        if (q >= 0)
+        {
+            foreach (string pair in target.Substring(q + 1).Split('&'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq > 0)
+                    query[pair.Substring(0, eq)] = Uri.UnescapeDataString(pair.Substring(eq + 1));
+            }
+        }
+        if (path.EndsWith("/pp/loginGlobal"))
+            return Login(query);
+        if (path.EndsWith("/pp/billno"))
+            return Bill(query);
+        return "<belravel><state value=\"-1\"/></belravel>";
+    }
+
+    // The channel's session token is one of the query values (its name differs by channel: 360_token, token, sessionid,
+    // openkey, ...); the channel tells whose it is.
+    string Login(Dictionary<string, string> query)
+    {
+        string name = null;
+        foreach (string value in query.Values)
+        {
+            name = PlatformAccount.NameOfToken(value);
+            if (name != null)
+                break;
+        }
+        if (name == null)
+            return "<belravel><state value=\"-1\"/></belravel>";
+        string userId = PlatformAccount.UserIdOf(name);
+        return "<belravel><state value=\"0\" gamecheck=\"" + MD5Hex(name + "/check") + "\" userName=\"" + name + "\" userId=\"" + userId
+            + "\"/><loginOutside flag=\"1\"/><serverInfo ip=\"127.0.0.1\" port=\"" + m_GamePort + "\" token=\"" + MD5Hex(name + "/token")
+            + "\"/></belravel>";
+    }
+
+    string Bill(Dictionary<string, string> query)
+    {
+        int bill = Interlocked.Increment(ref m_BillCount);
+        return "<belravel><state value=\"0\" billno=\"" + bill + "\" userUID=\"" + (query.ContainsKey("roleID") ? query["roleID"] : "") + "\"/></belravel>";
+    }
+
+    static string MD5Hex(string text)
+    {
+        byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(text));
+        StringBuilder hex = new StringBuilder();
+        foreach (byte b in hash)
+            hex.Append(b.ToString("x2"));
+        return hex.ToString();
+    }
+}

@@ -1,0 +1,76 @@
+// Stand-in for the game's server: the scene. After c2ss.SceneResLoaded it sends what a client waits for before its
+// main scene is ready (the item bag, the car girl list, the competition list); c2ss.ReqTransfer to a level takes
+// one energy (going back to the main scene, GlobalCacheValueManager.MainUISceneId, takes none), tells the client its energy
+// and answers ss2c.EnterScene with that level.
+using Net;
+
+public static class SceneHandlers
+{
+    public static void Register(GameServer server)
+    {
+        server.Handle((ushort)EventWebEnum.kMSGIDX_SCENE_RES_LOADED, (client, bin) => SceneResLoaded(server, client));
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_TRANSFER, ReqTransfer);
+    }
+
+    // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
+    // { uint curr_girl_id, byte status (kGirlListInit), ushort amount } and ss2c.NotifyPlayerCompetitionList
+    // { byte is_finish, ushort amount }; this server keeps no girls and no competitions.
+    static void SceneResLoaded(GameServer server, GameClient client)
+    {
+        if (client.Character == null)
+            return;
+        server.GetHandler((ushort)EventWebEnum.kMSGIDX_REQ_ITEM_QUERYBAG)(client, null);
+
+        ByteArray girls = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_CAR_GIRL_LIST);
+        girls.Put((uint)0);
+        girls.Put((byte)zenvodor.app.girl.OptResultType.kGirlListInit);
+        girls.Put((ushort)0);
+        client.Reply(ServerPacket.End(girls));
+
+        ByteArray competitions = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+        competitions.Put((byte)1);
+        competitions.Put((ushort)0);
+        client.Reply(ServerPacket.End(competitions));
+    }
+
+    // c2ss.ReqTransfer { uint dst_scene_type_idx, ulong dst_scene_obj_idx, bool is_backup, EnterInstanceCondition }
+    // -> one energy taken (ss2c.NotifyCharModification), ss2c.EnterScene { uint scene_type_idx, uint scene_obj_idx, byte sub_rule_type }.
+    static void ReqTransfer(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        uint level;
+        ulong obj;
+        bin.Get_(out level);
+        bin.Get_(out obj);
+        if (level != GlobalCacheValueManager.MainUISceneId)
+        {
+            if (character.Physical < 1)
+                return;
+            character.Physical -= 1;
+            client.Reply(PhysicalModification(character));
+        }
+        character.SceneTypeIdx = level;
+        character.SceneObjIdx = (uint)obj;
+
+        ByteArray scene = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ENTER_SCENE);
+        scene.Put(character.SceneTypeIdx);
+        scene.Put(character.SceneObjIdx);
+        scene.Put((byte)0);     // CreateInstanceRule.sub_rule_type
+        client.Reply(ServerPacket.End(scene));
+    }
+
+    // ss2c.NotifyCharModification { ushort length (whole packet), ushort mod_count, mods { ushort UnitModType, byte size,
+    // value } }: the energy (one byte), as DataUserInfo reads it.
+    static byte[] PhysicalModification(ServerCharacter character)
+    {
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+        ba.Put((ushort)(10 + 2 + 2 + 2 + 1 + 1));
+        ba.Put((ushort)1);
+        ba.Put((ushort)zenvodor.app.unit.UnitModType.Type_Physical);
+        ba.Put((byte)1);
+        ba.Put((byte)character.Physical);
+        return ServerPacket.End(ba);
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+
+public class GarageTests
+{
+    // A new player's garage, opened as the main interface's garage button opens it: the current car's parameters
+    // to UIUpdateCarInterface.
+    static GameCarParameter OpenGarage(string vAccount)
+    {
+        Play.NewPlayer(vAccount);
+        // the main interface's scene (Scene_0_1) holds the car port whose current car the garage shows
+        GameObject tPort = new GameObject("CarPort");
+        UICarPort tCarPort = tPort.AddComponent<UICarPort>();
+        tCarPort.m_CarRoot = new GameObject("Cars").transform;
+        tCarPort.m_CarRoot.parent = tPort.transform;
+        tCarPort.InitCarPortWithPos(-1);
+        GameCarParameter tCar = UICarPort.Singleton().GetCurrentCar().m_CarParmmeter;
+        ShowUIInfo tInfo = new ShowUIInfo();
+        tInfo.UIName = "UIUpdateCarInterface";
+        tInfo.pSender = tCar;
+        UIManager.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, tInfo);
+        EngineLoop.RunFor(1);
+        return tCar;
+    }
+
+    static ServerCharacter ServerPlayer(string vName)
+    {
+        return GameScene.Server.World.FindCharacterByName(vName);
+    }
+
+    [Fact]
+    public void UpgradingAMainPartSpendsItsCostAndRaisesTheCar()
+    {
+        GameCarParameter tCar = OpenGarage("garage1");
+        Assert.True(Play.Shows("UIUpdateCarInterface"));
+        float tSpeed = tCar.GetMaxSpeed();
+        uint tLevel = tCar.mMainUnitList[0].m_UnitInfo.Level;
+
+        GameScene.Click("UIUpdateCarInterface/AttributePanel/UpgradeButton");
+        EngineLoop.RunFor(2);
+
+        Assert.Equal(9000UL, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.Equal(9000UL, ServerPlayer("garage1").Copper);
+        Assert.Equal(100112u, DataUserManager.Singleton().GetUserCarPort().GetCurCarData().m_MainUnit[0].m_ID);
+        Assert.Equal(tLevel + 1, tCar.mMainUnitList[0].m_UnitInfo.Level);
+        Assert.True(tCar.GetMaxSpeed() > tSpeed);
+    }
+
+    [Fact]
+    public void AnUpgradeWithoutEnoughMoneyEndsAtTheTip()
+    {
+        GameCarParameter tCar = OpenGarage("garage2");
+        GameScene.Click("UIUpdateCarInterface/AttributePanel/UpgradeButton");
+        EngineLoop.RunFor(2);
+        // the next level costs 20000 coins; 9000 are left
+        GameScene.Click("UIUpdateCarInterface/AttributePanel/UpgradeButton");
+        EngineLoop.RunFor(2);
+
+        Assert.Contains(Localization.Get("SHOP_21"), GameScene.Print());
+        Assert.Equal(9000UL, ServerPlayer("garage2").Copper);
+        Assert.Equal(2u, tCar.mMainUnitList[0].m_UnitInfo.Level);
+    }
+
+    [Fact]
+    public void BuyingACarAddsItToTheGarage()
+    {
+        Play.NewPlayer("garage3");
+        CarConfigInfo tCar = DataConfigCar.Singleton().getCarConfigInfo(1002);
+        ShopDataManager.Singleton().reqBuy(tCar.mShopID, 1);
+        EngineLoop.RunFor(2);
+
+        Assert.True(DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(1002));
+        Assert.Equal(2, ServerPlayer("garage3").Cars.Count);
+        Assert.Equal(10000UL - (ulong)tCar.CostValue[0], ServerPlayer("garage3").Copper);
+    }
+}

@@ -1,0 +1,90 @@
+using UnityEngine;
+using Xunit;
+
+public class SettingsItemsTests
+{
+    // A player past the tutorial, logged in again: the game enters the main scene.
+    static ServerCharacter Returning(string vAccount)
+    {
+        Play.NewPlayer(vAccount);
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName(vAccount);
+        tCharacter.ClientSettings.client_settings.guide_race_flag = 1;
+        Play.ToLogin();
+        Play.LogIn(vAccount, "pw");
+        EngineLoop.RunFor(2);
+        return tCharacter;
+    }
+
+    [Fact]
+    public void TheSoundSettingIsKeptInPlayerPrefs()
+    {
+        Returning("set1");
+        System.Console.WriteLine(GameScene.Print());
+        // what the title bar's settings button (TitlePanelControl.OnClickSettingButton) sends; the main interface does
+        // not offer that button yet
+        ShowUIInfo tShow = new ShowUIInfo();
+        tShow.UIName = "UIGameSettingMainUI";
+        tShow.pSender = UISetting.TAG_Sound;
+        UIManager.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, tShow);
+        EngineLoop.RunFor(1);
+        System.Console.WriteLine(GameScene.Print());
+        Assert.True(Play.Shows("UIGameSettingMainUI"));
+        Assert.True(GameScene.Type("m_TotalSoundSlider", "0.3"));
+        Assert.True(GameScene.Type("m_SwitchVoice/Slider", "0"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(0.3f, PlayerPrefs.GetFloat(GlobalValueManager.CONFIGURE_SOUND_TOTAL, 1f));
+        Assert.Equal(0, PlayerPrefs.GetInt("CONFIGURE_VOICE_ENABLE", 1));
+        Assert.Equal(0.3f, GlobalValueManager.GetTotalVolume());
+    }
+
+    // Five parts (item 101) compose into one drawing (item 102) for 1000 coins (Resources/Compose.xml).
+    static ServerCharacter WithParts(string vAccount, ushort vParts)
+    {
+        Play.NewPlayer(vAccount);
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName(vAccount);
+        tCharacter.ClientSettings.client_settings.guide_race_flag = 1;
+        tCharacter.Items.Add(new ServerItem { SlotIdx = 0, ItemTypeIdx = 101, Amount = vParts });
+        Play.ToLogin();
+        Play.LogIn(vAccount, "pw");
+        EngineLoop.RunFor(2);
+        // the bag as the game's initial requests fetch it (a re-login to the main scene does not send them yet)
+        NetGameFlow.Singleton().SendInitialProtocol();
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIMainInterface_OpenPackButton");
+        EngineLoop.RunFor(1);
+        System.Console.WriteLine(GameScene.Print());
+        return tCharacter;
+    }
+
+    [Fact]
+    public void AComposeSpendsItsMaterials()
+    {
+        ServerCharacter tCharacter = WithParts("cmp1", 7);
+        Assert.True(Play.Shows("UIPack"));
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIItemComposeBox"));
+        Assert.True(GameScene.Click("UIItemComposeBox/ComposeButton"));
+        EngineLoop.RunFor(2);
+        System.Console.WriteLine(GameScene.Print());
+        ItemDataManager tItems = DataUserManager.Singleton().GetItemDataManager();
+        Assert.Equal(2, tItems.GetHasItemCount(101));
+        Assert.Equal(1, tItems.GetHasItemCount(102));
+        Assert.Equal(ServerWorld.StartCopper - 1000, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.Equal(2, tCharacter.Items.Find(i => i.ItemTypeIdx == 101).Amount);
+    }
+
+    [Fact]
+    public void TooFewMaterialsAreRefused()
+    {
+        ServerCharacter tCharacter = WithParts("cmp2", 4);
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIItemComposeBox/ComposeButton"));
+        EngineLoop.RunFor(2);
+        ItemDataManager tItems = DataUserManager.Singleton().GetItemDataManager();
+        Assert.Equal(4, tItems.GetHasItemCount(101));
+        Assert.Equal(0, tItems.GetHasItemCount(102));
+        Assert.Equal(4, tCharacter.Items.Find(i => i.ItemTypeIdx == 101).Amount);
+    }
+}
