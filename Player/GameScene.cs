@@ -64,7 +64,7 @@ public static class GameScene
         Main.AddComponent<Debug_Crash>();
         Main.AddComponent<DataUserManager>();
         // The scene's other starts stay off; the game's screens reach them through Main.
-        Main.AddComponent<MainGreenHand>().enabled = false;
+        BuildGreenHand(Main.AddComponent<MainGreenHand>()).enabled = false;
         Main.AddComponent<MainPVP>().enabled = false;
         Main.AddComponent<MainUI>();
         if (tChannel)
@@ -74,6 +74,21 @@ public static class GameScene
             if (tPortal != null)
                 tPortal.mURL = Portal.URL;
         }
+    }
+
+    // The tutorial level's fields as the scene sets them: level 2000001 (the one UIGameResult_GreenHand reads) on its map
+    // Map_GreenHand (Map_01 with the tutorial's steps), one lap, the player's car 1001 alone, no AI.
+    private static MainGreenHand BuildGreenHand(MainGreenHand vGreenHand)
+    {
+        vGreenHand.mCarInfo = new TmpMainGameCarInfo[] { new TmpMainGameCarInfo { CarID = 1001, CarMainUnit = new int[0], CarSubUnit = new int[0] } };
+        vGreenHand.ModelID = new int[0];
+        vGreenHand.MainType = EGameMainType.GreenHand;
+        vGreenHand.SubType = EGameRuleType.None;
+        vGreenHand.MapID = "Map_GreenHand";
+        vGreenHand.LevelID = 2000001;
+        vGreenHand.LimitLap = 1;
+        vGreenHand.LimitTime = 600;
+        return vGreenHand;
     }
 
     // The channel SDK's objects of the scene: the Java side calls back to them by name (UnitySendMessage).
@@ -112,8 +127,19 @@ public static class GameScene
     // AutoDrive lets the game's own AI drive the player's car).
     public static MainGame BuildRace(int vLevelID, EGameMainType vMainType, int vLaps, float vTime, int vAICount, bool vAutoDrive)
     {
+        return BuildRace(vLevelID, vMainType, vLaps, vTime, vAICount, vAutoDrive, null, null);
+    }
+
+    // With an account: the game starts as usual and the user logs in first (a new account gets a character named
+    // after it), so the race's result goes to the server for that character; MainGame then starts the race.
+    public static MainGame BuildRace(int vLevelID, EGameMainType vMainType, int vLaps, float vTime, int vAICount, bool vAutoDrive,
+        string vAccount, string vPassword)
+    {
         Build();
-        Object.DestroyImmediate(Main.GetComponent<MainUI>());
+        if (vAccount == null)
+            Object.DestroyImmediate(Main.GetComponent<MainUI>());
+        else
+            LogIn(vAccount, vPassword);
         MainGame tGame = Main.AddComponent<MainGame>();
         tGame.MainType = vMainType;
         tGame.SubType = EGameRuleType.None;
@@ -129,6 +155,29 @@ public static class GameScene
         tGame.AutoDrive = vAutoDrive;
         tGame.IsLocal = true;
         return tGame;
+    }
+
+    // The user's login on the login screen, as tests/Play.cs does it: through the loading screen, the account and
+    // password (the tutorial unticked), and for a new account the character's name.
+    private static void LogIn(string vAccount, string vPassword)
+    {
+        EngineLoop.RunFor(8);
+        if (Find("m_GreenHandCheckBox").GetComponent<UIToggle>().value)
+            Click("m_GreenHandCheckBox");    // no tutorial race first
+        Type("m_Account", vAccount);
+        Type("m_Password", vPassword);
+        Click("UILogin_Login");
+        EngineLoop.RunFor(2);
+        if (Find("UICreateCharacter_Create") != null)
+        {
+            Type("m_NameInput", vAccount);
+            Click("UICreateCharacter_Create");
+            EngineLoop.RunFor(2);
+        }
+        // the screens that the login leaves up (the main interface, a new character's tutorial choice) are put away,
+        // as the screens that lead to a race do
+        foreach (string tScreen in new string[] { "UIMainInterface", "UIChooseControl" })
+            UIManager.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, tScreen);
     }
 
     // Finds an active object by name, or by a path of names ending in it ("UILogin/Login").

@@ -5,7 +5,7 @@ using UnityEngine;
 //   wait <seconds> | frames <n> | click <name or path> | key <KeyCode> [hold|release]
 //   type <input name or path> <text> | show | log on|off | quit
 // Options: -v (the game's log), --platform <channel>, --sdk-account <name> <password>,
-//   --race <level id> [--laps n] [--time seconds] [--ai count] [--auto]
+//   --race <level id> [--mode <EGameMainType>] [--laps n] [--time seconds] [--ai count] [--auto] [--account <name> <password>]
 // Held LeftArrow/RightArrow also tilt the device (Input.acceleration), as a tilt-steered race screen reads.
 public static class Program
 {
@@ -24,11 +24,19 @@ public static class Program
             PlatformAccount.TypedName = args[tAt + 1];
             PlatformAccount.TypedPassword = args[tAt + 2];
         }
-        // --race <level id> [--laps n] [--time seconds] [--ai count] [--auto]: starts that career race directly.
+        // --race <level id> [--mode <EGameMainType>] [--laps n] [--time seconds] [--ai count] [--auto]
+        //   [--account <name> <password>]: starts that race (career unless --mode names another kind) directly, or
+        //   with --account after logging in with that account (a new one gets a character of its name).
         tAt = Array.IndexOf(args, "--race");
         if (tAt >= 0 && tAt + 1 < args.Length)
-            GameScene.BuildRace(int.Parse(args[tAt + 1]), EGameMainType.GAME_CAREER, Option(args, "--laps", 2),
-                Option(args, "--time", 600), Option(args, "--ai", 3), Array.IndexOf(args, "--auto") >= 0);
+        {
+            int tMode = Array.IndexOf(args, "--mode");
+            int tAccount = Array.IndexOf(args, "--account");
+            GameScene.BuildRace(int.Parse(args[tAt + 1]),
+                tMode >= 0 ? (EGameMainType)Enum.Parse(typeof(EGameMainType), args[tMode + 1], true) : EGameMainType.GAME_CAREER,
+                Option(args, "--laps", 2), Option(args, "--time", 600), Option(args, "--ai", 3), Array.IndexOf(args, "--auto") >= 0,
+                tAccount >= 0 ? args[tAccount + 1] : null, tAccount >= 0 ? args[tAccount + 2] : null);
+        }
         else
             GameScene.Build();
         EngineLoop.Step();

@@ -87,4 +87,44 @@ public class SettingsItemsTests
         Assert.Equal(0, tItems.GetHasItemCount(102));
         Assert.Equal(4, tCharacter.Items.Find(i => i.ItemTypeIdx == 101).Amount);
     }
+
+    // An active girl (小雪, main id 3001) and roses (item 401) in the bag; her level 2 takes 5 roses (Resources/Model.xml).
+    static ServerCharacter WithGirl(string vAccount, ushort vRoses)
+    {
+        Play.NewPlayer(vAccount);
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName(vAccount);
+        tCharacter.ClientSettings.client_settings.guide_race_flag = 1;
+        tCharacter.Items.Add(new ServerItem { SlotIdx = 0, ItemTypeIdx = 401, Amount = vRoses });
+        ItemGirlHandlers.Girls(tCharacter).Girls[3001] = new ItemGirlHandlers.ServerGirl { MainId = 3001, LockState = 1 };
+        Play.ToLogin();
+        Play.LogIn(vAccount, "pw");
+        EngineLoop.RunFor(2);
+        NetGameFlow.Singleton().SendInitialProtocol();
+        EngineLoop.RunFor(1);
+        return tCharacter;
+    }
+
+    [Fact]
+    public void ARoseSentRaisesTheGirl()
+    {
+        ServerCharacter tCharacter = WithGirl("girl1", 7);
+        Assert.True(GameScene.Click("UIMainInterface_ShowGirlButton"));
+        EngineLoop.RunFor(1);
+        System.Console.WriteLine(GameScene.Print());
+        Assert.True(GameScene.Click("Girl0"));
+        EngineLoop.RunFor(1);
+        System.Console.WriteLine(GameScene.Print());
+        Assert.NotNull(GameScene.Find("UIGirlInfoPanel"));
+        Assert.True(GameScene.Click("UIGirlInfoPanel/UpButton"));
+        EngineLoop.RunFor(1);
+        System.Console.WriteLine(GameScene.Print());
+        Assert.NotNull(GameScene.Find("UIGirlSendRose"));
+        Assert.True(GameScene.Click("UIGirlSendRose/SendButton"));
+        EngineLoop.RunFor(2);
+        System.Console.WriteLine(GameScene.Print());
+        DataGirlInfo tGirl = CarGirlDataManager.Singleton().GetGirlInfo(3001);
+        Assert.Equal(2, tGirl.m_Elem.level);
+        Assert.Equal(2, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(401));
+        Assert.Equal(2, tCharacter.Items.Find(i => i.ItemTypeIdx == 401).Amount);
+    }
 }

@@ -139,6 +139,7 @@ public class SocialTests
             Assert.Contains(ChatDataManager.Singleton().mWorldChatInfoList, i => i.chat_txt == "hello {3}");
 
             tHal.Chat("hi gus");
+            tHal.Receive<ChatInfo>((ushort)GameEvent.WebEvent.kMSGIDX_CHAT);    // its own line: the others' came before it
             EngineLoop.RunFor(1);
             Assert.Contains(ChatDataManager.Singleton().mWorldChatInfoList, i => i.chat_txt == "hi gus" && i.sender_name == "socialhal");
         }

@@ -38,7 +38,9 @@ public class GameServer
         FleetHandlers.Register(this);
         ItemGirlHandlers.Register(this);
         SceneHandlers.Register(this);
+        TutorialHandlers.Register(this);
         RaceHandlers.Register(this);
+        PvpHandlers.Register(this);
     }
 
     public void Handle(ushort header, RequestHandler handler)

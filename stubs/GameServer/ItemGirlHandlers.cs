@@ -1,6 +1,9 @@
-// Stand-in for the game's server: composing and selling items, in the layouts that the game's c2ss/ss2c classes write
-// and read. The compose rules are the client's table (Resources/Compose.xml), the sell prices Item.xml's Sell_Value.
+// Stand-in for the game's server: composing and selling items, and the car girls, in the layouts that the game's
+// c2ss/ss2c classes write and read. The compose rules are the client's table (Resources/Compose.xml), the sell prices
+// Item.xml's Sell_Value, the girls' unlock, activation and level-up rules Model.xml's rows (one row a girl's level, its
+// Id the girl's 4-digit main id and 2-digit level).
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Xml;
 using Net;
@@ -20,6 +23,208 @@ public static class ItemGirlHandlers
     {
         server.Handle(zenvodor.protocol.c2ss.kMSGIDX_REQ_ITEM_COMPOSE_MATER, ReqItemCompose);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REP_ITEM_SELL, ReqItemSell);
+        server.Handle(zenvodor.protocol.c2ss.kMSGIDX_REQ_SELECT_CAR_GIRL, ReqSelectCarGirl);
+        server.Handle(zenvodor.protocol.c2ss.kMSGIDX_REQ_OPERATOR_CAR_GIRL, ReqOperatorCarGirl);
+    }
+
+    // A character's girls (main id -> girl) and the girl it takes along (a main id, 0 for none).
+    public class ServerGirls
+    {
+        public uint Current;
+        public readonly SortedDictionary<uint, ServerGirl> Girls = new SortedDictionary<uint, ServerGirl>();
+    }
+
+    public class ServerGirl
+    {
+        public uint MainId;
+        public byte LockState;      // 0 locked (to be activated), 1 active
+        public byte Level = 1;
+        public uint Exp;
+    }
+
+    static readonly ConditionalWeakTable<ServerCharacter, ServerGirls> s_Girls = new ConditionalWeakTable<ServerCharacter, ServerGirls>();
+    static Dictionary<uint, XmlElement> s_Model;
+
+    public static ServerGirls Girls(ServerCharacter character)
+    {
+        return s_Girls.GetOrCreateValue(character);
+    }
+
+    // ss2c.NotifyCarGirlList (kGirlListInit) of the character's girls, after adding those it has unlocked: a girl's
+    // first level row names the level to pass (UnlockInsID, with UnlockStar stars) and the girl (UnlockModelID, at that
+    // row's level) to have first. New girls come locked.
+    public static byte[] GirlList(ServerCharacter character)
+    {
+        ServerGirls girls = Girls(character);
+        Model(0);
+        foreach (XmlElement row in s_Model.Values)
+        {
+            uint mainId = MainId(row);
+            if (Attr(row, "Level") != 1 || girls.Girls.ContainsKey(mainId))
+                continue;
+            if (ResultHandlers.Stars(character, Attr(row, "UnlockInsID")) < Attr(row, "UnlockStar"))
+                continue;
+            XmlElement before = Model(Attr(row, "UnlockModelID"));
+            ServerGirl first;
+            if (before != null && (!girls.Girls.TryGetValue(MainId(before), out first) || first.Level < Attr(before, "Level")))
+                continue;
+            girls.Girls[mainId] = new ServerGirl { MainId = mainId };
+        }
+        return GirlList(girls, zenvodor.app.girl.OptResultType.kGirlListInit, new List<ServerGirl>(girls.Girls.Values));
+    }
+
+    // ss2c.NotifyCarGirlList { uint curr_girl_id, byte status, ushort amount, SCarGirlInfoClient { uint mainID,
+    // byte lockState, byte level, uint exp, uint timeliness, ushort times, byte timeliness_type }[amount] }.
+    static byte[] GirlList(ServerGirls girls, zenvodor.app.girl.OptResultType status, List<ServerGirl> list)
+    {
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_CAR_GIRL_LIST);
+        ba.Put(girls.Current);
+        ba.Put((byte)status);
+        ba.Put((ushort)list.Count);
+        foreach (ServerGirl girl in list)
+        {
+            ba.Put(girl.MainId);
+            ba.Put(girl.LockState);
+            ba.Put(girl.Level);
+            ba.Put(girl.Exp);
+            ba.Put((uint)0);
+            ba.Put((ushort)0);
+            ba.Put((byte)0);
+        }
+        return ServerPacket.End(ba);
+    }
+
+    // c2ss.ReqSelectCarGirl { uint girl_id (a Model row's Id) }: an active girl of the character goes along.
+    // -> ss2c.NotifyCarGirlList (kGirlListUpdate) with the new curr_girl_id.
+    static void ReqSelectCarGirl(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        uint girlId;
+        bin.Get_(out girlId);
+        ServerGirls girls = Girls(character);
+        ServerGirl girl;
+        XmlElement row = Model(girlId);
+        if (row == null || !girls.Girls.TryGetValue(MainId(row), out girl) || girl.LockState != 1)
+        {
+            OptResult(client, zenvodor.app.girl.ECarGirlOptResult.kResultErrorPara, 0);
+            return;
+        }
+        girls.Current = girl.MainId;
+        client.Reply(GirlList(girls, zenvodor.app.girl.OptResultType.kGirlListUpdate, new List<ServerGirl> { girl }));
+    }
+
+    // c2ss.ReqOperatorCarGirl { byte opt_type, uint girl_id (main id), byte group, ushort index, ushort rose_count }:
+    // 1 activates a locked girl for her row's ActiveValue of its ActiveID item, 2 gives her rose_count of her next row's
+    // LevelupID item (roses), one exp each; her next row's LevelupValue of exp takes her to that level. The items come
+    // from the bag slot named. -> ss2c.NotifyItemList of the slot, ss2c.NotifyCarGirlList (kGirlListOpActive /
+    // kGirlListOpLevel) of the girl, ss2c.NotifyCarGirlOptResult { byte result, uint new_girl_id }.
+    static void ReqOperatorCarGirl(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        byte opt, group;
+        uint girlId;
+        ushort index, count;
+        bin.Get_(out opt);
+        bin.Get_(out girlId);
+        bin.Get_(out group);
+        bin.Get_(out index);
+        bin.Get_(out count);
+        ServerGirls girls = Girls(character);
+        ServerGirl girl;
+        if (!girls.Girls.TryGetValue(girlId, out girl))
+        {
+            OptResult(client, zenvodor.app.girl.ECarGirlOptResult.kResultErrorPara, 0);
+            return;
+        }
+        XmlElement row = Model(girlId * 100 + girl.Level);
+        XmlElement next = Model(Attr(row, "NextModelID"));
+        uint itemId, amount;
+        if (opt == 1 && girl.LockState != 1)
+        {
+            itemId = Attr(row, "ActiveID");
+            amount = Attr(row, "ActiveValue");
+        }
+        else if (opt == 2 && girl.LockState == 1 && next != null && count > 0)
+        {
+            itemId = Attr(next, "LevelupID");
+            amount = count;
+        }
+        else
+        {
+            OptResult(client, zenvodor.app.girl.ECarGirlOptResult.kResultErrorPara, 0);
+            return;
+        }
+        ServerItem item = character.Items.Find(it => it.SlotIdx == index);
+        if (item == null || item.ItemTypeIdx != itemId || item.Amount < amount)
+        {
+            OptResult(client, zenvodor.app.girl.ECarGirlOptResult.kResultDataBlockError, 0);
+            return;
+        }
+        item.Amount -= (ushort)amount;
+        character.Items.RemoveAll(it => it.Amount == 0);
+        client.Reply(ItemList(new List<ServerItem> { item }));
+
+        zenvodor.app.girl.ECarGirlOptResult result;
+        zenvodor.app.girl.OptResultType status;
+        if (opt == 1)
+        {
+            girl.LockState = 1;
+            girls.Current = girl.MainId;
+            result = zenvodor.app.girl.ECarGirlOptResult.kResultActive;
+            status = zenvodor.app.girl.OptResultType.kGirlListOpActive;
+        }
+        else
+        {
+            girl.Exp += amount;
+            result = zenvodor.app.girl.ECarGirlOptResult.kResultMaintain;
+            while (next != null && girl.Exp >= Attr(next, "LevelupValue"))
+            {
+                girl.Exp -= Attr(next, "LevelupValue");
+                girl.Level = (byte)Attr(next, "Level");
+                next = Model(Attr(next, "NextModelID"));
+                result = zenvodor.app.girl.ECarGirlOptResult.kResultLevelUp;
+            }
+            status = zenvodor.app.girl.OptResultType.kGirlListOpLevel;
+        }
+        client.Reply(GirlList(girls, status, new List<ServerGirl> { girl }));
+        OptResult(client, result, girl.MainId);
+    }
+
+    static void OptResult(GameClient client, zenvodor.app.girl.ECarGirlOptResult result, uint girlId)
+    {
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_CAR_GIRL_OPT_RESULT);
+        ba.Put((byte)result);
+        ba.Put(girlId);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // A Model.xml row by its Id (null for 0 or none); a girl's main id is its Id's first four digits.
+    static XmlElement Model(uint id)
+    {
+        if (s_Model == null)
+        {
+            s_Model = new Dictionary<uint, XmlElement>();
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(UnityEngine.Resources.Folder, "Model.xml"));
+            foreach (XmlNode node in doc.SelectSingleNode("Model").ChildNodes)
+            {
+                XmlElement row = node as XmlElement;
+                if (row != null)
+                    s_Model[XmlConvert.ToUInt32(row.GetAttribute("Id"))] = row;
+            }
+        }
+        XmlElement result;
+        s_Model.TryGetValue(id, out result);
+        return result;
+    }
+
+    static uint MainId(XmlElement row)
+    {
+        return XmlConvert.ToUInt32(row.GetAttribute("Id")) / 100;
     }
 
     // c2ss.ReqItemCompose { uint rule_id, ushort count, [ushort num, { ushort index, ushort item_count }[num]] }:

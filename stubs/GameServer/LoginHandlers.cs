@@ -161,7 +161,7 @@ public static class LoginHandlers
         client.Reply(ServerPacket.End(ba));
     }
 
-    // c2ws.EnterScene (no fields) -> ss2c.CharacterInfo, ss2c.NotifyRaceCarList (the cars are sent at login),
+    // c2ws.EnterScene (no fields) -> ss2c.CharacterInfo, ss2c.NotifyRaceCarList (the cars are sent at login), ss2c.NotifyCarGirlList,
     // then ss2c.EnterScene { Location { uint scene_type_idx, uint scene_obj_idx }, CreateInstanceRule { byte } }.
     static void EnterScene(GameClient client, ByteArray bin)
     {
@@ -176,6 +176,7 @@ public static class LoginHandlers
         client.Account.LastLoginIp = client.RemoteIp;
 
         client.Reply(CarHandlers.RaceCarList(character));
+        client.Reply(ItemGirlHandlers.GirlList(character));
         ActivityHandlers.SendLists(client);
 
         ByteArray scene = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ENTER_SCENE);

@@ -21,6 +21,14 @@ public static class ResultHandlers
     const uint ClassicFirstSceneId = 400001;   // DataUserInstance.GetSceneID: classic scene = idx + 400001
     const uint TimeScoreBase = 268435455;       // DataUserInstance.GetScore: time scores travel as base - milliseconds
 
+    // The best stars of a character at a level (0: not passed).
+    public static byte Stars(ServerCharacter character, uint level)
+    {
+        byte best;
+        s_Stars.GetOrCreateValue(character).TryGetValue(level, out best);
+        return best;
+    }
+
     public static void Register(GameServer server)
     {
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_CALC_INSTANCE_RESULT, ReqCalcInstanceResult);
@@ -41,7 +49,7 @@ public static class ResultHandlers
         public byte master_drift_times;
         public uint master_drift_distance;
         public byte buy_finish_count;
-        public uint picked_copper;       // the PickUp_Gold items
+        public uint picked_copper;       // the PickUp_Universal items (the money picked up)
         public byte[] union = new byte[5];  // career: ushort left_hp, ushort total_N2_times; classic: uint pickup_copper, byte destory_sp
     }
 
@@ -83,7 +91,7 @@ public static class ResultHandlers
             bin.Get_(out type);
             bin.Get_(out value);
             bin.Get_(out expend);
-            if (type == (byte)PickUpType.PickUp_Gold)
+            if (type == (byte)PickUpType.PickUp_Universal)
                 r.picked_copper += value;
         }
         r.union = bin.GetByteArray_(5);
@@ -105,6 +113,7 @@ public static class ResultHandlers
         else
             AnswerInstanceResult(client, character, r, level, mainType);
         ActivityHandlers.OnRaceFinished(client, r.instance_type_idx);
+        TutorialHandlers.OnRaceFinished(client, r.instance_type_idx);
     }
 
     // ss2c.RepInstanceResult { byte is_finish, byte compition_type, byte star, byte cup_amount, uint copper,

@@ -13,19 +13,15 @@ public static class SceneHandlers
     }
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
-    // { uint curr_girl_id, byte status (kGirlListInit), ushort amount } and ss2c.NotifyPlayerCompetitionList
-    // { byte is_finish, ushort amount }; this server keeps no girls and no competitions.
+    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList { byte is_finish, ushort amount }; this server
+    // keeps no competitions.
     static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
             return;
         server.GetHandler((ushort)EventWebEnum.kMSGIDX_REQ_ITEM_QUERYBAG)(client, null);
 
-        ByteArray girls = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_CAR_GIRL_LIST);
-        girls.Put((uint)0);
-        girls.Put((byte)zenvodor.app.girl.OptResultType.kGirlListInit);
-        girls.Put((ushort)0);
-        client.Reply(ServerPacket.End(girls));
+        client.Reply(ItemGirlHandlers.GirlList(client.Character));
 
         ByteArray competitions = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
         competitions.Put((byte)1);

@@ -1,8 +1,9 @@
-// Stand-in for NGUI's TypewriterEffect: shows the label's text a few characters at a time;
-// mText keeps the full text. It runs on real time (RealTime.deltaTime), as NGUI's does, so it types while the game is paused.
+// Stand-in for NGUI's TypewriterEffect: shows the label's text a few characters at a time (in real time, as NGUI's
+// does); mText keeps the full text. This game's version turns itself off when the whole text shows and says so
+// (EVENT_UI_TYPEWRITER_FINISH).
 using UnityEngine;
 
-public class TypewriterEffect : MonoBehaviour
+public class TypewriterEffect : Controller
 {
 	public int charsPerSecond = 20;
 	public string mText;
@@ -22,7 +23,13 @@ public class TypewriterEffect : MonoBehaviour
 
 	void Update()
 	{
-		if (mLabel == null || mText == null || mOffset >= mText.Length) return;
+		if (mLabel == null || mText == null) return;
+		if (mOffset >= mText.Length)
+		{
+			enabled = false;
+			SendEvent(GameEvent.UIEvent.EVENT_UI_TYPEWRITER_FINISH);
+			return;
+		}
 		mNextChar += RealTime.deltaTime * Mathf.Max(1, charsPerSecond);
 		while (mNextChar >= 1f && mOffset < mText.Length)
 		{

@@ -104,7 +104,9 @@ namespace UnityEngine
                     GameObject child = ChildFor(go, f.Name);
                     f.SetValue(c, child.FindOrMakeComponent(ft));
                 }
-                else if (!ft.IsAbstract && ft != typeof(Object))
+                // a field of type Object holds a prefab to instantiate (a list item): a blank placeholder prefab
+                else if (ft == typeof(Object)) f.SetValue(c, GameObject.CreatePlaceholder(f.Name, true));
+                else if (!ft.IsAbstract)
                 {
                     try { Object asset = (Object)Activator.CreateInstance(ft, true); asset.name = f.Name; f.SetValue(c, asset); }
                     catch (MissingMethodException) { }

@@ -117,7 +117,7 @@ public class UIManager : Controller
 	{
 		for (int i = m_ShowList.Count - 1; i >= 0; i--)
 		{
-			if (m_ShowList[i] != null && !m_ShowList[i].IsHide)
+			if (m_ShowList[i] != null && m_ShowList[i].gameObject.activeSelf)
 				return m_ShowList[i];
 		}
 		return null;
@@ -130,7 +130,7 @@ public class UIManager : Controller
 	{
 		foreach (UIBase tUI in m_ShowList)
 		{
-			if (tUI != null && !tUI.IsHide && tUI.name == vName)
+			if (tUI != null && tUI.gameObject.activeSelf && tUI.name == vName)
 				return tUI;
 		}
 		return null;

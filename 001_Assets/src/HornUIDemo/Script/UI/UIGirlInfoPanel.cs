@@ -200,7 +200,7 @@ public class UIGirlInfoPanel : UIBase
             if (!item)
             {
                 var nextConfig = ItemDataManager.Instance.GetItemInfo((int)m_curConfig.LevelupType);
-                int hasitem = ItemDataManager.Instance.GetHasItemCount(m_nextConfig.LevelupType);
+                int hasitem = ItemDataManager.Instance.GetHasItemCount(m_nextConfig.upInfo.id);
                 int showitem = Mathf.Min((int)m_nextConfig.LevelupValue, hasitem);
                 if (hasitem == 0)
                 {

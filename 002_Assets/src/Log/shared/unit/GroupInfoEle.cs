@@ -11,8 +11,8 @@ namespace zenvodor.app.unit
     public class GroupInfoEle
     {
         public byte is_robot;
-        public RobotPlayerInfo robotInfo;
-        public PvpPlayerCarInfo playerInfo;
+        public RobotPlayerInfo robotInfo = new RobotPlayerInfo();
+        public PvpPlayerCarInfo playerInfo = new PvpPlayerCarInfo();
 
         public void FromBin(ByteArray bin)
         {

@@ -392,7 +392,7 @@ public class GameSceneMainGame : GameSceneBase
     protected virtual void InitMainCharacter(int Pos, int Number, DataLevelCarSendInfo Info, uint LapLimit, float LapTime, bool IsAutoDrive, bool IsSupple, float FixRotateFactor, bool IsOverMove)
     {
         GameCarPlayer tmpCarPlayer = ((GameObject)GameObject.Instantiate(ResourcesManager.Singleton().
-            LoadGameCarObj("Car", true))).GetComponent<GameCarPlayer>();
+            LoadGameCarObj(this is GameSceneGreenHand_0 ? "CarGreenHand" : "Car", true))).GetComponent<GameCarPlayer>();
 
         if (tmpCarPlayer == null || Info == null)
         {

@@ -312,7 +312,7 @@ public class CarGirlDataManager : DataUserBase
             return;
         }
         ModelConfigInfo nextInfo = DataConfigModel.Singleton().GetModelConfigInfo((uint)vObj);
-        DataItemInfo item = ItemDataManager.Instance.GetItemInfo((int)nextInfo.ActiveType);
+        DataItemInfo item = ItemDataManager.Instance.GetItemInfo((int)nextInfo.activeInfo.id);
         CarGirlNetManaer.Instance.ReqOperatorCarGirl(1, nextInfo.MainID, item.elem.group, item.slot, nextInfo.ActiveValue);
     }
 

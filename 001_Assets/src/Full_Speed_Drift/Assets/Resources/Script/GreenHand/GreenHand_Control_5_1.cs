@@ -97,7 +97,7 @@ public class GreenHand_Control_5_1 : GreenHand_Control_Base
 
         if (m_Car.mWheelAngle < -2f)
         {
-            mRefreshTimer += Time.deltaTime / Time.timeScale;
+            mRefreshTimer += RealTime.deltaTime;
 
             if (mRefreshTimer > 0.6f)
             {

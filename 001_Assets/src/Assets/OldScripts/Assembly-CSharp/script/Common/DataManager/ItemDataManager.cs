@@ -62,11 +62,18 @@ public class ItemDataManager : DataUserBase
         return null;
     }
 
-    public DataItemInfo GetItemInfo(int slot)
+    public DataItemInfo GetItemInfo(ushort slot)
     {
         DataItemInfo info;
         m_ItemDic.TryGetValue(slot, out info);
         return info;
+    }
+
+    /// <summary> 该道具（配置ID）所在的第一个格子，没有时为null </summary>
+    public DataItemInfo GetItemInfo(int itemId)
+    {
+        List<DataItemInfo> list = GetItemList((uint)itemId);
+        return list.Count > 0 ? list[0] : null;
     }
 
     /// <summary> 该道具（配置ID）所在的全部格子 </summary>
