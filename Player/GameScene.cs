@@ -60,6 +60,8 @@ public static class GameScene
             BuildChannelReceivers();
         }
         Main.AddComponent<IxvoNoThirdParty>().mPortalURL = Portal.URL;
+        if (Channel != "Tencent")
+            Main.AddComponent<TencentUserDataMgr>();    // the statistics name the user by its (empty) Tencent login
         Main.AddComponent<CrashListener>();
         Main.AddComponent<Debug_Crash>();
         Main.AddComponent<DataUserManager>();

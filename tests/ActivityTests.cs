@@ -21,6 +21,12 @@ public class ActivityTests
         EngineLoop.RunFor(1);
     }
 
+    static void Show(string vScreen)
+    {
+        GameScene.Main.GetComponent<NetEventSender>().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, vScreen);
+        EngineLoop.RunFor(1);
+    }
+
     [Fact]
     public void TheDaySignInGivesTheDaysRewardAndASecondOneTheSameDayIsRefused()
     {
@@ -48,7 +54,10 @@ public class ActivityTests
     {
         DataUserInfo tInfo = Returning("act2");
         ulong tDiamonds = tInfo.DiamondCount;
-        ActivityDataManager.Instance.ReqDrawCodeAward("607020c2315e46a1");
+        Show("UIActivity");
+        Assert.True(GameScene.Click("TagItem(Clone)#7"));      // the last tag: the activation code's page
+        GameScene.Type("CodeInput", "607020c2315e46a1");
+        GameScene.Click("AwardButton");
         EngineLoop.RunFor(1);
         Assert.Equal(tDiamonds + 30, tInfo.DiamondCount);
         Assert.Contains(Localization.Get("UIActivity_25"), GameScene.Print());
@@ -72,8 +81,16 @@ public class ActivityTests
         Assert.True(AchievementDataManager.Singleton().HasReward(1));
         Assert.Equal("初出茅庐", AchievementDataManager.Singleton().GetFristNewAchievement(false).Title);
 
-        GameScene.Main.GetComponent<NetEventSender>().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UITask");
+        // the profile's honours: the race achievement's stage is reached and its reward can be taken
+        Show("UIProfile");
+        Assert.True(GameScene.Click("honor0"));
         EngineLoop.RunFor(1);
+        Assert.Contains("m_txt_title: 初出茅庐", GameScene.Print());
+        Assert.True(GameScene.Click("TakeButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(AchievementDataManager.Singleton().HasReward(1));
+
+        Show("UITask");
         ulong tRaceCoins = tInfo.CoinCount;
         GameScene.Click("HandleButton");
         EngineLoop.RunFor(1);

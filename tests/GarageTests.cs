@@ -73,4 +73,31 @@ public class GarageTests
         Assert.Equal(2, ServerPlayer("garage3").Cars.Count);
         Assert.Equal(10000UL - (ulong)tCar.CostValue[0], ServerPlayer("garage3").Copper);
     }
+
+    // Through the main interface's garage button (the green-hand tutorial unticked): the paint tab, a body colour,
+    // the paint button and the confirmation's; the server keeps the colour and takes its cost.
+    [Fact]
+    public void PaintingTheBodyKeepsItsColourOnTheServer()
+    {
+        Play.ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn("garage4", "pw");
+        GameScene.Type("m_NameInput", "garage4");
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+        Assert.True(GameScene.Click("UIMainInterface_CarModificationButton"));
+        EngineLoop.RunFor(1);
+        GameScene.Click("PaintTab");
+        EngineLoop.RunFor(1);
+        GameScene.Click("m_paintPane/m_leftView/m_listView/0/Item_2");
+        GameScene.Click("m_paintPane/PaintButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UICarPaintDetailPane/PaintButton");
+        EngineLoop.RunFor(2);
+
+        ServerCharacter tPlayer = ServerPlayer("garage4");
+        Assert.Equal(3, tPlayer.Cars[0].Colors1[0]);
+        Assert.Equal(8000UL, tPlayer.Copper);
+        Assert.Equal(3, DataUserManager.Singleton().GetUserCarPort().GetCurCarData().getPaintInfo(1).color_1);
+    }
 }

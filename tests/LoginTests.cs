@@ -21,4 +21,27 @@ public class LoginTests
         Assert.Contains(Localization.Get("NET_ERROR_0"), GameScene.Print());
         Assert.False(Play.Shows("UIMainInterface"));
     }
+
+    // The iPhone package's account screens (UILoginiOS's account button, UILoginAccount): the register page checks the
+    // phone number on the client only; with none typed it stays on its page and shows its warning.
+    [Fact]
+    public void RegisteringWithAnEmptyPhoneNumberEndsAtTheWarning()
+    {
+        GameScene.Channel = "iOS";
+        try
+        {
+            Play.ToLogin();
+        }
+        finally
+        {
+            GameScene.Channel = string.Empty;
+        }
+        GameScene.Click("iOSAccountLogin");
+        EngineLoop.RunFor(1);
+        GameScene.Click("RegisterButton");
+        GameScene.Click("NextButton");
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_Label_PhoneNo: 请输入手机号，获取验证码 | m_Label_Warn: ", GameScene.Print());
+        Assert.DoesNotContain("m_Label_PhoneNo_Validation", GameScene.Print());
+    }
 }

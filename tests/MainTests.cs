@@ -25,6 +25,8 @@ public class MainTests
         Assert.Contains("m_QQNameLabel: main1 | m_PhysicalCountLabel: " + tCharacter.Physical
             + " | m_GoldCoinCount: " + tCharacter.Copper + " | m_DiamondsCount: " + tCharacter.Gold + " |", tMain);
         Assert.Equal(tCharacter.Cars[0].TemplateIdx, DataUserManager.Singleton().GetUserCarPort().GetCurCarData().m_CarID);
+        // the current car's name, on the car attributes panel (UIMainCarAttributesPanel.carNameLabel)
+        Assert.Contains("carNameLabel: " + DataConfigCar.Singleton().getCarConfigInfo(tCharacter.Cars[0].TemplateIdx).Name + " |", tMain);
     }
 
     [Fact]

@@ -47,8 +47,10 @@ public class PortalTests
         Assert.False(Play.Shows("UICreateCharacter"));
     }
 
+    // The shop's real-money buy button: PayDataManager.Pay asks the portal for a bill number (kMSGIDX_REQ_BILL,
+    // /pp/billno), PlatformsPortal_Tencent.DoPay keeps the bill and calls the SDK's payment, which answers unpaid.
     [Fact]
-    public void APurchaseThroughTheTencentSDKComesBackUnpaidAndTheGameShowsItsFailure()
+    public void AShopPurchaseThroughTheTencentSDKComesBackUnpaidAndTheGameShowsItsFailure()
     {
         ToChannelLogin("Tencent", "portal3", "pw");
         GameScene.Click("QQLogin");
@@ -56,10 +58,17 @@ public class PortalTests
         GameScene.Type("m_NameInput", "Portal3");
         GameScene.Click("UICreateCharacter_Create");
         EngineLoop.RunFor(2);
-        // The debug console's "buy,<n>" (UIDebug.OnLocalButtonClicked) is the game's one sender of a Tencent payment.
-        GameScene.Main.GetComponent<MainUI>().SendEvent(GameEvent.EventTencent.Event_Tencent_REQ_Pay, 60);
+        ShowUIInfo tInfo = new ShowUIInfo();
+        tInfo.UIName = "UIShop";
+        tInfo.pSender = System.Convert.ToUInt32(ShopType.Shop_Diamond);
+        Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, tInfo);
         EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("0/Items/Item_0/UIShop_BuyButton"));
+        EngineLoop.RunFor(2);
+
         Assert.Contains(Localization.Get("TENCENT_10"), GameScene.Print());
+        Assert.Equal(100ul, DataUserManager.Singleton().GetUserInfo().DiamondCount);
+        Assert.Equal(100ul, GameScene.Server.World.FindCharacterByName("Portal3").Gold);
     }
 
     [Fact]

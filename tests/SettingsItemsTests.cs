@@ -127,4 +127,107 @@ public class SettingsItemsTests
         Assert.Equal(2, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(401));
         Assert.Equal(2, tCharacter.Items.Find(i => i.ItemTypeIdx == 401).Amount);
     }
+
+    // A new QQ user signed in through the Tencent screen, marked past the tutorial, who starts the game again (its
+    // settings kept) and signs in again: the main interface. The car show's share button takes a screen shot and opens
+    // the big-picture share screen.
+    static void ToTencentShare(string vAccount)
+    {
+        PlatformAccount.TypedName = vAccount;
+        PlatformAccount.TypedPassword = "pw";
+        GameScene.Channel = "Tencent";
+        try
+        {
+            Play.ToLogin();
+            GameScene.Click("QQLogin");
+            EngineLoop.RunFor(2);
+            GameScene.Type("m_NameInput", vAccount);
+            GameScene.Click("UICreateCharacter_Create");
+            EngineLoop.RunFor(2);
+            GameScene.Server.World.FindCharacterByName(vAccount).ClientSettings.client_settings.guide_race_flag = 1;
+            GameScene.Build();
+            EngineLoop.RunFor(8);
+        }
+        finally { GameScene.Channel = string.Empty; }
+        GameScene.Click("QQLogin");
+        EngineLoop.RunFor(2);
+        GameScene.Click("UIMainInterface_ShowCarDetailButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIShowCarDetailInterface/ShareButton");
+        EngineLoop.RunFor(1);
+    }
+
+    [Fact]
+    public void APictureSharedToQQFriendsIsSentAndTheShareScreenCloses()
+    {
+        ToTencentShare("share1");
+        Assert.True(Play.Shows("UITencentShareBigPic"));
+        Assert.True(GameScene.Click("UITencentShareBigPic/FriendButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(Play.Shows("UITencentShareBigPic"));
+    }
+
+    // The SDK's session has ended (signed out on the SDK's side): it sends nothing and answers "need login"; only a
+    // sent share closes the screen.
+    [Fact]
+    public void AShareTheSDKRefusesLeavesTheShareScreenOpen()
+    {
+        ToTencentShare("share2");
+        ChannelSdkActivity.FindClass("com.belravel.ent.car.MainActivityTencent").mLogined = false;
+        Assert.True(GameScene.Click("UITencentShareBigPic/ZoneButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UITencentShareBigPic"));
+    }
+
+    // The main interface's debug button opens the debug tools only in a build made with debug results or the debug log
+    // (MainUI's settings; the Player's build keeps the debug log on).
+    [Fact]
+    public void TheDebugButtonOpensTheToolsOnlyInABuildWithDebugging()
+    {
+        Returning("dbg1");
+        UIMainInterface tMain = UIManager.Singleton().GetCurrentUIWithName("UIMainInterface") as UIMainInterface;
+        LogManager.IsLog = false;
+        try
+        {
+            tMain.DoubleClickDebugButton();
+            EngineLoop.RunFor(1);
+            Assert.False(Play.Shows("UIDebug"));
+        }
+        finally { LogManager.IsLog = true; }
+        tMain.DoubleClickDebugButton();
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIDebug"));
+    }
+
+    // In a release build the debug tools stay under a lock until its word (DataSet.xml TeamRace/RaceTime) is typed.
+    [Fact]
+    public void TheDebugLockRefusesAWrongWord()
+    {
+        Play.ToLogin();
+        GlobalConst.IsRelease = true;
+        try
+        {
+            GameObject tTools = new GameObject("Tools");
+            tTools.SetActive(false);
+            GameObject tLockObject = new GameObject("Lock");
+            UIDebugLock tLock = tLockObject.AddComponent<UIDebugLock>();
+            tLock.m_Lable = tLockObject.AddComponent<UILabel>();
+            tLock.m_VisibleRoot = tTools;
+            EngineLoop.Step();
+            Assert.True(tLockObject.activeSelf);
+            tLock.m_Lable.text = "debug";
+            tLock.OnButtonClick();
+            Assert.False(tTools.activeSelf);
+            Assert.False(UIDebugLock.unLock);
+            tLock.m_Lable.text = DataConfigGame.CarTeam_gameStartTimeTxt;
+            tLock.OnButtonClick();
+            Assert.True(tTools.activeSelf);
+            Assert.False(tLockObject.activeSelf);
+        }
+        finally
+        {
+            GlobalConst.IsRelease = false;
+            UIDebugLock.unLock = false;
+        }
+    }
 }

@@ -52,8 +52,8 @@ public class ShopTests
         Assert.Equal(100ul, GameScene.Server.World.FindCharacterByName("shop2").Gold);
     }
 
-    // The screen's draw button goes through LotteryDataManager.reqTreasure, whose free-draw count needs the career's
-    // levels (GetPlayedChapter); the draw itself is LotteryNetManager's request.
+    // The treasure hunt's seize button draws (a free draw while LotteryDataManager.LotteryFreeCount, which counts the
+    // career's played chapters, allows one); the answer rolls the dice, whose animation starts the car to the cell.
     [Fact]
     public void ATreasureDrawMovesAlongTheBoardAndAddsTheCellsPrize()
     {
@@ -61,9 +61,12 @@ public class ShopTests
         ServerCharacter tChar = GameScene.Server.World.FindCharacterByName("lottery1");
         ulong tCopper = tChar.Copper, tGold = tChar.Gold;
         int tItems = tChar.Items.Count, tCars = tChar.Cars.Count;
+        Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UILottery");
+        EngineLoop.RunFor(1);
+        Assert.Contains("Cost: 可免费夺宝1次 |", GameScene.Print());
 
-        LotteryNetManager.instance.reqTreasure(TreasureModeType.TYPE_1);
-        EngineLoop.RunFor(2);
+        Assert.True(GameScene.Click("SeizeButton"));
+        EngineLoop.RunFor(5);
 
         DataUserInfo tUser = DataUserManager.Singleton().GetUserInfo();
         Assert.Equal(1, tUser.treasure_free_count);
@@ -73,6 +76,7 @@ public class ShopTests
         int tCell = tUser.treasure_step_count == 0 ? tLast : tUser.treasure_step_count;
         Assert.Equal(tChar.TreasureStep, tUser.treasure_step_count);
         LotteryConfigInfo tPrize = DataConfigLottery.Singleton().GetConfigByIndex(tCell);
+        Assert.Same(tPrize, UILotteryNew.m_instance.m_car.m_currentNode.m_info);
         if (tPrize.isCar)
             Assert.Equal(tCars + 1, tChar.Cars.Count);
         else if (tPrize.Item_ID == 4)
@@ -81,6 +85,9 @@ public class ShopTests
             Assert.Equal(tGold + tPrize.Item_Value, tUser.DiamondCount);
         else
             Assert.Equal(tItems + 1, tChar.Items.Count);
+        string tScreen = GameScene.Print();
+        Assert.Contains("m_GoldCoinCount: " + tChar.Copper + " | m_DiamondsCount: " + tChar.Gold + " |",
+            tScreen.Substring(tScreen.IndexOf("[UILottery]")));
     }
 
     [Fact]

@@ -6,7 +6,7 @@ public class UILabel : UIWidget
 {
 	public delegate void OnFinishLabelSlideDelegate(UILabel vLabel);
 
-	protected string mText = "";
+	[SerializeField] protected string mText = "";
 	protected int mFontSize = 16;
 
 	public Color gradientTop = Color.white;

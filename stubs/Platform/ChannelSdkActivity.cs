@@ -106,8 +106,12 @@ public class ChannelSdkActivity
 			return mLastTencentPlatform;
 		case "WGIsPlatformInstalled":
 			return true;
+		case "ShareBigPic":
+		case "Invite":
+			TencentShare((int)args[0], (string)args[args.Length - 1]);
+			return true;
 		}
-		// Everything else (share, rank, notices, float icon, ...) has no answer on this stand-in.
+		// Everything else (rank, notices, float icon, ...) has no answer on this stand-in.
 		return null;
 	}
 
@@ -152,6 +156,18 @@ public class ChannelSdkActivity
 			mLogined ? PlatformAccount.Token() : string.Empty
 		};
 		Answer("U3DTencentSDKAppCommunicate_ReturnLoginResult", string.Join(kTencentSeperator, fields));
+	}
+
+	// The MSDK share dialog (a picture or an invite link to QQ/WeChat friends or zone/moments): it sends only for the user
+	// signed in on the platform the call names, and a message needs its media tag. Answer: platform, flag, description.
+	void TencentShare(int platform, string mediaTag)
+	{
+		bool sent = mLogined && platform == mLastTencentPlatform && !string.IsNullOrEmpty(mediaTag);
+		string[] fields = new string[]
+		{
+			platform.ToString(), sent ? "0" : "3001", sent ? "success" : "need login"   // 3001 = eFlag_NeedLogin
+		};
+		Answer("U3DTencentSDKAppCommunicate_ShareResult", string.Join(kTencentSeperator, fields));
 	}
 
 	void Pay()

@@ -1,4 +1,5 @@
-// Stand-in for Unity's audio, animation and particle components (no sound or drawing: they keep their state).
+// Stand-in for Unity's audio, animation and particle components (no sound or drawing: they keep their state; an
+// Animation plays its clip in time and calls the clip's events).
 using System;
 using System.Collections.Generic;
 
@@ -62,10 +63,18 @@ namespace UnityEngine
     public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
+    // A point of a clip at which the clip calls a method of the animated object (by its name, as SendMessage).
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+    }
+
     public class AnimationClip : Object
     {
         public float length { get; set; }
         public WrapMode wrapMode { get; set; }
+        public AnimationEvent[] events = new AnimationEvent[0];
     }
 
     public class Animation : Behaviour
@@ -76,13 +85,42 @@ namespace UnityEngine
         string m_Playing;
         public bool isPlaying { get { return m_Playing != null; } }
         public bool IsPlaying(string name) { return m_Playing == name; }
-        public bool Play() { m_Playing = clip != null ? clip.name : ""; return true; }
-        public bool Play(string animation) { m_Playing = animation; return true; }
-        public bool Play(string animation, PlayMode mode) { m_Playing = animation; return true; }
+        public bool Play() { return Play(clip != null ? clip.name : ""); }
+        public bool Play(string animation)
+        {
+            m_Playing = animation;
+            m_Time = 0f;
+            if (clip != null && clip.length > 0f && clip.name == animation && !s_Running.Contains(this)) s_Running.Add(this);
+            return true;
+        }
+        public bool Play(string animation, PlayMode mode) { return Play(animation); }
         public bool Play(PlayMode mode) { return Play(); }
         public void CrossFade(string animation) { m_Playing = animation; }
         public void Stop() { m_Playing = null; }
         public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
+
+        // The clip (when it has a length) plays on in time: its events call their methods as the time passes them, and
+        // a clip that does not loop stops at its end.
+        float m_Time;
+        internal static readonly List<Animation> s_Running = new List<Animation>();
+        internal static void RunFrame()
+        {
+            foreach (Animation a in s_Running.ToArray())
+            {
+                if (a.m_Destroyed || a.clip == null || a.m_Playing != a.clip.name) { s_Running.Remove(a); continue; }
+                if (!a.enabled || !a.gameObject.activeInHierarchy) continue;
+                float from = a.m_Time, to = a.m_Time + Time.deltaTime;
+                bool end = to >= a.clip.length;
+                foreach (AnimationEvent e in a.clip.events)
+                    if (e.time >= from && (e.time < to || end) && a.m_Playing != null)
+                        a.gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+                a.m_Time = to;
+                if (!end) continue;
+                if (a.clip.wrapMode == WrapMode.Loop || a.wrapMode == WrapMode.Loop) { a.m_Time = 0f; continue; }
+                if (a.m_Playing == a.clip.name) a.m_Playing = null;
+                s_Running.Remove(a);
+            }
+        }
     }
 
     public class ParticleSystem : Component

@@ -47,6 +47,7 @@ namespace UnityEngine
             RunStarts();
             CallAll("Update");
             Invokes.RunFrame();
+            Animation.RunFrame();
             Coroutines.RunFrame();
             CallAll("LateUpdate");
             CallAll("OnGUI");
@@ -72,6 +73,7 @@ namespace UnityEngine
         {
             Scene.Clear();
             Invokes.Clear();
+            Animation.s_Running.Clear();
             Coroutines.s_All.Clear();
             Physics.Clear();
             Time.Reset();

@@ -110,9 +110,10 @@ public class ResourcesManager
         return LoadTexture("Texture/RaceBG/" + vName);
     }
 
-    public Texture LoadRaceStartBGTextureIconInResources(string vName)
+    // the start screen's background prefab of a rule (UIClassicRacingStartControl instantiates it under its background)
+    public GameObject LoadRaceStartBGTextureIconInResources(string vName)
     {
-        return LoadTexture("Texture/RaceStartBG/" + vName);
+        return LoadObj("Texture/RaceStartBG/" + vName);
     }
 
     public Texture LoadMapBGTextureInResources(string vName)

@@ -18,6 +18,7 @@ public class NetSocketClient : Controller
 	private const int CONNECT_TIME_OUT_MS = 5000;
 	private const int WAIT_MAX_MS = 2000;
 	private const int WAIT_QUIET_MS = 50;
+	private const int WAIT_FIRST_MS = 300;
 
 	private class AwaitReply
 	{
@@ -32,6 +33,7 @@ public class NetSocketClient : Controller
 	private Queue<byte[]> m_Packets = new Queue<byte[]>();
 	private List<AwaitReply> m_AwaitReplies = new List<AwaitReply>();
 	private bool m_Sent;
+	private bool m_Answered;
 	private bool m_Closed;
 	private Stopwatch m_Clock = Stopwatch.StartNew();
 	private long m_LastActivity;
@@ -121,6 +123,7 @@ public class NetSocketClient : Controller
 			m_AwaitReplies.Add(tAwait);
 		}
 		m_Sent = true;
+		m_Answered = false;
 		m_LastActivity = m_Clock.ElapsedMilliseconds;
 		return null;
 	}
@@ -183,7 +186,7 @@ public class NetSocketClient : Controller
 		}
 	}
 
-	/** 读取已到达的数据; 上一帧发过请求时, 等待其返回到达且连接静默 WAIT_QUIET_MS 毫秒 (最多 WAIT_MAX_MS 毫秒) */
+	/** 读取已到达的数据; 上一帧发过请求时, 等待其返回到达 (没有返回的请求等 WAIT_FIRST_MS 毫秒) 且连接静默 WAIT_QUIET_MS 毫秒 (最多 WAIT_MAX_MS 毫秒) */
 	private void Receive()
 	{
 		long start = m_Clock.ElapsedMilliseconds;
@@ -206,7 +209,7 @@ public class NetSocketClient : Controller
 				m_AwaitReplies.ForEach(a => a.waited = true);
 				break;
 			}
-			if (!waiting && now - Math.Max(m_LastActivity, start) >= WAIT_QUIET_MS)
+			if (!waiting && (m_Answered || now - start >= WAIT_FIRST_MS) && now - Math.Max(m_LastActivity, start) >= WAIT_QUIET_MS)
 				break;
 			m_Socket.Poll(1000, SelectMode.SelectRead);
 		}
@@ -229,6 +232,7 @@ public class NetSocketClient : Controller
 			m_Closed = true;
 			return;
 		}
+		m_Answered = true;
 		m_LastActivity = m_Clock.ElapsedMilliseconds;
 
 		byte[] stream = new byte[m_Stream.Length + count];

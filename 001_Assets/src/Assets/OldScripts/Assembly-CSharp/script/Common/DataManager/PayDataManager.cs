@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 商城充值：向渠道(Portal)请求订单并付款；腾讯渠道的充值先存订单，再通知服务器去腾讯查账
+/// 商城充值：向渠道(Portal)请求订单并付款；腾讯渠道的充值先存订单，再调起腾讯SDK付款（付款成功后由TencentPayMgr通知服务器查账）
 /// </summary>
 public class PayDataManager : DataUserBase
 {
@@ -26,13 +26,13 @@ public class PayDataManager : DataUserBase
         SendEvent(GameEvent.SysEvent.kMSGIDX_REQ_BILL, vShopID);
     }
 
-    /// <summary> 腾讯渠道付款后：保存当前订单并通知服务器查账 </summary>
+    /// <summary> 腾讯渠道取得订单号后：保存当前订单并调起SDK付款 </summary>
     public void payTencent(uint vProductID)
     {
         ShopConfigInfo config = DataConfigShop.Singleton().getShopConfigInfo(vProductID);
         if (config == null)
             return;
         ShopDataManager.addChargeBillRecord(ShopDataManager.CUR_TENCENT_BILL_NO, config.Buy_Resource_Value.ToString());
-        IxvoNoThirdParty.Singleton().ReqTencentPayNoticeServer(config.Buy_Resource_Value);
+        SendEvent(GameEvent.EventTencent.Event_Tencent_REQ_Pay, config.Buy_Resource_Value);
     }
 }

@@ -1,18 +1,36 @@
+using System.Collections;
 using UnityEngine;
 
-// 腾讯平台: 分享大图到好友/空间(朋友圈).
-public class TencentPlatformShareBigPic : TencentPlatformBase
+// 腾讯平台: 截屏, 分享大图到好友/空间(朋友圈).
+public class TencentPlatformShareBigPic : TencentPlatformShare
 {
-	protected virtual void OnEnable()
+	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.EventTencent.Event_Tencent_SHARE_SCREEN_SHOT_START, OnHandleScreenShotStart);
 		RegistEvent(GameEvent.EventTencent.Event_Tencent_SHARE_BIG_PIC_TO_FRIEND, OnHandleShareBigPicToFriend);
 		RegistEvent(GameEvent.EventTencent.Event_Tencent_SHARE_BIG_PIC_TO_ZONE, OnHandleShareBigPicToZone);
 	}
 
-	protected virtual void OnDisable()
+	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.EventTencent.Event_Tencent_SHARE_SCREEN_SHOT_START, OnHandleScreenShotStart);
 		UnRegistEvent(GameEvent.EventTencent.Event_Tencent_SHARE_BIG_PIC_TO_FRIEND, OnHandleShareBigPicToFriend);
 		UnRegistEvent(GameEvent.EventTencent.Event_Tencent_SHARE_BIG_PIC_TO_ZONE, OnHandleShareBigPicToZone);
+	}
+
+	// 截屏在这一帧画完之后(分享按钮已隐藏), 完成后通知界面打开分享大图.
+	object OnHandleScreenShotStart(object arg)
+	{
+		StartCoroutine(ScreenShot());
+		return null;
+	}
+
+	IEnumerator ScreenShot()
+	{
+		yield return new WaitForEndOfFrame();
+		SendEvent(GameEvent.EventTencent.Event_Tencent_SHARE_SCREEN_SHOT_FINISH, null);
 	}
 
 	object OnHandleShareBigPicToFriend(object arg)

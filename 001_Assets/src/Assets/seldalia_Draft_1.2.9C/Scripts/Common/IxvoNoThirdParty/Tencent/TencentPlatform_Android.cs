@@ -120,4 +120,10 @@ public class TencentPlatform_Android : PlatformSDK
 	{
 		Call("ShareBigPic", (int)vPlatform, vToZone, vMediaTagName);
 	}
+
+	// 邀请(分享链接)给好友(vToZone=false)或空间/朋友圈(vToZone=true).
+	public void Invite(EPlatform vPlatform, bool vToZone, string vTitle, string vDesc, string vUrl, string vImgUrl, string vMediaTagName)
+	{
+		Call("Invite", (int)vPlatform, vToZone, vTitle, vDesc, vUrl, vImgUrl, vMediaTagName);
+	}
 }
