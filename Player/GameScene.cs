@@ -145,7 +145,7 @@ public static class GameScene
         MainGame tGame = Main.AddComponent<MainGame>();
         tGame.MainType = vMainType;
         tGame.SubType = EGameRuleType.None;
-        tGame.MapID = "Map_01";
+        tGame.MapID = LevelMap(vLevelID);
         tGame.LevelID = vLevelID;
         tGame.mCarInfo = new TmpMainGameCarInfo[] { new TmpMainGameCarInfo { CarID = 1001, CarMainUnit = new int[0], CarSubUnit = new int[0] } };
         tGame.ModelID = new int[0];
@@ -157,6 +157,16 @@ public static class GameScene
         tGame.AutoDrive = vAutoDrive;
         tGame.IsLocal = true;
         return tGame;
+    }
+
+    // The map that the level's data (Resources/Instance.xml) names, as the race start screens send it; Map_01 for a
+    // level that is not there.
+    private static string LevelMap(int vLevelID)
+    {
+        XmlDocument tLevels = new XmlDocument();
+        tLevels.Load(System.IO.Path.Combine(Resources.Folder, "Instance.xml"));
+        XmlElement tLevel = (XmlElement)tLevels.SelectSingleNode("Instance/Instance[@ID='" + vLevelID + "']");
+        return tLevel != null ? tLevel.GetAttribute("MapPrefab") : "Map_01";
     }
 
     // The user's login on the login screen, as tests/Play.cs does it: through the loading screen, the account and

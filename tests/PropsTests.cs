@@ -55,4 +55,24 @@ public class PropsTests
         DriveTo(tCar, 70);
         Assert.Equal(50, tCar.mCurrentGold);
     }
+
+    // The classic race's map (Map_Classic) has time checkpoints on the road's centre line at the distances of
+    // Resources/ClassicsReward.xml; the first (500 on from the start line, +10 s) lies at the head of the first bend.
+    [Fact]
+    public void ATimeCheckpointAddsTime()
+    {
+        PlayerPrefs.DeleteAll();
+        RaceScreenTests.NoTips();
+        GameScene.BuildRace(400001, EGameMainType.Classics, 2, 600, 0, true);
+        EngineLoop.RunFor(1);
+        GameCarPlayer tCar = ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer;
+        Assert.Equal("Props_Timer_0", GameSceneTimerManager.Singleton().GetNextActiveProps().name);
+        for (int i = 0; i < 600 && tCar.transform.position.z < 400; i++)
+            EngineLoop.Step(1);
+        Assert.Equal(600, tCar.mCurrentLimitTimer);
+        for (int i = 0; i < 600 && tCar.transform.position.z < 600; i++)
+            EngineLoop.Step(1);
+        Assert.Equal(610, tCar.mCurrentLimitTimer);
+        Assert.Equal("Props_Timer_1", GameSceneTimerManager.Singleton().GetNextActiveProps().name);
+    }
 }

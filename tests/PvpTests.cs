@@ -65,6 +65,11 @@ public class PvpTests
             tOther.Sync(tCars.elems[1].playerInfo.char_idx, tFrom + new Vector3(0, 0, 30), 0);
             EngineLoop.RunFor(1);
             Assert.True(tCar.transform.position.z > tFrom.z + 1);
+
+            // after the camera's flight and the start count-down the Player's car goes and sends its states to the other
+            EngineLoop.RunFor(8);
+            RepInstanceCarInfo tState = tOther.Receive<RepInstanceCarInfo>((ushort)EventWebEnum.kMSGIDX_REP_INSTANCE_CAR_INFO);
+            Assert.Equal(tCars.elems[0].playerInfo.char_idx, tState.pvp_info.char_idx);
         }
     }
 

@@ -57,12 +57,12 @@ public class RaceScreenTests
         MainGame tGame = GameScene.Main.AddComponent<MainGame>();
         tGame.MainType = EGameMainType.Classics;
         tGame.SubType = EGameRuleType.None;
-        tGame.MapID = "Map_01";
+        tGame.MapID = "Map_Classic";
         tGame.LevelID = 1001;
         tGame.mCarInfo = new TmpMainGameCarInfo[] { new TmpMainGameCarInfo { CarID = 1001, CarMainUnit = new int[0], CarSubUnit = new int[0] } };
         tGame.ModelID = new int[0];
         tGame.LimitLap = 2;
-        tGame.LimitTime = 6;
+        tGame.LimitTime = 2;    // runs out before the first time checkpoint (500 m on)
         tGame.LimitBossHP = -1;
         tGame.AICount = 0;
         tGame.AutoDrive = true;
@@ -71,7 +71,7 @@ public class RaceScreenTests
         return Car();
     }
 
-    [Fact(Skip = "the classic time race needs the map's time checkpoints (GameSceneTimerManager, GamePropsAddTime), which Map_01 lacks")]
+    [Fact]
     public void BuyingMoreTimeOnTimeOverContinuesTheRace()
     {
         GameCarPlayer tCar = TimedRace("hud_buytime");

@@ -67,6 +67,10 @@ public class ResultTests
         Assert.Equal(((uint)(tCar.mCurrentMoveDistance * 100) / 10).ToString(), tResult.m_score_label.text);
         Assert.True(GameScene.Click("UIResultClassicNew/MaskBg"));
         EngineLoop.RunFor(4);
+        // the distance's reward (Resources/InstanceReward.xml, 800 gold from 1000 m on), taken on to the board
+        Assert.True(Play.Shows("UIResultCareerReward"));
+        Assert.True(GameScene.Click("UIResultCareerReward/RewardButton"));
+        EngineLoop.RunFor(2);
         // the level's board, where this first race of the level is first
         Assert.True(Play.Shows("UIResultRankAnimation_B"));
         Assert.Contains("m_Rank: 1 |", GameScene.Print());

@@ -22,6 +22,7 @@ public class DataConfigClassicsReward : DataConfigBase
     public override void OnReadNode(XmlDocument xmlDoc)
     {
         XmlNodeList itemList = xmlDoc.SelectSingleNode("ClassicsReward").ChildNodes;
+        infoList.Clear();
         foreach (XmlElement xmlNode in itemList)
         {
             DataConfigClassicsRewardInfo cfgItem = new DataConfigClassicsRewardInfo(xmlNode);
