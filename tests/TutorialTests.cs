@@ -63,6 +63,7 @@ public class TutorialTests
         Assert.Equal(1, tChar.ClientSettings.client_settings.guide_race_flag);
         Assert.Equal(tCopper + 1000, tChar.Copper);
         Assert.Equal(1, DataUserManager.Singleton().GetUserInfo().bin_client_settings.client_settings.guide_race_flag);
+        Assert.True(Play.Shows("UIResultCount"));    // the race's result screen (the tutorial level counts as career)
     }
 
     [Fact]
