@@ -36,11 +36,20 @@ public static class FleetHandlers
         public uint Integer;
         public readonly List<Member> Members = new List<Member>();
         public readonly List<KeyValuePair<ServerCharacter, uint>> Applicants = new List<KeyValuePair<ServerCharacter, uint>>();
+        public readonly List<ChatLine> ChatLines = new List<ChatLine>();    // the fleet's chat (SocialHandlers.ReqChat)
 
         public Member Find(uint charId)
         {
             return Members.Find(m => m.Character.CharId == charId);
         }
+    }
+
+    public class ChatLine
+    {
+        public string Text;
+        public uint SenderId;
+        public uint SendTime;
+        public string SenderName;
     }
 
     // The fleets of one server, by id; the fleet of each character.
@@ -76,6 +85,7 @@ public static class FleetHandlers
         server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, ReqCarTeamOperation);
         server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_GROUP_SET_PLACARD, ReqSetGroupPlacard);
         server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_LEVEL_RANK, ReqCarTeamLevelRank);
+        server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_CAR_BAND_CHAT_LIST, ReqCarBandChatList);
     }
 
     #region tables
@@ -714,4 +724,23 @@ public static class FleetHandlers
         return ServerPacket.End(ba);
     }
     #endregion
+
+    // c2ss.ReqCarBandChatList {} -> ss2c.RepCarBandChatList { ushort num, CarBandChatTxtInfo { chat_txt[61], uint sender_id,
+    // uint send_time, sender_name[25] } }: the chat lines of the player's fleet (none without a fleet).
+    static void ReqCarBandChatList(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        uint group = character == null ? 0 : GroupOf(character);
+        List<ChatLine> lines = group == 0 ? new List<ChatLine>() : Of(client.World).ById[group].ChatLines;
+        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_CAR_BAND_CHAT_LIST);
+        ba.Put((ushort)lines.Count);
+        foreach (ChatLine line in lines)
+        {
+            ba.Put(line.Text, 61);
+            ba.Put(line.SenderId);
+            ba.Put(line.SendTime);
+            ba.Put(line.SenderName, 25);
+        }
+        client.Reply(ServerPacket.End(ba));
+    }
 }

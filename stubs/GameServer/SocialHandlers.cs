@@ -527,9 +527,9 @@ public static class SocialHandlers
 
     // c2ss.ReqChat { uint chat_type, uint receiver_idx, ushort size, byte horn_type, ushort slot, byte chat_txt[61] }
     // -> ss2c.ChatInfo { uint chat_type, uint sender_idx, sender_name[25], uint guild_idx, ushort chat_size (the whole
-    // packet), text } to the players in the game (a world line) or to the sender and its online friends (a friend line);
-    // the sender's own line comes back to it as well. The faces travel in the text as {n}. Horn, fleet and system lines
-    // are not relayed here.
+    // packet), text } to the players in the game (a world line), to the sender and its online friends (a friend line) or
+    // to the online members of the sender's fleet, which keeps the line for its chat list (a fleet line); the sender's own
+    // line comes back to it as well. The faces travel in the text as {n}. Horn and system lines are not relayed here.
     static void ReqChat(GameClient client, ByteArray bin)
     {
         uint chatType, receiver;
@@ -544,15 +544,24 @@ public static class SocialHandlers
         ServerCharacter character = client.Character;
         if (character == null || text.Length == 0)
             return;
-        if ((ChatType)chatType != ChatType.kWorldChat && (ChatType)chatType != ChatType.kFriendChat)
+        if ((ChatType)chatType != ChatType.kWorldChat && (ChatType)chatType != ChatType.kFriendChat && (ChatType)chatType != ChatType.kGangChat)
             return;
+        uint group = FleetHandlers.GroupOf(character);
+        FleetHandlers.Fleet fleet = group == 0 ? null : FleetHandlers.Of(client.World).ById[group];
+        if ((ChatType)chatType == ChatType.kGangChat)
+        {
+            if (fleet == null)
+                return;
+            fleet.ChatLines.Add(new FleetHandlers.ChatLine { Text = text, SenderId = character.CharId,
+                SendTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), SenderName = character.Name });
+        }
 
         byte[] txt = System.Text.Encoding.UTF8.GetBytes(text + "\0");
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_CHAT);
         ba.Put(chatType);
         ba.Put(character.CharId);
         ba.Put(character.Name, 25);
-        ba.Put((uint)0);            // guild_idx
+        ba.Put(group);              // guild_idx
         ba.Put((ushort)(49 + txt.Length));
         ba.Put(txt);
         byte[] packet = ServerPacket.End(ba);
@@ -563,6 +572,8 @@ public static class SocialHandlers
             if (other == client || other.Character == null)
                 continue;
             if ((ChatType)chatType == ChatType.kFriendChat && !friends.Contains(other.Character.CharId))
+                continue;
+            if ((ChatType)chatType == ChatType.kGangChat && fleet.Find(other.Character.CharId) == null)
                 continue;
             other.Push((byte[])packet.Clone());
         }
