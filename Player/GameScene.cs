@@ -38,6 +38,8 @@ public static class GameScene
         tCamera.AddComponent<Camera>();
         tCamera.AddComponent<UICamera>();
         tCamera.AddComponent<UIManager>();
+        tCamera.tag = "Audio";    // the scene's listener, which a pursue race turns off for its race camera's own
+        tCamera.AddComponent<AudioListener>();
         new GameObject("UserDataConfigInfo");
         Main = new GameObject("Main");
         bool tChannel = !string.IsNullOrEmpty(Channel);
@@ -144,7 +146,7 @@ public static class GameScene
             LogIn(vAccount, vPassword);
         MainGame tGame = Main.AddComponent<MainGame>();
         tGame.MainType = vMainType;
-        tGame.SubType = EGameRuleType.None;
+        tGame.SubType = LevelRule(vLevelID);
         tGame.MapID = LevelMap(vLevelID);
         tGame.LevelID = vLevelID;
         tGame.mCarInfo = new TmpMainGameCarInfo[] { new TmpMainGameCarInfo { CarID = 1001, CarMainUnit = new int[0], CarSubUnit = new int[0] } };
@@ -167,6 +169,17 @@ public static class GameScene
         tLevels.Load(System.IO.Path.Combine(Resources.Folder, "Instance.xml"));
         XmlElement tLevel = (XmlElement)tLevels.SelectSingleNode("Instance/Instance[@ID='" + vLevelID + "']");
         return tLevel != null ? tLevel.GetAttribute("MapPrefab") : "Map_01";
+    }
+
+    // The rule that the level's data names (its ExType, as MainGame's GetLevelSendInfo reads it: classic pursue 13),
+    // None for a level without one.
+    private static EGameRuleType LevelRule(int vLevelID)
+    {
+        XmlDocument tLevels = new XmlDocument();
+        tLevels.Load(System.IO.Path.Combine(Resources.Folder, "Instance.xml"));
+        XmlElement tLevel = (XmlElement)tLevels.SelectSingleNode("Instance/Instance[@ID='" + vLevelID + "']");
+        int tRule = tLevel != null ? int.Parse(tLevel.GetAttribute("ExType")) : 0;
+        return System.Enum.IsDefined(typeof(EGameRuleType), tRule) ? (EGameRuleType)tRule : EGameRuleType.None;
     }
 
     // The user's login on the login screen, as tests/Play.cs does it: through the loading screen, the account and

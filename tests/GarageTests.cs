@@ -61,17 +61,32 @@ public class GarageTests
         Assert.Equal(2u, tCar.mMainUnitList[0].m_UnitInfo.Level);
     }
 
+    // Through the main interface's buy-car button (the green-hand tutorial unticked): the shop scene's cars browsed
+    // forward and back to car 1002, bought with the screen's buy button for its coin cost.
     [Fact]
     public void BuyingACarAddsItToTheGarage()
     {
-        Play.NewPlayer("garage3");
+        Play.ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn("garage3", "pw");
+        GameScene.Type("m_NameInput", "garage3");
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+        Assert.True(GameScene.Click("UIMainInterface_BuyCarButton"));
+        EngineLoop.RunFor(2);
+        GameScene.Click("UIBuyCarInterface/UIMainInterface_NextCarButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIBuyCarInterface/UIMainInterface_PrevoiusCarButton");
+        EngineLoop.RunFor(1);
         CarConfigInfo tCar = DataConfigCar.Singleton().getCarConfigInfo(1002);
-        ShopDataManager.Singleton().reqBuy(tCar.mShopID, 1);
+        Assert.Contains("costLabel: " + tCar.CostValue[0] + " | buttonLabel: 购买 | carNameLabel: " + tCar.Name + " |", GameScene.Print());
+        Assert.True(GameScene.Click("BuyButton"));
         EngineLoop.RunFor(2);
 
         Assert.True(DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(1002));
         Assert.Equal(2, ServerPlayer("garage3").Cars.Count);
         Assert.Equal(10000UL - (ulong)tCar.CostValue[0], ServerPlayer("garage3").Copper);
+        Assert.True(Play.Shows("UIGetNewCarInterface"));
     }
 
     // Through the main interface's garage button (the green-hand tutorial unticked): the paint tab, a body colour,

@@ -6,6 +6,7 @@ public static class Play
     public static void Start()
     {
         PlayerPrefs.DeleteAll();
+        FleetMyData.Instance().resetData();    // kept outside the scene: a new start of the game has it empty
         GameScene.Build();
         EngineLoop.Step();
     }

@@ -75,4 +75,28 @@ public class PropsTests
         Assert.Equal(610, tCar.mCurrentLimitTimer);
         Assert.Equal("Props_Timer_1", GameSceneTimerManager.Singleton().GetNextActiveProps().name);
     }
+
+    // The classic pursue race (level 400003, rule Pursue, map Map_Pursue): the boss tank (HP 200) starts ahead, past a
+    // missile prop (two missiles of 25 each); the player's car picks the prop up, its launcher (PlayerAttackPos) fires
+    // both missiles at the tank, and each one that strikes takes 25 from the tank's HP.
+    [Fact]
+    public void AMissilePickedUpHitsTheBossTank()
+    {
+        PlayerPrefs.DeleteAll();
+        RaceScreenTests.NoTips();
+        GameScene.BuildRace(400003, EGameMainType.Classics, 2, 600, 1, true);
+        EngineLoop.RunFor(1);
+        GameSceneMainGame tLevel = (GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel;
+        Assert.IsType<GameSceneMainClassicsPursue>(tLevel);
+        GameCarPlayer tCar = tLevel.m_GameCarPlayer;
+        GameCarTank tTank = tLevel.GetComponentInChildren<GameCarTank>();
+        Assert.Equal(200, tTank.mHP);
+        for (int i = 0; i < 600 && tCar.transform.position.z < 50; i++)
+            EngineLoop.Step(1);
+        Assert.Equal(200, tTank.mHP);
+        for (int i = 0; i < 600 && tTank.mHP == 200; i++)
+            EngineLoop.Step(1);
+        EngineLoop.RunFor(0.5f);
+        Assert.Equal(150, tTank.mHP);
+    }
 }
