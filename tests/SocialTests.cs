@@ -144,4 +144,42 @@ public class SocialTests
             Assert.Contains(ChatDataManager.Singleton().mWorldChatInfoList, i => i.chat_txt == "hi gus" && i.sender_name == "socialhal");
         }
     }
+
+    // Into the main interface (the login screen's green-hand box unchecked), which asks for the notices.
+    static void EnterMain(string vAccount, bool vNew)
+    {
+        Play.ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn(vAccount, "pw");
+        if (vNew)
+        {
+            GameScene.Type("m_NameInput", vAccount);
+            GameScene.Click("UICreateCharacter_Create");
+        }
+        EngineLoop.RunFor(3);
+    }
+
+    [Fact]
+    public void ANoticesRewardIsTakenOnceTheSecondClaimIsRefused()
+    {
+        EnterMain("socialivy", true);
+        Assert.True(NoticeDataManager.Singleton().GetUnreadNoticeCount() > 0);
+        uint tNotice = 0;
+        foreach (uint tIdx in NoticeDataManager.Singleton().m_DicAllNotice.Keys)
+            if (NoticeDataManager.Singleton().m_DicAllNotice[tIdx].title == "Welcome to the race")
+                tNotice = tIdx;
+        int tUnread = NoticeDataManager.Singleton().GetUnreadNoticeCount();
+        ulong tBefore = DataUserManager.Singleton().GetUserInfo().CoinCount;
+        NoticeDataManager.Singleton().SendGetNoticeAward(tNotice);
+        EngineLoop.RunFor(1);
+        Assert.Equal(tBefore + 2000, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.Equal(tUnread - 1, NoticeDataManager.Singleton().GetUnreadNoticeCount());
+
+        // back in the game later: the notice stays taken, and a second claim adds nothing
+        EnterMain("socialivy", false);
+        Assert.Equal(tUnread - 1, NoticeDataManager.Singleton().GetUnreadNoticeCount());
+        NoticeDataManager.Singleton().SendGetNoticeAward(tNotice);
+        EngineLoop.RunFor(1);
+        Assert.Equal(tBefore + 2000, DataUserManager.Singleton().GetUserInfo().CoinCount);
+    }
 }

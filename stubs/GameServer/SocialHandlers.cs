@@ -1,10 +1,11 @@
-// Stand-in for the game's server: friends (search, details, add/remove, energy gifts), mails with attachments, and
-// chat relayed to the connected players, in the layouts that the game's c2ss/ss2c classes write and read.
+// Stand-in for the game's server: friends (search, details, add/remove, energy gifts), mails with attachments, game
+// notices with their rewards, and chat relayed to the connected players, in the layouts that the game's c2ss/ss2c classes write and read.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Net;
 using zenvodor.app.chat;
+using zenvodor.app.game_notice;
 using zenvodor.app.mail;
 using zenvodor.app.unit;
 
@@ -19,6 +20,7 @@ public static class SocialHandlers
         public byte BeGivenToday;
         public int Day = -1;
         public uint City;
+        public readonly List<uint> AwardedNotices = new List<uint>();
     }
 
     class ServerMail
@@ -34,13 +36,32 @@ public static class SocialHandlers
         public bool Read;
     }
 
+    // A game notice and the reward (one character attribute) that each character can take from it once.
+    class ServerNotice
+    {
+        public uint NoticeIdx;
+        public string Title;
+        public UnitModType RewardType;
+        public uint RewardValue;
+    }
+
     class SocialWorld
     {
         public readonly Dictionary<uint, Social> Players = new Dictionary<uint, Social>();
         public ulong NextMailIdx = 1;
+        // The game's Resources/Notice.xml names no notice: these are the server's own.
+        public readonly List<ServerNotice> Notices = new List<ServerNotice>
+        {
+            new ServerNotice { NoticeIdx = 1, Title = "Welcome to the race", RewardType = UnitModType.Type_Copper, RewardValue = 2000 },
+            new ServerNotice { NoticeIdx = 2, Title = "Opening gift", RewardType = UnitModType.Type_Gold, RewardValue = 20 },
+            new ServerNotice { NoticeIdx = 3, Title = "Full tank for the weekend", RewardType = UnitModType.Type_Physical, RewardValue = 10 },
+        };
     }
 
     static readonly ConditionalWeakTable<ServerWorld, SocialWorld> s_Worlds = new ConditionalWeakTable<ServerWorld, SocialWorld>();
+
+    // NotifyNoticeAwardResult.result_type: ECharNoticeAwardResultType.ECNART_INVALID for a refused claim, this when done.
+    const byte NoticeAwarded = 1;
 
     // DataSet.xml Friend/Given: times a player can be given energy a day; the gift is one energy (UnitModType 7).
     const byte BeGivenCount = 10;
@@ -59,6 +80,8 @@ public static class SocialHandlers
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_READ_MAIL, ReqReadMail);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_TAKE_MAIL, ReqTakeMail);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_DELETE_MAIL, ReqDeleteMail);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_GET_CHAR_NOTICE_LIST, ReqGetCharNoticeList);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_NOTICE_AWARD, ReqGetNoticeAward);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_CHAT, ReqChat);
     }
 
@@ -523,6 +546,67 @@ public static class SocialHandlers
             ba.Put(id);
         client.Reply(ServerPacket.End(ba));
         client.Reply(MailCount(social));
+    }
+
+    // c2ss.ReqGetCharNoticeList (no fields) -> ss2c.NotifyNoticeList { ushort amount, { GameNoticeInfoDB { uint
+    // notice_idx, byte status, title[61] }, byte get_type, uint cooldown }[amount] } and ss2c.NotifyCharNoticeList
+    // { byte type (ECNGT_FULL), CharacterNotices { byte count, uint notice_idx[count] } } of the ones this character
+    // took the reward of.
+    static void ReqGetCharNoticeList(GameClient client, ByteArray bin)
+    {
+        if (client.Character == null)
+            return;
+        SocialWorld world = s_Worlds.GetOrCreateValue(client.World);
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_GAME_NOTICE_LIST);
+        ba.Put((ushort)world.Notices.Count);
+        foreach (ServerNotice notice in world.Notices)
+        {
+            ba.Put(notice.NoticeIdx);
+            ba.Put((byte)0);            // status
+            ba.Put(notice.Title, 61);
+            ba.Put((byte)ENoticeGetType.ENGTT_NONE);
+            ba.Put((uint)0);            // cooldown
+        }
+        client.Reply(ServerPacket.End(ba));
+        List<uint> awarded = Of(client, client.Character.CharId).AwardedNotices;
+        ByteArray list = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_CHAR_NOTICE_AWARD_LIST);
+        list.Put((byte)ECharNoticeUpdateType.ECNGT_FULL);
+        list.Put((byte)awarded.Count);
+        foreach (uint idx in awarded)
+            list.Put(idx);
+        client.Reply(ServerPacket.End(list));
+    }
+
+    // c2ss.ReqGetNoticeAward { uint message_idx } -> once per character the notice's reward is added
+    // (ss2c.NotifyCharModification of what changed), then ss2c.NotifyNoticeAwardResult { uint notice_idx,
+    // byte result_type }; an unknown notice or one taken before is refused (ECNART_INVALID) and adds nothing.
+    static void ReqGetNoticeAward(GameClient client, ByteArray bin)
+    {
+        uint noticeIdx;
+        bin.Get_(out noticeIdx);
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        ServerNotice notice = s_Worlds.GetOrCreateValue(client.World).Notices.Find(n => n.NoticeIdx == noticeIdx);
+        Social social = Of(client, character.CharId);
+        byte result = (byte)ECharNoticeAwardResultType.ECNART_INVALID;
+        if (notice != null && !social.AwardedNotices.Contains(noticeIdx))
+        {
+            social.AwardedNotices.Add(noticeIdx);
+            ByteArray mods = new ByteArray();
+            PutCharMod(mods, character, notice.RewardType, notice.RewardValue);
+            byte[] body = mods.GetData();
+            ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+            ba.Put((ushort)(10 + 2 + 2 + body.Length));
+            ba.Put((ushort)1);
+            ba.Put(body);
+            client.Reply(ServerPacket.End(ba));
+            result = NoticeAwarded;
+        }
+        ByteArray rep = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_GET_NOTICE_RESULT);
+        rep.Put(noticeIdx);
+        rep.Put(result);
+        client.Reply(ServerPacket.End(rep));
     }
 
     // c2ss.ReqChat { uint chat_type, uint receiver_idx, ushort size, byte horn_type, ushort slot, byte chat_txt[61] }
