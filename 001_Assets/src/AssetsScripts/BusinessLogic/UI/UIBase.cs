@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// UIBase, 所有界面的基类. 界面由 UIManager 按名字显示 (ShowUI) 和隐藏 (HideUI);
+/// UIBase, 所有界面的基类. 界面由 UIManager 按名字显示 (ShowUI) 和隐藏 (HideUI, 隐藏的界面被销毁);
 /// 界面里带 ButtonID 的 UIButtonMessage 点击时调用按 ButtonID 注册的函数.
 /// </summary>
 public abstract class UIBase : Controller
@@ -28,6 +28,8 @@ public abstract class UIBase : Controller
 	{
 		m_IsHide = true;
 		gameObject.SetActive(false);
+		// 隐藏即销毁: 再显示的界面是新的, 它的 Awake 和 Start 再运行
+		Destroy(gameObject);
 	}
 
 	public void SetTitle(string vTitle)

@@ -167,12 +167,14 @@ public class UIManager : Controller
 		UIBase tUI;
 		if (!m_UIList.TryGetValue(vName, out tUI) || tUI == null)
 			return;
+		// 隐藏的界面被销毁 (UIBase.HideUI), 再显示时是一个新的界面
+		m_UIList.Remove(vName);
 		m_ShowList.Remove(tUI);
 		tUI.HideUI(vName);
 	}
 
 	/// <summary>
-	/// 名为 vName 的界面, 第一次时创建: 预制 "UI/界面名", 否则占位物体加上界面的类.
+	/// 名为 vName 的界面, 没有 (或已隐藏) 时创建: 预制 "UI/界面名", 否则占位物体加上界面的类.
 	/// </summary>
 	private UIBase GetUI(string vName)
 	{
