@@ -1,0 +1,86 @@
+using UnityEngine;
+using Xunit;
+
+// A race started from the screens (the main interface's start button, the career map, the level's start screen), and
+// the race screen's rules that races rest on: the lap label and the pause screen shown a second time.
+public class RaceFromScreensTests
+{
+    static GameCarPlayer Car()
+    {
+        return ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer;
+    }
+
+    [Fact]
+    public void ACareerRaceFromTheMainInterfaceRunsWithItsAIToItsResultAndItsRewardReachesTheMainInterface()
+    {
+        Play.ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn("screen_race", "pw");
+        GameScene.Type("m_NameInput", "screen_race");
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+        RaceScreenTests.NoTips();
+        Assert.True(GameScene.Click("UIMainInterface_StartGameButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("ScrollView/0/0"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("1001"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UICareerRacingPreparation_StartButton"));
+        // the cars are the AI's until the race starts (the level's AI levels are Driver.xml's); then the player lets
+        // the car drive itself
+        Assert.True(EngineLoop.RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame && Car() != null && Car().mIsControlByAI, 30 * 20));
+        Assert.True(EngineLoop.RunUntil(() => !Car().mIsControlByAI, 30 * 20));
+        Assert.Equal(4, ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarList.Count);    // the player and the level's three AI cars
+        Car().SetIsControlByAI(true);
+        Assert.True(EngineLoop.RunUntil(() => Play.Shows("UIResultCount"), 30 * 180));
+        Assert.True(Car().m_IsOver);
+        EngineLoop.RunFor(2);
+        Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+        EngineLoop.RunFor(3);
+        Assert.True(Play.Shows("UIResultCareerNew"));
+        ulong tCopper = GameScene.Server.World.FindCharacterByName("screen_race").Copper;
+        Assert.True(tCopper > ServerWorld.StartCopper);
+        string tMain = System.Array.Find(GameScene.Print().Split('\n'), l => l.StartsWith("[UIMainInterface]"));
+        Assert.Contains("m_GoldCoinCount: " + tCopper + " |", tMain);
+    }
+
+    [Fact]
+    public void TheLapLabelShowsTheLapTheCarIsOn()
+    {
+        PlayerPrefs.DeleteAll();
+        RaceScreenTests.NoTips();
+        GameScene.BuildRace(1001, EGameMainType.GAME_CAREER, 3, 600, 0, true);
+        EngineLoop.RunFor(3);
+        UIMainGame_B tScreen = (UIMainGame_B)UIManager.Singleton().GetCurrentUIWithName("UIMainGame");
+        Assert.Equal("1/3", tScreen.mLapComponent.LapLabel.text);
+        Assert.True(EngineLoop.RunUntil(() => Car().GetCurrentLap() == 1, 30 * 60));
+        EngineLoop.RunFor(1);
+        Assert.Equal("2/3", tScreen.mLapComponent.LapLabel.text);
+        Assert.True(EngineLoop.RunUntil(() => Car().GetCurrentLap() == 2, 30 * 60));
+        EngineLoop.RunFor(1);
+        Assert.Equal("3/3", tScreen.mLapComponent.LapLabel.text);
+    }
+
+    // The pause screen is a new one each time: the second pause stops the race as the first did, and Return goes on.
+    [Fact]
+    public void PausingTwiceStopsTheRaceEachTime()
+    {
+        PlayerPrefs.DeleteAll();
+        RaceScreenTests.NoTips();
+        GameScene.BuildRace(1001, EGameMainType.GAME_CAREER, 3, 600, 0, true);
+        EngineLoop.RunFor(6);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.True(GameScene.Click("StopGame"));
+            EngineLoop.RunFor(1);
+            float tTime = Car().mCurrentMoveTime;
+            EngineLoop.RunFor(1);
+            Assert.Equal(tTime, Car().mCurrentMoveTime);
+            Assert.True(GameScene.Click("Return"));
+            EngineLoop.RunFor(5);
+            Assert.True(Car().mCurrentMoveTime > tTime);
+            Assert.False(Play.Shows("UIMainGameStop"));
+        }
+    }
+}
