@@ -549,7 +549,7 @@ public static class SocialHandlers
     }
 
     // c2ss.ReqGetCharNoticeList (no fields) -> ss2c.NotifyNoticeList { ushort amount, { GameNoticeInfoDB { uint
-    // notice_idx, byte status, title[61] }, byte get_type, uint cooldown }[amount] } and ss2c.NotifyCharNoticeList
+    // notice_idx, byte status, title[61], byte award_type, uint award_idx, uint award_count }, byte get_type, uint cooldown }[amount] } and ss2c.NotifyCharNoticeList
     // { byte type (ECNGT_FULL), CharacterNotices { byte count, uint notice_idx[count] } } of the ones this character
     // took the reward of.
     static void ReqGetCharNoticeList(GameClient client, ByteArray bin)
@@ -564,6 +564,9 @@ public static class SocialHandlers
             ba.Put(notice.NoticeIdx);
             ba.Put((byte)0);            // status
             ba.Put(notice.Title, 61);
+            ba.Put((byte)EAwardType.CHAR_MOD);
+            ba.Put((uint)notice.RewardType);
+            ba.Put(notice.RewardValue);
             ba.Put((byte)ENoticeGetType.ENGTT_NONE);
             ba.Put((uint)0);            // cooldown
         }

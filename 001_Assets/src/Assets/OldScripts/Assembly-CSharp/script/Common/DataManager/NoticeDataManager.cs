@@ -117,6 +117,12 @@ public class NoticeDataManager : Controller
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_NOTICE_AWARD, req);
     }
 
+    /// <summary> 本角色是否已领取过这个公告的奖励 </summary>
+    public bool IsAwarded(uint vNoticeIdx)
+    {
+        return m_ListAwarded.Contains(vNoticeIdx);
+    }
+
     /// <summary> 还没领取奖励的公告数 </summary>
     public int GetUnreadNoticeCount()
     {
