@@ -162,7 +162,8 @@ public static class LoginHandlers
     }
 
     // c2ws.EnterScene (no fields) -> ss2c.CharacterInfo, ss2c.NotifyRaceCarList (the cars are sent at login), ss2c.NotifyCarGirlList,
-    // then ss2c.EnterScene { Location { uint scene_type_idx, uint scene_obj_idx }, CreateInstanceRule { byte } }.
+    // then ss2c.EnterScene { Location { uint scene_type_idx, uint scene_obj_idx }, CreateInstanceRule { byte } }, then what
+    // the main scene waits for (SceneHandlers.SceneResLoaded).
     static void EnterScene(GameClient client, ByteArray bin)
     {
         ServerCharacter character = client.Character;
@@ -184,6 +185,7 @@ public static class LoginHandlers
         scene.Put(character.SceneObjIdx);
         scene.Put((byte)0);     // CreateInstanceRule.sub_rule_type
         client.Reply(ServerPacket.End(scene));
+        SceneHandlers.SceneResLoaded(client.Server, client);
         SocialHandlers.EnterGame(client);
     }
 

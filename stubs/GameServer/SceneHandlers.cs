@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the scene. After c2ss.SceneResLoaded it sends what a client waits for before its
+// Stand-in for the game's server: the scene. After c2ss.SceneResLoaded, and after ss2c.EnterScene on a login (the client
+// asks for nothing on a normal login, NetGameFlow sends SceneResLoaded only on a reconnect), it sends what a client waits for before its
 // main scene is ready (the item bag, the car girl list, the competition list); c2ss.ReqTransfer to a level takes
 // one energy (going back to the main scene, GlobalCacheValueManager.MainUISceneId, takes none), tells the client its energy
 // and answers ss2c.EnterScene with that level.
@@ -15,7 +16,7 @@ public static class SceneHandlers
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
     // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList { byte is_finish, ushort amount }; this server
     // keeps no competitions.
-    static void SceneResLoaded(GameServer server, GameClient client)
+    internal static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
             return;
