@@ -63,7 +63,16 @@ public class TutorialTests
         Assert.Equal(1, tChar.ClientSettings.client_settings.guide_race_flag);
         Assert.Equal(tCopper + 1000, tChar.Copper);
         Assert.Equal(1, DataUserManager.Singleton().GetUserInfo().bin_client_settings.client_settings.guide_race_flag);
-        Assert.True(Play.Shows("UIResultCount"));    // the race's result screen (the tutorial level counts as career)
+        // its result screens lead on to the main interface, which shows the reward and the tutorial's car
+        Assert.True(GameScene.Click("UIGameResult_GreenHand/MaskBg"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIGetNewCarInterface_GreenHand/OKButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIMainGame_GreenHand_Over/MaskBg"));
+        EngineLoop.RunFor(3);
+        Assert.True(Play.Shows("UIMainInterface"));
+        Assert.Equal(tCopper + 1000, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.Contains("carNameLabel: " + DataConfigCar.Singleton().getCarConfigInfo(ServerWorld.StartCarTemplate).Name + " |", GameScene.Print());
     }
 
     [Fact]

@@ -25,7 +25,7 @@ namespace zenvodor.app.scene
         SoloTour = CompetitionType_Trains,
         TMode_Competition = CompetitionType_Trains,
         Campaign = CompetitionType_Trains,
-        CompetitionType_Cartel = CompetitionType_Normal,
+        CompetitionType_Cartel = COMPETITION_LADDER,
         kDrivingMaster = CompetitionType_Normal,
         Sport = CompetitionType_Normal,
         Practice = CompetitionType_Normal,

@@ -619,6 +619,9 @@ public class GameSceneMainGame : GameSceneBase
                 tmpResultCountInfo.m_CareerInfo = tmpRCI_1;
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
                 break;
+            case (byte)EGameMainType.GreenHand:
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIGameResult_GreenHand");
+                break;
             case (byte)CompetitionType.CompetitionType_Relay:
                 UIResultRelayInfo tmpRRI = new UIResultRelayInfo();
                 tmpRRI.m_CarPlayerList = m_UserCarList;
