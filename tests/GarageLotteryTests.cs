@@ -1,0 +1,66 @@
+using UnityEngine;
+using Xunit;
+
+public class GarageLotteryTests
+{
+    // A new player in the main interface (the green-hand tutorial unticked).
+    static void MainInterface(string vAccount)
+    {
+        Play.ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn(vAccount, "pw");
+        GameScene.Type("m_NameInput", vAccount);
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+    }
+
+    // The garage's title panel: its return button closes the garage; opened again, it shows the painted colour.
+    [Fact]
+    public void TheGarageClosesByItsReturnButtonAndKeepsThePaintWhenReopened()
+    {
+        MainInterface("garage11");
+        Assert.True(GameScene.Click("UIMainInterface_CarModificationButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Title: 车库 |", GameScene.Print());
+        GameScene.Click("PaintTab");
+        EngineLoop.RunFor(1);
+        GameScene.Click("m_paintPane/m_leftView/m_listView/0/Item_2");
+        GameScene.Click("m_paintPane/PaintButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UICarPaintDetailPane/PaintButton");
+        EngineLoop.RunFor(2);
+        GameScene.Click("UITip/Button_0");
+
+        Assert.True(GameScene.Click("UIUpdateCarInterface/TitlePanelControl/ReturnButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(Play.Shows("UIUpdateCarInterface"));
+        Assert.True(GameScene.Click("UIMainInterface_CarModificationButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIUpdateCarInterface"));
+        Assert.Equal(3, DataUserManager.Singleton().GetUserCarPort().GetCurCarData().getPaintInfo(1).color_1);
+    }
+
+    // The buy-car screen's return button reloads the main scene: the main interface then switches between both cars.
+    [Fact]
+    public void AfterBuyingACarTheReturnedMainInterfaceSwitchesBetweenTheTwoCars()
+    {
+        MainInterface("garage12");
+        GameScene.Click("UIMainInterface_BuyCarButton");
+        EngineLoop.RunFor(2);
+        Assert.True(GameScene.Click("BuyButton"));
+        EngineLoop.RunFor(2);
+        Assert.True(GameScene.Click("OKButton"));
+        Assert.True(GameScene.Click("UIBuyCarInterface/TitlePanelControl/ReturnButton"));
+        EngineLoop.RunFor(3);
+        Assert.False(Play.Shows("UIBuyCarInterface"));
+        Assert.True(Play.Shows("UIMainInterface"));
+
+        DataUserCarPort tCars = DataUserManager.Singleton().GetUserCarPort();
+        uint tBought = tCars.GetCurCarData().m_CarID;
+        Assert.True(GameScene.Click("UIMainInterface_PrevoiusCarButton"));
+        Assert.NotEqual(tBought, tCars.GetCurCarData().m_CarID);
+        Assert.Contains("carNameLabel: " + DataConfigCar.Singleton().getCarConfigInfo(tCars.GetCurCarData().m_CarID).Name + " |", GameScene.Print());
+        Assert.True(GameScene.Click("UIMainInterface_NextCarButton"));
+        Assert.Equal(tBought, tCars.GetCurCarData().m_CarID);
+    }
+}
