@@ -206,6 +206,7 @@ public class UIBuyCarInterface : UIBase
         info.MapPrefab = "Scene_0_1";
         SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, info);
         SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainInterface");
+        SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, name);
     }
 
     //汽车显示面板 选择buttom
