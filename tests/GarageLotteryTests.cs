@@ -63,4 +63,37 @@ public class GarageLotteryTests
         Assert.True(GameScene.Click("UIMainInterface_NextCarButton"));
         Assert.Equal(tBought, tCars.GetCurCarData().m_CarID);
     }
+
+    // The shop's materials tab (Exchange_Type 4, priced in diamonds) names its items; both bought land in the pack,
+    // where the part opens its compose box and the potion its info box with its sell price.
+    [Fact]
+    public void TheMaterialsTabSellsItemsByNameIntoThePack()
+    {
+        MainInterface("shop11");
+        GameScene.Click("UIMainInterface_OpenShopButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Tabs/2"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Name: 改装零件x1 | Price: 10钻石 | Name: 体力药水x1 | Price: 20钻石 |", GameScene.Print());
+        foreach (string tItem in new string[] { "Item_0", "Item_1" })
+        {
+            Assert.True(GameScene.Click("0/Items/" + tItem + "/UIShop_BuyButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UITip/Button_0"));
+            EngineLoop.RunFor(2);
+        }
+        Assert.Equal(70ul, GameScene.Server.World.FindCharacterByName("shop11").Gold);
+        Assert.True(GameScene.Click("UIShop/TitlePanelControl/ReturnButton"));
+        Assert.False(Play.Shows("UIShop"));
+
+        GameScene.Click("UIMainInterface_OpenPackButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("[UIItemComposeBox] NameLabel: [4cff00]改装零件[-] |", GameScene.Print());
+        GameScene.Click("UIItemComposeBox/CloseButton");
+        Assert.True(GameScene.Click("page0/item1"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("NameLabel: [4cff00]体力药水[-] | IntroLabel: 体力药水 | sellLabel: 卖出 | m_txtSellPrice: 100（单价 100） |", GameScene.Print());
+    }
 }

@@ -94,7 +94,7 @@ public class ShopItemView : UIBase {
             m_labelName.text = AwardTool.ChangeValue(m_info.Gain_Resource_Value) + Localization.Get("CURRENCY_DIAMOND");
             m_icon.mainTexture = ResourcesManager.Singleton().LoadShopIconTexture(m_info.Icon);
         }else
-        if (m_info.Gain_Resource_Type >= 10000)
+        if (m_info.Gain_Resource_Type >= (uint)AppItemId.ITEM_START_ID)
         {
             ItemConfigInfo info = DataConfigItem.Singleton().getItemConfigInfo(m_info.Gain_Resource_Type);
             if (info != null)
