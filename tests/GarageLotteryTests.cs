@@ -96,4 +96,30 @@ public class GarageLotteryTests
         EngineLoop.RunFor(1);
         Assert.Contains("NameLabel: [4cff00]体力药水[-] | IntroLabel: 体力药水 | sellLabel: 卖出 | m_txtSellPrice: 100（单价 100） |", GameScene.Print());
     }
+
+    // The treasure hunt's last cell holds car 1002: a first win gives it and shows the new-car screen; a second win
+    // of the car already in the garage says so and gives nothing.
+    [Fact]
+    public void ATreasureCarIsGivenOnceAndAnnouncedAsNew()
+    {
+        MainInterface("lottery11");
+        ServerCharacter tChar = GameScene.Server.World.FindCharacterByName("lottery11");
+        tChar.TreasureStep = 4;
+        GameScene.Click("UIMainInterface_TreasureButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("SeizeButton"));
+        EngineLoop.RunFor(6);
+        Assert.Equal(2, tChar.Cars.Count);
+        Assert.True(DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(1002));
+        Assert.Contains("[UIGetNewCarInterface] nameLabel: " + DataConfigCar.Singleton().getCarConfigInfo(1002).Name + " |", GameScene.Print());
+        Assert.True(GameScene.Click("OKButton"));
+
+        tChar.TreasureStep = 4;
+        UILotteryNew.m_instance.m_car.SetCurrentNode(5);
+        Assert.True(GameScene.Click("SeizeButton"));
+        EngineLoop.RunFor(6);
+        Assert.Equal(2, tChar.Cars.Count);
+        Assert.Contains("这辆豪车已经停在你的车库啦!", GameScene.Print());
+        Assert.False(Play.Shows("UIGetNewCarInterface"));
+    }
 }

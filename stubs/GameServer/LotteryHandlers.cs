@@ -13,7 +13,6 @@ public static class LotteryHandlers
     // LotteryConfigInfo.Item_Type: 0 an attribute (Item_ID 3 diamonds, 4 coins), 1 a car, 3 an item.
     const uint PrizeAttribute = 0;
     const uint PrizeCar = 1;
-    const uint ResCar = 5;   // ShopHandlers.Gain's type for a car
 
     static List<XmlElement> s_Board;
     static uint s_FreeLimit;
@@ -82,21 +81,20 @@ public static class LotteryHandlers
         uint itemType = XmlConvert.ToUInt32(row.GetAttribute("Item_Type"));
         uint itemId = XmlConvert.ToUInt32(row.GetAttribute("Item_ID"));
         uint itemValue = XmlConvert.ToUInt32(row.GetAttribute("Item_Value"));
-        if (itemId != 0)
-        {
-            if (itemType == PrizeAttribute)
-                ShopHandlers.Gain(client, itemId, itemValue);
-            else if (itemType == PrizeCar)
-                ShopHandlers.Gain(client, ResCar, itemId);
-            else
-                ShopHandlers.Gain(client, itemId, itemValue);
-        }
+        // a car already in the garage is not given again (UILotteryCar says so); a new one's car list follows the result
+        bool newCar = itemType == PrizeCar && itemId != 0 && !character.Cars.Exists(c => c.TemplateIdx == itemId);
+        if (newCar)
+            character.Cars.Add(client.World.NewCar(itemId));
+        else if (itemId != 0 && itemType != PrizeCar)
+            ShopHandlers.Gain(client, itemId, itemValue);
         client.Reply(ShopHandlers.MoneyModification(character));
 
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_TREASURE_RESULT);
         ba.Put((byte)0);
         ba.Put(cell);
         client.Reply(ServerPacket.End(ba));
+        if (newCar)
+            client.Reply(CarHandlers.RaceCarList(character));
 
         character.TreasureStep = cell == last ? (ushort)0 : cell;
         client.Reply(TreasureModification(character));

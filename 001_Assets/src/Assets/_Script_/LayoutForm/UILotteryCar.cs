@@ -16,6 +16,10 @@ public class UILotteryCar : Controller {
     UILotteryNode m_TargetNode;
     bool m_IsPlay;
     TitlePanelControl titlePanel;
+    /// <summary>
+    /// 抽中格子的车在这次夺宝之前是否已在车库 (抽奖结果到达时记下, 新车随后到达)
+    /// </summary>
+    public bool m_IsOwnCar;
     void Awake()
     {
     }
@@ -145,7 +149,7 @@ public class UILotteryCar : Controller {
         else if (config.isCar)
         {
             CarConfigInfo carinfo = DataConfigCar.Singleton().getCarConfigInfo(config.Item_ID);
-            bool result = DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(carinfo.TypeId);
+            bool result = m_IsOwnCar;
             if (result)
             {
                 string msg = "这辆豪车已经停在你的车库啦!";

@@ -409,6 +409,8 @@ public class UILotteryNew : UIBase
 
 			m_moveStep = m_treasureReuslt.lattice_index - m_beforePos;
 			m_beforePos = m_treasureReuslt.lattice_index;
+			LotteryConfigInfo tPrize = DataConfigLottery.Singleton().GetLotteryConfigInfo(m_beforePos + 1);
+			m_car.m_IsOwnCar = tPrize != null && tPrize.isCar && DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(tPrize.Item_ID);
 
 			PlayDiceAnimation();
 		}
