@@ -332,7 +332,7 @@ public static class ItemGirlHandlers
     }
 
     // ss2c.NotifyItemList of some slots, in the layout of ItemHandlers' whole bag.
-    static byte[] ItemList(List<ServerItem> items)
+    internal static byte[] ItemList(List<ServerItem> items)
     {
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_ITEM_LIST);
         ba.Put((byte)ItemGroupID.BAG);

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a race's result. Reads c2ss.ReqCalcInstanceResult as InstanceResult.ToBin writes it,
 // works out the stars (the level's StarsContent / StarsContent_Value in Instance.xml, checked as the race screen's
-// UIMainGame_SubInfo_Career does) and the rewards, credits them to the character (ss2c.NotifyCharModification) and
+// UIMainGame_SubInfo_Career does) and the rewards, credits them to the character (ss2c.NotifyCharModification; a
+// level's ExRW item, on its first pass or, in the relay, on every finished race, into the bag) and
 // answers ss2c.RepInstanceResult, or for a classic level ss2c.RepClassicalInstnaceResultList with the level's board.
 using System;
 using System.Collections.Generic;
@@ -146,7 +147,7 @@ public static class ResultHandlers
             byte best;
             bool passedBefore = stars.TryGetValue(r.instance_type_idx, out best);
             byte star = (byte)metTypes.Count;
-            if (!passedBefore && star > 0)
+            if ((!passedBefore || mainType == CompetitionType.Relay) && star > 0)
             {
                 materialId = UInt(level.GetAttribute("ExRW_ID"));
                 materialAmount = (byte)UInt(level.GetAttribute("ExRW_Value"));
@@ -162,6 +163,11 @@ public static class ResultHandlers
             character.MaxCopper = character.Copper;
         character.Cup += cups;
         client.Reply(CharModification(character, cups > 0));
+        if (materialId != 0 && materialAmount > 0)
+        {
+            ShopHandlers.AddItem(character, materialId, materialAmount);
+            client.Reply(ItemGirlHandlers.ItemList(new List<ServerItem> { character.Items.Find(it => it.ItemTypeIdx == materialId) }));
+        }
 
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_INSTANCE_RESULT);
         ba.Put((byte)1);

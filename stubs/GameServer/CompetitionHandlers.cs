@@ -1,0 +1,137 @@
+// Stand-in for the game's server: the race selection's competitions (friends 2, relay 4, reward 5, fleet 6). Each level
+// row of Instance.xml whose MainType is one of these modes is a competition of every character; the server counts the
+// times each character entered it (c2ss.ReqTransfer to the level) and the reward races entered on the whole server.
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Xml;
+using Net;
+using zenvodor.app.scene;
+
+public static class CompetitionHandlers
+{
+    static readonly CompetitionType[] Modes = { CompetitionType.CarMaster, CompetitionType.Relay, CompetitionType.Overflow, CompetitionType.CarTeamRace };
+    static readonly ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>> s_Times = new ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>>();
+    static readonly ConditionalWeakTable<ServerWorld, Counter> s_RewardTimes = new ConditionalWeakTable<ServerWorld, Counter>();
+    static readonly ConditionalWeakTable<GameClient, GameClient> s_Sent = new ConditionalWeakTable<GameClient, GameClient>();
+    class Counter { public int Times; }
+    static List<XmlElement> s_Levels;
+
+    public static void Register(GameServer server)
+    {
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_INS_CAR_AI_INFO, ReqInsAICarInfo);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_TOTAL_OFFER_REWARD_TIMES, ReqTotalOfferRewardTimes);
+    }
+
+    // The mode of a level row (CompetitionType_Trains when it names none of them).
+    public static CompetitionType Mode(XmlElement level)
+    {
+        CompetitionType parsed;
+        if (System.Enum.TryParse(level.GetAttribute("MainType"), out parsed) && System.Array.IndexOf(Modes, parsed) >= 0)
+            return parsed;
+        return CompetitionType.CompetitionType_Trains;
+    }
+
+    // ss2c.NotifyPlayerCompetitionList { byte is_finish, ushort amount, ClientCompetitionEle[amount] { uint id,
+    // byte competition_type, uint scene_id, int times, uint param_1, uint param_2 } }: id is the car that a friends
+    // level asks for (Unlock_CarsID) or the level's place among its mode's levels; param_1 the times entered.
+    // The client adds each list it receives to the ones it has: the whole list goes once a connection, then empty ones.
+    public static byte[] CompetitionList(GameClient client)
+    {
+        ServerCharacter character = client.Character;
+        ByteArray elems = new ByteArray();
+        ushort amount = 0;
+        bool sent;
+        lock (s_Sent)
+        {
+            sent = s_Sent.TryGetValue(client, out _);
+            s_Sent.AddOrUpdate(client, client);
+        }
+        Dictionary<CompetitionType, uint> index = new Dictionary<CompetitionType, uint>();
+        Dictionary<uint, int> times = s_Times.GetOrCreateValue(character);
+        foreach (XmlElement level in sent ? new List<XmlElement>() : Levels())
+        {
+            CompetitionType mode = Mode(level);
+            uint place;
+            index.TryGetValue(mode, out place);
+            index[mode] = place + 1;
+            uint id = uint.Parse(level.GetAttribute("ID"));
+            int played;
+            times.TryGetValue(id, out played);
+            elems.Put(mode == CompetitionType.CarMaster ? uint.Parse(level.GetAttribute("Unlock_CarsID")) : place);
+            elems.Put((byte)mode);
+            elems.Put(id);
+            elems.Put((uint)played);
+            elems.Put((uint)played);
+            elems.Put((uint)0);
+            ++amount;
+        }
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+        ba.Put((byte)1);
+        ba.Put(amount);
+        ba.Put(elems.GetData());
+        return ServerPacket.End(ba);
+    }
+
+    // A character entered a level (c2ss.ReqTransfer): counted when it is one of these competitions.
+    public static void OnEnter(GameClient client, uint levelId)
+    {
+        foreach (XmlElement level in Levels())
+        {
+            if (uint.Parse(level.GetAttribute("ID")) != levelId)
+                continue;
+            Dictionary<uint, int> times = s_Times.GetOrCreateValue(client.Character);
+            int played;
+            times.TryGetValue(levelId, out played);
+            times[levelId] = played + 1;
+            if (Mode(level) == CompetitionType.Overflow)
+                lock (s_RewardTimes)
+                    s_RewardTimes.GetOrCreateValue(client.World).Times++;
+        }
+    }
+
+    // c2ss.ReqInsAICarInfo { uint car_tmp_id, byte amount, byte competition_type } -> ss2c.NotifyAICarInfoList
+    // { byte is_finish, uint car_tmp_id, byte competition_type, ushort amount, SRaceCarAIInfoClient[amount] }: this
+    // server keeps no roster of AI cars, so it lists none and the client races the level's own NPC cars.
+    static void ReqInsAICarInfo(GameClient client, ByteArray bin)
+    {
+        uint car;
+        byte amount, type;
+        bin.Get_(out car);
+        bin.Get_(out amount);
+        bin.Get_(out type);
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_AI_CAR_LIST);
+        ba.Put((byte)1);
+        ba.Put(car);
+        ba.Put(type);
+        ba.Put((ushort)0);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // c2ss.ReqTotalOfferRewardTimes (no fields) -> ss2c.RepTotalOfferRewardTimes { uint times }: the reward races
+    // entered on this server.
+    static void ReqTotalOfferRewardTimes(GameClient client, ByteArray bin)
+    {
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_TOTAL_OFFER_REWARD_TIMES);
+        lock (s_RewardTimes)
+            ba.Put((uint)s_RewardTimes.GetOrCreateValue(client.World).Times);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // The competition rows of Instance.xml, in file order.
+    static List<XmlElement> Levels()
+    {
+        if (s_Levels != null)
+            return s_Levels;
+        List<XmlElement> levels = new List<XmlElement>();
+        XmlDocument doc = new XmlDocument();
+        doc.Load(Path.Combine(UnityEngine.Resources.Folder, "Instance.xml"));
+        foreach (XmlNode node in doc.SelectSingleNode("Instance").ChildNodes)
+        {
+            XmlElement e = node as XmlElement;
+            if (e != null && Mode(e) != CompetitionType.CompetitionType_Trains)
+                levels.Add(e);
+        }
+        return s_Levels = levels;
+    }
+}
