@@ -16,6 +16,11 @@ public static class GameScene
     // Vivo, WDJ, Xiaomi, iOS. A channel's package runs on the phone (Android; iOS on the iPhone).
     public static string Channel = string.Empty;
 
+    // The Player's --auto for the races started from the screens: the scene's own switch for it, MainUI's
+    // mIsAutoDriveInPVP (the online and relay start screens set it on their level), and for the other start screens
+    // PlayerAutoDrive below; the player's car is then driven by the game's AI along the path, as --race --auto's is.
+    public static bool AutoDrive;
+
     // Starts the server stand-in (on the port that the data's server list names) and builds the scene.
     public static void Build()
     {
@@ -70,7 +75,9 @@ public static class GameScene
         // The scene's other starts stay off; the game's screens reach them through Main.
         BuildGreenHand(Main.AddComponent<MainGreenHand>()).enabled = false;
         Main.AddComponent<MainPVP>().enabled = false;
-        Main.AddComponent<MainUI>();
+        Main.AddComponent<MainUI>().mIsAutoDriveInPVP = AutoDrive;
+        if (AutoDrive)
+            Main.AddComponent<PlayerAutoDrive>();
         if (tChannel)
         {
             Main.SetActive(true);
@@ -298,5 +305,23 @@ public static class GameScene
             tText.AppendLine();
         }
         return tText.ToString();
+    }
+}
+
+// The Player's --auto: each level that a screen hands to the game scene (EVENT_FIGHT_INIT_LEVEL, after the
+// GameSceneManager has taken it and before its scene reads it) gets IsAutoDrive, as MainGame sets it for --race --auto.
+public class PlayerAutoDrive : Controller
+{
+    void OnEnable()
+    {
+        RegistEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, OnHandleInitLevel);
+    }
+
+    object OnHandleInitLevel(object pSender)
+    {
+        DataLevelSendInfo tLevel = pSender as DataLevelSendInfo;
+        if (tLevel != null)
+            tLevel.IsAutoDrive = true;
+        return null;
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 // The start: builds the scene, runs the frame loop and reads the user's actions as typed lines.
 //   wait <seconds> | frames <n> | click <name or path> | key <KeyCode> [hold|release]
 //   type <input name or path> <text> | show | log on|off | quit
-// Options: -v (the game's log), --platform <channel>, --sdk-account <name> <password>,
+// Options: -v (the game's log), --platform <channel>, --sdk-account <name> <password>, --auto,
 //   --race <level id> [--mode <EGameMainType>] [--laps n] [--time seconds] [--ai count] [--auto] [--account <name> <password>]
 // Held LeftArrow/RightArrow also tilt the device (Input.acceleration), as a tilt-steered race screen reads.
 public static class Program
@@ -27,6 +27,8 @@ public static class Program
         // --race <level id> [--mode <EGameMainType>] [--laps n] [--time seconds] [--ai count] [--auto]
         //   [--account <name> <password>]: starts that race (career unless --mode names another kind) directly, or
         //   with --account after logging in with that account (a new one gets a character of its name).
+        // --auto without --race: the races started from the screens drive themselves (GameScene.AutoDrive).
+        GameScene.AutoDrive = Array.IndexOf(args, "--auto") >= 0;
         tAt = Array.IndexOf(args, "--race");
         if (tAt >= 0 && tAt + 1 < args.Length)
         {
