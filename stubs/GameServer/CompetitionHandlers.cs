@@ -108,6 +108,21 @@ public static class CompetitionHandlers
         client.Reply(ServerPacket.End(ba));
     }
 
+    // c2ss.ReqFriendSpecialData { byte idx, byte data_type } (id 5319, as c2ss.ReqSearchPlayer) ->
+    // ss2c.RepFriendCompDataList { byte is_finish, byte idx, ushort amount, CompDataEle[amount] }: this server keeps no
+    // friends' boards of these competitions, so the board is empty.
+    public static void ReqFriendSpecialData(GameClient client, ByteArray bin)
+    {
+        byte idx, type;
+        bin.Get_(out idx);
+        bin.Get_(out type);
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_FRIEND_COMP_DATA);
+        ba.Put((byte)1);
+        ba.Put(idx);
+        ba.Put((ushort)0);
+        client.Reply(ServerPacket.End(ba));
+    }
+
     // c2ss.ReqTotalOfferRewardTimes (no fields) -> ss2c.RepTotalOfferRewardTimes { uint times }: the reward races
     // entered on this server.
     static void ReqTotalOfferRewardTimes(GameClient client, ByteArray bin)

@@ -258,6 +258,11 @@ public static class SocialHandlers
     // c2ss.ReqSearchPlayer { uint char_id } -> ss2c.RepPlayerDetailInfo with op_type 1; no answer for an unknown id.
     static void ReqSearchPlayer(GameClient client, ByteArray bin)
     {
+        if (bin.Length - bin.mRP < 4)   // c2ss.ReqFriendSpecialData, which shares the id 5319
+        {
+            CompetitionHandlers.ReqFriendSpecialData(client, bin);
+            return;
+        }
         uint charId;
         bin.Get_(out charId);
         ServerCharacter other = FindCharacter(client, charId);

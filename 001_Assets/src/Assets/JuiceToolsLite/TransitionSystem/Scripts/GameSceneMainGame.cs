@@ -629,6 +629,23 @@ public class GameSceneMainGame : GameSceneBase
                 tmpResultCountInfo.m_RelayInfo = tmpRRI;
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
                 break;
+            case (byte)CompetitionType.CompetitionType_Player:
+                GoldenResult_info tmpCHI = new GoldenResult_info();
+                tmpCHI.carPlayerInfo = m_GameCarPlayer;
+                tmpCHI.resultInfo = tmpTarget;
+                tmpCHI.m_FirstCar = m_GameCarList[0] as GameCarProps;
+                tmpCHI.m_repResult = gu;
+                tmpResultCountInfo.m_CarHostInfo = tmpCHI;
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
+                break;
+            case (byte)CompetitionType.CompetitionType_PVE:
+                UIResultBountyInfo tmpBI = new UIResultBountyInfo();
+                tmpBI.carPlayerInfo = m_GameCarPlayer;
+                tmpBI.resultInfo = tmpTarget;
+                tmpBI.m_FirstCar = m_GameCarList[0] as GameCarProps;
+                tmpResultCountInfo.m_BountyInfo = tmpBI;
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
+                break;
             case (byte)CompetitionType.CompetitionType_GoldenTeam:
                 DataUserManager.Singleton().GetUserInstance().UpdateCompetitionEleInfo((CompetitionType)m_MainType, 0, 0, (uint)levelIndex, 0);
                 GoldenResult_info tmpGDI = new GoldenResult_info();

@@ -27,6 +27,10 @@ public class ResultCountInfo
 	public UIResultPVPInfo m_PVPInfo;
 
 	public GoldenResult_info m_MadManInfo;
+
+	public GoldenResult_info m_CarHostInfo;
+
+	public UIResultBountyInfo m_BountyInfo;
 }
 
 public class UIResultCount : UIBase
@@ -140,6 +144,12 @@ public class UIResultCount : UIBase
 			break;
 		case 3u:
 			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultClassicNew", m_Info.m_ClassicInfo));
+			break;
+		case 2u:
+			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCarHost", m_Info.m_CarHostInfo));
+			break;
+		case 5u:
+			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultBounty", m_Info.m_BountyInfo));
 			break;
 		case 4u:
 			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultRelayNew", m_Info.m_RelayInfo));
