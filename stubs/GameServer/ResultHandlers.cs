@@ -174,8 +174,11 @@ public static class ResultHandlers
         ba.Put((uint)0);
         if (mainType == CompetitionType.UR_MAD)
         {
-            ba.Put(r.ranking);
-            ba.Put((uint)0);
+            byte rule = (byte)UInt(level.GetAttribute("ExType"));
+            uint score = MadManHandlers.Score(rule, r.total_distance, r.drift_distance, r.cost_time,
+                (uint)(r.level_one_N2_times + 2 * r.level_two_N2_times + 3 * r.trigger_third_N2));
+            ba.Put(MadManHandlers.OnResult(client, r.instance_type_idx, rule, score));
+            ba.Put(score);
             ba.Put((uint)0);
         }
         else
@@ -286,7 +289,7 @@ public static class ResultHandlers
         return false;
     }
 
-    static ServerCharacter FindCharacter(ServerWorld world, uint charId)
+    internal static ServerCharacter FindCharacter(ServerWorld world, uint charId)
     {
         foreach (ServerAccount account in world.Accounts.Values)
             foreach (ServerCharacter character in account.Characters)
@@ -296,7 +299,7 @@ public static class ResultHandlers
     }
 
     // The levels of Instance.xml (the file DataConfigLevel reads), by ID.
-    static Dictionary<uint, XmlElement> Levels()
+    internal static Dictionary<uint, XmlElement> Levels()
     {
         if (s_Levels != null)
             return s_Levels;

@@ -13,8 +13,7 @@ public static class SceneHandlers
     }
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
-    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList { byte is_finish, ushort amount }; this server
-    // keeps no competitions.
+    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList (MadManHandlers.CompetitionList).
     static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
@@ -23,10 +22,7 @@ public static class SceneHandlers
 
         client.Reply(ItemGirlHandlers.GirlList(client.Character));
 
-        ByteArray competitions = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
-        competitions.Put((byte)1);
-        competitions.Put((ushort)0);
-        client.Reply(ServerPacket.End(competitions));
+        client.Reply(MadManHandlers.CompetitionList(client.World, client.Character));
     }
 
     // c2ss.ReqTransfer { uint dst_scene_type_idx, ulong dst_scene_obj_idx, bool is_backup, EnterInstanceCondition }
