@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+public class ChallengeRaceTests
+{
+    // Into the game without the tutorial, as a new player.
+    static void NewPlayer(string vAccount)
+    {
+        Play.ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn(vAccount, "pw");
+        GameScene.Type("m_NameInput", vAccount);
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+    }
+
+    // The crazy-men race: the main interface's button, the rank screen's start (its first track, the mad-man distance
+    // race on the classic map), the race to its time's end, the count screen, the mad-man result with the player's place
+    // on the board, the copper of its stars credited, and the board (request 5381) holding the player's distance.
+    [Fact]
+    public void ACrazyMenRaceFromItsRankScreenEndsOnTheBoardWithItsReward()
+    {
+        NewPlayer("crazy1");
+        Assert.True(GameScene.Click("UIMainInterface_CrazyMenRaceButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UICrazyMenRankInterface"));
+        Assert.True(GameScene.Click("startGameButton"));
+        EngineLoop.RunFor(3);
+        GameSceneBase tLevel = GameSceneManager.Singleton().mCurrentLevel;
+        Assert.Equal(1100001u, tLevel.m_ID);
+        Assert.Equal(11u, tLevel.m_MainType);
+
+        EngineLoop.RunFor(100);
+        Assert.True(Play.Shows("UIMainGameTimeOver"));
+        Assert.True(GameScene.Click("UIMainGameTimeOver/Close"));
+        EngineLoop.RunFor(5);
+        Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+        EngineLoop.RunFor(2);
+        Assert.True(Play.Shows("UIResultMad"));
+        Assert.Contains("m_rank_label: 第1名", GameScene.Print());
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("crazy1");
+        Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
+        Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
+
+        DataUserManager.Singleton().GetUserInstance().ReqMadMenRankList(zenvodor.app.scene.CompetitionType.CT_MADMAN,
+            zenvodor.app.scene.InstanceRuleType.IRT_MADMAN_DISTANCE);
+        EngineLoop.RunFor(1);
+        LevelRankInfo tRank = DataUserManager.Singleton().GetUserInstance().GetRankInfo(16, zenvodor.app.scene.CompetitionType.CT_MADMAN);
+        Assert.Equal(tCharacter.CharId, tRank.m_RankDataList[0].char_idx);
+        Assert.True(tRank.m_RankDataList[0].score > 1000);
+    }
+}
