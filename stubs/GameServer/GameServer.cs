@@ -42,6 +42,7 @@ public class GameServer
         RaceHandlers.Register(this);
         PvpHandlers.Register(this);
         CompetitionHandlers.Register(this);
+        MadManHandlers.Register(this);
     }
 
     public void Handle(ushort header, RequestHandler handler)
