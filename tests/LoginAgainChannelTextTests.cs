@@ -32,4 +32,72 @@ public class LoginAgainChannelTextTests
         Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
         Assert.Equal(tCharacter.Gold, DataUserManager.Singleton().GetUserInfo().DiamondCount);
     }
+
+    // A channel's package: the login screen's button asks the channel SDK (the typed SDK account) through the channel's
+    // portal (PlatformsPortal_<channel>), which logs in at the web portal and connects; a new account creates its character.
+    // Each channel below takes its own path: the plain SDK answer (UC), the 360 SDK's wrapper, Oppo's token request,
+    // Baidu's account list from the portal, PP's own events and create screen, Belravel's session read from its SDK,
+    // Coolpad's auth code. With no SDK account the SDK refuses and nothing reaches the server.
+    [Theory]
+    [InlineData("UC", "Login", "UICreateCharacter")]
+    [InlineData("360", "Login", "UICreateCharacter")]
+    [InlineData("Oppo", "Login", "UICreateCharacter")]
+    [InlineData("Baidu", "Login", "UICreateCharacter")]
+    [InlineData("PP", "PPLogin", "UIPPCreateCharacter")]
+    [InlineData("Belravel", "Login", "UICreateCharacter")]
+    [InlineData("Coolpad", "Login", "UICreateCharacter")]
+    public void ANewSDKAccountSignsInThroughItsChannelsPortalAndAnEmptyOneIsRefused(string vChannel, string vButton, string vCreate)
+    {
+        string tAccount = "sdk" + vChannel.ToLower();
+        ToChannelLogin(vChannel, string.Empty, string.Empty);
+        Assert.True(GameScene.Click(vButton));
+        EngineLoop.RunFor(3);
+        Assert.False(Play.Shows(vCreate));
+        Assert.False(GameScene.Server.World.Accounts.ContainsKey(tAccount));
+
+        ToChannelLogin(vChannel, tAccount, "pw");
+        Assert.True(GameScene.Click(vButton));
+        EngineLoop.RunFor(3);
+        Assert.True(Play.Shows(vCreate));
+        Assert.Equal(tAccount, GlobalCacheValueManager.account);
+        GameScene.Type("m_NameInput", tAccount);
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+        Assert.True(Play.Shows("UIChooseControl"));
+        Assert.Equal(tAccount, DataUserManager.Singleton().GetUserInfo().UserName);
+        Assert.True(GameScene.Server.World.Accounts.ContainsKey(tAccount));
+    }
+
+    // The iPhone package: the account page's phone number and password, the portal's server list, then its login.
+    [Fact]
+    public void ANewIPhoneAccountSignsInFromTheAccountPage()
+    {
+        ToChannelLogin("iOS", string.Empty, string.Empty);
+        GameScene.Click("iOSAccountLogin");
+        EngineLoop.RunFor(1);
+        GameScene.Type("m_Input_Account", "13800000024");
+        GameScene.Type("m_Input_Password", "secret24");
+        GameScene.Click("LoginButton");
+        EngineLoop.RunFor(3);
+        GameScene.Type("m_NameInput", "iphone24");
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+        Assert.True(Play.Shows("UIChooseControl"));
+        Assert.True(GameScene.Server.World.Accounts.ContainsKey("13800000024"));
+    }
+
+    static void ToChannelLogin(string vChannel, string vName, string vPassword)
+    {
+        GameScene.Channel = vChannel;
+        PlatformAccount.TypedName = vName;
+        PlatformAccount.TypedPassword = vPassword;
+        try
+        {
+            Play.ToLogin();
+        }
+        finally
+        {
+            GameScene.Channel = string.Empty;
+        }
+    }
 }

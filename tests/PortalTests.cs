@@ -70,16 +70,4 @@ public class PortalTests
         Assert.Equal(100ul, DataUserManager.Singleton().GetUserInfo().DiamondCount);
         Assert.Equal(100ul, GameScene.Server.World.FindCharacterByName("Portal3").Gold);
     }
-
-    [Fact]
-    public void AChannelPortalThatRegistersNothingLeavesItsLoginScreenUnanswered()
-    {
-        ToChannelLogin("UC", "portal4", "pw");
-        Assert.True(Play.Shows("UILoginUC"));
-        GameScene.Click("Login");
-        EngineLoop.RunFor(20);
-        Assert.True(Play.Shows("UILoginUC"));
-        Assert.False(Play.Shows("UICreateCharacter"));
-        Assert.False(GameScene.Server.World.Accounts.ContainsKey("portal4"));
-    }
 }

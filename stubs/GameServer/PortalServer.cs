@@ -1,6 +1,9 @@
 // Stand-in for the game's platform portal (the web server at PlatformsPortalBase.mURL, "<portal>/pp/..."): it checks the
 // channel SDK's session token with the channel (PlatformAccount), answers the login with the game server's address and
 // the login token/check that the game server then accepts (LoginHandlers.ReqLogin, portal form), and gives bill numbers.
+// Baidu's accounts of a device (/pp/bdsingel_account) are the Baidu user signed in on it. The iPhone package has no
+// channel SDK: its accounts (a phone number and a password typed on the game's account page) are the portal's own, an
+// unknown one taken at its first login (/getGlobalServers, then /login).
 // Plain HTTP/1.0 GET on 127.0.0.1; the answers are the <belravel> documents that PlatformsPortalBase reads.
 using System;
 using System.Collections.Generic;
@@ -16,6 +19,7 @@ public class PortalServer
     TcpListener m_Listener;
     int m_GamePort;
     int m_BillCount;
+    Dictionary<string, string> m_IOSPasswords = new Dictionary<string, string>();
 
     public int Port { get; private set; }
 
@@ -87,11 +91,17 @@ public class PortalServer
             return Login(query);
         if (path.EndsWith("/pp/billno"))
             return Bill(query);
+        if (path.EndsWith("/pp/bdsingel_account"))
+            return BaiduAccounts();
+        if (path.EndsWith("/getGlobalServers"))
+            return IOSServers(query);
+        if (path.EndsWith("/login"))
+            return IOSLogin(query);
         return "<belravel><state value=\"-1\"/></belravel>";
     }
 
     // The channel's session token is one of the query values (its name differs by channel: 360_token, token, sessionid,
-    // openkey, ...); the channel tells whose it is.
+    // openkey, ..., or the userName inside the base64 auth, as Baidu's); the channel tells whose it is.
     string Login(Dictionary<string, string> query)
     {
         string name = null;
@@ -101,12 +111,71 @@ public class PortalServer
             if (name != null)
                 break;
         }
+        if (name == null && query.ContainsKey("auth"))
+            name = PlatformAccount.NameOfToken(AuthUserName(query["auth"]));
         if (name == null)
             return "<belravel><state value=\"-1\"/></belravel>";
+        return LoginAnswer(name);
+    }
+
+    string LoginAnswer(string name)
+    {
         string userId = PlatformAccount.UserIdOf(name);
         return "<belravel><state value=\"0\" gamecheck=\"" + MD5Hex(name + "/check") + "\" userName=\"" + name + "\" userId=\"" + userId
             + "\"/><loginOutside flag=\"1\"/><serverInfo ip=\"127.0.0.1\" port=\"" + m_GamePort + "\" token=\"" + MD5Hex(name + "/token")
             + "\"/></belravel>";
+    }
+
+    // The Baidu user signed in on this device: its user id and, as its user name, the session token that the login sends back.
+    string BaiduAccounts()
+    {
+        string account = PlatformAccount.HasTypedAccount()
+            ? "<account userId=\"" + PlatformAccount.UserId() + "\" userName=\"" + PlatformAccount.Token() + "\"/>" : string.Empty;
+        return "<belravel><state value=\"0\"/><accounts>" + account + "</accounts></belravel>";
+    }
+
+    // The iPhone package's server list for an account (userName); with no account there is none to log in with.
+    string IOSServers(Dictionary<string, string> query)
+    {
+        string name;
+        if (!query.TryGetValue("userName", out name) || name.Length == 0)
+            return "<belravel><state value=\"-1\"/></belravel>";
+        return "<belravel><state value=\"0\" logincheck=\"" + MD5Hex(name + "/check") + "\"/><userInfo userName=\"" + name
+            + "\"/><servers><rec-server serverRealmID=\"1\" serverName=\"1\"/></servers></belravel>";
+    }
+
+    // The iPhone login: auth holds the account, password its password; an unknown account is registered with it.
+    string IOSLogin(Dictionary<string, string> query)
+    {
+        string name = AuthUserName(query.ContainsKey("auth") ? query["auth"] : string.Empty);
+        string password = query.ContainsKey("password") ? query["password"] : string.Empty;
+        lock (m_IOSPasswords)
+        {
+            if (string.IsNullOrEmpty(name) || password.Length == 0)
+                return "<belravel><state value=\"-1\"/></belravel>";
+            if (!m_IOSPasswords.ContainsKey(name))
+                m_IOSPasswords[name] = password;
+            if (m_IOSPasswords[name] != password)
+                return "<belravel><state value=\"-1\"/></belravel>";
+        }
+        return LoginAnswer(name);
+    }
+
+    // "serverRealmID=..&userName=..&hash=.." in base64 (IxvoNoThirdParty.EncodeToBase64): the userName.
+    static string AuthUserName(string auth)
+    {
+        try
+        {
+            foreach (string pair in Encoding.UTF8.GetString(Convert.FromBase64String(auth)).Split('&'))
+            {
+                if (pair.StartsWith("userName="))
+                    return pair.Substring(9);
+            }
+        }
+        catch (FormatException)
+        {
+        }
+        return null;
     }
 
     string Bill(Dictionary<string, string> query)

@@ -23,10 +23,20 @@ public class PlatformsPortal_360 : PlatformsPortalBase
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_LOGIN_START, OnHandle360LoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_RELOGIN, OnHandle360ReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_LOGIN_RESULT, OnHandle360LoginResult);
 	}
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_LOGIN_START, OnHandle360LoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_RELOGIN, OnHandle360ReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_LOGIN_RESULT, OnHandle360LoginResult);
 	}
 
 	private object OnHandle360LoginStart(object IsSuccess)

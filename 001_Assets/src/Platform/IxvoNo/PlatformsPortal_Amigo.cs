@@ -22,10 +22,20 @@ public class PlatformsPortal_Amigo : PlatformsPortalBase
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_LOGIN_START, OnHandlAmigoLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_RELOGIN, OnHandleAmigoReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_LOGIN_RESULT, OnHandleAmigoLoginResult);
 	}
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_LOGIN_START, OnHandlAmigoLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_RELOGIN, OnHandleAmigoReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_AMIGO_LOGIN_RESULT, OnHandleAmigoLoginResult);
 	}
 
 	private object OnHandlAmigoLoginStart(object IsSuccess)

@@ -22,10 +22,20 @@ public class PlatformsPortal_Anzhi : PlatformsPortalBase
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_LOGIN_START, OnHandlAnzhiLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_RELOGIN, OnHandleAnzhiReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_LOGIN_RESULT, OnHandleAnzhiLoginResult);
 	}
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_LOGIN_START, OnHandlAnzhiLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_RELOGIN, OnHandleAnzhiReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_ANZHI_LOGIN_RESULT, OnHandleAnzhiLoginResult);
 	}
 
 	private object OnHandlAnzhiLoginStart(object IsSuccess)

@@ -27,10 +27,20 @@ public class PlatformsPortal_Baidu : PlatformsPortalBase
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_LOGIN_ACCOUNT, OnHandleBaiduAccount);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_ADD_ACCOUNT, OnHandleBaiduAddAccount);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_LOGIN_START, OnHandlBaiduLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_RELOGIN, OnHandleBaiduReLogin);
 	}
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_LOGIN_ACCOUNT, OnHandleBaiduAccount);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_ADD_ACCOUNT, OnHandleBaiduAddAccount);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_LOGIN_START, OnHandlBaiduLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BAIDU_RELOGIN, OnHandleBaiduReLogin);
 	}
 
 	private object OnHandleBaiduAccount(object pSender)

@@ -24,10 +24,20 @@ public class PlatformsPortal_Coolpad : PlatformsPortalBase
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_LOGIN_START, OnHandlCoolpadLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_RELOGIN, OnHandleCoolpadReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_LOGIN_RESULT, OnHandleCoolpadLoginResult);
 	}
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_LOGIN_START, OnHandlCoolpadLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_RELOGIN, OnHandleCoolpadReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_LOGIN_RESULT, OnHandleCoolpadLoginResult);
 	}
 
 	private object OnHandlCoolpadLoginStart(object IsSuccess)

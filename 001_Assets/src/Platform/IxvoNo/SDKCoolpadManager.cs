@@ -50,7 +50,7 @@ public class SDKCoolpadManager : Controller
 		if (logined && strs.Length > 2)
 		{
 			GlobalCacheValueManager.OpenID_Coolpad = strs[1];
-			GlobalCacheValueManager.Token_KeyCoolpad = strs[2];
+			GlobalCacheValueManager.Auth_KeyCoolpad = strs[2];    // SDK返回授权码, 门户据此回复access_token
 		}
 		Debug.Log("Coolpad Login:" + str);
 		SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_COOLPAD_LOGIN_RESULT, logined);

@@ -22,11 +22,21 @@ public class PlatformsPortal_WDJ : PlatformsPortalBase
 	//--------------------------------------------------
     protected override void OnEnable()
     {
+        base.OnEnable();
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_LOGIN_SDK, OnHandleLoginSDK);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_LOGIN_START, OnHandlWDJLoginStart);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_RELOGIN, OnHandleWDJReLogin);
+        RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_LOGIN_RESULT, OnHandleWDJLoginResult);
     }
 
 	//--------------------------------------------------
     protected override void OnDisable()
     {
+        base.OnDisable();
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_LOGIN_SDK, OnHandleLoginSDK);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_LOGIN_START, OnHandlWDJLoginStart);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_RELOGIN, OnHandleWDJReLogin);
+        UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_WDJ_LOGIN_RESULT, OnHandleWDJLoginResult);
     }
 
     //--------------------------------------------------
@@ -170,11 +180,21 @@ public class PlatformsPortal_Xiaomi : PlatformsPortalBase
 	//--------------------------------------------------
     protected override void OnEnable()
     {
+        base.OnEnable();
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_LOGIN_SDK, OnHandleLoginSDK);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_LOGIN_START, OnHandlXiaomiLoginStart);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_RELOGIN, OnHandleXiaomiReLogin);
+        RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_LOGIN_RESULT, OnHandleXiaomiLoginResult);
     }
 
 	//--------------------------------------------------
     protected override void OnDisable()
     {
+        base.OnDisable();
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_LOGIN_SDK, OnHandleLoginSDK);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_LOGIN_START, OnHandlXiaomiLoginStart);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_RELOGIN, OnHandleXiaomiReLogin);
+        UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_XIAOMI_LOGIN_RESULT, OnHandleXiaomiLoginResult);
     }
 
     //--------------------------------------------------
@@ -317,11 +337,23 @@ public class PlatformsPortal_Belravel : PlatformsPortalBase
 	//--------------------------------------------------
     protected override void OnEnable()
     {
+        base.OnEnable();
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_SDK, OnHandleLoginSDK);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_START, OnHandlBelravelLoginStart);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_RELOGIN, OnHandleBelravelReLogin);
+        RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_RESULT, OnHandleBelravelLoginResult);
+        RegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, OnHandlePaySuccess);
     }
 
 	//--------------------------------------------------
     protected override void OnDisable()
     {
+        base.OnDisable();
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_SDK, OnHandleLoginSDK);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_START, OnHandlBelravelLoginStart);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_RELOGIN, OnHandleBelravelReLogin);
+        UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_RESULT, OnHandleBelravelLoginResult);
+        UnRegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, OnHandlePaySuccess);
     }
 
     //--------------------------------------------------

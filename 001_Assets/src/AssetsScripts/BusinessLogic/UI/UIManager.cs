@@ -42,6 +42,7 @@ public class UIManager : Controller
 		{ "UIMainGame_GreenHand_Gril_Hint", "UIMainGame_GreenHand_Hint" },
 		{ "UIOnlineRaceCarSelection", "UIOnlineSelectCar" },
 		{ "UIOnlineRaceModelSelection", "UIOnlineRaceModelSlection" },
+		{ "UIPPCreateCharacter", "UICreateCharacter" },
 		{ "UIPlayerDetailInfo", "UIPlayerInfoPanel" },
 		{ "UIRankInFriendsInterface", "UIRankInfriendsInterface" },
 		{ "UIRelayRaceInterface", "UIRelayRaceControl" },

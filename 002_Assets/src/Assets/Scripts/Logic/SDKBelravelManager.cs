@@ -4,6 +4,7 @@ using UnityEngine;
 public class SDKBelravelManager : Controller
 {
 	private static SDKBelravelManager m_Interface = null;
+	private SDKBelravel mSDK = new SDKBelravel();
 		
 
 	public static SDKBelravelManager Singleton()
@@ -17,9 +18,12 @@ public class SDKBelravelManager : Controller
 	}
  
 	private void OnEnable(){
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_RESULT, OnHandleLoginResult);
 	}
  
-	private void OnDisable(){}
+	private void OnDisable(){
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_BELRAVEL_LOGIN_RESULT, OnHandleLoginResult);
+	}
 	
 	private  void Start () {
 	}
@@ -30,16 +34,23 @@ public class SDKBelravelManager : Controller
 	
 	public void Login()
 	{
+		mSDK.Login(null);
 
 	}
 	
 	public void Logout()
 	{
+		mSDK.Logout(new SDKBelravelLogoutParams());
 
 	}
 
 	private System.Object OnHandleLoginResult(System.Object pSender)
 	{
+		if ((bool)pSender)
+		{
+			GlobalCacheValueManager.Token_keyBelravel = mSDK.GetSessionID();
+			GlobalCacheValueManager.UID_Belravel = mSDK.GetUid().ToString();
+		}
 		return null;
 	}
 	
@@ -51,5 +62,13 @@ public class SDKBelravelManager : Controller
 	               String NotifyURI, 
 	               String PlatformID)
 	{
+		SDKBelravelPayInfo info = new SDKBelravelPayInfo();
+		info.orderId = BillNO;
+		info.amount = Price;
+		info.desc = ItemName;
+		info.custom_1 = UserID;
+		info.custom_2 = ProductID.ToString();
+		info.custom_3 = NotifyURI;
+		mSDK.DoPay(info);
 	}
 }

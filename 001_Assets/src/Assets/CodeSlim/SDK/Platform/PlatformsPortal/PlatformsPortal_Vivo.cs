@@ -16,10 +16,20 @@ public class PlatformsPortal_Vivo : PlatformsPortalBase
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_START, OnHandlVivoLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_RELOGIN, OnHandleVivoReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_RESULT, OnHandleVivoLoginResult);
 	}
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_START, OnHandlVivoLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_RELOGIN, OnHandleVivoReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_RESULT, OnHandleVivoLoginResult);
 	}
 
 	private object OnHandlVivoLoginStart(object IsSuccess)

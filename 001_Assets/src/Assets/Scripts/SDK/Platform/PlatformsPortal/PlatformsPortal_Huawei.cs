@@ -16,10 +16,20 @@ public class PlatformsPortal_Huawei : PlatformsPortalBase
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_START, OnHandlHuaweiLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_RELOGIN, OnHandleHuaweiReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_RESULT, OnHandleHuaweiLoginResult);
 	}
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_START, OnHandlHuaweiLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_RELOGIN, OnHandleHuaweiReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HUAWEI_LOGIN_RESULT, OnHandleHuaweiLoginResult);
 	}
 
 	private object OnHandlHuaweiLoginStart(object IsSuccess)

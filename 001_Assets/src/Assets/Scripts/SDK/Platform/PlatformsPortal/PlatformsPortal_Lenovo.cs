@@ -16,10 +16,20 @@ public class PlatformsPortal_Lenovo : PlatformsPortalBase
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_START, OnHandlLenovoLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_RELOGIN, OnHandleLenovoReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_RESULT, OnHandleLenovoLoginResult);
 	}
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_START, OnHandlLenovoLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_RELOGIN, OnHandleLenovoReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_RESULT, OnHandleLenovoLoginResult);
 	}
 
 	private object OnHandlLenovoLoginStart(object IsSuccess)

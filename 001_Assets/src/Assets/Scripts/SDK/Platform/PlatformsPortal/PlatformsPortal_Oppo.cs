@@ -16,10 +16,22 @@ public class PlatformsPortal_Oppo : PlatformsPortalBase
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_LOGIN_START, OnHandlOppoLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_RELOGIN, OnHandleOppoReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_LOGIN_RESULT, OnHandleOppoLoginResult);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_RECEIVE_TOKEN, OnHandleReceiveOppoToken);
 	}
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_LOGIN_START, OnHandlOppoLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_RELOGIN, OnHandleOppoReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_LOGIN_RESULT, OnHandleOppoLoginResult);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_OPPO_RECEIVE_TOKEN, OnHandleReceiveOppoToken);
 	}
 
 	private object OnHandlOppoLoginStart(object IsSuccess)

@@ -16,10 +16,22 @@ public class PlatformsPortal_PP : PlatformsPortalBase
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_PP_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_LOGIN_PP_START, OnHandlePPLoginCallBack);
+		RegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_RELOGIN_PP, OnHandlePPReLogin);
+		RegistListen(GameEvent.SysEvent.kMSGIDX_REQ_LOGIN_PP_SUCCESS, OnHandlePPLoginResult);
+		RegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, OnHandlePaySuccess);
 	}
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_PP_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_LOGIN_PP_START, OnHandlePPLoginCallBack);
+		UnRegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_RELOGIN_PP, OnHandlePPReLogin);
+		UnRegistListen(GameEvent.SysEvent.kMSGIDX_REQ_LOGIN_PP_SUCCESS, OnHandlePPLoginResult);
+		UnRegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, OnHandlePaySuccess);
 	}
 
 	private object OnHandlePPLoginCallBack(object arg)

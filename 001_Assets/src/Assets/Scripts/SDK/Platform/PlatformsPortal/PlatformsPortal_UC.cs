@@ -16,10 +16,20 @@ public class PlatformsPortal_UC : PlatformsPortalBase
 
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_LOGIN_SDK, OnHandleLoginSDK);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_LOGIN_START, OnHandlUCLoginStart);
+		RegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_RELOGIN, OnHandleUCReLogin);
+		RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_LOGIN_RESULT, OnHandleUCLoginResult);
 	}
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_LOGIN_SDK, OnHandleLoginSDK);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_LOGIN_START, OnHandlUCLoginStart);
+		UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_RELOGIN, OnHandleUCReLogin);
+		UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_UC_LOGIN_RESULT, OnHandleUCLoginResult);
 	}
 
 	private object OnHandlUCLoginStart(object IsSuccess)

@@ -29,10 +29,18 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
 	
 	protected override void OnEnable()
 	{
+		base.OnEnable();
+		RegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_LOGIN_IOS_START, OnHandleIOSLoginCallBack);
+		RegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_IOS_SET_PASSWORD, OnHandleSetPasswordCallBack);
+		RegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_BILL_IOS, OnHandleAppStoreRequestPayInfoCallBack);
 	}
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
+		UnRegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_LOGIN_IOS_START, OnHandleIOSLoginCallBack);
+		UnRegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_IOS_SET_PASSWORD, OnHandleSetPasswordCallBack);
+		UnRegistEvent(GameEvent.SysEvent.kMSGIDX_REQ_BILL_IOS, OnHandleAppStoreRequestPayInfoCallBack);
 	}
 
 	private void	initStore()
@@ -282,7 +290,6 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
 		string deviceType	= GetDeviceType();
 		string platformID	= GetPlatformID();
 
-		mURL = "http://203.0.113.10/portal";
 		string url = string.Format("{0}/getGlobalServers?req=getServer&hash={1}&auth={2}&gameName={3}&verify={4}&time={5}&osversion={6}&deviceType={7}&platform={8}&userName={9}",
 		                           mURL, hash, auth, GlobalConst.gameName, verify, time, osVersion, deviceType, platformID, GlobalCacheValueManager.account);
 		return url;

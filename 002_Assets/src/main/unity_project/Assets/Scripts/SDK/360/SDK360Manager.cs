@@ -5,6 +5,8 @@ public class SDK360Manager : MonoBehaviour {
     //实体
     static SDK360Manager m_Interface;
 
+    SDK360 mSDK = new SDK360();
+
     //单件
     public static SDK360Manager Singleton()
     {
@@ -27,6 +29,7 @@ public class SDK360Manager : MonoBehaviour {
     
     public void Login()
     {
+        mSDK.Login(new SDK360LoginParams());
 
     }
 
@@ -37,11 +40,22 @@ public class SDK360Manager : MonoBehaviour {
     
     public void DoPay(string QID, string UserID,string ProductID , int Price,string UserName, string BillNO,string ItemName,string NotifyURI)
     {
+        SDK360PayInfo info = new SDK360PayInfo();
+        info.qihooUserId = QID;
+        info.moneyAmount = Price.ToString();
+        info.productName = ItemName;
+        info.productID = ProductID;
+        info.notifyURI = NotifyURI;
+        info.appUserName = UserName;
+        info.appUserId = UserID;
+        info.appOrderId = BillNO;
+        mSDK.DoPay(info);
 
     }
 
     public void Logout()
     {
+        mSDK.Logout(null);
 
     }
 }
