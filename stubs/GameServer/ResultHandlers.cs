@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a race's result. Reads c2ss.ReqCalcInstanceResult as InstanceResult.ToBin writes it,
 // works out the stars (the level's StarsContent / StarsContent_Value in Instance.xml, checked as the race screen's
-// UIMainGame_SubInfo_Career does) and the rewards, credits them to the character (ss2c.NotifyCharModification) and
+// UIMainGame_SubInfo_Career does) and the rewards, credits them to the character (ss2c.NotifyCharModification; a
+// level's ExRW item, on its first pass or, in the relay, on every finished race, into the bag) and
 // answers ss2c.RepInstanceResult, or for a classic level ss2c.RepClassicalInstnaceResultList with the level's board.
 using System;
 using System.Collections.Generic;
@@ -146,7 +147,7 @@ public static class ResultHandlers
             byte best;
             bool passedBefore = stars.TryGetValue(r.instance_type_idx, out best);
             byte star = (byte)metTypes.Count;
-            if (!passedBefore && star > 0)
+            if ((!passedBefore || mainType == CompetitionType.Relay) && star > 0)
             {
                 materialId = UInt(level.GetAttribute("ExRW_ID"));
                 materialAmount = (byte)UInt(level.GetAttribute("ExRW_Value"));
@@ -162,6 +163,11 @@ public static class ResultHandlers
             character.MaxCopper = character.Copper;
         character.Cup += cups;
         client.Reply(CharModification(character, cups > 0));
+        if (materialId != 0 && materialAmount > 0)
+        {
+            ShopHandlers.AddItem(character, materialId, materialAmount);
+            client.Reply(ItemGirlHandlers.ItemList(new List<ServerItem> { character.Items.Find(it => it.ItemTypeIdx == materialId) }));
+        }
 
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_INSTANCE_RESULT);
         ba.Put((byte)1);
@@ -174,8 +180,11 @@ public static class ResultHandlers
         ba.Put((uint)0);
         if (mainType == CompetitionType.UR_MAD)
         {
-            ba.Put(r.ranking);
-            ba.Put((uint)0);
+            byte rule = (byte)UInt(level.GetAttribute("ExType"));
+            uint score = MadManHandlers.Score(rule, r.total_distance, r.drift_distance, r.cost_time,
+                (uint)(r.level_one_N2_times + 2 * r.level_two_N2_times + 3 * r.trigger_third_N2));
+            ba.Put(MadManHandlers.OnResult(client, r.instance_type_idx, rule, score));
+            ba.Put(score);
             ba.Put((uint)0);
         }
         else
@@ -286,7 +295,7 @@ public static class ResultHandlers
         return false;
     }
 
-    static ServerCharacter FindCharacter(ServerWorld world, uint charId)
+    internal static ServerCharacter FindCharacter(ServerWorld world, uint charId)
     {
         foreach (ServerAccount account in world.Accounts.Values)
             foreach (ServerCharacter character in account.Characters)
@@ -296,7 +305,7 @@ public static class ResultHandlers
     }
 
     // The levels of Instance.xml (the file DataConfigLevel reads), by ID.
-    static Dictionary<uint, XmlElement> Levels()
+    internal static Dictionary<uint, XmlElement> Levels()
     {
         if (s_Levels != null)
             return s_Levels;
