@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the online (PVP) race. c2ss.ReqPvpAdd puts the player into the open room of that
 // mode (a room holds 4 players in PvpModel.Multi, else 2, as the room screen counts them), and every member gets the
 // room's list (ss2c.RepPvpGroupAdd). A full room becomes a match: ss2c.NotifyPvpCarInfoList (the same list, in the
-// order that gives each car its position), and after the room screen's 5-second count-down ss2c.EnterScene with the
+// order that gives each car its position), and after the room screen's count-down ss2c.EnterScene with the
 // online level (Instance.xml MainType ONLINE) and the Pvp rule. When all members have loaded it (c2ss.SceneResLoaded)
 // they get ss2c.NotifyInstanceInfoUpdate RaceStart; c2ss.ReqSyncCarInfo is relayed as ss2c.RepInstanceCarInfo to the
 // members at the positions its flag names; c2ss.ReqCalcPvpResult reports a finish: the first one tells the others
@@ -40,7 +40,9 @@ public static class PvpHandlers
         public int Size { get { return Model == PvpModel.Multi ? 4 : 2; } }
     }
 
-    public const float CountDownSeconds = 5f;       // UIOnlineRaceStartInterface's count-down once the room is full
+    // UIOnlineRaceStartInterface's 5-second count-down once the room is full, and a second more: the room screen waits
+    // for EnterScene only once its count-down is over (NoRepEnterScene), and one that comes earlier leaves it waiting.
+    public const float CountDownSeconds = 6f;
     public const float LoseSeconds = 8f;            // GameSceneMainPVP's lose timer after the first finish
 
     static readonly List<Match> s_Open = new List<Match>();

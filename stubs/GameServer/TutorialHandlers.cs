@@ -14,7 +14,8 @@ public static class TutorialHandlers
     }
 
     // c2ss.ReqClientSettings { CharacterClientSettings { byte guide_race_flag, uint guide_function_flag,
-    // string payBillMsg[193] } }: kept as sent, save that the tutorial's flag is the server's to set.
+    // string payBillMsg[193] } }: kept as sent, save that the tutorial's flag is the server's to set, and answered with
+    // ss2c.RepClientSettings (the settings kept), the answer that the client awaits.
     static void ReqClientSettings(GameClient client, ByteArray bin)
     {
         ServerCharacter character = client.Character;
@@ -24,6 +25,9 @@ public static class TutorialHandlers
         settings.FromBin(bin);
         settings.client_settings.guide_race_flag = character.ClientSettings.client_settings.guide_race_flag;
         character.ClientSettings = settings;
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_CLIENT_SETTINGS);
+        ba.Put(settings.ToBin());
+        client.Reply(ServerPacket.End(ba));
     }
 
     // Called when a race's result is worked out: the tutorial's level, finished the first time, marks the tutorial done.

@@ -73,6 +73,7 @@ namespace zenvodor.app.scene
         kOnline = CompetitionType_ClanPvp,
         TMode_Match = CompetitionType_ClanPvp,
         Knockout = CompetitionType_ClanPvp,
+        kMatchingCompetition = CompetitionType_ClanPvp,
         CompetitionType_Grandprix = CompetitionType_OnceDaily,
         CT_DAILY_REWARD = CompetitionType_OnceDaily,
         CT_EVERYDAY = CompetitionType_OnceDaily,
@@ -124,6 +125,5 @@ namespace zenvodor.app.scene
         Trial_Car = 41,
         Vip_Training_Camp = 42,
         eNONE = 43,
-        kMatchingCompetition = 44,
     }
 }
