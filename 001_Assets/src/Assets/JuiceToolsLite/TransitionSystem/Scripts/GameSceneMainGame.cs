@@ -619,6 +619,9 @@ public class GameSceneMainGame : GameSceneBase
                 tmpResultCountInfo.m_CareerInfo = tmpRCI_1;
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
                 break;
+            case (byte)EGameMainType.GreenHand:
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIGameResult_GreenHand");
+                break;
             case (byte)CompetitionType.CompetitionType_Relay:
                 UIResultRelayInfo tmpRRI = new UIResultRelayInfo();
                 tmpRRI.m_CarPlayerList = m_UserCarList;
@@ -627,6 +630,23 @@ public class GameSceneMainGame : GameSceneBase
                 tmpRRI.m_FirstCar = m_GameCarList[0] as GameCarProps;
                 tmpRRI.m_RepResult = gu;
                 tmpResultCountInfo.m_RelayInfo = tmpRRI;
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
+                break;
+            case (byte)CompetitionType.CompetitionType_Player:
+                GoldenResult_info tmpCHI = new GoldenResult_info();
+                tmpCHI.carPlayerInfo = m_GameCarPlayer;
+                tmpCHI.resultInfo = tmpTarget;
+                tmpCHI.m_FirstCar = m_GameCarList[0] as GameCarProps;
+                tmpCHI.m_repResult = gu;
+                tmpResultCountInfo.m_CarHostInfo = tmpCHI;
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
+                break;
+            case (byte)CompetitionType.CompetitionType_PVE:
+                UIResultBountyInfo tmpBI = new UIResultBountyInfo();
+                tmpBI.carPlayerInfo = m_GameCarPlayer;
+                tmpBI.resultInfo = tmpTarget;
+                tmpBI.m_FirstCar = m_GameCarList[0] as GameCarProps;
+                tmpResultCountInfo.m_BountyInfo = tmpBI;
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIResultCount", tmpResultCountInfo));
                 break;
             case (byte)CompetitionType.CompetitionType_GoldenTeam:
