@@ -34,9 +34,9 @@ public class OnlineRaceTests
     {
         ToRaceSelectionPastTask1("online1");
         // the selection's item and the shop's ticket agree that the race is open
-        Assert.True(GameScene.Find("ScrollView/0/7").GetComponent<UIRacingTypeControl>().canEntry);
+        Assert.True(GameScene.Find("ScrollView/1/7").GetComponent<UIRacingTypeControl>().canEntry);
         Assert.True(DataUserManager.Singleton().GetUserInstance().IsRaceOpen(7));
-        Assert.True(GameScene.Click("ScrollView/0/7"));
+        Assert.True(GameScene.Click("ScrollView/1/7"));
         EngineLoop.RunFor(1);
         Assert.True(Play.Shows("UIOnlineRaceModelSelection"));
         // the mode screen's guide flag goes to the server, which answers it: no time-out tip
