@@ -47,4 +47,66 @@ public class ActivityGirlDebugTests
         for (uint i = 1; i <= DataConfigActive.Singleton().GetActiveCount(); i++)
             Assert.Contains("Info: " + DataConfigActive.Singleton().GetConfigInfoWithID(i).Intro + " | Step: ", tScreen);
     }
+
+    // Two cars bought on the buy-car screen make three: the collector achievement (car count) is reached, its reward
+    // taken from the profile's honours once; asked again, the server gives nothing.
+    [Fact]
+    public void TwoBoughtCarsReachTheCollectorWhoseRewardIsTakenOnce()
+    {
+        DataUserInfo tInfo = MainInterface("ach11");
+        GameScene.Click("UIMainInterface_BuyCarButton");
+        EngineLoop.RunFor(2);
+        GameScene.Click("BuyButton");
+        EngineLoop.RunFor(2);
+        GameScene.Click("OKButton");
+        GameScene.Click("UIBuyCarInterface/UIMainInterface_NextCarButton");
+        GameScene.Click("BuyButton");
+        EngineLoop.RunFor(2);
+        GameScene.Click("OKButton");
+        byte tType = (byte)zenvodor.app.achievement.AchievementType.ACHIEVEMENT_CAR_COUNT_TYPE;
+        Assert.True(AchievementDataManager.Singleton().HasReward(tType));
+
+        GameScene.Click("UIBuyCarInterface/TitlePanelControl/ReturnButton");
+        EngineLoop.RunFor(3);
+        Assert.True(GameScene.Click("UIMainInterface_OpenAchievementButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("honor1"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_txt_title: 收藏家 |", GameScene.Print());
+        ulong tCoins = tInfo.CoinCount;
+        Assert.True(GameScene.Click("TakeButton"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(tCoins + 5000, tInfo.CoinCount);
+        Assert.False(AchievementDataManager.Singleton().HasReward(tType));
+
+        zenvodor.protocol.c2ss.ReqGetAchievementAward tReq = new zenvodor.protocol.c2ss.ReqGetAchievementAward();
+        tReq.achievement_type = (zenvodor.app.achievement.AchievementType)tType;
+        GameScene.Main.GetComponent<NetEventSender>().SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_GET_ACHIEVEMENT_AWARD, tReq);
+        EngineLoop.RunFor(1);
+        Assert.Equal(tCoins + 5000, ServerPlayer("ach11").Copper);
+    }
+
+    // A part upgraded in the garage finishes the upgrade task (改装新手), whose reward the task screen takes once.
+    [Fact]
+    public void AnUpgradedPartFinishesTheUpgradeTaskWhoseRewardIsTakenOnce()
+    {
+        DataUserInfo tInfo = MainInterface("task11");
+        GameScene.Click("UIMainInterface_CarModificationButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIUpdateCarInterface/AttributePanel/UpgradeButton");
+        EngineLoop.RunFor(2);
+        Assert.True(TaskDataManager.Instance.GetTaskInfo(2).isDrawState);
+        GameScene.Click("UIUpdateCarInterface/TitlePanelControl/ReturnButton");
+
+        Assert.True(GameScene.Click("UIMainInterface_MissionButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_txtTitle: 改装新手 | m_txtProgress: 100% |", GameScene.Print());
+        Assert.True(GameScene.Click("HandleButton"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(ServerWorld.StartGold + 20, tInfo.DiamondCount);
+        Assert.Null(TaskDataManager.Instance.GetTaskInfo(2));
+        TaskNetManager.Instance.ReqGetTaskAward(2, 1, 1);
+        EngineLoop.RunFor(1);
+        Assert.Equal(ServerWorld.StartGold + 20, ServerPlayer("task11").Gold);
+    }
 }

@@ -21,9 +21,12 @@ public static class ActivityHandlers
         public uint CodeKeyFlag;                       // the code types taken, bit (type << 1) (ActivityCodeCheck)
         public readonly List<string> UsedCodes = new List<string>();
         public List<ServerTask> Tasks;
-        public uint RacesFinished;                     // achievement type 1's progress
-        public byte RaceAchievementDrawn;              // achievement type 1's stages taken
+        public readonly Dictionary<byte, uint> Achieved = new Dictionary<byte, uint>();   // progress by achievement type
+        public readonly Dictionary<byte, byte> Drawn = new Dictionary<byte, byte>();      // stages taken by achievement type
     }
+
+    // What moves a task: the action its Task.xml Target names.
+    enum TaskAction { None, CareerRace, PartUpgrade }
 
     class ServerTask
     {
@@ -34,6 +37,7 @@ public static class ActivityHandlers
         public uint[] Progress = new uint[2];
         public uint[] Target;
         public uint RewardId, RewardValue;
+        public TaskAction Action;
     }
 
     static readonly ConditionalWeakTable<ServerCharacter, State> s_States = new ConditionalWeakTable<ServerCharacter, State>();
@@ -49,10 +53,14 @@ public static class ActivityHandlers
 
     // The sign-in days: LoginReward.xml's first seven rows (UILoginReward shows days 1-7, the eighth is the vacation one).
     const int SignDays = 7;
-    // Task 1 of Task.xml ("finish career level 1001") counts the finished races of that level.
+    // Task.xml's tasks by what their Target names: 1 "完成生涯关卡1001" (the finished races of that level), 2 "升级一次零件"
+    // (the parts upgraded).
+    static readonly Dictionary<uint, TaskAction> TaskActions = new Dictionary<uint, TaskAction>
+    {
+        { 1, TaskAction.CareerRace },
+        { 2, TaskAction.PartUpgrade },
+    };
     const uint RaceTaskLevel = 1001;
-    // Achievement type 1 of Achievement.xml counts finished races.
-    const byte RaceAchievementType = 1;
 
     public static void Register(GameServer server)
     {
@@ -77,6 +85,7 @@ public static class ActivityHandlers
                 task.Target = UInts(e.GetAttribute("TargetValue"), '|');
                 task.RewardId = UInt(e.GetAttribute("RewardID"));
                 task.RewardValue = UInt(e.GetAttribute("RewardValue"));
+                TaskActions.TryGetValue(task.Id, out task.Action);
                 state.Tasks.Add(task);
             }
         }
@@ -115,13 +124,57 @@ public static class ActivityHandlers
             PutTask(ba, task);
         client.Reply(ServerPacket.End(ba));
 
+        List<byte> types = AchievementTypes();
         ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_SHOW_ACHIEVEMENT_LIST_INFO);
-        ba.Put((ushort)1);
-        ba.Put(RaceAchievementType);
-        ba.Put(state.RacesFinished);
-        ba.Put(state.RaceAchievementDrawn);
-        ba.Put(state.RaceAchievementDrawn);
+        ba.Put((ushort)types.Count);
+        foreach (byte type in types)
+        {
+            ba.Put(type);
+            ba.Put(Progress(character, type));
+            ba.Put(Drawn(state, type));
+            ba.Put(Drawn(state, type));
+        }
         client.Reply(ServerPacket.End(ba));
+    }
+
+    // The achievement types that Achievement.xml names (its MainType, an AchievementType), in the order of its rows.
+    static List<byte> AchievementTypes()
+    {
+        List<byte> types = new List<byte>();
+        foreach (XmlElement e in Rows("Achievement.xml", "Achievement"))
+            if (!types.Contains((byte)UInt(e.GetAttribute("MainType"))))
+                types.Add((byte)UInt(e.GetAttribute("MainType")));
+        return types;
+    }
+
+    // An achievement type's progress: the cars owned for the car count, else what its action has added up.
+    static uint Progress(ServerCharacter character, byte type)
+    {
+        if (type == (byte)AchievementType.ACHIEVEMENT_CAR_COUNT_TYPE)
+            return (uint)character.Cars.Count;
+        uint progress;
+        Of(character).Achieved.TryGetValue(type, out progress);
+        return progress;
+    }
+
+    static byte Drawn(State state, byte type)
+    {
+        byte drawn;
+        state.Drawn.TryGetValue(type, out drawn);
+        return drawn;
+    }
+
+    // ss2c.RepAchievementChange { byte type, byte updata_event (progress), uint progress_count }, for a type that
+    // Achievement.xml names.
+    static void SendAchievementProgress(GameClient client, AchievementType type)
+    {
+        if (!AchievementTypes().Contains((byte)type))
+            return;
+        ByteArray change = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACHIEVEMENT_CHANGE);
+        change.Put((byte)type);
+        change.Put((byte)AchievementUpdataEvent.UPDATA_ACHIEVEMENT_EVENT_PROGRESS_COUNT);
+        change.Put(Progress(client.Character, (byte)type));
+        client.Reply(ServerPacket.End(change));
     }
 
     static void PutTask(ByteArray ba, ServerTask task)
@@ -195,16 +248,38 @@ public static class ActivityHandlers
         client.Reply(ServerPacket.End(ba));
     }
 
-    // A race's result (ResultHandlers): the race task and the race achievement go forward.
-    // ss2c.RepTaskChange { byte updata_event (task state), uint taskID, uint progress_count[2], byte state } and
-    // ss2c.RepAchievementChange { byte type, byte updata_event (progress), uint progress_count }.
+    // A race's result (ResultHandlers): the race task of that level and the finished-races achievement go forward.
     public static void OnRaceFinished(GameClient client, uint levelId)
     {
-        ServerCharacter character = client.Character;
-        State state = Of(character);
-        foreach (ServerTask task in state.Tasks)
+        if (levelId == RaceTaskLevel)
+            AdvanceTasks(client, TaskAction.CareerRace);
+        Dictionary<byte, uint> achieved = Of(client.Character).Achieved;
+        byte type = (byte)AchievementType.ACHIEVEMENT_CAR_COMPETE_RELIEVE;
+        uint races;
+        achieved.TryGetValue(type, out races);
+        achieved[type] = races + 1;
+        SendAchievementProgress(client, AchievementType.ACHIEVEMENT_CAR_COMPETE_RELIEVE);
+    }
+
+    // A car gained (shop, treasure hunt): the car-count achievement.
+    public static void OnCarsChanged(GameClient client)
+    {
+        SendAchievementProgress(client, AchievementType.ACHIEVEMENT_CAR_COUNT_TYPE);
+    }
+
+    // A part upgraded in the garage (GarageHandlers): the upgrade tasks.
+    public static void OnPartUpgraded(GameClient client)
+    {
+        AdvanceTasks(client, TaskAction.PartUpgrade);
+    }
+
+    // Each task of that action still doing goes one forward, finished at its target: ss2c.RepTaskChange
+    // { byte updata_event (task state), uint taskID, uint progress_count[2], byte state }.
+    static void AdvanceTasks(GameClient client, TaskAction action)
+    {
+        foreach (ServerTask task in Of(client.Character).Tasks)
         {
-            if (task.Id != 1 || levelId != RaceTaskLevel || task.State != TaskState.kTaskStateDoing)
+            if (task.Action != action || task.State != TaskState.kTaskStateDoing)
                 continue;
             task.Progress[0] = Math.Min(task.Progress[0] + 1, task.Target[0]);
             if (task.Progress[0] >= task.Target[0])
@@ -217,13 +292,6 @@ public static class ActivityHandlers
             ba.Put((byte)task.State);
             client.Reply(ServerPacket.End(ba));
         }
-
-        state.RacesFinished++;
-        ByteArray change = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACHIEVEMENT_CHANGE);
-        change.Put(RaceAchievementType);
-        change.Put((byte)AchievementUpdataEvent.UPDATA_ACHIEVEMENT_EVENT_PROGRESS_COUNT);
-        change.Put(state.RacesFinished);
-        client.Reply(ServerPacket.End(change));
     }
 
     // c2ss.ReqGetTaskAward { byte task_type, byte pos }: the task at pos of that type, if finished and not yet taken,
@@ -249,8 +317,8 @@ public static class ActivityHandlers
         client.Reply(ServerPacket.End(ba));
     }
 
-    // c2ss.ReqGetAchievementAward { byte achievement_type, byte award_progress }: the next stage of the race
-    // achievement, once reached, gives its reward (Achievement.xml RewardType 3 diamonds, 4 coins) and moves on:
+    // c2ss.ReqGetAchievementAward { byte achievement_type, byte award_progress }: the next stage of that achievement
+    // type, once reached, gives its reward (Achievement.xml RewardType 3 diamonds, 4 coins) and moves on:
     // ss2c.NotifyCharModification and ss2c.RepAchievementChange { byte type, byte updata_event (praise stage), uint stage }.
     static void ReqGetAchievementAward(GameClient client, ByteArray bin)
     {
@@ -261,19 +329,18 @@ public static class ActivityHandlers
         bin.Get_(out type);
         bin.Get_(out progress);
         State state = Of(character);
-        if (type != RaceAchievementType)
-            return;
+        byte drawn = Drawn(state, type);
         XmlElement stage = Rows("Achievement.xml", "Achievement").Find(e =>
-            UInt(e.GetAttribute("MainType")) == type && UInt(e.GetAttribute("Progress")) == state.RaceAchievementDrawn);
-        if (stage == null || state.RacesFinished < UInt(stage.GetAttribute("TargetValue")))
+            UInt(e.GetAttribute("MainType")) == type && UInt(e.GetAttribute("Progress")) == drawn);
+        if (stage == null || Progress(character, type) < UInt(stage.GetAttribute("TargetValue")))
             return;
-        state.RaceAchievementDrawn++;
+        state.Drawn[type] = ++drawn;
         client.Reply(CharModification(new List<byte[]> {
             Credit(character, UInt(stage.GetAttribute("RewardType")), UInt(stage.GetAttribute("RewardValue"))) }));
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACHIEVEMENT_CHANGE);
         ba.Put(type);
         ba.Put((byte)AchievementUpdataEvent.UPDATA_ACHIEVEMENT_EVENT_PRAISE_AWARD_STAGE);
-        ba.Put((uint)state.RaceAchievementDrawn);
+        ba.Put((uint)drawn);
         client.Reply(ServerPacket.End(ba));
     }
 

@@ -175,6 +175,7 @@ public static class GarageHandlers
         ba.Put((uint)0);
         ba.Put(car.ModuleExps[index]);
         client.Reply(ServerPacket.End(ba));
+        ActivityHandlers.OnPartUpgraded(client);
     }
 
     // What one material item counts for (Item.xml Function_Value of the ITEM_FUN_TYPE_SWALLOW_UP_EXP function).

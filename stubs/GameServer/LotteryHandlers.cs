@@ -94,7 +94,10 @@ public static class LotteryHandlers
         ba.Put(cell);
         client.Reply(ServerPacket.End(ba));
         if (newCar)
+        {
             client.Reply(CarHandlers.RaceCarList(character));
+            ActivityHandlers.OnCarsChanged(client);
+        }
 
         character.TreasureStep = cell == last ? (ushort)0 : cell;
         client.Reply(TreasureModification(character));

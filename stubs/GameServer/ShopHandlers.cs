@@ -103,6 +103,7 @@ public static class ShopHandlers
         {
             character.Cars.Add(client.World.NewCar(gainValue));
             client.Reply(CarHandlers.RaceCarList(character));
+            ActivityHandlers.OnCarsChanged(client);
         }
         else
         {
