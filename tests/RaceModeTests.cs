@@ -74,6 +74,49 @@ public class RaceModeTests
         Assert.Equal(3, ItemDataManager.Instance.GetHasItemCount(401));
     }
 
+    // The fleet race: open from 20:00 to 22:00 (DataSet.xml TeamRace) to a player with a fleet, made on the fleet screen
+    // that the refusal's tip leads to; its points are the member's best at the level and add to the fleet's.
+    [Fact]
+    public void AFleetMemberRacesTheFleetRaceForItsPoints()
+    {
+        CompetitionHandlers.Clock = () => System.DateTime.Today.AddHours(20.5);
+        try
+        {
+            ServerCharacter tCharacter = ToRaceSelection("mode_fleet");
+            Assert.True(GameScene.Click("ScrollView/1/6"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UITip/Button_0"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("World/m_btnCreate"));
+            EngineLoop.RunFor(1);
+            GameScene.Type("UIFleetCreateWorld/m_txtName", "Speed");
+            Assert.True(GameScene.Click("UIFleetCreateWorld/CreateButton"));
+            EngineLoop.RunFor(2);
+            Assert.True(GameScene.Click("My/GoGameButton"));
+            EngineLoop.RunFor(1);
+            Assert.Contains("m_NameLabel: 第1站", GameScene.Print());
+            Assert.True(GameScene.Click("800001"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UIOwnerRacingPreparation_StartButton"));
+            EngineLoop.RunFor(80);
+            Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+            EngineLoop.RunFor(2);
+            float tTime = ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer.mCurrentMoveTime;
+            uint tPoints = UIResultRankAnimationHelper.IntegralByMoveTime(tTime);
+            Assert.Contains("m_score_label: " + tPoints + "分 | m_record_score_label: 最牛 " + tPoints + " 分", GameScene.Print());
+            FleetHandlers.Fleet tFleet = FleetHandlers.Of(GameScene.Server.World).ByChar[tCharacter.CharId];
+            Assert.Equal(tPoints, tFleet.Integer);
+            Assert.Equal(tPoints, FleetMyData.Instance().integer);
+            Assert.True(GameScene.Click("RewardButton"));
+            EngineLoop.RunFor(2);
+            Assert.True(Play.Shows("UIResultCareerReward"));
+        }
+        finally
+        {
+            CompetitionHandlers.Clock = () => System.DateTime.Now;
+        }
+    }
+
     [Fact]
     public void TheFleetRaceIsRefusedWithTheGamesWordsToAPlayerWithNoFleet()
     {

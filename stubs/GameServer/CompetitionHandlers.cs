@@ -6,6 +6,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using Net;
+using zenvodor.app.activity;
 using zenvodor.app.scene;
 
 public static class CompetitionHandlers
@@ -14,6 +15,7 @@ public static class CompetitionHandlers
     static readonly ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>> s_Times = new ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>>();
     static readonly ConditionalWeakTable<ServerWorld, Counter> s_RewardTimes = new ConditionalWeakTable<ServerWorld, Counter>();
     static readonly ConditionalWeakTable<GameClient, GameClient> s_Sent = new ConditionalWeakTable<GameClient, GameClient>();
+    static readonly ConditionalWeakTable<FleetHandlers.Member, uint[]> s_Branches = new ConditionalWeakTable<FleetHandlers.Member, uint[]>();
     class Counter { public int Times; }
     static List<XmlElement> s_Levels;
 
@@ -88,6 +90,71 @@ public static class CompetitionHandlers
                 lock (s_RewardTimes)
                     s_RewardTimes.GetOrCreateValue(client.World).Times++;
         }
+    }
+
+    // A fleet race's points (the client's UIResultRankAnimationHelper.IntegralByMoveTime: 9000 / seconds) are the
+    // member's points at that level when they beat them, and the member's and the fleet's totals grow by the gain ->
+    // ss2c.RepCarTeamOperationResult { byte EVENT_MEMBER_INTEGER, MemberIntegerChange { uint team_integer,
+    // byte member_position, byte integer_index, uint member_integer, uint instance_num, byte isClear } }.
+    public static void OnFleetResult(GameClient client, uint levelId, uint costMs)
+    {
+        FleetHandlers.Fleet fleet;
+        if (!FleetHandlers.Of(client.World).ByChar.TryGetValue(client.Character.CharId, out fleet) || fleet.Find(client.Character.CharId) == null)
+            return;
+        FleetHandlers.Member member = fleet.Find(client.Character.CharId);
+        byte index = 0;
+        foreach (XmlElement level in Levels())
+        {
+            if (uint.Parse(level.GetAttribute("ID")) == levelId)
+                break;
+            if (Mode(level) == CompetitionType.CarTeamRace)
+                ++index;
+        }
+        uint[] branches = s_Branches.GetValue(member, m => new uint[4]);
+        uint integral = costMs == 0 ? 0 : (uint)(9000f / (costMs / 1000f) + 0.5f);
+        if (index >= branches.Length || integral <= branches[index])
+            return;
+        member.Integer += integral - branches[index];
+        fleet.Integer += integral - branches[index];
+        branches[index] = integral;
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+        ba.Put((byte)zenvodor.app.team.CarTeamEventType.EVENT_MEMBER_INTEGER);
+        ba.Put(fleet.Integer);
+        ba.Put(member.Pos);
+        ba.Put(index);
+        ba.Put(integral);
+        ba.Put((uint)0);
+        ba.Put((byte)0);
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    // The server's clock, whose time of day opens and closes the activities (a test may set it).
+    public static System.Func<System.DateTime> Clock = () => System.DateTime.Now;
+
+    // ss2c.RepActivityOpenInitList { ushort amount, ActivityOpenInitElem[amount] { uint activity_Type, byte status,
+    // uint countdown_time, uint car_team_period } }: the activities that DataSet.xml gives a daily time of, the fleet
+    // race (TeamRace RaceSecond to RewardSecond) and PVP (PVPRace PVPOpenTime to PVPCloseTime), open or closed by the
+    // time of day, with the seconds to their next change.
+    public static byte[] ActivityList()
+    {
+        XmlDocument doc = new XmlDocument();
+        doc.Load(Path.Combine(UnityEngine.Resources.Folder, "DataSet.xml"));
+        string[,] times = { { "TeamRace/RaceSecond", "TeamRace/RewardSecond" }, { "PVPRace/PVPOpenTime", "PVPRace/PVPCloseTime" } };
+        ActivityType[] types = { ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE, ActivityType.ACTIVITY_TYPE_PVP };
+        uint now = (uint)Clock().TimeOfDay.TotalSeconds;
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
+        ba.Put((ushort)types.Length);
+        for (int i = 0; i < types.Length; ++i)
+        {
+            uint open = uint.Parse(doc.SelectSingleNode("DataSet/" + times[i, 0]).InnerText);
+            uint close = uint.Parse(doc.SelectSingleNode("DataSet/" + times[i, 1]).InnerText);
+            bool isOpen = now >= open && now < close;
+            ba.Put((uint)types[i]);
+            ba.Put((byte)(isOpen ? ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN : ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE));
+            ba.Put(isOpen ? close - now : (open + 86400 - now) % 86400);
+            ba.Put((uint)0);
+        }
+        return ServerPacket.End(ba);
     }
 
     // c2ss.ReqInsAICarInfo { uint car_tmp_id, byte amount, byte competition_type } -> ss2c.NotifyAICarInfoList

@@ -109,6 +109,8 @@ public static class ResultHandlers
         Levels().TryGetValue(r.instance_type_idx, out level);
         CompetitionType mainType = level == null ? CompetitionType.Campaign
             : (CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType"));
+        if (mainType == CompetitionType.CarTeamRace)
+            CompetitionHandlers.OnFleetResult(client, r.instance_type_idx, r.cost_time);
         if (mainType == CompetitionType.ClassicRace)
             ClassicResult(client, character, r, level);
         else

@@ -14,7 +14,7 @@ public static class SceneHandlers
     }
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
-    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers).
+    // (ItemGirlHandlers.GirlList), ss2c.RepActivityOpenInitList and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers).
     internal static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
@@ -23,6 +23,7 @@ public static class SceneHandlers
 
         client.Reply(ItemGirlHandlers.GirlList(client.Character));
 
+        client.Reply(CompetitionHandlers.ActivityList());
         client.Reply(CompetitionHandlers.CompetitionList(client));
     }
 

@@ -4,6 +4,6 @@ public enum ECarType
     Player,
     AI,
     NPC,
-    Rob,
+    Rob = 4,
     Pursue,
 }
