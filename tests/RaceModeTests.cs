@@ -9,7 +9,8 @@ public class RaceModeTests
     static ServerCharacter ToRaceSelection(string vAccount, params uint[] vMoreCars)
     {
         RaceScreenTests.NoTips();
-        Play.NewPlayer(vAccount);
+        if (GameScene.Server == null || GameScene.Server.World.FindCharacterByName(vAccount) == null)
+            Play.NewPlayer(vAccount);
         ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName(vAccount);
         foreach (uint tCar in vMoreCars)
             tCharacter.Cars.Add(GameScene.Server.World.NewCar(tCar));
@@ -72,6 +73,34 @@ public class RaceModeTests
         Assert.True(Play.Shows("UIResultCareerReward"));
         Assert.Equal(3, tCharacter.Items.Find(i => i.ItemTypeIdx == 401).Amount);
         Assert.Equal(3, ItemDataManager.Instance.GetHasItemCount(401));
+    }
+
+    // The reward race: the robber (GameSceneMainRob's one enemy) runs from the player, whom --auto drives past it, so
+    // it escapes and the reward (paid for a destroyed robber) is not paid; a VIP 0 player has one reward race, so the
+    // next start (its times come with the competitions at the next login) is refused with the game's words.
+    [Fact]
+    public void AnEscapedRobberPaysNothingAndTheRewardRaceTimesRunOut()
+    {
+        ServerCharacter tCharacter = ToRaceSelection("mode_reward");
+        Assert.True(GameScene.Click("ScrollView/1/5"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("accessTimesLabel: 1 |", GameScene.Print());
+        Assert.True(GameScene.Click("startButton"));
+        EngineLoop.RunFor(90);
+        Assert.Equal(5u, GameSceneManager.Singleton().mCurrentLevel.m_MainType);
+        Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+        EngineLoop.RunFor(2);
+        Assert.Contains("[UIResultBounty] m_1stTitleLabel: 匪徒逃脱 | m_2ndTitleLabel: 悬赏赛 C级通缉令", GameScene.Print());
+        Assert.Equal(ServerWorld.StartCopper, tCharacter.Copper);
+
+        ToRaceSelection("mode_reward");
+        Assert.True(GameScene.Click("ScrollView/1/5"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("rewardCountLabel: 1/100 | accessTimesLabel: 0 |", GameScene.Print());
+        Assert.True(GameScene.Click("startButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Message: " + Localization.Get("RACE_REWARD_UPDATEVIP"), GameScene.Print());
+        Assert.Equal(4f, tCharacter.Physical);
     }
 
     // The fleet race: open from 20:00 to 22:00 (DataSet.xml TeamRace) to a player with a fleet, made on the fleet screen
