@@ -14,7 +14,8 @@ public static class SceneHandlers
     }
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
-    // (ItemGirlHandlers.GirlList), ss2c.RepActivityOpenInitList and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers).
+    // (ItemGirlHandlers.GirlList), ss2c.RepActivityOpenInitList and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers,
+    // MadManHandlers.CompetitionList).
     internal static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
@@ -25,6 +26,7 @@ public static class SceneHandlers
 
         client.Reply(CompetitionHandlers.ActivityList());
         client.Reply(CompetitionHandlers.CompetitionList(client));
+        client.Reply(MadManHandlers.CompetitionList(client.World, client.Character));
     }
 
     // c2ss.ReqTransfer { uint dst_scene_type_idx, ulong dst_scene_obj_idx, bool is_backup, EnterInstanceCondition }
