@@ -23,7 +23,7 @@ public class UIManager : Controller
 		{ "UIDailyRewardLevelInterface", "UIDailyRewradLevelInterface" },
 		{ "UIDailyRewardRacingInterface", "UIDailyRewardRaceInterface" },
 		{ "UIDailyRwardRacingStartInterface", "UIDailyRewardRacingStartInterface" },
-		{ "UIDailyRewardCarSelection", "UISelectCarInterface" },
+		{ "UIDailyRewardCarSelection", "UIOnlineSelectCar" },
 		{ "UIRelayRaceSelectionCar", "UISelectCarInterface" },
 		{ "UIFleet2", "UIFleet2Main" },
 		{ "UIFleetDonate", "UIFleet2Donate" },

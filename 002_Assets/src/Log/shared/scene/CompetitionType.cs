@@ -98,7 +98,7 @@ namespace zenvodor.app.scene
         Arena_Battle = 15,
         Arena_Team = 16,
         Armoured = 17,
-        CHAPTER_REWARD = 18,
+        CHAPTER_REWARD = CompetitionType_OnceDaily,
         COMPEITITION_DAILY_FIRST_PASS = 19,
         COMPETITION_LADDER = 20,
         COMPETITION_SHOP = 21,
