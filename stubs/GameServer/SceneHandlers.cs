@@ -14,7 +14,7 @@ public static class SceneHandlers
     }
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
-    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList (MadManHandlers.CompetitionList).
+    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers, MadManHandlers.CompetitionList).
     internal static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
@@ -23,6 +23,7 @@ public static class SceneHandlers
 
         client.Reply(ItemGirlHandlers.GirlList(client.Character));
 
+        client.Reply(CompetitionHandlers.CompetitionList(client));
         client.Reply(MadManHandlers.CompetitionList(client.World, client.Character));
     }
 
@@ -44,6 +45,7 @@ public static class SceneHandlers
             character.Physical -= 1;
             client.Reply(PhysicalModification(character));
         }
+        CompetitionHandlers.OnEnter(client, level);
         character.SceneTypeIdx = level;
         character.SceneObjIdx = (uint)obj;
 
