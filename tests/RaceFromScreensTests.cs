@@ -50,7 +50,7 @@ public class RaceFromScreensTests
     {
         PlayerPrefs.DeleteAll();
         RaceScreenTests.NoTips();
-        GameScene.BuildRace(1001, EGameMainType.GAME_CAREER, 3, 600, 0, true);
+        GameScene.BuildRace(1001, EGameMainType.GAME_CAREER, 3, 600, 3, true);
         EngineLoop.RunFor(3);
         UIMainGame_B tScreen = (UIMainGame_B)UIManager.Singleton().GetCurrentUIWithName("UIMainGame");
         Assert.Equal("1/3", tScreen.mLapComponent.LapLabel.text);

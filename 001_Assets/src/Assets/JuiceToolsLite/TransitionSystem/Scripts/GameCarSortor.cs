@@ -11,10 +11,13 @@ public class GameCarSortor : IComparer<GameCarPathNode>
         {
             return 0;
         }
+        // each car's distance on its lap, read every time: GetAllDistance (the lap label, the rank by distance) uses it
+        float tDistanceX = x.GetDistance();
+        float tDistanceY = y.GetDistance();
         if (x.mCurrentLap != y.mCurrentLap)
         {
             return y.mCurrentLap.CompareTo(x.mCurrentLap);
         }
-        return y.GetDistance().CompareTo(x.GetDistance());
+        return tDistanceY.CompareTo(tDistanceX);
     }
 }
