@@ -13,7 +13,15 @@ public class RaceFromScreensTests
     [Fact]
     public void ACareerRaceFromTheMainInterfaceRunsWithItsAIToItsResultAndItsRewardReachesTheMainInterface()
     {
-        Play.ToLogin();
+        GameScene.AutoDrive = true;     // the Player's --auto: the player's car of a race from the screens drives itself
+        try
+        {
+            Play.ToLogin();
+        }
+        finally
+        {
+            GameScene.AutoDrive = false;
+        }
         GameScene.Click("m_GreenHandCheckBox");
         Play.LogIn("screen_race", "pw");
         GameScene.Type("m_NameInput", "screen_race");
@@ -27,12 +35,9 @@ public class RaceFromScreensTests
         Assert.True(GameScene.Click("1001"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("UICareerRacingPreparation_StartButton"));
-        // the cars are the AI's until the race starts (the level's AI levels are Driver.xml's); then the player lets
-        // the car drive itself
-        Assert.True(EngineLoop.RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame && Car() != null && Car().mIsControlByAI, 30 * 20));
-        Assert.True(EngineLoop.RunUntil(() => !Car().mIsControlByAI, 30 * 20));
-        Assert.Equal(4, ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarList.Count);    // the player and the level's three AI cars
-        Car().SetIsControlByAI(true);
+        // the race starts with the level's three AI cars (their AI levels are Driver.xml's)
+        Assert.True(EngineLoop.RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame && Car() != null, 30 * 20));
+        Assert.Equal(4, ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarList.Count);
         Assert.True(EngineLoop.RunUntil(() => Play.Shows("UIResultCount"), 30 * 180));
         Assert.True(Car().m_IsOver);
         EngineLoop.RunFor(2);
