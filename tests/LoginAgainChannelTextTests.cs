@@ -86,6 +86,25 @@ public class LoginAgainChannelTextTests
         Assert.True(GameScene.Server.World.Accounts.ContainsKey("13800000024"));
     }
 
+    // An old client: the version check (UILogin) stops at the update tip before the game's Language table is read; the tip's
+    // texts come from NGUI's own Localization resource.
+    [Fact]
+    public void AnOldClientsVersionTipShowsWords()
+    {
+        string tVersion = GlobalValueManager.GetClientVersion();
+        GlobalValueManager.SetClientVersion("1.9");
+        Localization.Set("Language", null);     // a new start of the game: no language loaded yet
+        try
+        {
+            Play.ToLogin();
+        }
+        finally
+        {
+            GlobalValueManager.SetClientVersion(tVersion);
+        }
+        Assert.Contains("[UITip] Title: 提示 | Message: 客户端版本过低，请更新 | Label: 确定 |", GameScene.Print());
+    }
+
     static void ToChannelLogin(string vChannel, string vName, string vPassword)
     {
         GameScene.Channel = vChannel;
