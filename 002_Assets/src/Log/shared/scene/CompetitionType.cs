@@ -73,6 +73,7 @@ namespace zenvodor.app.scene
         kOnline = CompetitionType_ClanPvp,
         TMode_Match = CompetitionType_ClanPvp,
         Knockout = CompetitionType_ClanPvp,
+        kMatchingCompetition = CompetitionType_ClanPvp,
         CompetitionType_Grandprix = CompetitionType_OnceDaily,
         CT_DAILY_REWARD = CompetitionType_OnceDaily,
         CT_EVERYDAY = CompetitionType_OnceDaily,
@@ -98,7 +99,7 @@ namespace zenvodor.app.scene
         Arena_Battle = 15,
         Arena_Team = 16,
         Armoured = 17,
-        CHAPTER_REWARD = 18,
+        CHAPTER_REWARD = CompetitionType_OnceDaily,
         COMPEITITION_DAILY_FIRST_PASS = 19,
         COMPETITION_LADDER = 20,
         COMPETITION_SHOP = 21,
@@ -124,6 +125,5 @@ namespace zenvodor.app.scene
         Trial_Car = 41,
         Vip_Training_Camp = 42,
         eNONE = 43,
-        kMatchingCompetition = 44,
     }
 }
