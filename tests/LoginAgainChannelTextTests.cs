@@ -50,10 +50,11 @@ public class LoginAgainChannelTextTests
     {
         string tAccount = "sdk" + vChannel.ToLower();
         ToChannelLogin(vChannel, string.Empty, string.Empty);
+        int tAccounts = GameScene.Server.World.Accounts.Count;
         Assert.True(GameScene.Click(vButton));
         EngineLoop.RunFor(3);
         Assert.False(Play.Shows(vCreate));
-        Assert.False(GameScene.Server.World.Accounts.ContainsKey(tAccount));
+        Assert.Equal(tAccounts, GameScene.Server.World.Accounts.Count);
 
         ToChannelLogin(vChannel, tAccount, "pw");
         Assert.True(GameScene.Click(vButton));
