@@ -109,4 +109,54 @@ public class ActivityGirlDebugTests
         EngineLoop.RunFor(1);
         Assert.Equal(ServerWorld.StartGold + 20, ServerPlayer("task11").Gold);
     }
+
+    // Level 1001 raced (the Player's --race start with an account) unlocks the girls (Model.xml): the server pushes them
+    // (kGirlListAdd), new to the client; back at the main interface, with roses (item 401) that the test puts in the
+    // server's bag, both are activated, the first taken along (出战) and raised.
+    [Fact]
+    public void ARaceUnlocksGirlsWhoAreActivatedChosenAndRaisedWithRoses()
+    {
+        PlayerPrefs.DeleteAll();
+        RaceScreenTests.NoTips();
+        GameScene.BuildRace(1001, EGameMainType.GAME_CAREER, 2, 600, 3, true, "girl11", "pw");
+        EngineLoop.RunFor(40);
+        Assert.NotNull(CarGirlDataManager.Singleton().GetGirlInfo(3001));
+        Assert.True(CarGirlDataManager.Singleton().GetNewUnlockGirl(300101));
+        ServerCharacter tChar = ServerPlayer("girl11");
+        tChar.Items.Add(new ServerItem { SlotIdx = 0, ItemTypeIdx = 401, Amount = 7 });
+        NetGameFlow.Singleton().SendInitialProtocol();     // the bag, as the game's initial requests fetch it
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIResultCount/MaskBg");
+        EngineLoop.RunFor(3);
+        GameScene.Click("UIResultCareerNew/MaskBg");
+        EngineLoop.RunFor(3);
+        GameScene.Click("UILackStarTip/ReturnButton");
+        EngineLoop.RunFor(5);
+
+        Assert.True(GameScene.Click("UIMainInterface_ShowGirlButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_txtName: 小雪 | m_txtLv: LV1 | m_txtIntro: 提升金币收益 | m_txtName: 小美 |", GameScene.Print());
+        // activating a locked girl (a rose each) takes her along
+        foreach (string tCard in new string[] { "Girl0", "Girl1" })
+        {
+            Assert.True(GameScene.Click(tCard));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UITip/Button_0"));
+            EngineLoop.RunFor(1);
+        }
+        Assert.Equal(1, ItemGirlHandlers.Girls(tChar).Girls[3001].LockState);
+        Assert.Equal(3002u, ItemGirlHandlers.Girls(tChar).Current);
+        Assert.True(GameScene.Click("Girl0"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIGirlInfoPanel/CurrentButton"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(3001u, ItemGirlHandlers.Girls(tChar).Current);
+        Assert.Equal(300101u, CarGirlDataManager.Singleton().m_SelectGirlID);
+        Assert.True(GameScene.Click("UIGirlInfoPanel/UpButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIGirlSendRose/SendButton"));
+        EngineLoop.RunFor(2);
+        Assert.Equal(2, CarGirlDataManager.Singleton().GetGirlInfo(3001).m_Elem.level);
+        Assert.Null(tChar.Items.Find(i => i.ItemTypeIdx == 401));
+    }
 }

@@ -50,12 +50,30 @@ public static class ItemGirlHandlers
         return s_Girls.GetOrCreateValue(character);
     }
 
-    // ss2c.NotifyCarGirlList (kGirlListInit) of the character's girls, after adding those it has unlocked: a girl's
-    // first level row names the level to pass (UnlockInsID, with UnlockStar stars) and the girl (UnlockModelID, at that
-    // row's level) to have first. New girls come locked.
+    // ss2c.NotifyCarGirlList (kGirlListInit) of the character's girls, after adding those it has unlocked.
     public static byte[] GirlList(ServerCharacter character)
     {
+        Unlock(character);
         ServerGirls girls = Girls(character);
+        return GirlList(girls, zenvodor.app.girl.OptResultType.kGirlListInit, new List<ServerGirl>(girls.Girls.Values));
+    }
+
+    // A race's result (ResultHandlers): the girls that it unlocks, as ss2c.NotifyCarGirlList (kGirlListAdd), which the
+    // client announces (UINewGirlOpen).
+    public static void OnRaceFinished(GameClient client)
+    {
+        List<ServerGirl> added = Unlock(client.Character);
+        if (added.Count > 0)
+            client.Reply(GirlList(Girls(client.Character), zenvodor.app.girl.OptResultType.kGirlListAdd, added));
+    }
+
+    // Adds the girls the character has unlocked and returns them: a girl's first level row names the level to pass
+    // (UnlockInsID, with UnlockStar stars) and the girl (UnlockModelID, at that row's level) to have first. New girls
+    // come locked.
+    static List<ServerGirl> Unlock(ServerCharacter character)
+    {
+        ServerGirls girls = Girls(character);
+        List<ServerGirl> added = new List<ServerGirl>();
         Model(0);
         foreach (XmlElement row in s_Model.Values)
         {
@@ -69,8 +87,9 @@ public static class ItemGirlHandlers
             if (before != null && (!girls.Girls.TryGetValue(MainId(before), out first) || first.Level < Attr(before, "Level")))
                 continue;
             girls.Girls[mainId] = new ServerGirl { MainId = mainId };
+            added.Add(girls.Girls[mainId]);
         }
-        return GirlList(girls, zenvodor.app.girl.OptResultType.kGirlListInit, new List<ServerGirl>(girls.Girls.Values));
+        return added;
     }
 
     // ss2c.NotifyCarGirlList { uint curr_girl_id, byte status, ushort amount, SCarGirlInfoClient { uint mainID,

@@ -113,6 +113,7 @@ public static class ResultHandlers
         else
             AnswerInstanceResult(client, character, r, level, mainType);
         ActivityHandlers.OnRaceFinished(client, r.instance_type_idx);
+        ItemGirlHandlers.OnRaceFinished(client);
         TutorialHandlers.OnRaceFinished(client, r.instance_type_idx);
     }
 
