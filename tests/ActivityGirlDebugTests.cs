@@ -159,4 +159,23 @@ public class ActivityGirlDebugTests
         Assert.Equal(2, CarGirlDataManager.Singleton().GetGirlInfo(3001).m_Elem.level);
         Assert.Null(tChar.Items.Find(i => i.ItemTypeIdx == 401));
     }
+
+    // The main interface's hidden debug button opens the debug tools (the Player's build logs); a number typed and the
+    // change-diamonds button set the character's diamonds on the server, which answers as for any change of them.
+    [Fact]
+    public void TheDebugToolsSetTheDiamondsToATypedNumber()
+    {
+        DataUserInfo tInfo = MainInterface("debug11");
+        Assert.True(GameScene.Click("DebugButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIDebug"));
+        Assert.True(GameScene.Type("UIDebug/Input", "777"));
+        Assert.True(GameScene.Click("ChangeGoldButton"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(777ul, ServerPlayer("debug11").Gold);
+        Assert.Equal(777ul, tInfo.DiamondCount);
+        Assert.Contains("m_DiamondsCount: 777 |", GameScene.Print());
+        Assert.True(GameScene.Click("UIDebug/MaskBg"));
+        Assert.False(Play.Shows("UIDebug"));
+    }
 }

@@ -41,6 +41,7 @@ public class GameServer
         TutorialHandlers.Register(this);
         RaceHandlers.Register(this);
         PvpHandlers.Register(this);
+        DebugHandlers.Register(this);
     }
 
     public void Handle(ushort header, RequestHandler handler)

@@ -1,0 +1,65 @@
+// Stand-in for the game's server: the debug command of the debug tools (UIDebug), c2ss.DebugCommand { ushort content_len,
+// content (content_len bytes, 0-terminated) }. "mod,<UnitModType>,<n>" sets that value of the character, for the values
+// this server keeps (diamonds, coins, energy, cups), and answers ss2c.NotifyCharModification with it, as any change of
+// it does. Other commands and values are not kept: nothing is answered.
+using System;
+using System.Text;
+using Net;
+using zenvodor.app.unit;
+
+public static class DebugHandlers
+{
+    public static void Register(GameServer server)
+    {
+        server.Handle((ushort)EventWebEnum.kMSGIDX_DEBUG_COMMAND, ReqDebugCommand);
+    }
+
+    static void ReqDebugCommand(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        ushort length;
+        bin.Get_(out length);
+        string[] command = Encoding.UTF8.GetString(bin.GetByteArray_(length)).TrimEnd('\0').Split(',');
+        int type;
+        ulong value;
+        if (command.Length != 3 || command[0] != "mod" || !int.TryParse(command[1], out type) || !ulong.TryParse(command[2], out value))
+            return;
+
+        ByteArray mod = new ByteArray();
+        mod.Put((ushort)type);
+        switch ((UnitModType)type)
+        {
+            case UnitModType.Type_Gold:
+                character.Gold = value;
+                mod.Put((byte)4);
+                mod.Put((uint)value);
+                break;
+            case UnitModType.Type_Copper:
+                character.Copper = value;
+                character.MaxCopper = Math.Max(character.MaxCopper, value);
+                mod.Put((byte)8);
+                mod.Put(value);
+                break;
+            case UnitModType.Type_Physical:
+                character.Physical = (byte)value;
+                mod.Put((byte)1);
+                mod.Put((byte)value);
+                break;
+            case UnitModType.Type_Cup:
+                character.Cup = (uint)value;
+                mod.Put((byte)4);
+                mod.Put((uint)value);
+                break;
+            default:
+                return;
+        }
+        byte[] body = mod.GetData();
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+        ba.Put((ushort)(10 + 2 + 2 + body.Length));
+        ba.Put((ushort)1);
+        ba.Put(body);
+        client.Reply(ServerPacket.End(ba));
+    }
+}
