@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the treasure hunt (夺宝), in the layouts that the game's c2ss/ss2c classes write and
 // read. A draw rolls a die from the world's seeded generator and moves the character along the board
-// (Resources/Indiana.xml, the table the client reads too); the cell's prize is added; past the last cell the car
-// goes back to the start. The free draws and the diamond price come from Resources/DataSet.xml (FreeLimit, IndianaDiamond).
+// (Resources/Indiana.xml, the table the client reads too); the cell's prize is added (a car only if the character has
+// none of it); past the last cell the car goes back to the start. The free draws and the diamond price come from
+// Resources/DataSet.xml (FreeLimit, IndianaDiamond).
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -11,7 +12,6 @@ using zenvodor.app.treasure;
 public static class LotteryHandlers
 {
     // LotteryConfigInfo.Item_Type: 0 an attribute (Item_ID 3 diamonds, 4 coins), 1 a car, 3 an item.
-    const uint PrizeAttribute = 0;
     const uint PrizeCar = 1;
 
     static List<XmlElement> s_Board;
