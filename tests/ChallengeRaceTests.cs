@@ -49,4 +49,44 @@ public class ChallengeRaceTests
         Assert.Equal(tCharacter.CharId, tRank.m_RankDataList[0].char_idx);
         Assert.True(tRank.m_RankDataList[0].score > 1000);
     }
+
+    // The daily reward race: its screen's start (the C stations), the car selection (UIOnlineSelectCar, the player's
+    // car), the stations' map, a station's start screen, the race (GameSceneMainGreat, main type 8) driven to its end,
+    // the count screen, and the grand prix result with the copper of its stars credited.
+    [Fact]
+    public void ADailyRewardRaceFromItsScreenEndsOnItsResultWithItsReward()
+    {
+        GameScene.AutoDrive = true;
+        try
+        {
+            NewPlayer("daily1");
+            Assert.True(GameScene.Click("UIMainInterface_DailyRewardRaceButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("startGameButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(Play.Shows("UIDailyRewardCarSelection"));
+            Assert.True(GameScene.Click("okButton"));
+            EngineLoop.RunFor(1);
+            Assert.Contains("m_NameLabel: 第6站 ", GameScene.Print());
+            Assert.True(GameScene.Click("810001"));
+            EngineLoop.RunFor(1);
+            Assert.True(Play.Shows("UIDailyRwardRacingStartInterface"));
+            Assert.True(GameScene.Click("startButton"));
+            EngineLoop.RunFor(3);
+            Assert.IsType<GameSceneMainGreat>(GameSceneManager.Singleton().mCurrentLevel);
+
+            EngineLoop.RunFor(200);
+            Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+            EngineLoop.RunFor(2);
+            Assert.True(Play.Shows("UIResultGrandPrix"));
+            Assert.Contains("m_rank_label: 第", GameScene.Print());
+            ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("daily1");
+            Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
+            Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        }
+        finally
+        {
+            GameScene.AutoDrive = false;
+        }
+    }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the competitions that a character may enter (the levels of Instance.xml whose main
-// type the server lists: the mad-man races and the daily reward race's stations) and the mad-man ranking. Each world
+// type the server lists: the mad-man races and the daily reward race's stations), the activities open (the daily reward
+// race, when the data has its stations) and the mad-man ranking. Each world
 // keeps a mad-man board per rule (InstanceRuleType 16..19, the level's ExType): a character's best score there, which a
 // mad-man race's result sets (ResultHandlers) and c2ss.ReqMadManRankList (5381) reads.
 using System;
@@ -16,6 +17,7 @@ public static class MadManHandlers
 
     static readonly ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint>>> s_Boards = new ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint>>>();
     static readonly ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>> s_Times = new ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>>();
+    static readonly ConditionalWeakTable<GameClient, GameClient> s_Sent = new ConditionalWeakTable<GameClient, GameClient>();
 
     public static void Register(GameServer server)
     {
@@ -24,9 +26,42 @@ public static class MadManHandlers
 
     // ss2c.NotifyPlayerCompetitionList { byte is_finish, ushort amount, ClientCompetitionEle[amount] { uint id,
     // byte competition_type, uint scene_id, int times, uint param_1, uint param_2 } }: a mad-man level (param_1 its
-    // best score), a daily reward station (param_1 its difficulty, 0-based, the level's ExType - 1, as the client adds
-    // one). At most 20 (the client's elems array).
-    public static byte[] CompetitionList(ServerWorld world, ServerCharacter character)
+    // best score), a daily reward station (id its place among its difficulty's stations, the level's SubType - 1;
+    // param_1 its difficulty, 0-based, the level's ExType - 1, as the client adds one). At most 20 (the client's elems array). The client adds each list to the ones it has, so both lists go
+    // once a connection (as CompetitionHandlers' list).
+    public static void SendLists(GameClient client)
+    {
+        lock (s_Sent)
+        {
+            if (s_Sent.TryGetValue(client, out _))
+                return;
+            s_Sent.AddOrUpdate(client, client);
+        }
+        client.Reply(CompetitionList(client.World, client.Character));
+        client.Reply(ActivityList());
+    }
+
+    // ss2c.RepActivityOpenInitList { ushort amount, ActivityOpenInitElem[amount] { uint activity_Type, byte status,
+    // uint countdown_time, uint car_team_period } }: the daily reward race (ACTIVITY_TYPE_BIG_AWARD) open when
+    // Instance.xml has its stations (main type GoldMatch).
+    static byte[] ActivityList()
+    {
+        bool stations = false;
+        foreach (XmlElement level in ResultHandlers.Levels().Values)
+            stations |= (CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType")) == CompetitionType.GoldMatch;
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
+        ba.Put((ushort)(stations ? 1 : 0));
+        if (stations)
+        {
+            ba.Put((uint)zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
+            ba.Put((byte)zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN);
+            ba.Put((uint)0);
+            ba.Put((uint)0);
+        }
+        return ServerPacket.End(ba);
+    }
+
+    static byte[] CompetitionList(ServerWorld world, ServerCharacter character)
     {
         List<XmlElement> levels = new List<XmlElement>();
         foreach (XmlElement level in ResultHandlers.Levels().Values)
@@ -48,7 +83,7 @@ public static class MadManHandlers
             times.TryGetValue(id, out played);
             uint best;
             Board(world, exType).TryGetValue(character.CharId, out best);
-            ba.Put(madMan ? (uint)exType : id);
+            ba.Put(madMan ? (uint)exType : uint.Parse(level.GetAttribute("SubType")) - 1);
             ba.Put((byte)(madMan ? CompetitionType.MadManRace : CompetitionType.GoldMatch));
             ba.Put(id);
             ba.Put(played);

@@ -14,7 +14,7 @@ public static class SceneHandlers
     }
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
-    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers, MadManHandlers.CompetitionList).
+    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers, MadManHandlers.SendLists) and the activities open.
     internal static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
@@ -24,7 +24,7 @@ public static class SceneHandlers
         client.Reply(ItemGirlHandlers.GirlList(client.Character));
 
         client.Reply(CompetitionHandlers.CompetitionList(client));
-        client.Reply(MadManHandlers.CompetitionList(client.World, client.Character));
+        MadManHandlers.SendLists(client);
     }
 
     // c2ss.ReqTransfer { uint dst_scene_type_idx, ulong dst_scene_obj_idx, bool is_backup, EnterInstanceCondition }
