@@ -264,7 +264,12 @@ public static class FleetHandlers
                         ByteArray ba = Result(eventType);
                         ba.Put(target.Pos);
                         ba.Put(purview);
-                        client.Reply(ServerPacket.End(ba));
+                        byte[] packet = ServerPacket.End(ba);
+                        client.Reply(packet);
+                        // the member learns his new rights too
+                        foreach (GameClient other in client.Server.Clients)
+                            if (other != client && other.Character != null && other.Character.CharId == target.Character.CharId)
+                                other.Reply(packet);
                     }
                     break;
                 }

@@ -255,15 +255,16 @@ public static class SocialHandlers
         client.Reply(PlayerDetail(0, other));
     }
 
-    // c2ss.ReqSearchPlayer { uint char_id } -> ss2c.RepPlayerDetailInfo with op_type 1; no answer for an unknown id.
+    // c2ss.ReqSearchPlayer { uint char_id } -> ss2c.RepPlayerDetailInfo with op_type 1; for an unknown id an empty one
+    // (char_id 0, no name: nobody).
     static void ReqSearchPlayer(GameClient client, ByteArray bin)
     {
         uint charId;
         bin.Get_(out charId);
         ServerCharacter other = FindCharacter(client, charId);
-        if (client.Character == null || other == null)
+        if (client.Character == null)
             return;
-        client.Reply(PlayerDetail(1, other));
+        client.Reply(PlayerDetail(1, other ?? new ServerCharacter { Name = string.Empty }));
     }
 
     // c2ss.ReqPresentEnergy { uint char_id } -> ss2c.RepPresentResult { byte result, uint char_idx }: once a day to each

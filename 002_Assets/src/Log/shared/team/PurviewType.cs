@@ -1,12 +1,14 @@
 namespace zenvodor.app.team
 {
+    // A fleet member's rights. The member row's manage button names the vice leader's rights and a plain member's
+    // PT_ADVANCED and PT_NORMAL (UIFleet2ManageMemberItem), FleetDataManager names them VICE_LEADER and TEAM_MEMBER.
     public enum PurviewType
     {
-        PT_ADVANCED,
-        PT_NORMAL,
         PURVIEW_DEFAULT,
         PURVIEW_TYPE_WATCH,
         TEAM_MEMBER,
         VICE_LEADER,
+        PT_NORMAL = TEAM_MEMBER,
+        PT_ADVANCED = VICE_LEADER,
     }
 }

@@ -102,7 +102,7 @@ public class NetEventSender
 		base.RegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_PING, new RegistFunction(this.OnHandleReqPingInfo));
 		base.RegistEvent(GameEvent.WebEvent.kMSGIDX_PVP_RES_LOADED, new RegistFunction(this.OnHandleReqPvpResLoaded));
 		base.RegistEvent(GameEvent.WebEvent.kMSGIDX_CALC_PVP_RESULT, new RegistFunction(this.OnHandleReqPvpResult));
-		base.RegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_FRIEND_SPECIAL_DATA, new RegistFunction(this.OnHandleReqFriendSpecialData));
+		// kMSGIDX_REQ_FRIEND_SPECIAL_DATA is kMSGIDX_REQ_SEARCH_PLAYER (5319), which sends it: registered twice, each packet went twice
 		base.RegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_CLASSICAL_INTEGRAL_REWARD, new RegistFunction(this.OnHandleReqClassicalItegralReward));
 		base.RegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_CARRER_RANK_CHANGE, new RegistFunction(this.OnHandleReqCarrerRankChange));
 		base.RegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_SAVE_MONEY_COUNT, new RegistFunction(this.OnHandleReqSaveMoneyCount));
@@ -198,7 +198,6 @@ public class NetEventSender
 		base.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_PVP_RES_LOADED, new RegistFunction(this.OnHandleReqPvpResLoaded));
 		base.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_CALC_PVP_RESULT, new RegistFunction(this.OnHandleReqPvpResult));
 		base.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_QUIT_PVP, new RegistFunction(this.OnHandleReqPvpQuit));
-		base.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_FRIEND_SPECIAL_DATA, new RegistFunction(this.OnHandleReqFriendSpecialData));
 		base.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_CLASSICAL_INTEGRAL_REWARD, new RegistFunction(this.OnHandleReqClassicalItegralReward));
 		base.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_CARRER_RANK_CHANGE, new RegistFunction(this.OnHandleReqCarrerRankChange));
 		base.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REQ_SAVE_MONEY_COUNT, new RegistFunction(this.OnHandleReqSaveMoneyCount));
