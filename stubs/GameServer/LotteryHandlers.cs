@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the treasure hunt (夺宝), in the layouts that the game's c2ss/ss2c classes write and
 // read. A draw rolls a die from the world's seeded generator and moves the character along the board
-// (Resources/Indiana.xml, the table the client reads too); the cell's prize is added; past the last cell the car
-// goes back to the start. The free draws and the diamond price come from Resources/DataSet.xml (FreeLimit, IndianaDiamond).
+// (Resources/Indiana.xml, the table the client reads too); the cell's prize is added (a car only if the character has
+// none of it); past the last cell the car goes back to the start. The free draws and the diamond price come from
+// Resources/DataSet.xml (FreeLimit, IndianaDiamond).
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -11,9 +12,7 @@ using zenvodor.app.treasure;
 public static class LotteryHandlers
 {
     // LotteryConfigInfo.Item_Type: 0 an attribute (Item_ID 3 diamonds, 4 coins), 1 a car, 3 an item.
-    const uint PrizeAttribute = 0;
     const uint PrizeCar = 1;
-    const uint ResCar = 5;   // ShopHandlers.Gain's type for a car
 
     static List<XmlElement> s_Board;
     static uint s_FreeLimit;
@@ -82,21 +81,23 @@ public static class LotteryHandlers
         uint itemType = XmlConvert.ToUInt32(row.GetAttribute("Item_Type"));
         uint itemId = XmlConvert.ToUInt32(row.GetAttribute("Item_ID"));
         uint itemValue = XmlConvert.ToUInt32(row.GetAttribute("Item_Value"));
-        if (itemId != 0)
-        {
-            if (itemType == PrizeAttribute)
-                ShopHandlers.Gain(client, itemId, itemValue);
-            else if (itemType == PrizeCar)
-                ShopHandlers.Gain(client, ResCar, itemId);
-            else
-                ShopHandlers.Gain(client, itemId, itemValue);
-        }
+        // a car already in the garage is not given again (UILotteryCar says so); a new one's car list follows the result
+        bool newCar = itemType == PrizeCar && itemId != 0 && !character.Cars.Exists(c => c.TemplateIdx == itemId);
+        if (newCar)
+            character.Cars.Add(client.World.NewCar(itemId));
+        else if (itemId != 0 && itemType != PrizeCar)
+            ShopHandlers.Gain(client, itemId, itemValue);
         client.Reply(ShopHandlers.MoneyModification(character));
 
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_TREASURE_RESULT);
         ba.Put((byte)0);
         ba.Put(cell);
         client.Reply(ServerPacket.End(ba));
+        if (newCar)
+        {
+            client.Reply(CarHandlers.RaceCarList(character));
+            ActivityHandlers.OnCarsChanged(client);
+        }
 
         character.TreasureStep = cell == last ? (ushort)0 : cell;
         client.Reply(TreasureModification(character));

@@ -23,7 +23,7 @@ public class UIManager : Controller
 		{ "UIDailyRewardLevelInterface", "UIDailyRewradLevelInterface" },
 		{ "UIDailyRewardRacingInterface", "UIDailyRewardRaceInterface" },
 		{ "UIDailyRwardRacingStartInterface", "UIDailyRewardRacingStartInterface" },
-		{ "UIDailyRewardCarSelection", "UISelectCarInterface" },
+		{ "UIDailyRewardCarSelection", "UIOnlineSelectCar" },
 		{ "UIRelayRaceSelectionCar", "UISelectCarInterface" },
 		{ "UIFleet2", "UIFleet2Main" },
 		{ "UIFleetDonate", "UIFleet2Donate" },
@@ -42,6 +42,7 @@ public class UIManager : Controller
 		{ "UIMainGame_GreenHand_Gril_Hint", "UIMainGame_GreenHand_Hint" },
 		{ "UIOnlineRaceCarSelection", "UIOnlineSelectCar" },
 		{ "UIOnlineRaceModelSelection", "UIOnlineRaceModelSlection" },
+		{ "UIPPCreateCharacter", "UICreateCharacter" },
 		{ "UIPlayerDetailInfo", "UIPlayerInfoPanel" },
 		{ "UIRankInFriendsInterface", "UIRankInfriendsInterface" },
 		{ "UIRelayRaceInterface", "UIRelayRaceControl" },
@@ -167,12 +168,14 @@ public class UIManager : Controller
 		UIBase tUI;
 		if (!m_UIList.TryGetValue(vName, out tUI) || tUI == null)
 			return;
+		// 隐藏的界面被销毁 (UIBase.HideUI), 再显示时是一个新的界面
+		m_UIList.Remove(vName);
 		m_ShowList.Remove(tUI);
 		tUI.HideUI(vName);
 	}
 
 	/// <summary>
-	/// 名为 vName 的界面, 第一次时创建: 预制 "UI/界面名", 否则占位物体加上界面的类.
+	/// 名为 vName 的界面, 没有 (或已隐藏) 时创建: 预制 "UI/界面名", 否则占位物体加上界面的类.
 	/// </summary>
 	private UIBase GetUI(string vName)
 	{
