@@ -51,6 +51,32 @@ public class RaceModeTests
         Assert.Equal(tCopper, DataUserManager.Singleton().GetUserInfo().CoinCount);
     }
 
+    // A friends level entered again costs diamonds (Instance.xml EntryFee_Value2: 10, doubling each time): the start
+    // screen asks, and the server takes them as the race starts.
+    [Fact]
+    public void AFriendsLevelRacedAgainCostsItsDiamonds()
+    {
+        ServerCharacter tCharacter = ToRaceSelection("mode_friends2");
+        for (int i = 0; i < 2; i++)
+        {
+            if (i == 1)
+                ToRaceSelection("mode_friends2");
+            Assert.True(GameScene.Click("ScrollView/0/2"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("300001"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UIOwnerRacingPreparation_StartButton"));
+            EngineLoop.RunFor(1);
+        }
+        Assert.Equal(ServerWorld.StartGold, tCharacter.Gold);
+        Assert.Contains("Message: " + Localization.Get("RACE_OWNER_GORACINGBYDIA").Replace("{0}", "10"), GameScene.Print());
+        Assert.True(GameScene.Click("UITip/Button_0"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(ServerWorld.StartGold - 10, tCharacter.Gold);
+        Assert.Equal(3f, tCharacter.Physical);
+        Assert.True(Play.Shows("UIMainGame"));
+    }
+
     // The relay: three cars, each drives its part; the race's reward is the girls' roses (item 401), into the bag.
     [Fact]
     public void ARelayRaceOfThreeCarsBringsRosesToThePack()

@@ -75,21 +75,34 @@ public static class CompetitionHandlers
         return ServerPacket.End(ba);
     }
 
-    // A character entered a level (c2ss.ReqTransfer): counted when it is one of these competitions.
-    public static void OnEnter(GameClient client, uint levelId)
+    // A character enters a level (c2ss.ReqTransfer): a competition's times are counted; a friends level entered again
+    // costs its EntryFee_Type2/EntryFee_Value2 diamonds (value * factor ^ (times - 1), as UIOwnersRacingStartInterface
+    // shows them), and without them the entry is refused.
+    public static bool OnEnter(GameClient client, uint levelId)
     {
         foreach (XmlElement level in Levels())
         {
             if (uint.Parse(level.GetAttribute("ID")) != levelId)
                 continue;
-            Dictionary<uint, int> times = s_Times.GetOrCreateValue(client.Character);
+            ServerCharacter character = client.Character;
+            Dictionary<uint, int> times = s_Times.GetOrCreateValue(character);
             int played;
             times.TryGetValue(levelId, out played);
+            string[] fee = level.GetAttribute("EntryFee_Value2").Split(',');
+            if (Mode(level) == CompetitionType.CarMaster && played > 0 && level.GetAttribute("EntryFee_Type2").Split(',')[0] == "3" && fee.Length >= 2)
+            {
+                ulong cost = ulong.Parse(fee[0]) * (ulong)System.Math.Pow(double.Parse(fee[1]), played - 1);
+                if (character.Gold < cost)
+                    return false;
+                character.Gold -= cost;
+                client.Reply(ShopHandlers.MoneyModification(character));
+            }
             times[levelId] = played + 1;
             if (Mode(level) == CompetitionType.Overflow)
                 lock (s_RewardTimes)
                     s_RewardTimes.GetOrCreateValue(client.World).Times++;
         }
+        return true;
     }
 
     // A fleet race's points (the client's UIResultRankAnimationHelper.IntegralByMoveTime: 9000 / seconds) are the

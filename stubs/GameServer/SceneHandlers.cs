@@ -42,12 +42,11 @@ public static class SceneHandlers
         bin.Get_(out obj);
         if (level != GlobalCacheValueManager.MainUISceneId)
         {
-            if (character.Physical < 1)
+            if (character.Physical < 1 || !CompetitionHandlers.OnEnter(client, level))
                 return;
             character.Physical -= 1;
             client.Reply(PhysicalModification(character));
         }
-        CompetitionHandlers.OnEnter(client, level);
         character.SceneTypeIdx = level;
         character.SceneObjIdx = (uint)obj;
 
