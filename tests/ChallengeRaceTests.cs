@@ -89,4 +89,38 @@ public class ChallengeRaceTests
             GameScene.AutoDrive = false;
         }
     }
+
+    // The classic map's pursue levels: the race selection's classic item, the pursue race (Race.xml RaceType 13, the
+    // levels of ExType 13), its level 400003, its start, the race (GameSceneMainClassicsPursue) driven until the tank
+    // is destroyed, the count screen and the classic result with the time it took.
+    [Fact]
+    public void AClassicPursueLevelFromTheClassicMapEndsOnTheClassicResult()
+    {
+        GameScene.AutoDrive = true;
+        try
+        {
+            NewPlayer("pursue1");
+            Assert.True(GameScene.Click("UIMainInterface_StartGameButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("ScrollView/0/3"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("scrollView/0/8"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("400003"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("startButton"));
+            EngineLoop.RunFor(3);
+            Assert.IsType<GameSceneMainClassicsPursue>(GameSceneManager.Singleton().mCurrentLevel);
+
+            EngineLoop.RunFor(150);
+            Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+            EngineLoop.RunFor(2);
+            Assert.True(Play.Shows("UIResultClassicNew"));
+            Assert.Contains("m_title_label: 击破时间", GameScene.Print());
+        }
+        finally
+        {
+            GameScene.AutoDrive = false;
+        }
+    }
 }
