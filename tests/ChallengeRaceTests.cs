@@ -104,7 +104,7 @@ public class ChallengeRaceTests
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("ScrollView/0/3"));
             EngineLoop.RunFor(1);
-            Assert.True(GameScene.Click("scrollView/0/8"));
+            Assert.True(GameScene.Click("scrollView/0/9"));
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("400003"));
             EngineLoop.RunFor(1);
