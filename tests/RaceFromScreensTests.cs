@@ -43,7 +43,14 @@ public class RaceFromScreensTests
         EngineLoop.RunFor(2);
         Assert.True(GameScene.Click("UIResultCount/MaskBg"));
         EngineLoop.RunFor(3);
-        Assert.True(Play.Shows("UIResultCareerNew"));
+        Assert.True(GameScene.Click("UIResultCareerNew/MaskBg"));
+        EngineLoop.RunFor(3);
+        // back to the main scene: the race's screens are put away and its start screen does not start it again
+        Assert.True(GameScene.Click("UILackStarTip/ReturnButton"));
+        EngineLoop.RunFor(5);
+        Assert.Contains("[UICareerMapInterface]", GameScene.Print());
+        Assert.False(Play.Shows("UIMainGame"));
+        Assert.False(Play.Shows("UIResultCount"));
         ulong tCopper = GameScene.Server.World.FindCharacterByName("screen_race").Copper;
         Assert.True(tCopper > ServerWorld.StartCopper);
         string tMain = System.Array.Find(GameScene.Print().Split('\n'), l => l.StartsWith("[UIMainInterface]"));

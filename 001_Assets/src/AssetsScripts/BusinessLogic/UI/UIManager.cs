@@ -92,6 +92,8 @@ public class UIManager : Controller
 		RegistEvent(UIEvent.EVENT_UI_COULD_TOUCH, OnHandleCouldTouch);
 		RegistEvent(UIEvent.EVENT_UI_COULD_NOT_TOUCH, OnHandleCouldNotTouch);
 		RegistEvent(UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
+		RegistEvent(SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
+		RegistEvent(UIEvent.EVENT_UI_SHOW_LOADING_GAMESTATE_CHANGE, OnHandleGameStateChange);
 	}
 
 	void OnDisable()
@@ -109,6 +111,8 @@ public class UIManager : Controller
 		UnRegistEvent(UIEvent.EVENT_UI_COULD_TOUCH, OnHandleCouldTouch);
 		UnRegistEvent(UIEvent.EVENT_UI_COULD_NOT_TOUCH, OnHandleCouldNotTouch);
 		UnRegistEvent(UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
+		UnRegistEvent(SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
+		UnRegistEvent(UIEvent.EVENT_UI_SHOW_LOADING_GAMESTATE_CHANGE, OnHandleGameStateChange);
 	}
 
 	/// <summary>
@@ -235,6 +239,36 @@ public class UIManager : Controller
 		foreach (KeyValuePair<GameObject, UITipShowInfo> tTip in m_TipList)
 			Destroy(tTip.Key);
 		m_TipList.Clear();
+		return null;
+	}
+
+	//场景切换前显示中的界面 (旧场景的界面)
+	private List<UIBase> m_OldSceneList = new List<UIBase>();
+
+	/// <summary>
+	/// 场景将切换 (GameSceneManager): 记下显示中的界面; 旧场景销毁前的再次切换不改变它们.
+	/// </summary>
+	object OnHandleSceneWillLoad(object pSender)
+	{
+		if (m_OldSceneList.Count == 0)
+			m_OldSceneList.AddRange(m_ShowList);
+		return null;
+	}
+
+	/// <summary>
+	/// 旧场景销毁时 (状态 2): 旧场景的界面隐藏, 当前界面除外 (此后显示的界面属于新场景).
+	/// </summary>
+	object OnHandleGameStateChange(object pSender)
+	{
+		if (!(pSender is int) || (int)pSender != 2)
+			return null;
+		UIBase tCurrent = GetCurrentUI();
+		foreach (UIBase tUI in m_OldSceneList)
+		{
+			if (tUI != null && tUI != tCurrent && m_ShowList.Contains(tUI))
+				HideUI(tUI.name);
+		}
+		m_OldSceneList.Clear();
 		return null;
 	}
 
