@@ -171,8 +171,10 @@ public static class CompetitionHandlers
     }
 
     // c2ss.ReqInsAICarInfo { uint car_tmp_id, byte amount, byte competition_type } -> ss2c.NotifyAICarInfoList
-    // { byte is_finish, uint car_tmp_id, byte competition_type, ushort amount, SRaceCarAIInfoClient[amount] }: this
-    // server keeps no roster of AI cars, so it lists none and the client races the level's own NPC cars.
+    // { byte is_finish, uint car_tmp_id, byte competition_type, ushort amount, SRaceCarAIInfoClient[amount] { uint
+    // template_idx, uint[6] modules, uint[6] parts } (a car has 5): the cars of the other characters, of that model when the request
+    // names one (a friends race is against the other owners of its car), else their current cars, at most amount;
+    // the client races the level's own NPC cars for the rest.
     static void ReqInsAICarInfo(GameClient client, ByteArray bin)
     {
         uint car;
@@ -180,11 +182,28 @@ public static class CompetitionHandlers
         bin.Get_(out car);
         bin.Get_(out amount);
         bin.Get_(out type);
+        List<ServerCar> cars = new List<ServerCar>();
+        foreach (ServerAccount account in client.World.Accounts.Values)
+            foreach (ServerCharacter other in account.Characters)
+            {
+                ServerCar found = other == client.Character ? null
+                    : other.Cars.Find(c => car != 0 ? c.TemplateIdx == car : c.CarIdx == other.CurrentCarIdx);
+                if (found != null && cars.Count < amount)
+                    cars.Add(found);
+            }
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_AI_CAR_LIST);
         ba.Put((byte)1);
         ba.Put(car);
         ba.Put(type);
-        ba.Put((ushort)0);
+        ba.Put((ushort)cars.Count);
+        foreach (ServerCar found in cars)
+        {
+            ba.Put(found.TemplateIdx);
+            for (int i = 0; i < 6; ++i)
+                ba.Put(i < 5 ? found.ModuleTypes[i] : 0u);
+            for (int i = 0; i < 6; ++i)
+                ba.Put(i < 5 ? found.PartTypes[i] : 0u);
+        }
         client.Reply(ServerPacket.End(ba));
     }
 
