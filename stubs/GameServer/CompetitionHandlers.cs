@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the race selection's competitions (friends 2, relay 4, reward 5, fleet 6). Each level
 // row of Instance.xml whose MainType is one of these modes is a competition of every character; the server counts the
-// times each character entered it (c2ss.ReqTransfer to the level) and the reward races entered on the whole server.
+// times each character entered it (c2ss.ReqTransfer to the level) and the reward races entered on the whole server,
+// takes a friends level's fee, lists the AI cars, keeps a fleet race's points and opens the daily activities.
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
