@@ -50,10 +50,11 @@ public class LoginAgainChannelTextTests
     {
         string tAccount = "sdk" + vChannel.ToLower();
         ToChannelLogin(vChannel, string.Empty, string.Empty);
+        int tAccounts = GameScene.Server.World.Accounts.Count;
         Assert.True(GameScene.Click(vButton));
         EngineLoop.RunFor(3);
         Assert.False(Play.Shows(vCreate));
-        Assert.False(GameScene.Server.World.Accounts.ContainsKey(tAccount));
+        Assert.Equal(tAccounts, GameScene.Server.World.Accounts.Count);
 
         ToChannelLogin(vChannel, tAccount, "pw");
         Assert.True(GameScene.Click(vButton));
@@ -84,6 +85,25 @@ public class LoginAgainChannelTextTests
         EngineLoop.RunFor(3);
         Assert.True(Play.Shows("UIChooseControl"));
         Assert.True(GameScene.Server.World.Accounts.ContainsKey("13800000024"));
+    }
+
+    // An old client: the version check (UILogin) stops at the update tip before the game's Language table is read; the tip's
+    // texts come from NGUI's own Localization resource.
+    [Fact]
+    public void AnOldClientsVersionTipShowsWords()
+    {
+        string tVersion = GlobalValueManager.GetClientVersion();
+        GlobalValueManager.SetClientVersion("1.9");
+        Localization.Set("Language", null);     // a new start of the game: no language loaded yet
+        try
+        {
+            Play.ToLogin();
+        }
+        finally
+        {
+            GlobalValueManager.SetClientVersion(tVersion);
+        }
+        Assert.Contains("[UITip] Title: 提示 | Message: 客户端版本过低，请更新 | Label: 确定 |", GameScene.Print());
     }
 
     static void ToChannelLogin(string vChannel, string vName, string vPassword)
