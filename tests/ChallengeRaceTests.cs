@@ -90,7 +90,7 @@ public class ChallengeRaceTests
         }
     }
 
-    // The classic map's pursue levels: the race selection's classic item, the pursue race (Race.xml RaceType 13, the
+    // The classic map's pursue levels: the race selection's classic item, the pursue race (Race.xml ID 9, RaceType 13, the
     // levels of ExType 13), its level 400003, its start, the race (GameSceneMainClassicsPursue) driven until the tank
     // is destroyed, the count screen and the classic result with the time it took.
     [Fact]
@@ -104,7 +104,7 @@ public class ChallengeRaceTests
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("ScrollView/0/3"));
             EngineLoop.RunFor(1);
-            Assert.True(GameScene.Click("scrollView/0/8"));
+            Assert.True(GameScene.Click("scrollView/0/9"));
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("400003"));
             EngineLoop.RunFor(1);

@@ -43,6 +43,7 @@ public class GameServer
         PvpHandlers.Register(this);
         CompetitionHandlers.Register(this);
         MadManHandlers.Register(this);
+        DebugHandlers.Register(this);
     }
 
     public void Handle(ushort header, RequestHandler handler)

@@ -14,7 +14,8 @@ public static class SceneHandlers
     }
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
-    // (ItemGirlHandlers.GirlList) and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers, MadManHandlers.SendLists) and the activities open.
+    // (ItemGirlHandlers.GirlList), ss2c.RepActivityOpenInitList and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers,
+    // MadManHandlers.SendLists, with the daily reward race's activity).
     internal static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
@@ -23,6 +24,7 @@ public static class SceneHandlers
 
         client.Reply(ItemGirlHandlers.GirlList(client.Character));
 
+        client.Reply(CompetitionHandlers.ActivityList());
         client.Reply(CompetitionHandlers.CompetitionList(client));
         MadManHandlers.SendLists(client);
     }
