@@ -52,7 +52,8 @@ public class ChallengeRaceTests
 
     // The daily reward race: its screen's start (the C stations), the car selection (UIOnlineSelectCar, the player's
     // car), the stations' map, a station's start screen, the race (GameSceneMainGreat, main type 8) driven to its end,
-    // the count screen, and the grand prix result with the copper of its stars credited.
+    // the count screen, the grand prix result with the copper of its stars credited, and the difficulty's board (the
+    // daily reward screen's) with the player's points.
     [Fact]
     public void ADailyRewardRaceFromItsScreenEndsOnItsResultWithItsReward()
     {
@@ -80,6 +81,7 @@ public class ChallengeRaceTests
             EngineLoop.RunFor(2);
             Assert.True(Play.Shows("UIResultGrandPrix"));
             Assert.Contains("m_rank_label: 第", GameScene.Print());
+            Assert.Contains("[UIDailyRewardRacingInterface] playerNameLabel: daily1 ", GameScene.Print());   // the board
             ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("daily1");
             Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
             Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);

@@ -183,6 +183,11 @@ public static class CompetitionHandlers
         byte idx, type;
         bin.Get_(out idx);
         bin.Get_(out type);
+        if (type == (byte)CompetitionType.GoldMatch)
+        {
+            ChallengeHandlers.BigAwardBoard(client, idx);
+            return;
+        }
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_FRIEND_COMP_DATA);
         ba.Put((byte)1);
         ba.Put(idx);

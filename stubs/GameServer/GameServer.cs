@@ -42,7 +42,7 @@ public class GameServer
         RaceHandlers.Register(this);
         PvpHandlers.Register(this);
         CompetitionHandlers.Register(this);
-        MadManHandlers.Register(this);
+        ChallengeHandlers.Register(this);
         DebugHandlers.Register(this);
     }
 

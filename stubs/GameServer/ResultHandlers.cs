@@ -115,6 +115,8 @@ public static class ResultHandlers
             ClassicResult(client, character, r, level);
         else
             AnswerInstanceResult(client, character, r, level, mainType);
+        if (mainType == CompetitionType.GoldMatch)
+            ChallengeHandlers.OnGrandPrixResult(client, level, r.cost_time);
         ActivityHandlers.OnRaceFinished(client, r.instance_type_idx);
         ItemGirlHandlers.OnRaceFinished(client);
         TutorialHandlers.OnRaceFinished(client, r.instance_type_idx);
@@ -184,9 +186,9 @@ public static class ResultHandlers
         if (mainType == CompetitionType.UR_MAD)
         {
             byte rule = (byte)UInt(level.GetAttribute("ExType"));
-            uint score = MadManHandlers.Score(rule, r.total_distance, r.drift_distance, r.cost_time,
+            uint score = ChallengeHandlers.Score(rule, r.total_distance, r.drift_distance, r.cost_time,
                 (uint)(r.level_one_N2_times + 2 * r.level_two_N2_times + 3 * r.trigger_third_N2));
-            ba.Put(MadManHandlers.OnResult(client, r.instance_type_idx, rule, score));
+            ba.Put(ChallengeHandlers.OnResult(client, r.instance_type_idx, rule, score));
             ba.Put(score);
             ba.Put((uint)0);
         }

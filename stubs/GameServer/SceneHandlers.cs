@@ -15,7 +15,7 @@ public static class SceneHandlers
 
     // c2ss.SceneResLoaded (no fields) -> the bag (as for c2ss.ReqQueryItemBag), ss2c.NotifyCarGirlList
     // (ItemGirlHandlers.GirlList), ss2c.RepActivityOpenInitList and ss2c.NotifyPlayerCompetitionList (CompetitionHandlers,
-    // MadManHandlers.SendLists, with the daily reward race's activity).
+    // ChallengeHandlers.SendLists, with the daily reward race's activity).
     internal static void SceneResLoaded(GameServer server, GameClient client)
     {
         if (client.Character == null)
@@ -26,7 +26,7 @@ public static class SceneHandlers
 
         client.Reply(CompetitionHandlers.ActivityList());
         client.Reply(CompetitionHandlers.CompetitionList(client));
-        MadManHandlers.SendLists(client);
+        ChallengeHandlers.SendLists(client);
     }
 
     // c2ss.ReqTransfer { uint dst_scene_type_idx, ulong dst_scene_obj_idx, bool is_backup, EnterInstanceCondition }

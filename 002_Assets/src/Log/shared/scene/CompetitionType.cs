@@ -91,7 +91,7 @@ namespace zenvodor.app.scene
         CT_MADMAN = CompetitionType_Madman,
         UR_MAD = CompetitionType_Madman,
         MadManRace = CompetitionType_Madman,
-        BigAward = 12,
+        BigAward = CompetitionType_OnceDaily,
         eBIG_AWARD_COMPETITION = BigAward,
         kTypeIndex_BigAward = BigAward,
         ARRIVED_LEVEL = 13,

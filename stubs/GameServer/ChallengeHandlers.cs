@@ -1,8 +1,10 @@
 // Stand-in for the game's server: the competitions that a character may enter (the levels of Instance.xml whose main
 // type the server lists: the mad-man races and the daily reward race's stations), the activities open (the daily reward
-// race, when the data has its stations) and the mad-man ranking. Each world
-// keeps a mad-man board per rule (InstanceRuleType 16..19, the level's ExType): a character's best score there, which a
-// mad-man race's result sets (ResultHandlers) and c2ss.ReqMadManRankList (5381) reads.
+// race, when the data has its stations), the mad-man ranking and the daily reward race's board. Each world keeps a
+// mad-man board per rule (InstanceRuleType 16..19, the level's ExType): a character's best score there, which a
+// mad-man race's result sets (ResultHandlers) and c2ss.ReqMadManRankList (5381) reads; and a daily reward board per
+// difficulty: a character's best points at each of its six stations (the points of the race's time, as the result
+// screen counts them, UIResultRankAnimationHelper.IntegralHugeRewardByMoveTime).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -10,13 +12,14 @@ using System.Xml;
 using Net;
 using zenvodor.app.scene;
 
-public static class MadManHandlers
+public static class ChallengeHandlers
 {
     const byte FirstRule = (byte)InstanceRuleType.IRT_MADMAN_DISTANCE;   // MadManRankType = rule - 16 (DataUserInstance)
     const int BoardSize = 50;
 
     static readonly ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint>>> s_Boards = new ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint>>>();
     static readonly ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>> s_Times = new ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>>();
+    static readonly ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint[]>>> s_GrandPrix = new ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint[]>>>();
     static readonly ConditionalWeakTable<GameClient, GameClient> s_Sent = new ConditionalWeakTable<GameClient, GameClient>();
 
     public static void Register(GameServer server)
@@ -27,8 +30,9 @@ public static class MadManHandlers
     // ss2c.NotifyPlayerCompetitionList { byte is_finish, ushort amount, ClientCompetitionEle[amount] { uint id,
     // byte competition_type, uint scene_id, int times, uint param_1, uint param_2 } }: a mad-man level (param_1 its
     // best score), a daily reward station (id its place among its difficulty's stations, the level's SubType - 1;
-    // param_1 its difficulty, 0-based, the level's ExType - 1, as the client adds one). At most 20 (the client's elems array). The client adds each list to the ones it has, so both lists go
-    // once a connection (as CompetitionHandlers' list).
+    // param_1 its difficulty, 0-based, the level's ExType - 1, as the client adds one; param_2 the character's best
+    // points there). At most 20 (the client's elems array). The client adds each list to the ones it has, so the
+    // lists go once a connection (as CompetitionHandlers' list), with the activities and the daily reward boards.
     public static void SendLists(GameClient client)
     {
         lock (s_Sent)
@@ -39,6 +43,13 @@ public static class MadManHandlers
         }
         client.Reply(CompetitionList(client.World, client.Character));
         client.Reply(ActivityList());
+        List<byte> difficulties = new List<byte>();
+        foreach (XmlElement level in ResultHandlers.Levels().Values)
+            if ((CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType")) == CompetitionType.GoldMatch
+                && !difficulties.Contains(byte.Parse(level.GetAttribute("ExType"))))
+                difficulties.Add(byte.Parse(level.GetAttribute("ExType")));
+        foreach (byte difficulty in difficulties)
+            client.Reply(BigAwardBoard(client.World, client.Character, (byte)(difficulty - 1)));
     }
 
     // ss2c.RepActivityOpenInitList { ushort amount, ActivityOpenInitElem[amount] { uint activity_Type, byte status,
@@ -88,7 +99,7 @@ public static class MadManHandlers
             ba.Put(id);
             ba.Put(played);
             ba.Put(madMan ? best : (uint)(exType - 1));
-            ba.Put((uint)0);
+            ba.Put(madMan ? 0 : Stations(world, exType, character.CharId)[uint.Parse(level.GetAttribute("SubType")) - 1]);
         }
         return ServerPacket.End(ba);
     }
@@ -176,5 +187,80 @@ public static class MadManHandlers
             ba.Put(row.Value);
         }
         client.Reply(ServerPacket.End(ba));
+    }
+
+    // A character's points at the six stations of a difficulty.
+    static uint[] Stations(ServerWorld world, byte difficulty, uint charId)
+    {
+        lock (world)
+        {
+            Dictionary<byte, Dictionary<uint, uint[]>> boards = s_GrandPrix.GetOrCreateValue(world);
+            Dictionary<uint, uint[]> board;
+            if (!boards.TryGetValue(difficulty, out board))
+                boards[difficulty] = board = new Dictionary<uint, uint[]>();
+            uint[] points;
+            if (!board.TryGetValue(charId, out points))
+                board[charId] = points = new uint[6];
+            return points;
+        }
+    }
+
+    // A daily reward race's result: the points of its time (ms) at its station (the level's SubType, 1..6), kept when
+    // better than the character's last there; the difficulty's board follows (the client asks for it nowhere: the
+    // daily reward screens wait for it).
+    public static void OnGrandPrixResult(GameClient client, XmlElement level, uint costTime)
+    {
+        byte difficulty = byte.Parse(level.GetAttribute("ExType"));
+        uint[] points = Stations(client.World, difficulty, client.Character.CharId);
+        int station = int.Parse(level.GetAttribute("SubType")) - 1;
+        uint got = UIResultRankAnimationHelper.IntegralHugeRewardByMoveTime(costTime / 1000f);
+        lock (client.World)
+            points[station] = Math.Max(points[station], got);
+        client.Reply(BigAwardBoard(client.World, client.Character, (byte)(difficulty - 1)));
+    }
+
+    // c2ss.ReqFriendSpecialData { byte idx (the difficulty - 1), byte data_type (GoldMatch) } ->
+    // ss2c.RepFriendBigAwardDataList { byte is_finish, byte level (idx), ushort amount, BigAwardDataEle[amount]
+    // { uint char_idx, string name[25], byte is_global, uint score[6] } }: the difficulty's board, most points first,
+    // at most 18 (the client's elems array).
+    public static void BigAwardBoard(GameClient client, byte idx)
+    {
+        client.Reply(BigAwardBoard(client.World, client.Character, idx));
+    }
+
+    static byte[] BigAwardBoard(ServerWorld world, ServerCharacter character, byte idx)
+    {
+        List<KeyValuePair<uint, uint[]>> rows;
+        lock (world)
+        {
+            Stations(world, (byte)(idx + 1), character.CharId);
+            rows = new List<KeyValuePair<uint, uint[]>>(s_GrandPrix.GetOrCreateValue(world)[(byte)(idx + 1)]);
+        }
+        rows.RemoveAll(row => Sum(row.Value) == 0);
+        rows.Sort((a, b) => Sum(a.Value) != Sum(b.Value) ? Sum(b.Value).CompareTo(Sum(a.Value)) : a.Key.CompareTo(b.Key));
+        if (rows.Count > 18)
+            rows.RemoveRange(18, rows.Count - 18);
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_FRIEND_BIG_AWARD_DATA);
+        ba.Put((byte)1);
+        ba.Put(idx);
+        ba.Put((ushort)rows.Count);
+        foreach (KeyValuePair<uint, uint[]> row in rows)
+        {
+            ServerCharacter who = ResultHandlers.FindCharacter(world, row.Key);
+            ba.Put(row.Key);
+            ba.Put(who == null ? string.Empty : who.Name, 25);
+            ba.Put((byte)1);
+            foreach (uint points in row.Value)
+                ba.Put(points);
+        }
+        return ServerPacket.End(ba);
+    }
+
+    static uint Sum(uint[] points)
+    {
+        uint sum = 0;
+        foreach (uint p in points)
+            sum += p;
+        return sum;
     }
 }
