@@ -16,7 +16,7 @@ public class ChallengeRaceTests
 
     // The crazy-men race: the main interface's button, the rank screen's start (its first track, the mad-man distance
     // race on the classic map), the race to its time's end, the count screen, the mad-man result with the player's place
-    // on the board, the copper of its stars credited, and the board (request 5381) holding the player's distance.
+    // on the board, the copper of its stars credited; and the board (request 5381) on another player's rank screen.
     [Fact]
     public void ACrazyMenRaceFromItsRankScreenEndsOnTheBoardWithItsReward()
     {
@@ -42,12 +42,11 @@ public class ChallengeRaceTests
         Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
         Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
 
-        DataUserManager.Singleton().GetUserInstance().ReqMadMenRankList(zenvodor.app.scene.CompetitionType.CT_MADMAN,
-            zenvodor.app.scene.InstanceRuleType.IRT_MADMAN_DISTANCE);
+
+        NewPlayer("crazy2");
+        Assert.True(GameScene.Click("UIMainInterface_CrazyMenRaceButton"));
         EngineLoop.RunFor(1);
-        LevelRankInfo tRank = DataUserManager.Singleton().GetUserInstance().GetRankInfo(16, zenvodor.app.scene.CompetitionType.CT_MADMAN);
-        Assert.Equal(tCharacter.CharId, tRank.m_RankDataList[0].char_idx);
-        Assert.True(tRank.m_RankDataList[0].score > 1000);
+        Assert.Matches("playerNameLabel: crazy1 \\| scoreLabel: [1-9][0-9]*米 \\| rankLabel: 1 ", GameScene.Print());
     }
 
     // The daily reward race: its screen's start (the C stations), the car selection (UIOnlineSelectCar, the player's
