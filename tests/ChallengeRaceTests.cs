@@ -42,7 +42,6 @@ public class ChallengeRaceTests
         Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
         Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
 
-
         NewPlayer("crazy2");
         Assert.True(GameScene.Click("UIMainInterface_CrazyMenRaceButton"));
         EngineLoop.RunFor(1);
