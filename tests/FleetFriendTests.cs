@@ -46,7 +46,7 @@ public class FleetFriendTests
         Click("UIFleetCreateWorld/CreateButton");
         Assert.Contains("车队名称不能为空", GameScene.Print());    // an empty name is refused
         Click("Button_0");
-        GameScene.Type("m_txtName", "Delta");
+        GameScene.Type("m_txtName", "Sigma");
         Click("UIFleetCreateWorld/CreateButton", 2);
         uint tFleetId = DataUserManager.Singleton().GetUserInfo().group;
         FleetHandlers.Fleet tFleet = FleetHandlers.Of(GameScene.Server.World).ById[tFleetId];
