@@ -150,6 +150,8 @@ public class UIManager : Controller
 			return null;
 		m_ShowList.Remove(tUI);
 		m_ShowList.Add(tUI);
+		if (!m_SceneUIList.Contains(tUI))
+			m_SceneUIList.Add(tUI);
 		tUI.gameObject.SetActive(true);
 		// A screen that asks for itself again while it is being shown (the channel login screens' logout re-shows the
 		// login screen) is already showing.
@@ -242,33 +244,42 @@ public class UIManager : Controller
 		return null;
 	}
 
-	//场景切换前显示中的界面 (旧场景的界面)
-	private List<UIBase> m_OldSceneList = new List<UIBase>();
+	//本场景里显示过的界面
+	private List<UIBase> m_SceneUIList = new List<UIBase>();
+	//场景切换时要随旧场景隐藏的界面 (切换中时不为 null)
+	private List<UIBase> m_OldSceneUIList;
 
 	/// <summary>
-	/// 场景将切换 (GameSceneManager): 记下显示中的界面; 旧场景销毁前的再次切换不改变它们.
+	/// 场景将切换 (GameSceneManager): 离开比赛时, 比赛里显示过的界面随它隐藏; 进入比赛时, 开始它的界面 (当前界面) 隐藏,
+	/// 它下面的界面留着 (返回时再显示). 旧场景销毁前的再次切换不改变它们.
 	/// </summary>
 	object OnHandleSceneWillLoad(object pSender)
 	{
-		if (m_OldSceneList.Count == 0)
-			m_OldSceneList.AddRange(m_ShowList);
+		if (m_OldSceneUIList != null)
+			return null;
+		GameSceneBase tLevel = GameSceneManager.Singleton().mCurrentLevel;
+		if (tLevel is GameSceneMainGame)
+			m_OldSceneUIList = m_SceneUIList;
+		else
+			m_OldSceneUIList = tLevel != null && GetCurrentUI() != null ? new List<UIBase> { GetCurrentUI() } : new List<UIBase>();
+		m_SceneUIList = new List<UIBase>();
 		return null;
 	}
 
 	/// <summary>
-	/// 旧场景销毁时 (状态 2): 旧场景的界面隐藏, 当前界面除外 (此后显示的界面属于新场景).
+	/// 旧场景销毁时 (状态 2): 随旧场景的界面隐藏, 当前界面除外.
 	/// </summary>
 	object OnHandleGameStateChange(object pSender)
 	{
-		if (!(pSender is int) || (int)pSender != 2)
+		if (!(pSender is int) || (int)pSender != 2 || m_OldSceneUIList == null)
 			return null;
 		UIBase tCurrent = GetCurrentUI();
-		foreach (UIBase tUI in m_OldSceneList)
+		foreach (UIBase tUI in m_OldSceneUIList)
 		{
 			if (tUI != null && tUI != tCurrent && m_ShowList.Contains(tUI))
 				HideUI(tUI.name);
 		}
-		m_OldSceneList.Clear();
+		m_OldSceneUIList = null;
 		return null;
 	}
 
