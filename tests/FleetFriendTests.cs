@@ -76,6 +76,9 @@ public class FleetFriendTests
         string tScreen = GameScene.Print();
         Assert.Contains("[UIFleetAward]", tScreen);
         Assert.Contains("m_txtRank: 10以下", tScreen);
+        Click("UIFleetAward/ComebackButton");
+        Click("UIFleet2/Title/ReturnButton");
+        Assert.False(Play.Shows("UIFleet2"));
 
         LogInAgain("fleet_bob");
         FleetNetManager.Instance.ReqSetGroupPlacard("bob's");
@@ -110,5 +113,11 @@ public class FleetFriendTests
         Assert.Contains("m_playerName: prof_bob", GameScene.Print());
         Click("AddFriendButton");
         Assert.True(FriendsDataManager.Instance.IsFriends(tBob));
+        // back from his profile and the ranking, whose next showing ranks him among the friends
+        Click("UIPlayerDetailInfo/ReturnButton", 2);
+        Click("UIRankInFriendsInterface/ReturnButton");
+        Assert.False(Play.Shows("UIRankInFriendsInterface"));
+        Click("UIMainInterface_RankButton");
+        Assert.Contains("playerNameLabel: prof_bob | scoreLabel:", GameScene.Print());
     }
 }

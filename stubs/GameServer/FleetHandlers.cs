@@ -269,7 +269,7 @@ public static class FleetHandlers
                         // the member learns his new rights too
                         foreach (GameClient other in client.Server.Clients)
                             if (other != client && other.Character != null && other.Character.CharId == target.Character.CharId)
-                                other.Reply(packet);
+                                other.Push((byte[])packet.Clone());
                     }
                     break;
                 }
