@@ -16,7 +16,7 @@ public class ChallengeRaceTests
 
     // The crazy-men race: the main interface's button, the rank screen's start (its first track, the mad-man distance
     // race on the classic map), the race to its time's end, the count screen, the mad-man result with the player's place
-    // on the board, the copper of its stars credited, and the board (request 5381) holding the player's distance.
+    // on the board, the copper of its stars credited; and the board (request 5381) on another player's rank screen.
     [Fact]
     public void ACrazyMenRaceFromItsRankScreenEndsOnTheBoardWithItsReward()
     {
@@ -42,17 +42,16 @@ public class ChallengeRaceTests
         Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
         Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
 
-        DataUserManager.Singleton().GetUserInstance().ReqMadMenRankList(zenvodor.app.scene.CompetitionType.CT_MADMAN,
-            zenvodor.app.scene.InstanceRuleType.IRT_MADMAN_DISTANCE);
+        NewPlayer("crazy2");
+        Assert.True(GameScene.Click("UIMainInterface_CrazyMenRaceButton"));
         EngineLoop.RunFor(1);
-        LevelRankInfo tRank = DataUserManager.Singleton().GetUserInstance().GetRankInfo(16, zenvodor.app.scene.CompetitionType.CT_MADMAN);
-        Assert.Equal(tCharacter.CharId, tRank.m_RankDataList[0].char_idx);
-        Assert.True(tRank.m_RankDataList[0].score > 1000);
+        Assert.Matches("playerNameLabel: crazy1 \\| scoreLabel: [1-9][0-9]*米 \\| rankLabel: 1 ", GameScene.Print());
     }
 
     // The daily reward race: its screen's start (the C stations), the car selection (UIOnlineSelectCar, the player's
     // car), the stations' map, a station's start screen, the race (GameSceneMainGreat, main type 8) driven to its end,
-    // the count screen, and the grand prix result with the copper of its stars credited.
+    // the count screen, the grand prix result with the copper of its stars credited, and the difficulty's board (the
+    // daily reward screen's) with the player's points.
     [Fact]
     public void ADailyRewardRaceFromItsScreenEndsOnItsResultWithItsReward()
     {
@@ -80,9 +79,44 @@ public class ChallengeRaceTests
             EngineLoop.RunFor(2);
             Assert.True(Play.Shows("UIResultGrandPrix"));
             Assert.Contains("m_rank_label: 第", GameScene.Print());
+            Assert.Contains("[UIDailyRewardRacingInterface] playerNameLabel: daily1 ", GameScene.Print());   // the board
             ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("daily1");
             Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
             Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        }
+        finally
+        {
+            GameScene.AutoDrive = false;
+        }
+    }
+
+    // The classic map's pursue levels: the race selection's classic item, the pursue race (Race.xml ID 9, RaceType 13, the
+    // levels of ExType 13), its level 400003, its start, the race (GameSceneMainClassicsPursue) driven until the tank
+    // is destroyed, the count screen and the classic result with the time it took.
+    [Fact]
+    public void AClassicPursueLevelFromTheClassicMapEndsOnTheClassicResult()
+    {
+        GameScene.AutoDrive = true;
+        try
+        {
+            NewPlayer("pursue1");
+            Assert.True(GameScene.Click("UIMainInterface_StartGameButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("ScrollView/0/3"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("scrollView/0/9"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("400003"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("startButton"));
+            EngineLoop.RunFor(3);
+            Assert.IsType<GameSceneMainClassicsPursue>(GameSceneManager.Singleton().mCurrentLevel);
+
+            EngineLoop.RunFor(150);
+            Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+            EngineLoop.RunFor(2);
+            Assert.True(Play.Shows("UIResultClassicNew"));
+            Assert.Contains("m_title_label: 击破时间", GameScene.Print());
         }
         finally
         {

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the race selection's competitions (friends 2, relay 4, reward 5, fleet 6). Each level
 // row of Instance.xml whose MainType is one of these modes is a competition of every character; the server counts the
-// times each character entered it (c2ss.ReqTransfer to the level) and the reward races entered on the whole server.
+// times each character entered it (c2ss.ReqTransfer to the level) and the reward races entered on the whole server,
+// takes a friends level's fee, lists the AI cars, keeps a fleet race's points and opens the daily activities.
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -75,21 +76,34 @@ public static class CompetitionHandlers
         return ServerPacket.End(ba);
     }
 
-    // A character entered a level (c2ss.ReqTransfer): counted when it is one of these competitions.
-    public static void OnEnter(GameClient client, uint levelId)
+    // A character enters a level (c2ss.ReqTransfer): a competition's times are counted; a friends level entered again
+    // costs its EntryFee_Type2/EntryFee_Value2 diamonds (value * factor ^ (times - 1), as UIOwnersRacingStartInterface
+    // shows them), and without them the entry is refused.
+    public static bool OnEnter(GameClient client, uint levelId)
     {
         foreach (XmlElement level in Levels())
         {
             if (uint.Parse(level.GetAttribute("ID")) != levelId)
                 continue;
-            Dictionary<uint, int> times = s_Times.GetOrCreateValue(client.Character);
+            ServerCharacter character = client.Character;
+            Dictionary<uint, int> times = s_Times.GetOrCreateValue(character);
             int played;
             times.TryGetValue(levelId, out played);
+            string[] fee = level.GetAttribute("EntryFee_Value2").Split(',');
+            if (Mode(level) == CompetitionType.CarMaster && played > 0 && level.GetAttribute("EntryFee_Type2").Split(',')[0] == "3" && fee.Length >= 2)
+            {
+                ulong cost = ulong.Parse(fee[0]) * (ulong)System.Math.Pow(double.Parse(fee[1]), played - 1);
+                if (character.Gold < cost)
+                    return false;
+                character.Gold -= cost;
+                client.Reply(ShopHandlers.MoneyModification(character));
+            }
             times[levelId] = played + 1;
             if (Mode(level) == CompetitionType.Overflow)
                 lock (s_RewardTimes)
                     s_RewardTimes.GetOrCreateValue(client.World).Times++;
         }
+        return true;
     }
 
     // A fleet race's points (the client's UIResultRankAnimationHelper.IntegralByMoveTime: 9000 / seconds) are the
@@ -158,8 +172,10 @@ public static class CompetitionHandlers
     }
 
     // c2ss.ReqInsAICarInfo { uint car_tmp_id, byte amount, byte competition_type } -> ss2c.NotifyAICarInfoList
-    // { byte is_finish, uint car_tmp_id, byte competition_type, ushort amount, SRaceCarAIInfoClient[amount] }: this
-    // server keeps no roster of AI cars, so it lists none and the client races the level's own NPC cars.
+    // { byte is_finish, uint car_tmp_id, byte competition_type, ushort amount, SRaceCarAIInfoClient[amount] { uint
+    // template_idx, uint[6] modules, uint[6] parts } (a car has 5): the cars of the other characters, of that model when the request
+    // names one (a friends race is against the other owners of its car), else their current cars, at most amount;
+    // the client races the level's own NPC cars for the rest.
     static void ReqInsAICarInfo(GameClient client, ByteArray bin)
     {
         uint car;
@@ -167,11 +183,28 @@ public static class CompetitionHandlers
         bin.Get_(out car);
         bin.Get_(out amount);
         bin.Get_(out type);
+        List<ServerCar> cars = new List<ServerCar>();
+        foreach (ServerAccount account in client.World.Accounts.Values)
+            foreach (ServerCharacter other in account.Characters)
+            {
+                ServerCar found = other == client.Character ? null
+                    : other.Cars.Find(c => car != 0 ? c.TemplateIdx == car : c.CarIdx == other.CurrentCarIdx);
+                if (found != null && cars.Count < amount)
+                    cars.Add(found);
+            }
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_AI_CAR_LIST);
         ba.Put((byte)1);
         ba.Put(car);
         ba.Put(type);
-        ba.Put((ushort)0);
+        ba.Put((ushort)cars.Count);
+        foreach (ServerCar found in cars)
+        {
+            ba.Put(found.TemplateIdx);
+            for (int i = 0; i < 6; ++i)
+                ba.Put(i < 5 ? found.ModuleTypes[i] : 0u);
+            for (int i = 0; i < 6; ++i)
+                ba.Put(i < 5 ? found.PartTypes[i] : 0u);
+        }
         client.Reply(ServerPacket.End(ba));
     }
 
@@ -183,6 +216,11 @@ public static class CompetitionHandlers
         byte idx, type;
         bin.Get_(out idx);
         bin.Get_(out type);
+        if (type == (byte)CompetitionType.GoldMatch)
+        {
+            ChallengeHandlers.BigAwardBoard(client, idx);
+            return;
+        }
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_FRIEND_COMP_DATA);
         ba.Put((byte)1);
         ba.Put(idx);
