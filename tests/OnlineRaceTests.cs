@@ -3,14 +3,16 @@ using UnityEngine;
 using Xunit;
 using zenvodor.app.scene;
 using zenvodor.protocol;
+using static zenvodor.protocol.c2ss;
 using static zenvodor.protocol.ss2c;
 
 // The online race as a user reaches it: the race selection's 在线赛 (Race.xml's row, opened by its task), the mode,
 // grade and car screens, and the room; a second player (TestClient) fills the room.
 public class OnlineRaceTests
 {
-    // A new character past task 1 (its career race finished on the server, its reward taken from the task list), at
-    // the race selection.
+    // A new character at the race selection, where the online race is closed until task 1 ("finish career level 1001")
+    // is done: its race result goes to the server, its reward is taken from the task list, and the selection, left by
+    // its return button and opened again, shows the online race open.
     static void ToRaceSelectionPastTask1(string vAccount)
     {
         Play.ToLogin();
@@ -19,11 +21,20 @@ public class OnlineRaceTests
         GameScene.Type("m_NameInput", vAccount);
         GameScene.Click("UICreateCharacter_Create");
         EngineLoop.RunFor(3);
-        Assert.False(DataUserManager.Singleton().GetUserInstance().IsRaceOpen(7));
-        lock (GameScene.Server.World)
-            ActivityHandlers.OnRaceFinished(Array.Find(GameScene.Server.Clients, c => c.Character != null && c.Character.Name == vAccount), 1001);
+        GameScene.Click("UIMainInterface_StartGameButton");
         EngineLoop.RunFor(1);
-        TaskNetManager.Instance.ReqGetTaskAward(1, 0, 0);
+        Assert.False(GameScene.Find("ScrollView/1/7").GetComponent<UIRacingTypeControl>().canEntry);
+        Assert.False(DataUserManager.Singleton().GetUserInstance().IsRaceOpen(7));
+        ReqCalcInstanceResult tResult = new ReqCalcInstanceResult();
+        tResult.result.instance_type_idx = 1001;
+        tResult.result.ranking = 1;
+        GameScene.Main.GetComponent<NetEventSender>().SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CALC_INSTANCE_RESULT, tResult);
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIMainInterface_MissionButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("HandleButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIRacingSelectionInterface/TitlePanelControl/ReturnButton"));
         EngineLoop.RunFor(1);
         GameScene.Click("UIMainInterface_StartGameButton");
         EngineLoop.RunFor(1);
