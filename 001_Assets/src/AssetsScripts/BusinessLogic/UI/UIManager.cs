@@ -250,18 +250,22 @@ public class UIManager : Controller
 	private List<UIBase> m_OldSceneUIList;
 
 	/// <summary>
-	/// 场景将切换 (GameSceneManager): 离开比赛时, 比赛里显示过的界面随它隐藏; 进入比赛时, 开始它的界面 (当前界面) 隐藏,
-	/// 它下面的界面留着 (返回时再显示). 旧场景销毁前的再次切换不改变它们.
+	/// 场景将切换 (GameSceneManager, 新关卡在 GlobalCacheValueManager.m_LastDataLevelSendInfo): 离开比赛时, 比赛里显示过的
+	/// 界面随它隐藏; 从主场景进入比赛 (主类型不是主场景的 12) 时, 开始它的界面 (当前界面) 隐藏, 它下面的界面留着 (返回时
+	/// 再显示). 旧场景销毁前的再次切换不改变它们.
 	/// </summary>
 	object OnHandleSceneWillLoad(object pSender)
 	{
 		if (m_OldSceneUIList != null)
 			return null;
 		GameSceneBase tLevel = GameSceneManager.Singleton().mCurrentLevel;
+		DataLevelSendInfo tNext = GlobalCacheValueManager.m_LastDataLevelSendInfo as DataLevelSendInfo;
 		if (tLevel is GameSceneMainGame)
 			m_OldSceneUIList = m_SceneUIList;
+		else if (tLevel != null && tNext != null && tNext.MainType != 12 && GetCurrentUI() != null)
+			m_OldSceneUIList = new List<UIBase> { GetCurrentUI() };
 		else
-			m_OldSceneUIList = tLevel != null && GetCurrentUI() != null ? new List<UIBase> { GetCurrentUI() } : new List<UIBase>();
+			m_OldSceneUIList = new List<UIBase>();
 		m_SceneUIList = new List<UIBase>();
 		return null;
 	}
