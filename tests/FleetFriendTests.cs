@@ -46,11 +46,7 @@ public class FleetFriendTests
         Click("UIFleetCreateWorld/CreateButton");
         Assert.Contains("车队名称不能为空", GameScene.Print());    // an empty name is refused
         Click("Button_0");
-<<<<<<< Updated upstream
         GameScene.Type("m_txtName", "Sigma");
-=======
-        GameScene.Type("m_txtName", "Orion");
->>>>>>> Stashed changes
         Click("UIFleetCreateWorld/CreateButton", 2);
         uint tFleetId = DataUserManager.Singleton().GetUserInfo().group;
         FleetHandlers.Fleet tFleet = FleetHandlers.Of(GameScene.Server.World).ById[tFleetId];
