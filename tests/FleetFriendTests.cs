@@ -113,9 +113,10 @@ public class FleetFriendTests
         Assert.Contains("m_playerName: prof_bob", GameScene.Print());
         Click("AddFriendButton");
         Assert.True(FriendsDataManager.Instance.IsFriends(tBob));
-        // back from his profile to the main interface, whose ranking now ranks him among the friends
+        // back from his profile and the ranking, whose next showing ranks him among the friends
         Click("UIPlayerDetailInfo/ReturnButton", 2);
-        Assert.True(Play.Shows("UIMainInterface"));
+        Click("UIRankInFriendsInterface/ReturnButton");
+        Assert.False(Play.Shows("UIRankInFriendsInterface"));
         Click("UIMainInterface_RankButton");
         Assert.Contains("playerNameLabel: prof_bob | scoreLabel:", GameScene.Print());
     }

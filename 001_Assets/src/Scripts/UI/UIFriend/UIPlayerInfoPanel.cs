@@ -329,7 +329,6 @@ public class UIPlayerInfoPanel : UIBase
 		this.SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL,pSendInfo);
 
 		this.SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI,"UIPlayerDetailInfo");
-		this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI,"UIMainInterface");	// the screens under this one went with the player scene (UIManager)
 	}
 
 	/// <summary>
