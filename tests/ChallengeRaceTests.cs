@@ -50,8 +50,8 @@ public class ChallengeRaceTests
 
     // The daily reward race: its screen's start (the C stations), the car selection (UIOnlineSelectCar, the player's
     // car), the stations' map, a station's start screen, the race (GameSceneMainGreat, main type 8) driven to its end,
-    // the count screen, the grand prix result with the copper of its stars credited, and the difficulty's board (the
-    // daily reward screen's) with the player's points.
+    // the count screen, the grand prix result with the copper of its stars credited, the board with the player's points,
+    // and back on the stations' map the station's points.
     [Fact]
     public void ADailyRewardRaceFromItsScreenEndsOnItsResultWithItsReward()
     {
@@ -79,10 +79,18 @@ public class ChallengeRaceTests
             EngineLoop.RunFor(2);
             Assert.True(Play.Shows("UIResultGrandPrix"));
             Assert.Contains("m_rank_label: 第", GameScene.Print());
-            Assert.Contains("[UIDailyRewardRacingInterface] playerNameLabel: daily1 ", GameScene.Print());   // the board
             ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("daily1");
             Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
             Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
+            // continue: the rewards, the board with the player's points, back to the stations with the station's points
+            Assert.True(GameScene.Click("UIResultGrandPrix/ContinueButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UIResultCareerReward/RewardButton"));
+            EngineLoop.RunFor(3);
+            Assert.Contains("m_PlayerName: [ffffff]daily1 ", GameScene.Print());
+            Assert.True(GameScene.Click("UIResultRankAnimation_B/ContinueButton"));
+            EngineLoop.RunFor(3);
+            Assert.Matches("m_NameLabel: 第1站 [^|]*\\| m_ScoreLabel: 积分 [1-9]", GameScene.Print());
         }
         finally
         {

@@ -124,7 +124,7 @@ public static class ResultHandlers
 
     // ss2c.RepInstanceResult { byte is_finish, byte compition_type, byte star, byte cup_amount, uint copper,
     // byte material_amount, uint material_id, uint drawing_id, mad man ? { byte rank, uint add_score, uint add_honour }
-    // : { uint score, 5 bytes }, ushort amount, InsResultEle[amount] { byte condition, uint condition_val } }.
+    // : { uint score (a daily reward station's points), 5 bytes }, ushort amount, InsResultEle[amount] { byte condition, uint condition_val } }.
     // amount is at most 5 (the client's elems array): the star conditions that the race met.
     static void AnswerInstanceResult(GameClient client, ServerCharacter character, RaceResult r, XmlElement level, CompetitionType mainType)
     {
@@ -194,7 +194,7 @@ public static class ResultHandlers
         }
         else
         {
-            ba.Put((uint)0);
+            ba.Put(mainType == CompetitionType.GoldMatch ? UIResultRankAnimationHelper.IntegralHugeRewardByMoveTime(r.cost_time / 1000f) : 0u);
             ba.appendMargin(5);
         }
         ba.Put((ushort)metTypes.Count);

@@ -331,6 +331,7 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
         raceInfo = pSender as RaceInfo;
 
         subStationID = raceInfo.carQuality;
+        bigLevelIndex = subStationID;    //关卡的难度 (GetLevelSendInfo 的 level)
         levelIndex = raceInfo.param;
         if (DataConfigLevel.Singleton() == null)
         {
