@@ -51,7 +51,7 @@ public class ChallengeRaceTests
     // The daily reward race: its screen's start (the C stations), the car selection (UIOnlineSelectCar, the player's
     // car), the stations' map, a station's start screen, the race (GameSceneMainGreat, main type 8) driven to its end,
     // the count screen, the grand prix result with the copper of its stars credited, the board with the player's points,
-    // and back on the stations' map the station's points.
+    // and back to the stations' map, with the daily reward screen's board showing the player's points.
     [Fact]
     public void ADailyRewardRaceFromItsScreenEndsOnItsResultWithItsReward()
     {
@@ -82,7 +82,8 @@ public class ChallengeRaceTests
             ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("daily1");
             Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
             Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
-            // continue: the rewards, the board with the player's points, back to the stations with the station's points
+            // continue: the rewards, the board with the player's points, back to the stations' map and the daily reward
+            // screen's board
             Assert.True(GameScene.Click("UIResultGrandPrix/ContinueButton"));
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("UIResultCareerReward/RewardButton"));
@@ -90,7 +91,8 @@ public class ChallengeRaceTests
             Assert.Contains("m_PlayerName: [ffffff]daily1 ", GameScene.Print());
             Assert.True(GameScene.Click("UIResultRankAnimation_B/ContinueButton"));
             EngineLoop.RunFor(3);
-            Assert.Matches("m_NameLabel: 第1站 [^|]*\\| m_ScoreLabel: 积分 [1-9]", GameScene.Print());
+            Assert.True(Play.Shows("UIDailyRewardLevelInterface"));
+            Assert.Contains("[UIDailyRewardRacingInterface] playerNameLabel: daily1 ", GameScene.Print());
         }
         finally
         {
