@@ -4,9 +4,12 @@
 // mad-man board per rule (InstanceRuleType 16..19, the level's ExType): a character's best score there, which a
 // mad-man race's result sets (ResultHandlers) and c2ss.ReqMadManRankList (5381) reads; and a daily reward board per
 // difficulty: a character's best points at each of its six stations (the points of the race's time, as the result
-// screen counts them, UIResultRankAnimationHelper.IntegralHugeRewardByMoveTime).
+// screen counts them, UIResultRankAnimationHelper.IntegralHugeRewardByMoveTime). The distance and drift challenges
+// (main types Challenge and TMode_Drifting): a level's longest distance of each character, which the challenge's
+// result sets and c2ss.ReqChallengeRangList (5380) reads as the distance to beat.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using Net;
@@ -20,11 +23,13 @@ public static class ChallengeHandlers
     static readonly ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint>>> s_Boards = new ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint>>>();
     static readonly ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>> s_Times = new ConditionalWeakTable<ServerCharacter, Dictionary<uint, int>>();
     static readonly ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint[]>>> s_GrandPrix = new ConditionalWeakTable<ServerWorld, Dictionary<byte, Dictionary<uint, uint[]>>>();
+    static readonly ConditionalWeakTable<ServerWorld, Dictionary<uint, Dictionary<uint, uint>>> s_Challenges = new ConditionalWeakTable<ServerWorld, Dictionary<uint, Dictionary<uint, uint>>>();
     static readonly ConditionalWeakTable<GameClient, GameClient> s_Sent = new ConditionalWeakTable<GameClient, GameClient>();
 
     public static void Register(GameServer server)
     {
         server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_MADMAN_RANK_LIST, ReqMadManRankList);
+        server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST, ReqChallengeRangList);
     }
 
     // ss2c.NotifyPlayerCompetitionList { byte is_finish, ushort amount, ClientCompetitionEle[amount] { uint id,
@@ -54,22 +59,37 @@ public static class ChallengeHandlers
 
     // ss2c.RepActivityOpenInitList { ushort amount, ActivityOpenInitElem[amount] { uint activity_Type, byte status,
     // uint countdown_time, uint car_team_period } }: the daily reward race (ACTIVITY_TYPE_BIG_AWARD) open when
-    // Instance.xml has its stations (main type GoldMatch).
+    // Instance.xml has its stations (main type GoldMatch), the distance and drift challenges (ACTIVITY_TYPE_DISTANCE,
+    // ACTIVITY_TYPE_DRIFT) when it has their levels.
     static byte[] ActivityList()
     {
-        bool stations = false;
-        foreach (XmlElement level in ResultHandlers.Levels().Values)
-            stations |= (CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType")) == CompetitionType.GoldMatch;
+        List<zenvodor.app.activity.ActivityType> open = new List<zenvodor.app.activity.ActivityType>();
+        if (Challenges(CompetitionType.GoldMatch).Count > 0)
+            open.Add(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
+        if (Challenges(CompetitionType.Challenge).Count > 0)
+            open.Add(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_DISTANCE);
+        if (Challenges(CompetitionType.TMode_Drifting).Count > 0)
+            open.Add(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_DRIFT);
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
-        ba.Put((ushort)(stations ? 1 : 0));
-        if (stations)
+        ba.Put((ushort)open.Count);
+        foreach (zenvodor.app.activity.ActivityType type in open)
         {
-            ba.Put((uint)zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
+            ba.Put((uint)type);
             ba.Put((byte)zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN);
             ba.Put((uint)0);
             ba.Put((uint)0);
         }
         return ServerPacket.End(ba);
+    }
+
+    // The levels of Instance.xml of a main type.
+    static List<XmlElement> Challenges(CompetitionType type)
+    {
+        List<XmlElement> levels = new List<XmlElement>();
+        foreach (XmlElement level in ResultHandlers.Levels().Values)
+            if ((CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType")) == type)
+                levels.Add(level);
+        return levels;
     }
 
     static byte[] CompetitionList(ServerWorld world, ServerCharacter character)
@@ -78,7 +98,8 @@ public static class ChallengeHandlers
         foreach (XmlElement level in ResultHandlers.Levels().Values)
         {
             CompetitionType type = (CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType"));
-            if ((type == CompetitionType.MadManRace || type == CompetitionType.GoldMatch) && levels.Count < 20)
+            if ((type == CompetitionType.MadManRace || type == CompetitionType.GoldMatch || type == CompetitionType.Challenge
+                || type == CompetitionType.TMode_Drifting) && levels.Count < 20)
                 levels.Add(level);
         }
         Dictionary<uint, int> times = s_Times.GetOrCreateValue(character);
@@ -89,16 +110,17 @@ public static class ChallengeHandlers
         {
             uint id = uint.Parse(level.GetAttribute("ID"));
             byte exType = byte.Parse(level.GetAttribute("ExType"));
-            bool madMan = (CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType")) == CompetitionType.MadManRace;
+            CompetitionType type = (CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType"));
+            bool madMan = type == CompetitionType.MadManRace;
             int played;
             times.TryGetValue(id, out played);
             uint best;
             Board(world, exType).TryGetValue(character.CharId, out best);
             ba.Put(madMan ? (uint)exType : uint.Parse(level.GetAttribute("SubType")) - 1);
-            ba.Put((byte)(madMan ? CompetitionType.MadManRace : CompetitionType.GoldMatch));
+            ba.Put((byte)type);
             ba.Put(id);
             ba.Put(played);
-            ba.Put(madMan ? best : (uint)(exType - 1));
+            ba.Put(madMan ? best : type == CompetitionType.GoldMatch ? (uint)(exType - 1) : 0);
             ba.Put(madMan ? 0 : Stations(world, exType, character.CharId)[uint.Parse(level.GetAttribute("SubType")) - 1]);
         }
         return ServerPacket.End(ba);
@@ -157,6 +179,89 @@ public static class ChallengeHandlers
             case InstanceRuleType.IRT_MADMAN_SMASH: return driftDistance / 100;
             default: return costTime / 1000;
         }
+    }
+
+    // c2ss.ReqChallengeRangList { byte competition_type } -> ss2c.RepChallengeRangeList { byte is_finish,
+    // byte competition_type, uint totoal_join_count, ushort amount, RangeEle[amount] { uint idx, uint range } }: for each
+    // challenge level of that type (idx its place, the level's SubType - 1) the distance to beat in centimetres (the
+    // client's param is range / 100 metres): the level's RewardParam_Value metres or the longest that anyone has driven
+    // there, whichever is longer; the join count is the characters who have driven one of them.
+    static void ReqChallengeRangList(GameClient client, ByteArray bin)
+    {
+        if (client.Character == null)
+            return;
+        byte type;
+        bin.Get_(out type);
+        List<XmlElement> levels = Challenges((CompetitionType)type);
+        HashSet<uint> joined = new HashSet<uint>();
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_CHALLENGE_RANGE_LIST);
+        ba.Put((byte)1);
+        ba.Put(type);
+        lock (client.World)
+        {
+            foreach (XmlElement level in levels)
+                joined.UnionWith(Longest(client.World, uint.Parse(level.GetAttribute("ID"))).Keys);
+            ba.Put((uint)joined.Count);
+            ba.Put((ushort)levels.Count);
+            foreach (XmlElement level in levels)
+            {
+                ba.Put(uint.Parse(level.GetAttribute("SubType")) - 1);
+                ba.Put(Range(client.World, level));
+            }
+        }
+        client.Reply(ServerPacket.End(ba));
+    }
+
+    static Dictionary<uint, uint> Longest(ServerWorld world, uint levelId)
+    {
+        Dictionary<uint, Dictionary<uint, uint>> levels = s_Challenges.GetOrCreateValue(world);
+        Dictionary<uint, uint> longest;
+        if (!levels.TryGetValue(levelId, out longest))
+            levels[levelId] = longest = new Dictionary<uint, uint>();
+        return longest;
+    }
+
+    static uint Range(ServerWorld world, XmlElement level)
+    {
+        uint range = uint.Parse(level.GetAttribute("RewardParam_Value")) * 100;
+        foreach (uint distance in Longest(world, uint.Parse(level.GetAttribute("ID"))).Values)
+            range = Math.Max(range, distance);
+        return range;
+    }
+
+    // A challenge's result: the distance driven (centimetres; the drift challenge counts the drift) against the distance
+    // to beat. Beaten, the score is the metres driven and the level's InstanceReward.xml rows (its MainType, ExType the
+    // level's place + 1) of copper (RewardType 0, RewardID 4) are credited, as the result screen lists them; else 0.
+    // The character's longest there and its plays are kept.
+    public static uint OnChallengeResult(GameClient client, XmlElement level, uint distance)
+    {
+        ServerCharacter character = client.Character;
+        uint id = uint.Parse(level.GetAttribute("ID"));
+        Dictionary<uint, int> times = s_Times.GetOrCreateValue(character);
+        int played;
+        times.TryGetValue(id, out played);
+        times[id] = played + 1;
+        uint score = 0;
+        lock (client.World)
+        {
+            if (distance >= Range(client.World, level))
+                score = distance / 100;
+            Dictionary<uint, uint> longest = Longest(client.World, id);
+            uint old;
+            if (!longest.TryGetValue(character.CharId, out old) || distance > old)
+                longest[character.CharId] = distance;
+        }
+        if (score == 0)
+            return 0;
+        XmlDocument doc = new XmlDocument();
+        doc.Load(System.IO.Path.Combine(UnityEngine.Resources.Folder, "InstanceReward.xml"));
+        string mainType = ((byte)(CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType"))).ToString();
+        string exType = level.GetAttribute("SubType");
+        foreach (XmlElement row in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
+            if (row.GetAttribute("MainType") == mainType && row.GetAttribute("ExType") == exType
+                && row.GetAttribute("RewardType").Split('|')[0] == "0" && row.GetAttribute("RewardID").Split('|')[0] == "4")
+                character.Copper += uint.Parse(row.GetAttribute("RewardValue").Split('|')[0]);
+        return score;
     }
 
     // c2ss.ReqMadManRankList { byte rank_type } -> ss2c.RepMadManRankList { byte is_finish, byte rank_type,

@@ -124,7 +124,7 @@ public static class ResultHandlers
 
     // ss2c.RepInstanceResult { byte is_finish, byte compition_type, byte star, byte cup_amount, uint copper,
     // byte material_amount, uint material_id, uint drawing_id, mad man ? { byte rank, uint add_score, uint add_honour }
-    // : { uint score (a daily reward station's points), 5 bytes }, ushort amount, InsResultEle[amount] { byte condition, uint condition_val } }.
+    // : { uint score (a daily reward station's points, a challenge's metres when beaten), 5 bytes }, ushort amount, InsResultEle[amount] { byte condition, uint condition_val } }.
     // amount is at most 5 (the client's elems array): the star conditions that the race met.
     static void AnswerInstanceResult(GameClient client, ServerCharacter character, RaceResult r, XmlElement level, CompetitionType mainType)
     {
@@ -163,6 +163,9 @@ public static class ResultHandlers
                 stars[r.instance_type_idx] = star;
         }
 
+        uint score = mainType == CompetitionType.GoldMatch ? UIResultRankAnimationHelper.IntegralHugeRewardByMoveTime(r.cost_time / 1000f) : 0;
+        if (level != null && (mainType == CompetitionType.Challenge || mainType == CompetitionType.TMode_Drifting))
+            score = ChallengeHandlers.OnChallengeResult(client, level, mainType == CompetitionType.Challenge ? r.total_distance : r.drift_distance);
         character.Copper += copper + r.picked_copper;
         if (character.Copper > character.MaxCopper)
             character.MaxCopper = character.Copper;
@@ -186,7 +189,7 @@ public static class ResultHandlers
         if (mainType == CompetitionType.UR_MAD)
         {
             byte rule = (byte)UInt(level.GetAttribute("ExType"));
-            uint score = ChallengeHandlers.Score(rule, r.total_distance, r.drift_distance, r.cost_time,
+            score = ChallengeHandlers.Score(rule, r.total_distance, r.drift_distance, r.cost_time,
                 (uint)(r.level_one_N2_times + 2 * r.level_two_N2_times + 3 * r.trigger_third_N2));
             ba.Put(ChallengeHandlers.OnResult(client, r.instance_type_idx, rule, score));
             ba.Put(score);
@@ -194,7 +197,7 @@ public static class ResultHandlers
         }
         else
         {
-            ba.Put(mainType == CompetitionType.GoldMatch ? UIResultRankAnimationHelper.IntegralHugeRewardByMoveTime(r.cost_time / 1000f) : 0u);
+            ba.Put(score);
             ba.appendMargin(5);
         }
         ba.Put((ushort)metTypes.Count);
