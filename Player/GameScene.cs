@@ -81,7 +81,7 @@ public static class GameScene
         if (tChannel)
         {
             Main.SetActive(true);
-            PlatformsPortalBase tPortal = Main.GetComponent<PlatformsPortalBase>();
+            PlatformsPortalBase tPortal = (PlatformsPortalBase)Object.FindObjectOfType(typeof(PlatformsPortalBase));
             if (tPortal != null)
                 tPortal.mURL = Portal.URL;
         }
@@ -125,6 +125,8 @@ public static class GameScene
                 new GameObject("PPHelper").AddComponent<PPHelper>();
                 break;
             case "iOS":
+                // the StoreKit plugin answers its purchases to this object (IOSStoreKitUtil.initAppStore)
+                new GameObject("AppStoreKit").AddComponent<PlatformsPortal_iOS>();
                 break;
             default:
                 GameObject tManager = new GameObject("SDK" + Channel + "Manager");

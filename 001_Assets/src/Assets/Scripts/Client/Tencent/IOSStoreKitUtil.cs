@@ -6,6 +6,7 @@ public class IOSStoreKitUtil
     //ios Store 插件调用
     private static void InitStoreKit(string gameObject, string method)
     {
+        AppStoreKit.Init(gameObject, method);
     }
 
     public static void initAppStore(string gameObject, string method)
@@ -18,6 +19,7 @@ public class IOSStoreKitUtil
 
     private static void PayWithProduct(int productId)
     {
+        AppStoreKit.Pay(productId);
     }
 
     public static void payIOSStore(int productId)

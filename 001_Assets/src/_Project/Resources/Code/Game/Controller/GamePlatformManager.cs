@@ -23,7 +23,7 @@ public class GamePlatformManager : Controller
 		if (!string.IsNullOrEmpty(m_Channel))
 		{
 			Type portal = Type.GetType("PlatformsPortal_" + m_Channel);
-			if (portal != null && gameObject.GetComponent(portal) == null)
+			if (portal != null && FindObjectOfType(portal) == null)
 			{
 				gameObject.AddComponent(portal);
 			}

@@ -19,10 +19,15 @@ public class PayDataManager : DataUserBase
         m_Instance = this;
     }
 
-    /// <summary> 发送交易请求：渠道的Portal取订单号后调起SDK付款，结果由SDK回调 </summary>
+    /// <summary> 发送交易请求：渠道的Portal取订单号后调起SDK付款(iPhone包由App Store付款)，结果由SDK回调 </summary>
     public void Pay(uint vShopID)
     {
         LogManager.Log("请求充值：shopID=" + vShopID);
+        if (PlatformsPortal_iOS.Singleton() != null)
+        {
+            SendEvent(GameEvent.SysEvent.kMSGIDX_REQ_BILL_IOS, vShopID);    // iPhone包: App Store付款
+            return;
+        }
         SendEvent(GameEvent.SysEvent.kMSGIDX_REQ_BILL, vShopID);
     }
 
