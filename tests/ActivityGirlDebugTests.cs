@@ -161,7 +161,8 @@ public class ActivityGirlDebugTests
     }
 
     // The main interface's hidden debug button opens the debug tools (the Player's build logs); a number typed and the
-    // change-diamonds button set the character's diamonds on the server, which answers as for any change of them.
+    // change-diamonds button set the character's diamonds on the server, which answers as for any change of them; the item
+    // command puts items into the bag.
     [Fact]
     public void TheDebugToolsSetTheDiamondsToATypedNumber()
     {
@@ -175,7 +176,14 @@ public class ActivityGirlDebugTests
         Assert.Equal(777ul, ServerPlayer("debug11").Gold);
         Assert.Equal(777ul, tInfo.DiamondCount);
         Assert.Contains("m_DiamondsCount: 777 |", GameScene.Print());
+        // the local item command asks the server to create items in the bag, which the pack then lists
+        Assert.True(GameScene.Type("UIDebug/Input", "item,101,3"));
+        Assert.True(GameScene.Click("LocalButton"));
+        EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("UIDebug/MaskBg"));
         Assert.False(Play.Shows("UIDebug"));
+        Assert.True(GameScene.Click("UIMainInterface_OpenPackButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("NameLabel: [4cff00]改装零件[-] | LvLabel: Lv1 | NumLabel: 3 |", GameScene.Print());
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for the game's server: the debug command of the debug tools (UIDebug), c2ss.DebugCommand { ushort content_len,
 // content (content_len bytes, 0-terminated) }. "mod,<UnitModType>,<n>" sets that value of the character, for the values
 // this server keeps (diamonds, coins, energy, cups), and answers ss2c.NotifyCharModification with it, as any change of
-// it does. Other commands and values are not kept: nothing is answered.
+// it does. Other commands and values are not kept: nothing is answered. The debug tools' item command, c2ss.ItemCreate
+// { byte group, ushort index (255: any slot), uint item_type, uint count }: the items go into the bag (onto the stack of
+// that item, else the first free slot) -> ss2c.NotifyItemList of that slot.
 using System;
 using System.Text;
 using Net;
@@ -12,6 +14,25 @@ public static class DebugHandlers
     public static void Register(GameServer server)
     {
         server.Handle((ushort)EventWebEnum.kMSGIDX_DEBUG_COMMAND, ReqDebugCommand);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_ITEM_CREATE, ReqItemCreate);
+    }
+
+    static void ReqItemCreate(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        byte group;
+        ushort index;
+        uint itemType, count;
+        bin.Get_(out group);
+        bin.Get_(out index);
+        bin.Get_(out itemType);
+        bin.Get_(out count);
+        if (group != (byte)zenvodor.app.item.ItemGroupID.BAG || count == 0)
+            return;
+        ShopHandlers.AddItem(character, itemType, count);
+        client.Reply(ItemGirlHandlers.ItemList(new System.Collections.Generic.List<ServerItem> { character.Items.Find(it => it.ItemTypeIdx == itemType) }));
     }
 
     static void ReqDebugCommand(GameClient client, ByteArray bin)
