@@ -229,6 +229,30 @@ public static class ChallengeHandlers
         return range;
     }
 
+    // A drift challenge's level entered (c2ss.ReqTransfer) costs the fee its screen asks for: EntryFee_Value's value *
+    // factor ^ the character's plays there, in copper (EntryFee_Type 4) or diamonds (3); without it the entry is refused.
+    public static bool OnEnter(GameClient client, uint levelId)
+    {
+        XmlElement level;
+        if (!ResultHandlers.Levels().TryGetValue(levelId, out level)
+            || (CompetitionType)Enum.Parse(typeof(CompetitionType), level.GetAttribute("MainType")) != CompetitionType.TMode_Drifting)
+            return true;
+        ServerCharacter character = client.Character;
+        int played;
+        s_Times.GetOrCreateValue(character).TryGetValue(levelId, out played);
+        string[] fee = level.GetAttribute("EntryFee_Value").Split(',');
+        ulong cost = ulong.Parse(fee[0]) * (ulong)Math.Pow(double.Parse(fee[1]), played);
+        string type = level.GetAttribute("EntryFee_Type").Split(',')[0];
+        if (type == "4" && character.Copper >= cost)
+            character.Copper -= cost;
+        else if (type == "3" && character.Gold >= cost)
+            character.Gold -= cost;
+        else
+            return type != "4" && type != "3";
+        client.Reply(ShopHandlers.MoneyModification(character));
+        return true;
+    }
+
     // A challenge's result: the distance driven (centimetres; the drift challenge counts the drift) against the distance
     // to beat. Beaten, the score is the metres driven and the level's InstanceReward.xml rows (its MainType, ExType the
     // level's place + 1) of copper (RewardType 0, RewardID 4) are credited, as the result screen lists them; else 0.

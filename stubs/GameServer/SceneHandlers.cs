@@ -42,7 +42,7 @@ public static class SceneHandlers
         bin.Get_(out obj);
         if (level != GlobalCacheValueManager.MainUISceneId)
         {
-            if (character.Physical < 1 || !CompetitionHandlers.OnEnter(client, level))
+            if (character.Physical < 1 || !CompetitionHandlers.OnEnter(client, level) || !ChallengeHandlers.OnEnter(client, level))
                 return;
             character.Physical -= 1;
             client.Reply(PhysicalModification(character));

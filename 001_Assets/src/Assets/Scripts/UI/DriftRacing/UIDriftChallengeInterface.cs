@@ -35,7 +35,7 @@ public class UIDriftChallengeInterface : UIRaceStartBase
     {
         SetTitle("赛事");
 
-        eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CT_CHALLENGE, 0);
+        eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CompetitionType_DriftChallenge, 0);
         InitScrollViewItem();
             
         if (IsRaceOpen())
@@ -87,7 +87,7 @@ public class UIDriftChallengeInterface : UIRaceStartBase
 
     private void ReqAllChallengeInfo()
     {
-        if (null == elem) elem = new ReqChallengeRangList() { competition_type = CompetitionType.CT_CHALLENGE };
+        if (null == elem) elem = new ReqChallengeRangList() { competition_type = CompetitionType.CompetitionType_DriftChallenge };
 
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST, elem);
     }
@@ -119,7 +119,7 @@ public class UIDriftChallengeInterface : UIRaceStartBase
 
         if (repActivity.activity_type == ActivityType.AT_R_CHALLENGE && repActivity.status == ActivityEvent.AE_START)
         {
-            eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CT_CHALLENGE, 0);
+            eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CompetitionType_DriftChallenge, 0);
             InitScrollViewItem();
             InvokeRepeating("ReqAllChallengeInfo", 0f, 5f);
         }
@@ -305,7 +305,7 @@ public class UIDriftChallengeInterface : UIRaceStartBase
         else
         {
             LogManager.Log("更新已玩次数！");
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.CT_CHALLENGE, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.CompetitionType_DriftChallenge, m_RacingID);
         }
         CancelInvoke("ReqAllChallengeInfo");
  
