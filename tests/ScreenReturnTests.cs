@@ -6,7 +6,7 @@ public class ScreenReturnTests
     // The screens whose data files got their way back (their own close or return handler, or the title panel's return
     // button that calls the screen's OnClickReturn): each opened, left, opened again and left again.
     [Fact]
-    public void TheTaskProfilePackGirlAndClassicMapScreensCanBeLeftAndOpenedAgain()
+    public void TheScreensOfTheMainInterfacesButtonsCanBeLeftAndOpenedAgain()
     {
         Play.ToLogin();
         GameScene.Click("m_GreenHandCheckBox");
@@ -21,6 +21,7 @@ public class ScreenReturnTests
             { "UIMainInterface_OpenAchievementButton", "UIProfile", "UIProfile/TitlePanelControl/ReturnButton" },
             { "UIMainInterface_OpenPackButton", "UIPack", "UIPack/TitlePanelControl/ReturnButton" },
             { "UIMainInterface_ShowGirlButton", "UIGirl", "UIGirl/TitlePanelControl/ReturnButton" },
+            { "UIMainInterface_ShowCarDetailButton", "UIShowCarDetailInterface", "UIShowCarDetailInterface/TitlePanelControl/ReturnButton" },
         };
         for (int i = 0; i < tScreens.GetLength(0); i++)
         {
@@ -36,7 +37,28 @@ public class ScreenReturnTests
             }
         }
 
-        // the classic race's map goes back to the classic races
+        // the daily reward race's screens, each back to the one it was opened from
+        for (int n = 0; n < 2; n++)
+        {
+            Assert.True(GameScene.Click("UIMainInterface_DailyRewardRaceButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("startGameButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("okButton"));
+            EngineLoop.RunFor(2);
+            Assert.True(GameScene.Click("UIDailyRewardLevelInterface/TitlePanelControl/ReturnButton"));
+            EngineLoop.RunFor(1);
+            Assert.False(Play.Shows("UIDailyRewardLevelInterface"));
+            Assert.True(GameScene.Click("UIDailyRewardCarSelection/TitlePanelControl/ReturnButton"));
+            EngineLoop.RunFor(1);
+            Assert.False(Play.Shows("UIDailyRewardCarSelection"));
+            Assert.True(GameScene.Click("UIDailyRewardRacingInterface/TitlePanelControl/ReturnButton"));
+            EngineLoop.RunFor(1);
+            Assert.False(Play.Shows("UIDailyRewardRacingInterface"));
+            Assert.True(Play.Shows("UIMainInterface"));
+        }
+
+        // the classic race's map and a level's start screen go back to the classic races, and those to the race selection
         GameScene.Click("UIMainInterface_StartGameButton");
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("ScrollView/0/3"));
@@ -46,10 +68,19 @@ public class ScreenReturnTests
             Assert.True(GameScene.Click("scrollView/0/2"));
             EngineLoop.RunFor(1);
             Assert.True(Play.Shows("UIClassicRacingLevelInterface"));
+            Assert.True(GameScene.Click("400001"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UIClassicRacingStartInterface/TitlePanelControl/ReturnButton"));
+            EngineLoop.RunFor(1);
+            Assert.False(Play.Shows("UIClassicRacingStartInterface"));
             Assert.True(GameScene.Click("UIClassicRacingLevelInterface/TitlePanelControl/ReturnButton"));
             EngineLoop.RunFor(1);
             Assert.False(Play.Shows("UIClassicRacingLevelInterface"));
             Assert.True(Play.Shows("UIClassicRacingSelectionInterface"));
         }
+        Assert.True(GameScene.Click("UIClassicRacingSelectionInterface/TitlePanelControl/ReturnButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(Play.Shows("UIClassicRacingSelectionInterface"));
+        Assert.True(Play.Shows("UIRacingSelectionInterface"));
     }
 }
