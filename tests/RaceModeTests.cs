@@ -8,13 +8,18 @@ public class RaceModeTests
     // A new player (past the tutorial) on the race selection, the Player's --auto on for the races from the screens.
     static ServerCharacter ToRaceSelection(string vAccount, params uint[] vMoreCars)
     {
+        return ToRaceSelection(vAccount, true, vMoreCars);
+    }
+
+    static ServerCharacter ToRaceSelection(string vAccount, bool vAutoDrive, params uint[] vMoreCars)
+    {
         RaceScreenTests.NoTips();
         if (GameScene.Server == null || GameScene.Server.World.FindCharacterByName(vAccount) == null)
             Play.NewPlayer(vAccount);
         ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName(vAccount);
         foreach (uint tCar in vMoreCars)
             tCharacter.Cars.Add(GameScene.Server.World.NewCar(tCar));
-        GameScene.AutoDrive = true;
+        GameScene.AutoDrive = vAutoDrive;
         try
         {
             Play.ToLogin();
@@ -127,6 +132,47 @@ public class RaceModeTests
         EngineLoop.RunFor(1);
         Assert.Contains("Message: " + Localization.Get("RACE_REWARD_UPDATEVIP"), GameScene.Print());
         Assert.Equal(4f, tCharacter.Physical);
+    }
+
+    // The reward race won: without --auto the player chases the robber as one who watches it would: steers at it
+    // (LeftArrow/RightArrow held), brakes (Space) for a sharp turn or to let it by, and rams it; each blow takes from its
+    // HP (GameCarRob), a blow once it is gone destroys it and ends the race (GameSceneMainRob); UIResultBounty says it
+    // is caught and the level's 1000 copper is paid.
+    [Fact]
+    public void ARobberRammedToPiecesIsCaughtAndPaysTheReward()
+    {
+        ServerCharacter tCharacter = ToRaceSelection("mode_reward_won", false);
+        Assert.True(GameScene.Click("ScrollView/1/5"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("startButton"));
+        Assert.True(EngineLoop.RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainRob tRob && tRob.m_GameCarList.Count > 0, 300));
+        GameSceneMainRob tLevel = (GameSceneMainRob)GameSceneManager.Singleton().mCurrentLevel;
+        GameCarPlayer tCar = tLevel.m_GameCarPlayer;
+        Transform tRobber = tLevel.m_GameCarList.Find(c => c is GameCarRob).transform;
+        bool tBrake = false;
+        for (int i = 0; i < 30 * 120 && !tCar.m_IsOver; i++)
+        {
+            Vector3 tTo = tRobber.position - tCar.transform.position;
+            float tSide = Vector3.Cross(tCar.transform.forward, tTo).y, tAngle = Vector3.Angle(tCar.transform.forward, tTo);
+            bool tBehind = Vector3.Dot(tCar.transform.forward, tTo) < 0f && tTo.magnitude < 60f;
+            bool tSteer = !tBehind && (tTo.magnitude < 30f ? Mathf.Abs(tSide) > 0.3f : tAngle > 2f);
+            EngineLoop.Acceleration = new Vector3(tSteer ? Mathf.Sign(tSide) : 0f, 0f, -1f);
+            if (tBrake != (tBehind || tAngle > 30f && tCar.mCurrenMoveSpeed > 80f))
+            {
+                tBrake = !tBrake;
+                if (tBrake) EngineLoop.HoldKey(KeyCode.Space); else EngineLoop.ReleaseKey(KeyCode.Space);
+            }
+            EngineLoop.Step();
+        }
+        EngineLoop.Acceleration = new Vector3(0f, 0f, -1f);
+        EngineLoop.ReleaseKey(KeyCode.Space);
+        Assert.Equal(1, tCar.mCurrentDestroyCarRob);
+        EngineLoop.RunFor(8);
+        Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+        EngineLoop.RunFor(2);
+        Assert.Contains("[UIResultBounty] m_1stTitleLabel: 捉拿归案", GameScene.Print());
+        Assert.Equal(ServerWorld.StartCopper + 1000, tCharacter.Copper);
+        Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
     }
 
     // The fleet race: open from 20:00 to 22:00 (DataSet.xml TeamRace) to a player with a fleet, made on the fleet screen
