@@ -37,6 +37,22 @@ public class ScreenReturnTests
             }
         }
 
+        // the profile's signature and honour screens go back to the profile
+        Assert.True(GameScene.Click("UIMainInterface_OpenAchievementButton"));
+        EngineLoop.RunFor(1);
+        foreach (string[] tChild in new[] { new[] { "SignButton", "UISignSetting" }, new[] { "honor0", "UIHonor" } })
+        {
+            Assert.True(GameScene.Click(tChild[0]));
+            EngineLoop.RunFor(1);
+            Assert.True(Play.Shows(tChild[1]));
+            Assert.True(GameScene.Click(tChild[1] + "/CloseButton"));
+            EngineLoop.RunFor(1);
+            Assert.False(Play.Shows(tChild[1]));
+            Assert.True(Play.Shows("UIProfile"));
+        }
+        Assert.True(GameScene.Click("UIProfile/TitlePanelControl/ReturnButton"));
+        EngineLoop.RunFor(1);
+
         // the daily reward race's screens, each back to the one it was opened from
         for (int n = 0; n < 2; n++)
         {
