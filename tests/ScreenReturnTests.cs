@@ -99,4 +99,37 @@ public class ScreenReturnTests
         Assert.False(Play.Shows("UIClassicRacingSelectionInterface"));
         Assert.True(Play.Shows("UIRacingSelectionInterface"));
     }
+
+    // The screens that got a data file for their own close handler (UIGetReward's OKButtonOnClick, UIItemInfoBox's
+    // OnExit, UIMainGameSetting's ClickReturn): each shown as its callers show it and left to the main interface; the
+    // achievement's OK button (OnClickOKButton) goes on to the profile when no new achievement is left.
+    [Fact]
+    public void TheScreensClosedByTheirOwnHandlersCanBeLeft()
+    {
+        Play.ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn("return2", "pw");
+        GameScene.Type("m_NameInput", "return2");
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+        string[,] tScreens =
+        {
+            { "UIGetReward", "UIGetReward/OKButton" },
+            { "UIItemInfoBox", "UIItemInfoBox/ExitButton" },
+            { "UIMainGameSetting", "UIMainGameSetting/ReturnButton" },
+            { "UIGetAchievement", "UIGetAchievement/OKButton" },
+        };
+        for (int i = 0; i < tScreens.GetLength(0); i++)
+        {
+            UIManager.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, tScreens[i, 0]);
+            EngineLoop.RunFor(1);
+            Assert.True(Play.Shows(tScreens[i, 0]));
+            Assert.True(GameScene.Click(tScreens[i, 1]));
+            EngineLoop.RunFor(1);
+            if (i < 3)
+                Assert.False(Play.Shows(tScreens[i, 0]));
+            Assert.True(Play.Shows("UIMainInterface"));
+        }
+        Assert.True(Play.Shows("UIProfile"));
+    }
 }
