@@ -6,12 +6,7 @@ public class ActivityGirlDebugTests
     // A new player in the main interface (the green-hand tutorial unticked).
     static DataUserInfo MainInterface(string vAccount)
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface(vAccount);
         return DataUserManager.Singleton().GetUserInfo();
     }
 

@@ -3,24 +3,13 @@ using Xunit;
 
 public class ChallengeRaceTests
 {
-    // Into the game without the tutorial, as a new player.
-    static void NewPlayer(string vAccount)
-    {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
-    }
-
     // The crazy-men race: the main interface's button, the rank screen's start (its first track, the mad-man distance
     // race on the classic map), the race to its time's end, the count screen, the mad-man result with the player's place
     // on the board, the copper of its stars credited; and the board (request 5381) on another player's rank screen.
     [Fact]
     public void ACrazyMenRaceFromItsRankScreenEndsOnTheBoardWithItsReward()
     {
-        NewPlayer("crazy1");
+        Play.ToMainInterface("crazy1");
         Assert.True(GameScene.Click("UIMainInterface_CrazyMenRaceButton"));
         EngineLoop.RunFor(1);
         Assert.True(Play.Shows("UICrazyMenRankInterface"));
@@ -42,7 +31,7 @@ public class ChallengeRaceTests
         Assert.True(tCharacter.Copper > ServerWorld.StartCopper);
         Assert.Equal(tCharacter.Copper, DataUserManager.Singleton().GetUserInfo().CoinCount);
 
-        NewPlayer("crazy2");
+        Play.ToMainInterface("crazy2");
         Assert.True(GameScene.Click("UIMainInterface_CrazyMenRaceButton"));
         EngineLoop.RunFor(1);
         Assert.Matches("playerNameLabel: crazy1 \\| scoreLabel: [1-9][0-9]*米 \\| rankLabel: 1 ", GameScene.Print());
@@ -58,7 +47,7 @@ public class ChallengeRaceTests
         GameScene.AutoDrive = true;
         try
         {
-            NewPlayer("daily1");
+            Play.ToMainInterface("daily1");
             Assert.True(GameScene.Click("UIMainInterface_DailyRewardRaceButton"));
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("startGameButton"));
@@ -109,7 +98,7 @@ public class ChallengeRaceTests
         GameScene.AutoDrive = true;
         try
         {
-            NewPlayer("pursue1");
+            Play.ToMainInterface("pursue1");
             Assert.True(GameScene.Click("UIMainInterface_StartGameButton"));
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("ScrollView/0/3"));

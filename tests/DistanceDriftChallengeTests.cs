@@ -3,16 +3,6 @@ using Xunit;
 
 public class DistanceDriftChallengeTests
 {
-    static void NewPlayer(string vAccount)
-    {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
-    }
-
     // The distance challenge: the treasure hunt's play button opens its screen (the levels the server lists, the
     // distances to beat it answers, request 5380), its first level (Instance.xml 900001, 500 metres to beat) driven until
     // its time runs out, the count screen, the challenge's result (beaten), the reward (InstanceReward.xml, copper)
@@ -23,7 +13,7 @@ public class DistanceDriftChallengeTests
         GameScene.AutoDrive = true;
         try
         {
-            NewPlayer("dist1");
+            Play.ToMainInterface("dist1");
             Assert.True(GameScene.Click("UIMainInterface_TreasureButton"));
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("GameButton"));
@@ -66,7 +56,7 @@ public class DistanceDriftChallengeTests
         GameScene.AutoDrive = true;
         try
         {
-            NewPlayer("drift1");
+            Play.ToMainInterface("drift1");
             Assert.True(GameScene.Click("UIMainInterface_CarModificationButton"));
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("Item_4"));

@@ -3,22 +3,11 @@ using Xunit;
 
 public class GarageLotteryTests
 {
-    // A new player in the main interface (the green-hand tutorial unticked).
-    static void MainInterface(string vAccount)
-    {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
-    }
-
     // The garage's title panel: its return button closes the garage; opened again, it shows the painted colour.
     [Fact]
     public void TheGarageClosesByItsReturnButtonAndKeepsThePaintWhenReopened()
     {
-        MainInterface("garage11");
+        Play.ToMainInterface("garage11");
         Assert.True(GameScene.Click("UIMainInterface_CarModificationButton"));
         EngineLoop.RunFor(1);
         Assert.Contains("Title: 车库 |", GameScene.Print());
@@ -44,7 +33,7 @@ public class GarageLotteryTests
     [Fact]
     public void AfterBuyingACarTheReturnedMainInterfaceSwitchesBetweenTheTwoCars()
     {
-        MainInterface("garage12");
+        Play.ToMainInterface("garage12");
         GameScene.Click("UIMainInterface_BuyCarButton");
         EngineLoop.RunFor(2);
         Assert.True(GameScene.Click("BuyButton"));
@@ -69,7 +58,7 @@ public class GarageLotteryTests
     [Fact]
     public void TheMaterialsTabSellsItemsByNameIntoThePack()
     {
-        MainInterface("shop11");
+        Play.ToMainInterface("shop11");
         GameScene.Click("UIMainInterface_OpenShopButton");
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("Tabs/2"));
@@ -102,7 +91,7 @@ public class GarageLotteryTests
     [Fact]
     public void ATreasureCarIsGivenOnceAndAnnouncedAsNew()
     {
-        MainInterface("lottery11");
+        Play.ToMainInterface("lottery11");
         ServerCharacter tChar = GameScene.Server.World.FindCharacterByName("lottery11");
         tChar.TreasureStep = 4;
         GameScene.Click("UIMainInterface_TreasureButton");

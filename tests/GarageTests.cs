@@ -66,12 +66,7 @@ public class GarageTests
     [Fact]
     public void BuyingACarAddsItToTheGarage()
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn("garage3", "pw");
-        GameScene.Type("m_NameInput", "garage3");
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface("garage3");
         Assert.True(GameScene.Click("UIMainInterface_BuyCarButton"));
         EngineLoop.RunFor(2);
         GameScene.Click("UIBuyCarInterface/UIMainInterface_NextCarButton");
@@ -94,12 +89,7 @@ public class GarageTests
     [Fact]
     public void PaintingTheBodyKeepsItsColourOnTheServer()
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn("garage4", "pw");
-        GameScene.Type("m_NameInput", "garage4");
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface("garage4");
         Assert.True(GameScene.Click("UIMainInterface_CarModificationButton"));
         EngineLoop.RunFor(1);
         GameScene.Click("PaintTab");

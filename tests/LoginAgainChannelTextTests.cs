@@ -9,12 +9,7 @@ public class LoginAgainChannelTextTests
     [Fact]
     public void LoggingInAgainAfterALogoutKeepsTheMainInterfaceWithTheSameCharacter()
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn("again1", "pw");
-        GameScene.Type("m_NameInput", "again1");
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface("again1");
         Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("SettingButton"));

@@ -3,21 +3,10 @@ using Xunit;
 
 public class MainTests
 {
-    // The login screen's green-hand checkbox unchecked: entering the game opens the main interface (UILogin.InitLevel).
-    static void EnterWithoutGreenHand(string vAccount)
-    {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
-    }
-
     [Fact]
     public void EnteringTheGameOpensTheMainInterfaceWithThePlayersValues()
     {
-        EnterWithoutGreenHand("main1");
+        Play.ToMainInterface("main1");
         Assert.True(Play.Shows("UIMainInterface"));
         ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("main1");
         string tScreen = GameScene.Print();
@@ -32,7 +21,7 @@ public class MainTests
     [Fact]
     public void TheStartButtonOpensTheRaceSelection()
     {
-        EnterWithoutGreenHand("main2");
+        Play.ToMainInterface("main2");
         Assert.True(GameScene.Click("UIMainInterface_StartGameButton"));
         EngineLoop.RunFor(1);
         Assert.True(Play.Shows("UIRacingSelectionInterface"));

@@ -8,12 +8,7 @@ public class MessageCenterTests
     // A new character into the main interface (the login screen's green-hand box unchecked).
     public static uint EnterMain(string vAccount)
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface(vAccount);
         return DataUserManager.Singleton().GetUserInfo().ID;
     }
 

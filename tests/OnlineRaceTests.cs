@@ -15,12 +15,7 @@ public class OnlineRaceTests
     // its return button and opened again, shows the online race open.
     static void ToRaceSelectionPastTask1(string vAccount)
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface(vAccount);
         GameScene.Click("UIMainInterface_StartGameButton");
         EngineLoop.RunFor(1);
         Assert.False(GameScene.Find("ScrollView/1/7").GetComponent<UIRacingTypeControl>().canEntry);

@@ -36,6 +36,18 @@ public static class Play
         EngineLoop.RunFor(2);
     }
 
+    // A new account into the main interface: the login screen's green-hand box unticked (UILogin.InitLevel skips the
+    // tutorial), registered by its first login, then a character named after it.
+    public static void ToMainInterface(string vAccount)
+    {
+        ToLogin();
+        GameScene.Click("m_GreenHandCheckBox");
+        LogIn(vAccount, "pw");
+        GameScene.Type("m_NameInput", vAccount);
+        GameScene.Click("UICreateCharacter_Create");
+        EngineLoop.RunFor(3);
+    }
+
     public static bool Shows(string vScreen)
     {
         return UIManager.Singleton().GetCurrentUIWithName(vScreen) != null;

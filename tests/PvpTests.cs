@@ -14,12 +14,7 @@ public class PvpTests
     // button opens it (the two-player mode, grade 1, the starting car): the room sends the join request.
     static void ToRoom(string vAccount)
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn(vAccount, "pw");
-        GameScene.Type("m_NameInput", vAccount);
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface(vAccount);
         RaceInfo tRace = new RaceInfo();
         tRace.competitionType = CompetitionType.ON_LINE;
         tRace.m_RaceModel = PvpModel.DOUBLE;

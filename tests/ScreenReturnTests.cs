@@ -8,12 +8,7 @@ public class ScreenReturnTests
     [Fact]
     public void TheScreensOfTheMainInterfacesButtonsCanBeLeftAndOpenedAgain()
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn("return1", "pw");
-        GameScene.Type("m_NameInput", "return1");
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface("return1");
 
         string[,] tScreens =
         {
@@ -106,12 +101,7 @@ public class ScreenReturnTests
     [Fact]
     public void TheScreensClosedByTheirOwnHandlersCanBeLeft()
     {
-        Play.ToLogin();
-        GameScene.Click("m_GreenHandCheckBox");
-        Play.LogIn("return2", "pw");
-        GameScene.Type("m_NameInput", "return2");
-        GameScene.Click("UICreateCharacter_Create");
-        EngineLoop.RunFor(3);
+        Play.ToMainInterface("return2");
         string[,] tScreens =
         {
             { "UIGetReward", "UIGetReward/OKButton" },

@@ -244,14 +244,9 @@ public static class CompetitionHandlers
         if (s_Levels != null)
             return s_Levels;
         List<XmlElement> levels = new List<XmlElement>();
-        XmlDocument doc = new XmlDocument();
-        doc.Load(Path.Combine(UnityEngine.Resources.Folder, "Instance.xml"));
-        foreach (XmlNode node in doc.SelectSingleNode("Instance").ChildNodes)
-        {
-            XmlElement e = node as XmlElement;
-            if (e != null && Mode(e) != CompetitionType.CompetitionType_Trains)
+        foreach (XmlElement e in ResultHandlers.Levels().Values)
+            if (Mode(e) != CompetitionType.CompetitionType_Trains)
                 levels.Add(e);
-        }
         return s_Levels = levels;
     }
 }
