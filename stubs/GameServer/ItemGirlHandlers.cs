@@ -224,21 +224,7 @@ public static class ItemGirlHandlers
     // A Model.xml row by its Id (null for 0 or none); a girl's main id is its Id's first four digits.
     static XmlElement Model(uint id)
     {
-        if (s_Model == null)
-        {
-            s_Model = new Dictionary<uint, XmlElement>();
-            XmlDocument doc = new XmlDocument();
-            doc.Load(Path.Combine(UnityEngine.Resources.Folder, "Model.xml"));
-            foreach (XmlNode node in doc.SelectSingleNode("Model").ChildNodes)
-            {
-                XmlElement row = node as XmlElement;
-                if (row != null)
-                    s_Model[XmlConvert.ToUInt32(row.GetAttribute("Id"))] = row;
-            }
-        }
-        XmlElement result;
-        s_Model.TryGetValue(id, out result);
-        return result;
+        return Row(ref s_Model, "Model.xml", "Model", id, "Id");
     }
 
     static uint MainId(XmlElement row)
@@ -381,7 +367,7 @@ public static class ItemGirlHandlers
         client.Reply(ServerPacket.End(ba));
     }
 
-    static XmlElement Row(ref Dictionary<uint, XmlElement> table, string file, string root, uint id)
+    static XmlElement Row(ref Dictionary<uint, XmlElement> table, string file, string root, uint id, string key = "ID")
     {
         if (table == null)
         {
@@ -392,7 +378,7 @@ public static class ItemGirlHandlers
             {
                 XmlElement row = node as XmlElement;
                 if (row != null)
-                    table[XmlConvert.ToUInt32(row.GetAttribute("ID"))] = row;
+                    table[XmlConvert.ToUInt32(row.GetAttribute(key))] = row;
             }
         }
         XmlElement result;
