@@ -55,4 +55,56 @@ public class TitleBarVipAccountPaintTests
         Assert.Equal(ServerWorld.StartGold + 30, GameScene.Server.World.FindCharacterByName("code41").Gold);
         Assert.Contains("激活码长度不对", GameScene.Print());
     }
+
+    // The pack's title bar (the shop is a child screen of the pack): + diamonds and + coins open the shop; + energy buys
+    // EnergyBuying energy for the energy row's diamonds (its tip's buy button), then refuses while that much is there;
+    // with too few diamonds (the debug tools' typed number) the code's own tip says so and nothing is sent.
+    [Fact]
+    public void TheTitleBarsAddButtonsOpenTheShopAndBuyEnergy()
+    {
+        Play.ToMainInterface("title41");
+        DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
+        ServerCharacter tChar = GameScene.Server.World.FindCharacterByName("title41");
+        Assert.True(GameScene.Click("UIMainInterface_OpenPackButton"));
+        EngineLoop.RunFor(1);
+        foreach (string tButton in new string[] { "AddDiamondButton", "AddGoldButton" })
+        {
+            Assert.True(GameScene.Click("UIPack/TitlePanelControl/" + tButton));
+            EngineLoop.RunFor(1);
+            Assert.Contains("Name: 60钻石 | Price: ￥6 |", GameScene.Print());
+            Assert.True(GameScene.Click("UIShop/TitlePanelControl/ReturnButton"));
+            EngineLoop.RunFor(1);
+            Assert.False(Play.Shows("UIShop"));
+        }
+
+        Assert.True(GameScene.Click("UIPack/TitlePanelControl/AddPhysicalButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Message: 花费20钻石购买20点体力？", GameScene.Print());
+        Assert.True(GameScene.Click("UITip/Button_0"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("购买体力成功", GameScene.Print());
+        Assert.Equal(ServerWorld.StartGold - 20, tChar.Gold);
+        Assert.Equal(ServerWorld.StartPhysical + 20, tChar.Physical);
+        Assert.Equal(ServerWorld.StartGold - 20, tInfo.DiamondCount);
+        Assert.Equal(ServerWorld.StartPhysical + 20, tInfo.PhysicalCount);
+        Assert.Equal(1, tInfo.buy_physical_count);
+        Assert.True(GameScene.Click("UIPack/TitlePanelControl/AddPhysicalButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Message: " + Localization.Get("SHOP_16"), GameScene.Print());
+        Assert.True(GameScene.Click("UITip/Button_0"));
+
+        Assert.True(GameScene.Click("DebugButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Type("UIDebug/Input", "mod,7,1"));
+        Assert.True(GameScene.Click("SubmitButton"));
+        Assert.True(GameScene.Type("UIDebug/Input", "30"));
+        Assert.True(GameScene.Click("ChangeGoldButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIDebug/MaskBg"));
+        Assert.True(GameScene.Click("UIPack/TitlePanelControl/AddPhysicalButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Message: " + Localization.Get("SHOP_0"), GameScene.Print());
+        Assert.Equal(30ul, tChar.Gold);
+        Assert.Equal(1f, tChar.Physical);
+    }
 }

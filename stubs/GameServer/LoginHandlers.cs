@@ -232,7 +232,7 @@ public static class LoginHandlers
         ba.Put((uint)0);        // last_update_physical_time
         ba.Put((uint)0);        // cur_server_time_sec
         ba.Put((uint)0);        // instance_backup_duration
-        ba.Put((ushort)0);      // buy_physical_count
+        ba.Put(c.BuyPhysicalCount);
         ba.Put((byte)0);        // physical_auto_recover_count
         ba.Put((byte)0);        // select_reaction_level
         ba.Put((byte)0);        // select_control_level

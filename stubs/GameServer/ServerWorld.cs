@@ -73,6 +73,7 @@ public class ServerCharacter
     public ulong Copper;
     public ulong MaxCopper;
     public float Physical;
+    public ushort BuyPhysicalCount;    // energy bought for diamonds (each purchase doubles the next one's price)
     public uint Cup;
     public byte VipLevel;
     public uint CreateTime;

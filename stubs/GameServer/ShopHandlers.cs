@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the shop (buying with in-game money), in the layouts that the game's c2ss/ss2c
-// classes write and read. Prices come from the shop table the client reads too (Resources/ShopExchangeRule.xml).
+// classes write and read. Prices come from the shop table the client reads too (Resources/ShopExchangeRule.xml); energy
+// bought for diamonds comes in the amount of Resources/DataSet.xml's Energy/EnergyBuying.
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -17,6 +18,7 @@ public static class ShopHandlers
     public static void Register(GameServer server)
     {
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_MALL_BUY_TYPE, ReqMallBuy);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_BUY_PHYSICAL, ReqBuyPhysical);
     }
 
     static XmlElement ShopRow(uint id)
@@ -90,6 +92,58 @@ public static class ShopHandlers
         ba.Put(num);
         ba.Put((byte)err);
         client.Reply(ServerPacket.End(ba));
+    }
+
+    // c2ss.PhysicalBuyObject {} -> the energy shop's row (Exchange_Type 5, ShopType.Shop_Power, the first as
+    // ShopDataManager.reqBuyPower takes it) priced at Buy_Resource_Value diamonds, doubled with each purchase
+    // (buy_physical_count); paid, the character gets EnergyBuying energy: ss2c.NotifyCharModification (diamonds, energy,
+    // purchases), then ss2c.PyhiscalOptResult { byte result (PyhiscalOptResultType) }: already full at EnergyBuying
+    // energy (as the title bar's check), not enough diamonds, or done.
+    static void ReqBuyPhysical(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        ShopRow(0);
+        XmlElement row = null;
+        foreach (XmlElement r in s_Shop.Values)
+            if (row == null && Attr(r, "Exchange_Type") == (uint)ShopType.Shop_Power)
+                row = r;
+        XmlDocument set = new XmlDocument();
+        set.Load(Path.Combine(UnityEngine.Resources.Folder, "DataSet.xml"));
+        uint energy = XmlConvert.ToUInt32(set.SelectSingleNode("DataSet/Energy/EnergyBuying").InnerText);
+        ulong cost = (ulong)Attr(row, "Buy_Resource_Value") << character.BuyPhysicalCount;
+
+        zenvodor.app.shop.PyhiscalOptResultType result = zenvodor.app.shop.PyhiscalOptResultType.PYHISCAL_OPT_SUCCESSFUL;
+        if (character.Physical >= energy)
+            result = zenvodor.app.shop.PyhiscalOptResultType.PYHISCAL_AREADY_FULL;
+        else if (character.Gold < cost)
+            result = zenvodor.app.shop.PyhiscalOptResultType.PYHISCAL_NOT_ENOUGH;
+        else
+        {
+            character.Gold -= cost;
+            character.Physical += energy;
+            character.BuyPhysicalCount++;
+            ByteArray mods = new ByteArray();
+            mods.Put((ushort)zenvodor.app.unit.UnitModType.Type_Gold);
+            mods.Put((byte)4);
+            mods.Put((uint)character.Gold);
+            mods.Put((ushort)zenvodor.app.unit.UnitModType.Type_Physical);
+            mods.Put((byte)1);
+            mods.Put((byte)character.Physical);
+            mods.Put((ushort)zenvodor.app.unit.UnitModType.Field_Buy_Physical_Count);
+            mods.Put((byte)2);
+            mods.Put(character.BuyPhysicalCount);
+            byte[] buffer = mods.GetData();
+            ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+            ba.Put((ushort)(10 + 2 + 2 + buffer.Length));
+            ba.Put((ushort)3);
+            ba.Put(buffer);
+            client.Reply(ServerPacket.End(ba));
+        }
+        ByteArray answer = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_PYHSICAL_OPT_RESULT);
+        answer.Put((byte)result);
+        client.Reply(ServerPacket.End(answer));
     }
 
     public static void Gain(GameClient client, uint gainType, uint gainValue)

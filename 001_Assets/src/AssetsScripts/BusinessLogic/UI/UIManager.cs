@@ -289,7 +289,7 @@ public class UIManager : Controller
 
 	#region UITip
 	/// <summary>
-	/// 小提示: 标题, 内容, 按钮; 点击按钮关闭提示, 以按钮的下标回调.
+	/// 小提示: 标题, 内容, 按钮; 点击按钮关闭提示, 以按钮的下标回调 (m_Delegate 的 OnUITipButtonClicked, 和 m_CallBack).
 	/// </summary>
 	object OnHandleShowUITip(object pSender)
 	{
@@ -322,6 +322,8 @@ public class UIManager : Controller
 			UITipShowInfo tInfo = m_TipList[i].Value;
 			m_TipList.RemoveAt(i);
 			Destroy(tTip);
+			if (tInfo.m_Delegate is Component)
+				((Component)tInfo.m_Delegate).SendMessage("OnUITipButtonClicked", int.Parse(vButton.name.Substring("Button_".Length)), SendMessageOptions.DontRequireReceiver);
 			if (tInfo.m_CallBack != null)
 				tInfo.m_CallBack(int.Parse(vButton.name.Substring("Button_".Length)), tInfo.m_UserInfo);
 			return;
