@@ -107,4 +107,43 @@ public class TitleBarVipAccountPaintTests
         Assert.Equal(30ul, tChar.Gold);
         Assert.Equal(1f, tChar.Physical);
     }
+
+    // The title bar's VIP badge opens the profile's VIP page: a level item shows that level's VIP.xml rewards; a player
+    // who never paid (VIP 0) is refused the draw by the game; at VIP 1 (the debug tools' VIP button) the draw is answered
+    // with the level's diamonds and coins, once; the buy button opens the shop.
+    [Fact]
+    public void TheVipBadgeOpensTheVipPageWhoseDrawGivesTheLevelsRewardOnce()
+    {
+        Play.ToMainInterface("vip41");
+        DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
+        Assert.True(GameScene.Click("UIMainInterface_OpenPackButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIPack/TitlePanelControl/VipButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_txtPrivilegeTitle: VIP1特权 | GiftLabel: 钻石x50\n金币x10000\n | m_txtCurVipLv: 0级", GameScene.Print());
+        Assert.True(GameScene.Click("Noble/Grid/item2"));
+        Assert.Contains("m_txtPrivilegeTitle: VIP2特权 | GiftLabel: 钻石x100\n金币x30000\n", GameScene.Print());
+        Assert.True(GameScene.Click("Noble/DrawButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("VIP等级不足", GameScene.Print());
+
+        Assert.True(GameScene.Click("DebugButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("AddVipLvButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIDebug/MaskBg"));
+        Assert.Equal(1, tInfo.VipLevel);
+        Assert.True(GameScene.Click("Noble/Grid/item1"));
+        Assert.Contains("BtnLabel: 领取", GameScene.Print());
+        Assert.True(GameScene.Click("Noble/DrawButton"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(ServerWorld.StartGold + 50, tInfo.DiamondCount);
+        Assert.Equal(ServerWorld.StartCopper + 10000, tInfo.CoinCount);
+        Assert.Equal(2ul, GameScene.Server.World.FindCharacterByName("vip41").VipRewardFlag);
+        Assert.Contains("BtnLabel: 充值", GameScene.Print());
+
+        Assert.True(GameScene.Click("Noble/RechargeButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIShop"));
+    }
 }

@@ -216,7 +216,7 @@ public static class LoginHandlers
         ba.Put(ActivityHandlers.OnlineAwards(c));
         ba.Put((byte)0);        // vip_online_awards
         ba.Put((byte)0);        // vacation_online_awards
-        ba.Put((ulong)0);       // vip_forever_reward_flag
+        ba.Put(c.VipRewardFlag);
         ba.Put((byte)0);        // treasure_box_free_count
         ba.Put((byte)0);        // reaction_level
         ba.Put((byte)0);        // control_level

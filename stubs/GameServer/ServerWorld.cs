@@ -76,6 +76,7 @@ public class ServerCharacter
     public ushort BuyPhysicalCount;    // energy bought for diamonds (each purchase doubles the next one's price)
     public uint Cup;
     public byte VipLevel;
+    public ulong VipRewardFlag;        // the VIP levels whose reward is drawn (bit = level)
     public uint CreateTime;
     public ulong CurrentCarIdx;
     public readonly List<ServerCar> Cars = new List<ServerCar>();

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the shop (buying with in-game money), in the layouts that the game's c2ss/ss2c
 // classes write and read. Prices come from the shop table the client reads too (Resources/ShopExchangeRule.xml); energy
-// bought for diamonds comes in the amount of Resources/DataSet.xml's Energy/EnergyBuying.
+// bought for diamonds comes in the amount of Resources/DataSet.xml's Energy/EnergyBuying; a VIP level's reward is its
+// Resources/VIP.xml Reward.
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -19,6 +20,7 @@ public static class ShopHandlers
     {
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_MALL_BUY_TYPE, ReqMallBuy);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_BUY_PHYSICAL, ReqBuyPhysical);
+        server.Handle(zenvodor.protocol.c2ss.kMSGIDX_REQ_RECEIVE_VIP_PRESENT, ReqReceiveVipPresent);
     }
 
     static XmlElement ShopRow(uint id)
@@ -144,6 +146,41 @@ public static class ShopHandlers
         ByteArray answer = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_PYHSICAL_OPT_RESULT);
         answer.Put((byte)result);
         client.Reply(ServerPacket.End(answer));
+    }
+
+    // c2ss.ReqReceiveVIPPresent { ulong reward_flag } (1 << VIP level, sent by UIProfileNoble's draw under event 5121): a
+    // level the character's VIP level has reached (0 for a player who never paid: every payment is unpaid) gives its
+    // VIP.xml Reward ("钻石xN|金币xN": diamonds, coins) once. Answers ss2c.NotifyCharModification: the money when given,
+    // and the drawn levels' flags (vip_forever_reward_flag).
+    static void ReqReceiveVipPresent(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        ulong flag;
+        bin.Get_(out flag);
+        XmlDocument vip = new XmlDocument();
+        vip.Load(Path.Combine(UnityEngine.Resources.Folder, "VIP.xml"));
+        foreach (XmlElement row in vip.SelectNodes("VIP/Info"))
+        {
+            uint level = Attr(row, "ID");
+            if (level == 0 || flag != 1ul << (int)level || level > character.VipLevel || (character.VipRewardFlag & flag) != 0)
+                continue;
+            character.VipRewardFlag |= flag;
+            foreach (string reward in row.GetAttribute("Reward").Split('|'))
+            {
+                string[] nameCount = reward.Split('x');
+                Gain(client, nameCount[0] == "钻石" ? ResDiamond : ResCoin, uint.Parse(nameCount[1]));
+            }
+            client.Reply(MoneyModification(character));
+        }
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+        ba.Put((ushort)(10 + 2 + 2 + 2 + 1 + 8));
+        ba.Put((ushort)1);
+        ba.Put((ushort)zenvodor.app.unit.UnitModType.Type_VIP_Forever_Reward_Flag);
+        ba.Put((byte)8);
+        ba.Put(character.VipRewardFlag);
+        client.Reply(ServerPacket.End(ba));
     }
 
     public static void Gain(GameClient client, uint gainType, uint gainValue)
