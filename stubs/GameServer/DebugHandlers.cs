@@ -1,9 +1,10 @@
 // Stand-in for the game's server: the debug command of the debug tools (UIDebug), c2ss.DebugCommand { ushort content_len,
 // content (content_len bytes, 0-terminated) }. "mod,<UnitModType>,<n>" sets that value of the character, for the values
 // this server keeps (diamonds, coins, energy, cups; VIPPoint sets the VIP level, answered as Type_VIP), and answers
-// ss2c.NotifyCharModification with it, as any change of it does. Other commands and values are not kept: nothing is answered. The debug tools' item command, c2ss.ItemCreate
-// { byte group, ushort index (255: any slot), uint item_type, uint count }: the items go into the bag (onto the stack of
-// that item, else the first free slot) -> ss2c.NotifyItemList of that slot.
+// ss2c.NotifyCharModification with it, as any change of it does. Other commands and values are not kept: nothing is
+// answered. The debug tools' item command, c2ss.ItemCreate { byte group, ushort index (255: any slot), uint item_type,
+// uint count }: the items go into the bag (onto the stack of that item, else the first free slot) -> ss2c.NotifyItemList
+// of that slot.
 using System;
 using System.Text;
 using Net;

@@ -106,7 +106,7 @@ public static class ShopHandlers
         ServerCharacter character = client.Character;
         if (character == null)
             return;
-        ShopRow(0);
+        ShopRow(0);     // reads the table
         XmlElement row = null;
         foreach (XmlElement r in s_Shop.Values)
             if (row == null && Attr(r, "Exchange_Type") == (uint)ShopType.Shop_Power)
