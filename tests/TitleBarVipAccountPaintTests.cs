@@ -56,7 +56,7 @@ public class TitleBarVipAccountPaintTests
         Assert.Contains("激活码长度不对", GameScene.Print());
     }
 
-    // The pack's title bar (the shop is a child screen of the pack): + diamonds and + coins open the shop; + energy buys
+    // The pack's title bar (the shop is a child screen of the pack): + diamonds and + coins open the shop on those pages; + energy buys
     // EnergyBuying energy for the energy row's diamonds (its tip's buy button), then refuses while that much is there;
     // with too few diamonds (the debug tools' typed number) the code's own tip says so and nothing is sent.
     [Fact]
@@ -67,11 +67,11 @@ public class TitleBarVipAccountPaintTests
         ServerCharacter tChar = GameScene.Server.World.FindCharacterByName("title41");
         Assert.True(GameScene.Click("UIMainInterface_OpenPackButton"));
         EngineLoop.RunFor(1);
-        foreach (string tButton in new string[] { "AddDiamondButton", "AddGoldButton" })
+        foreach (string[] tButton in new string[][] { new[] { "AddDiamondButton", "Name: 60钻石 | Price: ￥6 |" }, new[] { "AddGoldButton", "Name: 1000金币 |" } })
         {
-            Assert.True(GameScene.Click("UIPack/TitlePanelControl/" + tButton));
+            Assert.True(GameScene.Click("UIPack/TitlePanelControl/" + tButton[0]));
             EngineLoop.RunFor(1);
-            Assert.Contains("Name: 60钻石 | Price: ￥6 |", GameScene.Print());
+            Assert.Contains(tButton[1], GameScene.Print());
             Assert.True(GameScene.Click("UIShop/TitlePanelControl/ReturnButton"));
             EngineLoop.RunFor(1);
             Assert.False(Play.Shows("UIShop"));

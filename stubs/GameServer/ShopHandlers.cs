@@ -96,7 +96,7 @@ public static class ShopHandlers
         client.Reply(ServerPacket.End(ba));
     }
 
-    // c2ss.PhysicalBuyObject {} -> the energy shop's row (Exchange_Type 5, ShopType.Shop_Power, the first as
+    // c2ss.PhysicalBuyObject {} -> the energy shop's row (Exchange_Type 3, ShopType.Shop_Power, the first as
     // ShopDataManager.reqBuyPower takes it) priced at Buy_Resource_Value diamonds, doubled with each purchase
     // (buy_physical_count); paid, the character gets EnergyBuying energy: ss2c.NotifyCharModification (diamonds, energy,
     // purchases), then ss2c.PyhiscalOptResult { byte result (PyhiscalOptResultType) }: already full at EnergyBuying

@@ -1,11 +1,11 @@
 public enum ShopType
 {
     Shop_Car,
-    Shop_Diamond,
-    Shop_Girl,
     Shop_Gold,
-    Shop_Mater,
+    Shop_Girl,
     Shop_Power,
+    Shop_Mater,
+    Shop_Diamond,
     Shop_Prop,
     Shop_Yellow_Diamond,
 }
