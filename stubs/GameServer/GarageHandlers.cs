@@ -24,7 +24,7 @@ public static class GarageHandlers
     }
 
     // The rows of a table by their key attribute(s), e.g. Row("CarPaint", "Car_ID,Path_Type", "1001,1").
-    static XmlElement Row(string table, string keys, string value)
+    public static XmlElement Row(string table, string keys, string value)
     {
         string name = table + "/" + keys;
         Dictionary<string, XmlElement> rows;

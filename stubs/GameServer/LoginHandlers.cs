@@ -218,11 +218,11 @@ public static class LoginHandlers
         ba.Put((byte)0);        // vacation_online_awards
         ba.Put((ulong)0);       // vip_forever_reward_flag
         ba.Put((byte)0);        // treasure_box_free_count
-        ba.Put((byte)0);        // reaction_level
-        ba.Put((byte)0);        // control_level
-        ba.Put((byte)0);        // drift_level
-        ba.Put((byte)0);        // injection_two_level
-        ba.Put((byte)0);        // injection_ultimate_level
+        ba.Put(c.DriveLevels[0]);    // reaction_level
+        ba.Put(c.DriveLevels[1]);    // control_level
+        ba.Put(c.DriveLevels[2]);    // drift_level
+        ba.Put(c.DriveLevels[3]);    // injection_two_level
+        ba.Put(c.DriveLevels[4]);    // injection_ultimate_level
         ba.Put((ushort)0);      // treasure_step_count
         ba.Put((uint)0);        // treasure_play_count
         ba.Put((ushort)0);      // treasure_free_count
@@ -234,11 +234,11 @@ public static class LoginHandlers
         ba.Put((uint)0);        // instance_backup_duration
         ba.Put((ushort)0);      // buy_physical_count
         ba.Put((byte)0);        // physical_auto_recover_count
-        ba.Put((byte)0);        // select_reaction_level
-        ba.Put((byte)0);        // select_control_level
-        ba.Put((byte)0);        // select_drift_level
-        ba.Put((byte)0);        // select_injection_two_level
-        ba.Put((byte)0);        // select_injection_ultimate_level
+        ba.Put(c.SelectDriveLevels[0]);  // select_reaction_level
+        ba.Put(c.SelectDriveLevels[1]);  // select_control_level
+        ba.Put(c.SelectDriveLevels[2]);  // select_drift_level
+        ba.Put(c.SelectDriveLevels[3]);  // select_injection_two_level
+        ba.Put(c.SelectDriveLevels[4]);  // select_injection_ultimate_level
         ba.Put((uint)0);        // pvp_score
         ba.Put((uint)0);        // pvp_total_times
         ba.Put((uint)0);        // pvp_win_times
@@ -262,7 +262,7 @@ public static class LoginHandlers
         ba.Put(FleetHandlers.GroupOf(c));   // group
         ba.Put((uint)0);        // group_gift_flag
         ba.Put((byte)0);        // has_exchange_classical_integral
-        ba.Put(string.Empty, 91);   // sign_name
+        ba.Put(c.SignName, 91);     // sign_name
         ba.Put(c.ClientSettings.ToBin());   // bin_client_settings
         ba.appendMargin(32);    // decalsFlagData.flagList
     }

@@ -84,6 +84,9 @@ public class ServerCharacter
     public uint SceneObjIdx;
     public ushort TreasureStep;        // the treasure hunt's cell (0 = the start)
     public ushort TreasureFreeCount;   // free draws used
+    public readonly byte[] DriveLevels = new byte[5];        // the driving skills in DriveType's order
+    public readonly byte[] SelectDriveLevels = new byte[5];  // the levels chosen for races
+    public string SignName = string.Empty;
 }
 
 public class ServerCar

@@ -1,9 +1,8 @@
 using UnityEngine;
 using zenvodor.app.unit;
-using static zenvodor.protocol.ss2c;
 
 /// <summary>
-/// 驾驶技能升级：发出升级请求，升级成功后更新角色的技能等级并通知界面
+/// 驾驶技能升级：发出升级请求，角色的技能等级改变后通知界面
 /// </summary>
 public class DriveDataManager : DataUserBase
 {
@@ -22,12 +21,14 @@ public class DriveDataManager : DataUserBase
 
     private void OnEnable()
     {
-        RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_DRIVE_RESULT, OnHandleDriveResult);
+        for (uint i = (uint)UnitModType.Type_React; i <= (uint)UnitModType.Type_Ult_Jet; ++i)
+            RegistEvent(GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + i, OnHandleDriveLevelChange);
     }
 
     private void OnDisable()
     {
-        UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_DRIVE_RESULT, OnHandleDriveResult);
+        for (uint i = (uint)UnitModType.Type_React; i <= (uint)UnitModType.Type_Ult_Jet; ++i)
+            UnRegistEvent(GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + i, OnHandleDriveLevelChange);
     }
 
     /// <summary> 请求把技能（配置类型vType，从1起）从vLevel升一级 </summary>
@@ -41,31 +42,9 @@ public class DriveDataManager : DataUserBase
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_DRIVE_LEVEL, req);
     }
 
-    private object OnHandleDriveResult(object pSender)
+    // 服务器在升级结果之后改写角色的技能等级字段（DataUserInfo已记下新等级）
+    private object OnHandleDriveLevelChange(object pSender)
     {
-        RepDriveResult rep = pSender as RepDriveResult;
-        if (rep == null || rep.opt_type != DriveLevelOptType.DLOT_UPGRADE || rep.result != DriveResultType.DRT_SUCCESS)
-            return null;
-        DataUserInfo userInfo = DataUserManager.Singleton().GetUserInfo();
-        byte level = (byte)rep.level;
-        switch (rep.drive_type)
-        {
-            case DriveType.DT_REPONSE:
-                userInfo.reaction_level = level;
-                break;
-            case DriveType.DT_CONTROL:
-                userInfo.control_level = level;
-                break;
-            case DriveType.DT_DRIFT:
-                userInfo.drift_level = level;
-                break;
-            case DriveType.DT_DOUBLE_INJECTION:
-                userInfo.injection_two_level = level;
-                break;
-            case DriveType.DT_EXTREME_INJECTION:
-                userInfo.injection_ultimate_level = level;
-                break;
-        }
         SendEvent(GameEvent.EventUserOpt.USER_UPDATE_DRIVE_LV);
         return null;
     }

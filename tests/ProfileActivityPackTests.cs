@@ -1,0 +1,31 @@
+using UnityEngine;
+using Xunit;
+
+// Issue 39: the profile's driving ability, signature and name, the activity page's points and chests, the pack's
+// sell and dismantle, and the buttons that only a prefab calls.
+public class ProfileActivityPackTests
+{
+    [Fact]
+    public void ADrivingSkillIsRaisedForItsDriverXmlCostUpToItsLastLevel()
+    {
+        Play.ToMainInterface("drive1");
+        DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
+        GameScene.Click("UIMainInterface_OpenAchievementButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("DriveButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Level: 0级 | Intro: 反应等级0 | CostLabel: 1000", GameScene.Print());
+
+        Assert.True(GameScene.Click("Ability0/Front/Cost/UpButton"));
+        EngineLoop.RunFor(4);
+        Assert.Equal(9000UL, tInfo.CoinCount);
+        Assert.Equal(1, tInfo.reaction_level);
+        Assert.Contains("Level: 1级 | Intro: 反应等级1 | CostLabel: 2000", GameScene.Print());
+
+        Assert.True(GameScene.Click("Ability0/Front/Cost/UpButton"));
+        EngineLoop.RunFor(4);
+        Assert.Equal(7000UL, tInfo.CoinCount);
+        Assert.Equal(2, tInfo.reaction_level);
+        Assert.False(GameScene.Click("Ability0/Front/Cost/UpButton"));   // the last level: no cost, no up button
+    }
+}
