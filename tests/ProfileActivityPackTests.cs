@@ -28,4 +28,39 @@ public class ProfileActivityPackTests
         Assert.Equal(2, tInfo.reaction_level);
         Assert.False(GameScene.Click("Ability0/Front/Cost/UpButton"));   // the last level: no cost, no up button
     }
+
+    [Fact]
+    public void TheSignatureAndANewNameForItsDiamondsAreSetAndAForbiddenWordIsRefused()
+    {
+        Play.ToMainInterface("sign1");
+        DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
+        GameScene.Click("UIMainInterface_OpenAchievementButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("SignButton");
+        EngineLoop.RunFor(1);
+        GameScene.Type("SignInput", "一路狂飙");
+        Assert.True(GameScene.Click("SetSignButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_signLabel: 一路狂飙", GameScene.Print());
+        GameScene.Click("Button_0");
+
+        GameScene.Type("NameInput", "外挂王");
+        GameScene.Click("SetNameButton");
+        EngineLoop.RunFor(1);
+        Assert.Contains("Message: 含有敏感词，请重新输入", GameScene.Print());
+        Assert.Equal(100UL, tInfo.DiamondCount);
+
+        GameScene.Type("NameInput", "车神");
+        GameScene.Click("SetNameButton");
+        EngineLoop.RunFor(1);
+        Assert.Equal(50UL, tInfo.DiamondCount);     // DataSet.xml's PlayerName/Change: 3_50
+        Assert.Equal("车神", tInfo.UserName);
+        Assert.NotNull(GameScene.Server.World.FindCharacterByName("车神"));
+        GameScene.Click("Button_0");
+        GameScene.Click("CloseButton");
+        GameScene.Click("UIProfile/TitlePanelControl/ReturnButton");
+        GameScene.Click("UIMainInterface_OpenAchievementButton");
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_QQNameLabel: 车神", GameScene.Print());
+    }
 }
