@@ -63,4 +63,30 @@ public class ProfileActivityPackTests
         EngineLoop.RunFor(1);
         Assert.Contains("m_QQNameLabel: 车神", GameScene.Print());
     }
+
+    [Fact]
+    public void ACareerRaceReachesTheFirstActivityChestWhoseRewardIsTakenOnce()
+    {
+        Play.ToMainInterface("chest1");
+        DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
+        zenvodor.protocol.c2ss.ReqCalcInstanceResult tResult = new zenvodor.protocol.c2ss.ReqCalcInstanceResult();
+        tResult.result.instance_type_idx = 1001;
+        tResult.result.ranking = 1;
+        GameScene.Main.GetComponent<NetEventSender>().SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CALC_INSTANCE_RESULT, tResult);
+        EngineLoop.RunFor(1);
+        Assert.Equal(20, tInfo.active_sum);     // Active.xml: one career race, 20 points
+        ulong tCoins = tInfo.CoinCount;
+
+        GameScene.Click("UIMainInterface_ActivityButton");
+        EngineLoop.RunFor(1);
+        Assert.Contains("ActiveNum: 20 |", GameScene.Print());
+        Assert.False(GameScene.Click("Chest(Clone)#2"));     // 40 points: not reached
+        Assert.True(GameScene.Click("Chest(Clone)#1"));
+        EngineLoop.RunFor(1);
+        Assert.Equal(tCoins + 2000, tInfo.CoinCount);      // ActiveReward.xml ID 1: 2000 coins
+        Assert.False(GameScene.Click("Chest(Clone)#1"));
+        ActivityActiveDataManager.Singleton().SendGetActiveItem(1);
+        EngineLoop.RunFor(1);
+        Assert.Equal(tCoins + 2000, tInfo.CoinCount);
+    }
 }

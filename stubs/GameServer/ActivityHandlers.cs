@@ -10,6 +10,7 @@ using zenvodor.app.award;
 using zenvodor.app.task;
 using zenvodor.app.achievement;
 using zenvodor.app.unit;
+using zenvodor.app.activity;
 
 public static class ActivityHandlers
 {
@@ -23,6 +24,8 @@ public static class ActivityHandlers
         public List<ServerTask> Tasks;
         public readonly Dictionary<byte, uint> Achieved = new Dictionary<byte, uint>();   // progress by achievement type
         public readonly Dictionary<byte, byte> Drawn = new Dictionary<byte, byte>();      // stages taken by achievement type
+        public readonly Dictionary<byte, uint> Active = new Dictionary<byte, uint>();     // the activity page's counts by ActiveType
+        public ushort ActiveAwardFlag;                                                    // the chests taken, bit (1 << ActiveReward.xml ID)
     }
 
     // What moves a task: the action its Task.xml Target names.
@@ -68,6 +71,7 @@ public static class ActivityHandlers
         server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_REQ_GET_ACTIVE_CODE_PRIZE, ReqActiveCodePrize);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_GET_TASK_AWARD, ReqGetTaskAward);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_GET_ACHIEVEMENT_AWARD, ReqGetAchievementAward);
+        server.Handle((ushort)GameEvent.WebEvent.kMSGIDX_ACTIVE_AWARD, ReqActiveAward);
     }
 
     static State Of(ServerCharacter character)
@@ -109,15 +113,92 @@ public static class ActivityHandlers
         return Of(character).CodeKeyFlag;
     }
 
+    // CharacterInfoForClient.active_sum: of each Active.xml task, the Act_Point of the step its count (Target_Num) reached.
+    public static ushort ActiveSum(ServerCharacter character)
+    {
+        ushort sum = 0;
+        foreach (XmlElement row in Rows("Active.xml", "Active"))
+        {
+            uint count;
+            Of(character).Active.TryGetValue((byte)UInt(row.GetAttribute("Type")), out count);
+            uint[] targets = UInts(row.GetAttribute("Target_Num"), ',');
+            int step = 0;
+            while (step < targets.Length && count >= targets[step])
+                ++step;
+            sum += (ushort)UInts(row.GetAttribute("Act_Point"), ',')[step];
+        }
+        return sum;
+    }
+
+    public static ushort ActiveAwardFlag(ServerCharacter character)
+    {
+        return Of(character).ActiveAwardFlag;
+    }
+
+    // A career race finished (ResultHandlers), an online race won (PvpHandlers): that ActiveType's count goes one forward:
+    // ss2c.RepActiveChange { byte type, byte updata_event (progress count), uint value }, then the new active_sum.
+    public static void AddActive(GameClient client, ActiveType type, Action<byte[]> send)
+    {
+        State state = Of(client.Character);
+        uint count;
+        state.Active.TryGetValue((byte)type, out count);
+        state.Active[(byte)type] = ++count;
+        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CHANGE);
+        ba.Put((byte)type);
+        ba.Put((byte)ActiveUpdataEvent.UPDATA_ACTIVE_EVENT_PROGRESS_COUNT);
+        ba.Put(count);
+        send(ServerPacket.End(ba));
+        send(CharModification(new List<byte[]> { Mod(UnitModType.Type_Activite_Sum, BitConverter.GetBytes(ActiveSum(client.Character))) }));
+    }
+
+    // c2ss.ReqActiveAward { byte rule (an ActiveReward.xml ID) }: a chest whose Act_Point the active sum reached, not
+    // taken yet, gives its reward once (Reward_Type 1: Reward_ID 3 diamonds or 4 coins; 2: that item into the bag):
+    // ss2c.NotifyCharModification of the money and active_award_flag. Otherwise nothing.
+    static void ReqActiveAward(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        byte rule;
+        bin.Get_(out rule);
+        State state = Of(character);
+        XmlElement row = Rows("ActiveReward.xml", "ActiveReward").Find(e => UInt(e.GetAttribute("ID")) == rule);
+        if (row == null || (state.ActiveAwardFlag & (1 << rule)) != 0 || ActiveSum(character) < UInts(row.GetAttribute("Act_Point"), ',')[0])
+            return;
+        state.ActiveAwardFlag |= (ushort)(1 << rule);
+        List<byte[]> mods = new List<byte[]>();
+        uint id = UInt(row.GetAttribute("Reward_ID"));
+        uint value = UInt(row.GetAttribute("Reward_Value"));
+        if (UInt(row.GetAttribute("Reward_Type")) == 1)
+            mods.Add(Credit(character, id, value));
+        else
+        {
+            ShopHandlers.AddItem(character, id, value);
+            client.Server.GetHandler((ushort)EventWebEnum.kMSGIDX_REQ_ITEM_QUERYBAG)(client, null);
+        }
+        mods.Add(Mod(UnitModType.Type_Activite_Award_Flag, BitConverter.GetBytes(state.ActiveAwardFlag)));
+        client.Reply(CharModification(mods));
+    }
+
     // After the character enters the scene: ss2c.RepShowTaskList { ushort num, TaskInfo2c[num] { uint id, byte state,
     // byte pos, uint progress_count[2] } } and ss2c.RepShowAchievementList { ushort amount, BinAchievementData2C[amount]
-    // { byte type, uint progress_count, byte achievement_stage, byte drawAwardFlag } }.
+    // { byte type, uint progress_count, byte achievement_stage, byte drawAwardFlag } }, ss2c.RepShowActiveList { byte is_over,
+    // ushort amount, BinActiveData2C[amount] { byte type, uint value } }.
     public static void SendLists(GameClient client)
     {
         ServerCharacter character = client.Character;
         if (character == null)
             return;
         State state = Of(character);
+        ByteArray active = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
+        active.Put((byte)1);
+        active.Put((ushort)state.Active.Count);
+        foreach (KeyValuePair<byte, uint> count in state.Active)
+        {
+            active.Put(count.Key);
+            active.Put(count.Value);
+        }
+        client.Reply(ServerPacket.End(active));
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_SHOW_TASK_LIST_INFO);
         ba.Put((ushort)state.Tasks.Count);
         foreach (ServerTask task in state.Tasks)

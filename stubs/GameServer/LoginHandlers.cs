@@ -257,8 +257,8 @@ public static class LoginHandlers
         ba.Put((byte)0);        // lottery_free_count
         ba.Put((byte)0);        // lottery_copper_count
         ba.Put((uint)0);        // lottery_op_time
-        ba.Put((ushort)0);      // active_sum
-        ba.Put((ushort)0);      // active_award_flag
+        ba.Put(ActivityHandlers.ActiveSum(c));
+        ba.Put(ActivityHandlers.ActiveAwardFlag(c));
         ba.Put(FleetHandlers.GroupOf(c));   // group
         ba.Put((uint)0);        // group_gift_flag
         ba.Put((byte)0);        // has_exchange_classical_integral

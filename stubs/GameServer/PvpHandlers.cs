@@ -292,6 +292,8 @@ public static class PvpHandlers
         foreach (Member member in match.Members)
         {
             uint copper = match.Finished[0] == member.Character.CharId ? Reward(match, member.Car) : 0;
+            if (match.Finished[0] == member.Character.CharId)
+                ActivityHandlers.AddActive(member.Client, zenvodor.app.activity.ActiveType.ACTIVE_TYPE_PVP_WIN, member.Client.Push);
             if (copper > 0)
             {
                 member.Character.Copper += copper;

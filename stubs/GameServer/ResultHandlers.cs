@@ -118,6 +118,8 @@ public static class ResultHandlers
         if (mainType == CompetitionType.GoldMatch)
             ChallengeHandlers.OnGrandPrixResult(client, level, r.cost_time);
         ActivityHandlers.OnRaceFinished(client, r.instance_type_idx);
+        if (mainType == CompetitionType.Campaign)
+            ActivityHandlers.AddActive(client, zenvodor.app.activity.ActiveType.ACTIVE_TYPE_CARRER, client.Reply);
         ItemGirlHandlers.OnRaceFinished(client);
         TutorialHandlers.OnRaceFinished(client, r.instance_type_idx);
     }

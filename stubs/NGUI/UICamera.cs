@@ -38,6 +38,9 @@ public class UICamera : MonoBehaviour
 		// A disabled button's collider is off in NGUI: nothing on it gets the click.
 		foreach (UIButton b in go.GetComponents<UIButton>())
 			if (!b.isEnabled) return false;
+		// Nor does an object whose collider the game turned off.
+		Collider col = go.GetComponent<Collider>();
+		if (col != null && !col.enabled) return false;
 		MouseOrTouch touch = new MouseOrTouch();
 		touch.current = go;
 		touch.pressed = go;
