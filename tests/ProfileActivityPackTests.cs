@@ -89,4 +89,28 @@ public class ProfileActivityPackTests
         EngineLoop.RunFor(1);
         Assert.Equal(tCoins + 2000, tInfo.CoinCount);
     }
+
+    [Fact]
+    public void AnItemIsSoldFromItsInfoBoxForItsItemXmlPrice()
+    {
+        Play.ToMainInterface("sell1");
+        DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
+        GameScene.Click("DebugButton");
+        EngineLoop.RunFor(1);
+        GameScene.Type("UIDebug/Input", "item,201,3");     // the debug tools put three energy drinks into the bag
+        GameScene.Click("LocalButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIDebug/MaskBg");
+        GameScene.Click("UIMainInterface_OpenPackButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Price: 300（单价 100） | Label: 卖出 |", GameScene.Print());
+        Assert.True(GameScene.Click("UIItemInfoBox/SellButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(Play.Shows("UIItemInfoBox"));
+        Assert.Equal(10300UL, tInfo.CoinCount);
+        Assert.Equal(0, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(201));
+        Assert.Contains("格子数 : 0/100", GameScene.Print());     // the bag's screen lists it no more
+    }
 }

@@ -312,7 +312,7 @@ public static class ItemGirlHandlers
 
     // c2ss.ReqItemSell { byte group, ushort index, uint item_idx, ushort item_count } (its header is
     // kMSGIDX_REP_ITEM_SELL): the items go for Item.xml's Sell_Value coins each. -> ss2c.NotifyItemList of the slot,
-    // ss2c.NotifyCharModification.
+    // ss2c.NotifyCharModification, ss2c.RepItemOperationResult.
     static void ReqItemSell(GameClient client, ByteArray bin)
     {
         ServerCharacter character = client.Character;
@@ -334,6 +334,22 @@ public static class ItemGirlHandlers
         character.Copper += (ulong)itemCount * Attr(row, "Sell_Value");
         client.Reply(ItemList(new List<ServerItem> { item }));
         client.Reply(ShopHandlers.MoneyModification(character));
+
+        // ss2c.RepItemOperationResult { byte action, ushort amount, elems of 27 bytes { byte op_type (AMOUNT_UPDATE),
+        // UnitID { byte type (player), ulong idx }, byte group, ushort slot, uint item_type_idx, ushort stackable_count } }:
+        // the bag's screen lists the items again.
+        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ITEM_OPERATION_RESULT);
+        ba.Put((byte)ItemAction.ITEM_ACTION_NONE);
+        ba.Put((ushort)1);
+        ba.Put((byte)ItemOperationType.ITEM_OPERATION_TYPE_AMOUNT_UPDATE);
+        ba.Put((byte)zenvodor.app.unit.UnitType.UNIT_PLAYER);
+        ba.Put((ulong)character.CharId);
+        ba.Put(group);
+        ba.Put(index);
+        ba.Put(itemIdx);
+        ba.Put(item.Amount);
+        ba.appendMargin(8);
+        client.Reply(ServerPacket.End(ba));
     }
 
     // ss2c.NotifyItemList of some slots, in the layout of ItemHandlers' whole bag.
