@@ -72,6 +72,7 @@ public static class GameScene
         Main.AddComponent<CrashListener>();
         Main.AddComponent<Debug_Crash>();
         Main.AddComponent<DataUserManager>();
+        UIGuideManager.Singleton();     // the guides' box and text (UIGuide) are in the scene from its start
         // The scene's other starts stay off; the game's screens reach them through Main.
         BuildGreenHand(Main.AddComponent<MainGreenHand>()).enabled = false;
         Main.AddComponent<MainPVP>().enabled = false;

@@ -113,4 +113,32 @@ public class ProfileActivityPackTests
         Assert.Equal(0, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(201));
         Assert.Contains("格子数 : 0/100", GameScene.Print());     // the bag's screen lists it no more
     }
+
+    [Fact]
+    public void ThePlayersNameTheTasksGoButtonAndTheNewGirlsCheckButtonLeadOn()
+    {
+        Play.ToMainInterface("buttons1");
+        Assert.True(GameScene.Click("PlayerNameButton"));
+        EngineLoop.RunFor(2);
+        Assert.Contains("m_playerName: buttons1 | m_playerID: ID : " + DataUserManager.Singleton().GetUserInfo().ID, GameScene.Print());
+        GameScene.Click("UIPlayerDetailInfo/ReturnButton");
+        EngineLoop.RunFor(1);
+
+        // the first task's guide (Task.xml GuideID 3) points at the main interface's start button
+        GameScene.Click("UIMainInterface_MissionButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("GuideButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(Play.Shows("UITask"));
+        Assert.Equal("点击开始比赛，跑完第一场生涯赛。", UIGuideManager.Singleton().m_guideTxt.m_label.text);
+
+        ShowUIInfo tNewGirl = new ShowUIInfo();
+        tNewGirl.UIName = "UINewGirlOpen";
+        tNewGirl.pSender = 300101u;
+        GameScene.Main.GetComponent<NetEventSender>().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, tNewGirl);
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UINewGirlOpen/CheckButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIGirl"));
+    }
 }

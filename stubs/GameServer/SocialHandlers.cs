@@ -228,7 +228,7 @@ public static class SocialHandlers
         ba.Put((ushort)0);      // silver_crown
         ba.Put((ushort)0);      // copper_crown
         ba.Put(c.Name, 25);
-        ba.Put(string.Empty, 91);   // sign_name
+        ba.Put(c.SignName, 91);     // sign_name
         ba.Put((ushort)0);      // BinLookAchievementData.count
         ba.Put((byte)c.Cars.Count);
         foreach (ServerCar car in c.Cars)
