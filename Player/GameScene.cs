@@ -121,6 +121,7 @@ public static class GameScene
                 tTencent.AddComponent<TencentPlatform>();
                 tTencent.AddComponent<TencentUserDataMgr>();
                 tTencent.AddComponent<TencentPayMgr>();
+                tTencent.AddComponent<TencentUpdateApkMgr>();
                 break;
             case "PP":
                 new GameObject("PPHelper").AddComponent<PPHelper>();

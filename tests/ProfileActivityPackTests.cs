@@ -141,4 +141,31 @@ public class ProfileActivityPackTests
         EngineLoop.RunFor(1);
         Assert.True(Play.Shows("UIGirl"));
     }
+
+    // An old Tencent client (below AppMaster.xml's LoginClientVersion) with UpdateClientByTencent set: the update tip's
+    // button asks the SDK whether an update is there, UIClientUpdate offers it, and its normal update starts the download.
+    [Fact]
+    public void AnOldTencentClientStartsItsUpdate()
+    {
+        string tVersion = GlobalValueManager.GetClientVersion();
+        GlobalValueManager.SetClientVersion("1.9");
+        GameScene.Channel = "Tencent";
+        try
+        {
+            Play.ToLogin();
+        }
+        finally
+        {
+            GameScene.Channel = string.Empty;
+            GlobalValueManager.SetClientVersion(tVersion);
+        }
+        DataConfigAppMaster.Singleton().m_Info.UpdateClientByTencent = true;
+        Assert.True(GameScene.Click("Button_0"));
+        EngineLoop.RunFor(2);
+        Assert.True(Play.Shows("UIClientUpdate"));
+        Assert.True(GameScene.Click("NormalUpdateButton"));
+        EngineLoop.RunFor(2);
+        Assert.Equal(UIClientUpdate.DownLoadPhase.DownLoading, UIClientUpdate.m_DownLoadPhase);
+        Assert.Contains("Label: 普通更新(0MB/", GameScene.Print());
+    }
 }

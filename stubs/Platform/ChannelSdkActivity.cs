@@ -110,9 +110,39 @@ public class ChannelSdkActivity
 		case "Invite":
 			TencentShare((int)args[0], (string)args[args.Length - 1]);
 			return true;
+		case "WGCheckNeedUpdate":
+		case "WGStartCommonUpdate":
+		case "WGStartSaveUpdate":
+			TencentUpdate(method);
+			return null;
+		case "WGCheckYYBInstalled":
+			return false;
 		}
 		// Everything else (rank, notices, float icon, ...) has no answer on this stand-in.
 		return null;
+	}
+
+	// Tencent's self-update (MSDK TMSelfUpdate): the new package is this build of the game (its size, no patch), to be
+	// downloaded whole (UpdateMethod_Normal); starting a download, of the game or of 应用宝 (which this device lacks),
+	// answers its state (downloading) and progress (nothing received yet).
+	void TencentUpdate(string method)
+	{
+		string size = new System.IO.FileInfo(typeof(ChannelSdkActivity).Assembly.Location).Length.ToString();
+		string sep = kTencentSeperator;
+		if (method == "WGCheckNeedUpdate")
+		{
+			Answer("U3DTencentSDKAppCommunicate_WGCheckNeedUpdateCallBack", size + sep + sep + "0" + sep + (int)TMSelfUpdateState.STATUS_OK + sep + sep + (int)TMSelfUpdateMethod.UpdateMethod_Normal);
+		}
+		else if (method == "WGStartCommonUpdate")
+		{
+			Answer("U3DTencentSDKAppCommunicate_OnDownloadAppStateChangedCallBack", (int)DownloadSDKTaskState.DownloadSDKTaskState_DOWNLOADING + sep + "0" + sep);
+			Answer("U3DTencentSDKAppCommunicate_OnDownloadAppProgressChangedCallBack", "0" + sep + size);
+		}
+		else
+		{
+			Answer("U3DTencentSDKAppCommunicate_OnDownloadYYBStateChangedCallBack", sep + (int)DownloadSDKTaskState.DownloadSDKTaskState_DOWNLOADING + sep + "0" + sep);
+			Answer("U3DTencentSDKAppCommunicate_OnDownloadYYBProgressChangedCallBack", sep + "0" + sep + size);
+		}
 	}
 
 	void SignIn()

@@ -56,10 +56,25 @@ public class TencentUpdateApkMgr : Controller
     void OnEnable()
     {
         RegistEvent(GameEvent.EventTencent.Event_Tencent_REQ_UPDATE_APK, OnHandleReqUpdateApk);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_UPDATE_CLIENT, OnHandleUpdateClient);
     }
     void OnDisable()
     {
         UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REQ_UPDATE_APK, OnHandleReqUpdateApk);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_UPDATE_CLIENT, OnHandleUpdateClient);
+    }
+    //客户端版本过低的提示点了更新: 腾讯更新(检查更新后打开更新界面), 否则打开更新地址
+    object OnHandleUpdateClient(object arg)
+    {
+        if (DataConfigAppMaster.Singleton().m_Info.UpdateClientByTencent)
+        {
+            WGCheckNeedUpdate();
+        }
+        else
+        {
+            DataConfigAppMaster.Singleton().UpdateClientByYW();
+        }
+        return null;
     }
     //=============================================
     object OnHandleReqUpdateApk(object arg)
