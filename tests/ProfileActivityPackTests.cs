@@ -105,8 +105,8 @@ public class ProfileActivityPackTests
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("page0/item0"));
         EngineLoop.RunFor(1);
-        Assert.Contains("Price: 300（单价 100） | Label: 卖出 |", GameScene.Print());
-        Assert.True(GameScene.Click("UIItemInfoBox/SellButton"));
+        Assert.Contains("sellLabel: 卖出 | m_txtSellPrice: 300（单价 100） |", GameScene.Print());
+        Assert.True(GameScene.Click("UIItemInfoBox/sellButton"));
         EngineLoop.RunFor(1);
         Assert.False(Play.Shows("UIItemInfoBox"));
         Assert.Equal(10300UL, tInfo.CoinCount);
