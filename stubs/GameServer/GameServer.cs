@@ -44,6 +44,7 @@ public class GameServer
         CompetitionHandlers.Register(this);
         ChallengeHandlers.Register(this);
         DebugHandlers.Register(this);
+        RewardHandlers.Register(this);
     }
 
     public void Handle(ushort header, RequestHandler handler)

@@ -243,7 +243,7 @@ public static class LoginHandlers
         ba.Put((uint)0);        // pvp_total_times
         ba.Put((uint)0);        // pvp_win_times
         ba.Put((ushort)0);      // hand_award_step
-        ba.Put((uint)0);        // chater_reward_flag
+        ba.Put(c.ChaterRewardFlag);
         ba.Put((uint)0);        // car_team_period
         ba.Put((uint)0);        // honor
         ba.Put((uint)0);        // realm_idx
@@ -261,7 +261,7 @@ public static class LoginHandlers
         ba.Put((ushort)0);      // active_award_flag
         ba.Put(FleetHandlers.GroupOf(c));   // group
         ba.Put((uint)0);        // group_gift_flag
-        ba.Put((byte)0);        // has_exchange_classical_integral
+        ba.Put(c.ExchangeClassicalIntegral);
         ba.Put(string.Empty, 91);   // sign_name
         ba.Put(c.ClientSettings.ToBin());   // bin_client_settings
         ba.appendMargin(32);    // decalsFlagData.flagList

@@ -18,6 +18,9 @@ public static class ResultHandlers
     static readonly ConditionalWeakTable<ServerCharacter, Dictionary<uint, byte>> s_Stars = new ConditionalWeakTable<ServerCharacter, Dictionary<uint, byte>>();
     static readonly ConditionalWeakTable<ServerWorld, Dictionary<uint, Dictionary<uint, uint>>> s_ClassicBoards = new ConditionalWeakTable<ServerWorld, Dictionary<uint, Dictionary<uint, uint>>>();
     static Dictionary<uint, XmlElement> s_Levels;
+    // Each character's best classic points per level, as the client counts them (DataUserInstance.RefreshClassicELe:
+    // the result's integral as a byte, over 10).
+    static readonly ConditionalWeakTable<ServerCharacter, Dictionary<uint, uint>> s_ClassicPoints = new ConditionalWeakTable<ServerCharacter, Dictionary<uint, uint>>();
 
     const uint ClassicFirstSceneId = 400001;   // DataUserInstance.GetSceneID: classic scene = idx + 400001
     const uint TimeScoreBase = 268435455;       // DataUserInstance.GetScore: time scores travel as base - milliseconds
@@ -232,6 +235,11 @@ public static class ResultHandlers
         if (!board.TryGetValue(character.CharId, out old) || score > old)
             board[character.CharId] = score;
 
+        Dictionary<uint, uint> points = s_ClassicPoints.GetOrCreateValue(character);
+        uint best;
+        if (!points.TryGetValue(r.instance_type_idx, out best) || (byte)score / 10u > best)
+            points[r.instance_type_idx] = (byte)score / 10u;
+
         character.Copper += BitConverter.ToUInt32(r.union, 0);
         if (character.Copper > character.MaxCopper)
             character.MaxCopper = character.Copper;
@@ -255,6 +263,16 @@ public static class ResultHandlers
             ba.Put(row.Value);
         }
         client.Reply(ServerPacket.End(ba));
+    }
+
+    // The classic total of a character for a rule: its best points of the classic levels of that rule (ExType).
+    public static uint ClassicTotal(ServerCharacter character, uint rule)
+    {
+        uint total = 0;
+        foreach (KeyValuePair<uint, uint> level in s_ClassicPoints.GetOrCreateValue(character))
+            if (UInt(Levels()[level.Key].GetAttribute("ExType")) == rule)
+                total += level.Value;
+        return total;
     }
 
     // ss2c.NotifyCharModification { ushort length (of the whole packet), ushort mod_count,

@@ -84,6 +84,8 @@ public class ServerCharacter
     public uint SceneObjIdx;
     public ushort TreasureStep;        // the treasure hunt's cell (0 = the start)
     public ushort TreasureFreeCount;   // free draws used
+    public uint ChaterRewardFlag;             // bit chapter-1: that career chapter's star chest taken
+    public byte ExchangeClassicalIntegral;    // bit of the classic rule (short, medium, long, final): its total-score reward taken
 }
 
 public class ServerCar

@@ -1,0 +1,60 @@
+using UnityEngine;
+using Xunit;
+using static zenvodor.protocol.c2ss;
+
+// Requests that screens send and the server answers (issue 40): a career chapter's star chest, the classic map's
+// total-score reward, an item used from the pack, a part fitted from the pack and upgraded, and leaving a two-player
+// room while waiting.
+public class UnansweredRequestsTests
+{
+    static void Send(uint vEvent, object vRequest)
+    {
+        GameScene.Main.GetComponent<NetEventSender>().SendEvent(vEvent, vRequest);
+        EngineLoop.RunFor(1);
+    }
+
+    // A chapter's levels all won with their five stars (drift, perfect drifts, time, first place, finish) go to the
+    // server as the race scene sends them and into the client's career list as its result does; the map's chest
+    // button then takes the chest (ChaterGift.xml 1: 3000 coins and two energy potions) once, and the next click shows
+    // the taken chest only.
+    [Fact]
+    public void ACareerChaptersStarChestIsTakenOnce()
+    {
+        Play.ToMainInterface("chest1");
+        for (uint tId = 1001; tId <= 1006; ++tId)
+        {
+            ReqCalcInstanceResult tResult = new ReqCalcInstanceResult();
+            tResult.result.instance_type_idx = tId;
+            tResult.result.ranking = 1;
+            tResult.result.cost_time = 60000;
+            tResult.result.drift_distance = 15000;
+            tResult.result.perfect_dirft = 2;
+            Send(GameEvent.WebEvent.kMSGIDX_REQ_CALC_INSTANCE_RESULT, tResult);
+            DataUserManager.Singleton().GetUserInstance().UpdateCarrerInfo(tId, 5);
+        }
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("chest1");
+        ulong tCoins = tCharacter.Copper;
+        GameScene.Click("UIMainInterface_StartGameButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("ScrollView/0/0"));     // the map shows the new level unlocked, left and opened again
+        EngineLoop.RunFor(5);
+        Assert.True(GameScene.Click("UICareerMapInterface/ReturnButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("ScrollView/0/0"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("GetButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIResultCareerReward"));
+        Assert.Equal(tCoins + 3000, tCharacter.Copper);
+        Assert.Equal(tCoins + 3000, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.Equal(2, ItemDataManager.Instance.GetHasItemCount(201));
+        Assert.Equal(1u, DataUserManager.Singleton().GetUserInfo().chapterRewardFlag);
+
+        // again: the server refuses it, nothing more is credited
+        ReqChaterReward tAgain = new ReqChaterReward();
+        tAgain.rule_idx = 1;
+        Send(GameEvent.WebEvent.kMSGIDX_REQ_CHATER_REWARD, tAgain);
+        Assert.Equal(tCoins + 3000, tCharacter.Copper);
+        Assert.Equal(2, ItemDataManager.Instance.GetHasItemCount(201));
+    }
+}
