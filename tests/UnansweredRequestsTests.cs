@@ -57,4 +57,44 @@ public class UnansweredRequestsTests
         Assert.Equal(tCoins + 3000, tCharacter.Copper);
         Assert.Equal(2, ItemDataManager.Instance.GetHasItemCount(201));
     }
+
+    // A classic level of the distance rule (400001, ExType 3) driven far enough for 10 points, reported as the race scene
+    // reports it and counted as its result counts it; the classic map's reward button, the take button and its tip
+    // take Rank.xml's 200 coins for 6-11 points once: the button then says taken and the server refuses another.
+    [Fact]
+    public void TheClassicTotalScoreRewardIsTakenOnce()
+    {
+        Play.ToMainInterface("classicr1");
+        ReqCalcInstanceResult tResult = new ReqCalcInstanceResult();
+        tResult.result.instance_type_idx = 400001;
+        tResult.result.total_distance = 100;
+        Send(GameEvent.WebEvent.kMSGIDX_REQ_CALC_INSTANCE_RESULT, tResult);
+        DataUserManager.Singleton().GetUserInstance().UpdateCompetitionEleInfo(zenvodor.app.scene.CompetitionType.ClassicRace, 400001, (byte)100);
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("classicr1");
+        ulong tCoins = tCharacter.Copper;
+        GameScene.Click("UIMainInterface_StartGameButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("ScrollView/0/3"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("scrollView/0/2"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("GetRewardButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("GetButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Button_0"));
+        EngineLoop.RunFor(1);
+        Assert.Contains(Localization.Get("RACE_CLASSIC_GETREWARDSUCCESS"), GameScene.Print());
+        Assert.Contains("Label: 已领取", GameScene.Print());
+        Assert.Equal(tCoins + 200, tCharacter.Copper);
+        Assert.Equal(tCoins + 200, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.True(GameScene.Click("Button_0"));
+        EngineLoop.RunFor(1);
+
+        ReqClassicalItegralReward tAgain = new ReqClassicalItegralReward();
+        tAgain.instance_rule_type = 3;
+        Send(GameEvent.WebEvent.kMSGIDX_REQ_CLASSICAL_INTEGRAL_REWARD, tAgain);
+        Assert.Contains(Localization.Get("RACE_CLASSIC_GETREWARDFAIL"), GameScene.Print());
+        Assert.Equal(tCoins + 200, tCharacter.Copper);
+    }
 }
