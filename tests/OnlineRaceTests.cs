@@ -13,7 +13,7 @@ public class OnlineRaceTests
     // A new character at the race selection, where the online race is closed until task 1 ("finish career level 1001")
     // is done: its race result goes to the server, its reward is taken from the task list, and the selection, left by
     // its return button and opened again, shows the online race open.
-    static void ToRaceSelectionPastTask1(string vAccount)
+    internal static void ToRaceSelectionPastTask1(string vAccount)
     {
         Play.ToMainInterface(vAccount);
         GameScene.Click("UIMainInterface_StartGameButton");

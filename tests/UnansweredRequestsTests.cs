@@ -97,4 +97,42 @@ public class UnansweredRequestsTests
         Assert.Contains(Localization.Get("RACE_CLASSIC_GETREWARDFAIL"), GameScene.Print());
         Assert.Equal(tCoins + 200, tCharacter.Copper);
     }
+
+    // The two-player room while it waits for the second player: its quit button leaves it (the server drops the player
+    // from the room and closes it for them: the "match cancelled" tip, the room screen gone, no time-out later), and the
+    // car selection's OK button enters a room again.
+    [Fact]
+    public void LeavingAWaitingTwoPlayerRoomLetsThePlayerEnterAgain()
+    {
+        OnlineRaceTests.ToRaceSelectionPastTask1("leave1");
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("leave1");
+        Assert.True(GameScene.Click("ScrollView/1/7"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("doubleModelButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("button_1"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("okButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("参赛人数[0fa1df] 1/2", GameScene.Print());
+        Assert.NotNull(PvpHandlers.MatchOf(tCharacter));
+
+        Assert.True(GameScene.Click("cancelButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains(Localization.Get("RACE_ONLINE_CANCEL"), GameScene.Print());
+        Assert.False(Play.Shows("UIOnlineRaceStartInterface"));
+        Assert.True(Play.Shows("UIOnlineRaceGradeSelection"));
+        Assert.Null(PvpHandlers.MatchOf(tCharacter));
+        Assert.True(GameScene.Click("Button_0"));
+        EngineLoop.RunFor(16);
+        Assert.DoesNotContain(Localization.Get("RACE_ONLINE_CANNOTENTER"), GameScene.Print());
+
+        Assert.True(GameScene.Click("okButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("参赛人数[0fa1df] 1/2", GameScene.Print());
+        Assert.NotNull(PvpHandlers.MatchOf(tCharacter));
+        Assert.True(GameScene.Click("cancelButton"));
+        EngineLoop.RunFor(1);
+        Assert.Null(PvpHandlers.MatchOf(tCharacter));
+    }
 }

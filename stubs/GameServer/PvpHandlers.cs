@@ -8,6 +8,9 @@
 // ReadyToOver (their 8-second lose timer), and when all have finished or those 8 seconds are over, every member gets
 // the result (RaceOver: the ranks by finish order, the unfinished left out; the winner gets the copper that PVPReward.xml
 // gives for the mode and the car's quality). c2ss.ReqPvpQuit leaves the open room (ss2c.RepPvpGroupQuit to its members).
+// c2ss.ReqInvitePvp, sent by the room's quit button while a two-player room still waits for its second player, leaves
+// the room as ReqPvpQuit does, and the room is closed for the quitter: ss2c.RepPvpGroupQuit with quit_type Del (the
+// screen's "match cancelled" tip) and ss2c.EnterScene with the scene 1000 (the room screen's "room closed": it hides).
 // c2ss.ReqPing is answered at once (ss2c.RepPing): the grade screen measures the delay with it.
 using System.Collections.Generic;
 using System.IO;
@@ -55,6 +58,7 @@ public static class PvpHandlers
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_PING, (client, bin) => client.Reply(ServerPacket.End(ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_PING))));
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_PVP_ADD, (client, bin) => ReqPvpAdd(server, client, bin));
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_PVP_QUIT, ReqPvpQuit);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_INVITE_PVP, ReqInvitePvp);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_SYNC_CAR_INFO, ReqSyncCarInfo);
         server.Handle((ushort)EventWebEnum.kMSGIDX_CALC_PVP_RESULT, (client, bin) => ReqCalcPvpResult(server, client, bin));
         RequestHandler sceneLoaded = server.GetHandler((ushort)EventWebEnum.kMSGIDX_SCENE_RES_LOADED);
@@ -197,19 +201,39 @@ public static class PvpHandlers
     // c2ss.ReqPvpQuit (no fields) -> ss2c.RepPvpGroupQuit { uint char_idx, byte quit_type } to the room (the quitter too).
     static void ReqPvpQuit(GameClient client, ByteArray bin)
     {
+        Quit(client, GroupOPType.OP_QUIT);
+    }
+
+    static bool Quit(GameClient client, GroupOPType ownQuitType)
+    {
         Match match;
         if (client.Character == null || !s_MatchOf.TryGetValue(client.Character, out match) || match.Started)
-            return;
-        ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_PVP_QUIT);
-        ba.Put(client.Character.CharId);
-        ba.Put((byte)GroupOPType.OP_QUIT);
-        byte[] quit = ServerPacket.End(ba);
+            return false;
         foreach (Member member in match.Members)
-            Send(client, member.Client, quit);
+        {
+            ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_PVP_QUIT);
+            ba.Put(client.Character.CharId);
+            ba.Put((byte)(member.Client == client ? ownQuitType : GroupOPType.OP_QUIT));
+            Send(client, member.Client, ServerPacket.End(ba));
+        }
         match.Members.RemoveAll(m => m.Character == client.Character);
         s_MatchOf.Remove(client.Character);
         if (match.Members.Count == 0)
             s_Open.Remove(match);
+        return true;
+    }
+
+    // c2ss.ReqInvitePvp (no fields) -> ss2c.RepPvpGroupQuit { uint char_idx, byte quit_type } (Del to the quitter, OP_QUIT
+    // to the others), then ss2c.EnterScene { Location { uint 1000, uint 0 }, CreateInstanceRule { byte 0 } } to the quitter.
+    static void ReqInvitePvp(GameClient client, ByteArray bin)
+    {
+        if (!Quit(client, GroupOPType.Del))
+            return;
+        ByteArray scene = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ENTER_SCENE);
+        scene.Put((uint)1000);
+        scene.Put((uint)0);
+        scene.Put((byte)0);
+        client.Reply(ServerPacket.End(scene));
     }
 
     // c2ss.SceneResLoaded in the match's level: when every member has loaded it, NotifyInstanceInfoUpdate RaceStart
