@@ -54,7 +54,7 @@ public class GarageLotteryTests
     }
 
     // The shop's materials tab (Exchange_Type 4, priced in diamonds) names its items; both bought land in the pack,
-    // where the part opens its compose box and the potion its info box with its sell price.
+    // where the part opens its compose box (the potion is used when clicked: UnansweredRequestsTests).
     [Fact]
     public void TheMaterialsTabSellsItemsByNameIntoThePack()
     {
@@ -81,9 +81,7 @@ public class GarageLotteryTests
         EngineLoop.RunFor(1);
         Assert.Contains("[UIItemComposeBox] NameLabel: [4cff00]改装零件[-] |", GameScene.Print());
         GameScene.Click("UIItemComposeBox/CloseButton");
-        Assert.True(GameScene.Click("page0/item1"));
-        EngineLoop.RunFor(1);
-        Assert.Contains("NameLabel: [4cff00]体力药水[-] | IntroLabel: 体力药水 | sellLabel: 卖出 | m_txtSellPrice: 100（单价 100） |", GameScene.Print());
+        Assert.Contains("NameLabel: [4cff00]体力药水[-] | LvLabel: Lv1 | NumLabel: 1", GameScene.Print());    // a potion is used when clicked
     }
 
     // The treasure hunt's last cell holds car 1002: a first win gives it and shows the new-car screen; a second win

@@ -135,4 +135,85 @@ public class UnansweredRequestsTests
         EngineLoop.RunFor(1);
         Assert.Null(PvpHandlers.MatchOf(tCharacter));
     }
+
+    // A player with three parts (item 101, the engine slot's part) and two energy potions (item 201: 5 energy each) in
+    // the bag, in the game past the tutorial, the bag fetched as the game's initial requests fetch it.
+    static ServerCharacter WithItems(string vAccount)
+    {
+        Play.NewPlayer(vAccount);
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName(vAccount);
+        tCharacter.ClientSettings.client_settings.guide_race_flag = 1;
+        tCharacter.Items.Add(new ServerItem { SlotIdx = 0, ItemTypeIdx = 101, Amount = 3 });
+        tCharacter.Items.Add(new ServerItem { SlotIdx = 1, ItemTypeIdx = 201, Amount = 2 });
+        Play.ToLogin();
+        Play.LogIn(vAccount, "pw");
+        EngineLoop.RunFor(2);
+        NetGameFlow.Singleton().SendInitialProtocol();
+        EngineLoop.RunFor(1);
+        return tCharacter;
+    }
+
+    // The pack's potion, clicked, is used: one fewer in the pack, its energy on server and client, the reward screen.
+    [Fact]
+    public void AnItemIsUsedFromThePack()
+    {
+        ServerCharacter tCharacter = WithItems("use1");
+        Assert.True(GameScene.Click("UIMainInterface_OpenPackButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("page0/item1"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIGetReward"));
+        Assert.Equal(1, ItemDataManager.Instance.GetHasItemCount(201));
+        Assert.Equal(1, tCharacter.Items.Find(i => i.ItemTypeIdx == 201).Amount);
+        Assert.Equal(ServerWorld.StartPhysical + 5, tCharacter.Physical);
+        Assert.Equal(ServerWorld.StartPhysical + 5, DataUserManager.Singleton().GetUserInfo().PhysicalCount);
+        Assert.Contains("NumLabel: 1", GameScene.Print());
+    }
+
+    // The garage's part tab, the empty engine slot opens the pack with the parts for it; one clicked is fitted onto the
+    // car. The upgrade button opens the part upgrade, which feeds it a part (100 experience for 10 coins each: 1000) up
+    // to its next level (SubUnit.xml 101 -> 103). Its take-off button and tip put it back into the bag for 500 coins.
+    [Fact]
+    public void APartIsFittedUpgradedAndTakenOff()
+    {
+        ServerCharacter tCharacter = WithItems("part1");
+        ServerCar tCar = tCharacter.Cars[0];
+        Assert.True(GameScene.Click("UIMainInterface_CarModificationButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("SubUnitTab"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Item_0"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIPack"));
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(2);
+        Assert.Equal(101u, tCar.PartTypes[0]);
+        Assert.Equal(2, ItemDataManager.Instance.GetHasItemCount(101));
+        Assert.Equal(101u, DataUserManager.Singleton().GetUserCarPort().GetCarDataWithUniID(tCar.CarIdx).m_SubUnit[0].m_ID);
+        Assert.Contains("装备成功！", GameScene.Print());
+        Assert.Contains("lvLabel: LV.1", GameScene.Print());
+        Assert.True(GameScene.Click("Button_0"));
+
+        Assert.True(GameScene.Click("UpgradeButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIPartUpGrade"));
+        Assert.True(GameScene.Click("AllSelectButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UpGradeButton"));
+        EngineLoop.RunFor(2);
+        Assert.Equal(103u, tCar.PartTypes[0]);
+        Assert.Equal(ServerWorld.StartCopper - 1000, tCharacter.Copper);
+        Assert.Equal(ServerWorld.StartCopper - 1000, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.Equal(1, ItemDataManager.Instance.GetHasItemCount(101));
+        Assert.Contains("m_lvLabel: Lv2", GameScene.Print());
+        Assert.Contains("lvLabel: LV.2", GameScene.Print());
+
+        Assert.True(GameScene.Click("btnUnpack"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Button_0"));
+        EngineLoop.RunFor(2);
+        Assert.Equal(0u, tCar.PartTypes[0]);
+        Assert.Equal(1, ItemDataManager.Instance.GetHasItemCount(103));
+        Assert.Equal(ServerWorld.StartCopper - 1500, tCharacter.Copper);
+    }
 }

@@ -24,7 +24,7 @@ public static class GarageHandlers
     }
 
     // The rows of a table by their key attribute(s), e.g. Row("CarPaint", "Car_ID,Path_Type", "1001,1").
-    static XmlElement Row(string table, string keys, string value)
+    internal static XmlElement Row(string table, string keys, string value)
     {
         string name = table + "/" + keys;
         Dictionary<string, XmlElement> rows;
@@ -179,7 +179,7 @@ public static class GarageHandlers
     }
 
     // What one material item counts for (Item.xml Function_Value of the ITEM_FUN_TYPE_SWALLOW_UP_EXP function).
-    static uint MaterialWorth(uint itemIdx)
+    internal static uint MaterialWorth(uint itemIdx)
     {
         XmlElement item = Row("Item", "ID", itemIdx.ToString());
         if (item == null)
