@@ -45,6 +45,7 @@ public class GameServer
         ChallengeHandlers.Register(this);
         DebugHandlers.Register(this);
         ProfileHandlers.Register(this);
+        RewardHandlers.Register(this);
     }
 
     public void Handle(ushort header, RequestHandler handler)

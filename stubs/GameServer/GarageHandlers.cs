@@ -179,7 +179,7 @@ public static class GarageHandlers
     }
 
     // What one material item counts for (Item.xml Function_Value of the ITEM_FUN_TYPE_SWALLOW_UP_EXP function).
-    static uint MaterialWorth(uint itemIdx)
+    internal static uint MaterialWorth(uint itemIdx)
     {
         XmlElement item = Row("Item", "ID", itemIdx.ToString());
         if (item == null)

@@ -89,6 +89,8 @@ public class ServerCharacter
     public readonly byte[] DriveLevels = new byte[5];        // the driving skills in DriveType's order
     public readonly byte[] SelectDriveLevels = new byte[5];  // the levels chosen for races
     public string SignName = string.Empty;
+    public uint ChaterRewardFlag;             // bit chapter-1: that career chapter's star chest taken
+    public byte ExchangeClassicalIntegral;    // bit of the classic rule (short, medium, long, final): its total-score reward taken
 }
 
 public class ServerCar
