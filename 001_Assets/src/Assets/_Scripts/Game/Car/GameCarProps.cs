@@ -370,12 +370,21 @@ public class GameCarProps : GameCarSkill
 
     public void UseFix()
     {
-
+        mFixUseCount++;
+        AddFix(mParameter.GetMaxHP(), m_CurrentTransform.position);
     }
 
     public void ShootMissile()
     {
-
+        mMissileUseCount++;
+        if (mAudio != null)
+        {
+            mAudio.StartPropsAudioShootMissile();
+        }
+        PlayerMissileInfo info = new PlayerMissileInfo();
+        info.m_missileCount = 1;
+        info.m_damageHp = 25;
+        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_TRIGGER_ATK_MISSILE, info);
     }
 
     protected void SetTriggerAddLap(int vValue)

@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+// The screens' parts that their data files name: the race screen's missile and repair kit buttons, the race's and the
+// settings' control choices, the settings' picture page, the friends-race and reward-race result rows and the online
+// race's place list.
+public class ScreenPartsTests
+{
+    static GameCarPlayer Car()
+    {
+        GameSceneMainGame tLevel = GameSceneManager.Singleton().mCurrentLevel as GameSceneMainGame;
+        return tLevel == null ? null : tLevel.m_GameCarPlayer;
+    }
+
+    // The shop's materials tab sells the race's missile (item 14001) and repair kit (15001); in the classic pursue race
+    // the race screen shows their counts, the missile flies at the boss tank (25 HP, as each of the two that the
+    // track's missile prop fires) and the kit repairs the car; each button counts down and hides at none.
+    [Fact]
+    public void AMissileAndARepairKitBoughtInTheShopAreUsedInTheRace()
+    {
+        Play.ToMainInterface("items38");
+        RaceScreenTests.NoTips();
+        GameScene.Click("UIMainInterface_OpenShopButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("Tabs/2");
+        EngineLoop.RunFor(1);
+        foreach (string tItem in new string[] { "0/Items/Item_2", "1/Items/Item_0" })
+        {
+            Assert.True(GameScene.Click(tItem + "/UIShop_BuyButton"));
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click("UITip/Button_0"));
+            EngineLoop.RunFor(2);
+        }
+        GameScene.Click("UIShop/TitlePanelControl/ReturnButton");
+        foreach (string tButton in new string[] { "UIMainInterface_StartGameButton", "ScrollView/0/3", "scrollView/0/9", "400003", "startButton" })
+        {
+            Assert.True(GameScene.Click(tButton));
+            EngineLoop.RunFor(1);
+        }
+        Assert.True(EngineLoop.RunUntil(() => Car() != null && !Car().mIsControlByAI, 30 * 10));
+        Assert.Contains("MissileCount: x1 | FixCount: x1 |", GameScene.Print());
+        GameCarTank tTank = GameSceneManager.Singleton().mCurrentLevel.GetComponentInChildren<GameCarTank>();
+        Assert.True(GameScene.Click("MissileButton"));
+        Car().SetHP(1000);
+        Assert.True(GameScene.Click("FixButton"));
+        Assert.Equal(Car().mParameter.GetMaxHP(), Car().mHP);
+        Assert.Null(GameScene.Find("MissileButton"));
+        Assert.Null(GameScene.Find("FixButton"));
+        EngineLoop.RunFor(6);
+        Assert.Equal(100 - 3 * 25, tTank.mHP);
+    }
+}
