@@ -49,4 +49,31 @@ public class ScreenPartsTests
         EngineLoop.RunFor(6);
         Assert.Equal(100 - 3 * 25, tTank.mHP);
     }
+
+    // The race screen's control button opens the race's control settings: an icon chooses the way to steer and the
+    // switch turns the steering arrow off; both are kept (PlayerPrefs) and shown again in a race after a restart.
+    [Fact]
+    public void TheRaceControlChoiceIsKeptAfterARestart()
+    {
+        PlayerPrefs.DeleteAll();
+        RaceScreenTests.NoTips();
+        GameScene.BuildRace(1001, EGameMainType.GAME_CAREER, 2, 600, 0, false);
+        EngineLoop.RunFor(6);
+        Assert.True(GameScene.Click("SwitchControlButton"));
+        EngineLoop.RunFor(1);
+        Assert.NotNull(GameScene.Find("UIMainGameSetting/0/Enable"));
+        Assert.True(GameScene.Click("UIMainGameSetting/2"));
+        Assert.True(GameScene.Type("UIMainGameSetting/m_Switch/Slider", "0"));
+        Assert.Equal(2, GlobalValueManager.GetIsEnableOtherControl());
+        Assert.False(GlobalValueManager.GetIsEnableArrow());
+
+        GameScene.BuildRace(1001, EGameMainType.GAME_CAREER, 2, 600, 0, false);
+        EngineLoop.RunFor(6);
+        Assert.True(GameScene.Click("SwitchControlButton"));
+        EngineLoop.RunFor(1);
+        Assert.NotNull(GameScene.Find("UIMainGameSetting/2/Enable"));
+        Assert.Null(GameScene.Find("UIMainGameSetting/0/Enable"));
+        Assert.Contains("[UIMainGameSetting] OffLabel: 关 |", GameScene.Print());
+        Assert.False(Car().GetIsEnableSteerArrow());
+    }
 }
