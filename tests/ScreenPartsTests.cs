@@ -76,4 +76,38 @@ public class ScreenPartsTests
         Assert.Contains("[UIMainGameSetting] OffLabel: 关 |", GameScene.Print());
         Assert.False(Car().GetIsEnableSteerArrow());
     }
+
+    static void OpenSettings()
+    {
+        Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("SettingButton"));
+        EngineLoop.RunFor(1);
+    }
+
+    // The settings' picture page (Tab2's) chooses the quality and its steering page (Tab3's) the way to steer and the
+    // arrow; after a restart of the game the pages show the choices kept.
+    [Fact]
+    public void TheSettingsPictureAndSteeringChoicesAreKeptAfterARestart()
+    {
+        Play.ToMainInterface("set38");
+        OpenSettings();
+        Assert.True(GameScene.Click("Image/Quality0"));
+        Assert.Equal((int)GlobalConst.EQuality.LOW, GlobalValueManager.GetGlobalQuality());
+        Assert.True(GameScene.Click("Control/1"));
+        Assert.True(GameScene.Type("Control/m_Switch/Slider", "0"));
+        Assert.Equal(1, GlobalValueManager.GetIsEnableOtherControl());
+
+        GameScene.Server.World.FindCharacterByName("set38").ClientSettings.client_settings.guide_race_flag = 1;
+        GameScene.Build();      // the game started again (past the tutorial, whose control choice starts at 0)
+        EngineLoop.RunFor(8);
+        Play.LogIn("set38", "pw");
+        EngineLoop.RunFor(3);
+        OpenSettings();
+        Assert.True(GameScene.Find("Image/Quality0").GetComponent<UIToggle>().value);
+        Assert.False(GameScene.Find("Image/Quality2").GetComponent<UIToggle>().value);
+        Assert.NotNull(GameScene.Find("Control/1/Enable"));
+        Assert.Null(GameScene.Find("Control/0/Enable"));
+        Assert.Contains("OffLabel: 关 |", GameScene.Print());
+    }
 }
