@@ -110,4 +110,61 @@ public class ScreenPartsTests
         Assert.Null(GameScene.Find("Control/0/Enable"));
         Assert.Contains("OffLabel: 关 |", GameScene.Print());
     }
+
+    // A new player's race of the race selection's item, driven by the Player's --auto, to the count screen and past it.
+    static void RaceToResult(string vAccount, params string[] vButtons)
+    {
+        RaceScreenTests.NoTips();
+        Play.NewPlayer(vAccount);
+        GameScene.AutoDrive = true;
+        try
+        {
+            Play.ToLogin();
+        }
+        finally
+        {
+            GameScene.AutoDrive = false;
+        }
+        GameScene.Click("m_GreenHandCheckBox");
+        Play.LogIn(vAccount, "pw");
+        EngineLoop.RunFor(3);
+        Assert.True(GameScene.Click("UIMainInterface_StartGameButton"));
+        foreach (string tButton in vButtons)
+        {
+            EngineLoop.RunFor(1);
+            Assert.True(GameScene.Click(tButton));
+        }
+        Assert.True(EngineLoop.RunUntil(() => Play.Shows("UIResultCount"), 30 * 120));
+        EngineLoop.RunFor(2);
+        Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+        EngineLoop.RunFor(4);
+    }
+
+    // The friends race's result: its rows (the finish time, the reward of the level for the winner) and, past their
+    // continue box, the level's board with the player's time and place.
+    [Fact]
+    public void AFriendsRaceResultShowsItsFinishTimeRewardAndBoard()
+    {
+        RaceToResult("host38", "ScrollView/0/2", "300001", "UIOwnerRacingPreparation_StartButton");
+        int tSeconds = (int)(Car().mCurrentMoveTime * 100) / 100;
+        string tReward = Car().mCurrentRankNumber == 1 ? "金币" : "无";
+        Assert.Contains("Description: 完成时间 | Value: " + tSeconds + "秒 | Description: 获得奖励 | Value: " + tReward + " |", GameScene.Print());
+        Assert.True(GameScene.Click("UIResultCarHost/Left/ContinueBox"));
+        EngineLoop.RunFor(4);
+        Assert.Contains("Place: 1 | Name: host38 | Time: " + System.Math.Round(Car().mCurrentMoveTime, 2) + "秒 |", GameScene.Print());
+        Assert.Contains("Rank: 1名 |", GameScene.Print());
+    }
+
+    // The reward race's result: its rows (the wanted level and the reward) and, past their continue box, the level's
+    // figures (Instance.xml Accounts: the time and the blows), each filled in turn.
+    [Fact]
+    public void ARewardRaceResultShowsItsRowsAndFigures()
+    {
+        RaceToResult("bounty38", "ScrollView/1/5", "startButton");
+        Assert.Contains("Description: 通缉等级 | Value: C级通缉令 | Description: 悬赏金 | Value: 1000 |", GameScene.Print());
+        Assert.True(GameScene.Click("UIResultBounty/Left/ContinueBox"));
+        EngineLoop.RunFor(4);
+        Assert.Contains("Name: 用时 | Value: " + (int)(Car().mCurrentMoveTime * 100) / 100 + "秒 | Name: 撞击 | Value: " +
+            Car().mCollideTimes + "次 |", GameScene.Print());
+    }
 }
