@@ -1,5 +1,8 @@
 using UnityEngine;
 using Xunit;
+using zenvodor.app.scene;
+using zenvodor.protocol;
+using static zenvodor.protocol.ss2c;
 
 // The screens' parts that their data files name: the race screen's missile and repair kit buttons, the race's and the
 // settings' control choices, the settings' picture page, the friends-race and reward-race result rows and the online
@@ -166,5 +169,36 @@ public class ScreenPartsTests
         EngineLoop.RunFor(4);
         Assert.Contains("Name: 用时 | Value: " + (int)(Car().mCurrentMoveTime * 100) / 100 + "秒 | Name: 撞击 | Value: " +
             Car().mCollideTimes + "次 |", GameScene.Print());
+    }
+
+    // An online race of two (the Player's character from the room screen and a second player, TestClient): the race
+    // screen lists the rival with its name and place, which follows the race.
+    [Fact]
+    public void AnOnlineRaceListsTheRivalsPlace()
+    {
+        Play.ToMainInterface("pvprank1");
+        RaceInfo tRace = new RaceInfo();
+        tRace.competitionType = CompetitionType.ON_LINE;
+        tRace.m_RaceModel = PvpModel.DOUBLE;
+        tRace.carQuality = (int)Quality.Gray;
+        tRace.selectedCarIDs.Add(ServerWorld.StartCarTemplate);
+        Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIOnlineRaceStartInterface", tRace));
+        EngineLoop.RunFor(1);
+        using (TestClient tOther = new TestClient("pvprank2"))
+        {
+            tOther.Join();
+            EngineLoop.RunFor(1);
+            tOther.Receive<NotifyPvpCarInfoList>((ushort)EventWebEnum.kMSGIDX_NOTIFY_PVP_CAR_INFO);
+            EngineLoop.RunFor(6);
+            tOther.Receive<EnterScene>((ushort)EventWebEnum.kMSGIDX_REP_ENTER_SCENE);
+            EngineLoop.RunFor(3);
+            tOther.Send(new zenvodor.protocol.c2ss.SceneResLoaded());
+            EngineLoop.RunFor(3);
+            GameCarPathNode tRival = ((GameSceneMainPVP)GameSceneManager.Singleton().mCurrentLevel).m_GameCarList.Find(c => c.mUserName == "pvprank2");
+            Assert.Contains("RivalName: pvprank2 | RivalRank: " + OtherTool.ConvertNumberToRankString(tRival.mCurrentRankNumber) + " |", GameScene.Print());
+            EngineLoop.RunFor(8);
+            Assert.Equal(2, tRival.mCurrentRankNumber);
+            Assert.Contains("RivalName: pvprank2 | RivalRank: 02 |", GameScene.Print());
+        }
     }
 }
