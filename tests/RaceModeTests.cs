@@ -127,7 +127,7 @@ public class RaceModeTests
         ToRaceSelection("mode_reward");
         Assert.True(GameScene.Click("ScrollView/1/5"));
         EngineLoop.RunFor(1);
-        Assert.Contains("rewardCountLabel: 1/100 | accessTimesLabel: 0 |", GameScene.Print());
+        Assert.Contains("accessTimesLabel: 0 |", GameScene.Print());     // rewardCountLabel counts the whole server's reward races
         Assert.True(GameScene.Click("startButton"));
         EngineLoop.RunFor(1);
         Assert.Contains("Message: " + Localization.Get("RACE_REWARD_UPDATEVIP"), GameScene.Print());
