@@ -114,6 +114,31 @@ public class ProfileActivityPackTests
         Assert.Contains("格子数 : 0/100", GameScene.Print());     // the bag's screen lists it no more
     }
 
+    // A part's info box (Item.xml MainType 2) offers 分解 instead of a sale: the part leaves the bag, and the pack shows
+    // the server's result (no data file says what separating gives, so it gives nothing).
+    [Fact]
+    public void APartIsSeparatedFromItsInfoBox()
+    {
+        Play.ToMainInterface("separate1");
+        GameScene.Click("DebugButton");
+        EngineLoop.RunFor(1);
+        GameScene.Type("UIDebug/Input", "item,103,1");     // a level-2 part (101's next level)
+        GameScene.Click("LocalButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIDebug/MaskBg");
+        GameScene.Click("UIMainInterface_OpenPackButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("sellLabel: 分解 |", GameScene.Print());
+        Assert.True(GameScene.Click("UIItemInfoBox/sellButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIGetReward"));
+        Assert.Equal(0, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(103));
+        Assert.Empty(GameScene.Server.World.FindCharacterByName("separate1").Items);
+        Assert.Contains("格子数 : 0/100", GameScene.Print());
+    }
+
     [Fact]
     public void ThePlayersNameTheTasksGoButtonAndTheNewGirlsCheckButtonLeadOn()
     {

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: composing and selling items, and the car girls, in the layouts that the game's
+// Stand-in for the game's server: composing, selling and separating items, and the car girls, in the layouts that the game's
 // c2ss/ss2c classes write and read. The compose rules are the client's table (Resources/Compose.xml), the sell prices
 // Item.xml's Sell_Value, the girls' unlock, activation and level-up rules Model.xml's rows (one row a girl's level, its
 // Id the girl's 4-digit main id and 2-digit level).
@@ -23,6 +23,7 @@ public static class ItemGirlHandlers
     {
         server.Handle(zenvodor.protocol.c2ss.kMSGIDX_REQ_ITEM_COMPOSE_MATER, ReqItemCompose);
         server.Handle((ushort)EventWebEnum.kMSGIDX_REP_ITEM_SELL, ReqItemSell);
+        server.Handle((ushort)EventWebEnum.kMSGIDX_REQ_OPEN_INDIANA, ReqItemSeparate);
         server.Handle(zenvodor.protocol.c2ss.kMSGIDX_REQ_SELECT_CAR_GIRL, ReqSelectCarGirl);
         server.Handle(zenvodor.protocol.c2ss.kMSGIDX_REQ_OPERATOR_CAR_GIRL, ReqOperatorCarGirl);
     }
@@ -334,10 +335,14 @@ public static class ItemGirlHandlers
         character.Copper += (ulong)itemCount * Attr(row, "Sell_Value");
         client.Reply(ItemList(new List<ServerItem> { item }));
         client.Reply(ShopHandlers.MoneyModification(character));
+        client.Reply(AmountUpdate(character, group, item));
+    }
 
-        // ss2c.RepItemOperationResult { byte action, ushort amount, elems of 27 bytes { byte op_type (AMOUNT_UPDATE),
-        // UnitID { byte type (player), ulong idx }, byte group, ushort slot, uint item_type_idx, ushort stackable_count } }:
-        // the bag's screen lists the items again.
+    // ss2c.RepItemOperationResult { byte action, ushort amount, elems of 27 bytes { byte op_type (AMOUNT_UPDATE),
+    // UnitID { byte type (player), ulong idx }, byte group, ushort slot, uint item_type_idx, ushort stackable_count } }:
+    // the bag's screen lists the items again.
+    static byte[] AmountUpdate(ServerCharacter character, byte group, ServerItem item)
+    {
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_REP_ITEM_OPERATION_RESULT);
         ba.Put((byte)ItemAction.ITEM_ACTION_NONE);
         ba.Put((ushort)1);
@@ -345,10 +350,38 @@ public static class ItemGirlHandlers
         ba.Put((byte)zenvodor.app.unit.UnitType.UNIT_PLAYER);
         ba.Put((ulong)character.CharId);
         ba.Put(group);
-        ba.Put(index);
-        ba.Put(itemIdx);
+        ba.Put(item.SlotIdx);
+        ba.Put(item.ItemTypeIdx);
         ba.Put(item.Amount);
         ba.appendMargin(8);
+        return ServerPacket.End(ba);
+    }
+
+    // c2ss.ReqSeparate { uint rule_idx (the part's item id), byte group, ushort index } (its header is
+    // kMSGIDX_REQ_OPEN_INDIANA), sent by the pack's info box for a part (Item.xml MainType 2): one part of the slot is
+    // separated. Neither the code nor the data files say what separating gives, so it gives nothing: -> ss2c.NotifyItemList
+    // of the slot, ss2c.RepItemOperationResult, ss2c.RepIndianaResultList { ushort amount (0) } (the pack's reward screen).
+    static void ReqItemSeparate(GameClient client, ByteArray bin)
+    {
+        ServerCharacter character = client.Character;
+        if (character == null)
+            return;
+        uint itemIdx;
+        byte group;
+        ushort index;
+        bin.Get_(out itemIdx);
+        bin.Get_(out group);
+        bin.Get_(out index);
+        ServerItem item = character.Items.Find(it => it.SlotIdx == index);
+        XmlElement row = Row(ref s_Item, "Item.xml", "Item", itemIdx);
+        if (item == null || row == null || item.ItemTypeIdx != itemIdx || Attr(row, "MainType") != (uint)ItemType.ItemType_CARPART)
+            return;
+        item.Amount -= 1;
+        character.Items.RemoveAll(it => it.Amount == 0);
+        client.Reply(ItemList(new List<ServerItem> { item }));
+        client.Reply(AmountUpdate(character, group, item));
+        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_INDIANA_RESULT);
+        ba.Put((ushort)0);
         client.Reply(ServerPacket.End(ba));
     }
 
