@@ -21,10 +21,10 @@ public class TencentTests
         EngineLoop.Acceleration = new Vector3(0f, 0f, -1f);
     }
 
-    [Fact]
-    public void AQQUserFinishesTheTutorialThenInvitesFriendsAndSharesTheCarShow()
+    // A new QQ user (signed in as vName) through the tutorial to the main interface.
+    public static void ThroughTheTutorial(string vName)
     {
-        PlatformAccount.TypedName = "qq_tut";
+        PlatformAccount.TypedName = vName;
         PlatformAccount.TypedPassword = "pw";
         GameScene.Channel = "Tencent";
         try
@@ -34,7 +34,7 @@ public class TencentTests
         finally { GameScene.Channel = string.Empty; }
         GameScene.Click("QQLogin");
         EngineLoop.RunFor(2);
-        GameScene.Type("m_NameInput", "qq_tut");
+        GameScene.Type("m_NameInput", vName);
         GameScene.Click("UICreateCharacter_Create");
         EngineLoop.RunFor(2);
         GameScene.Click("UIChooseControl/1");
@@ -60,7 +60,12 @@ public class TencentTests
         EngineLoop.RunFor(3);
         Assert.True(Play.Shows("UIMainInterface"));
         Assert.False(Play.Shows("UIMainGame_GreenHand"));
+    }
 
+    [Fact]
+    public void AQQUserFinishesTheTutorialThenInvitesFriendsAndSharesTheCarShow()
+    {
+        ThroughTheTutorial("qq_tut");
         // the invite and the share are sent through the SDK, whose success closes each screen
         Assert.True(GameScene.Click("UIMainInterface_InviteButton"));
         EngineLoop.RunFor(1);

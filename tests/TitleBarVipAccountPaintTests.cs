@@ -56,6 +56,24 @@ public class TitleBarVipAccountPaintTests
         Assert.Contains("激活码长度不对", GameScene.Print());
     }
 
+    // A QQ user's account page (fleet -> the title bar's settings) shows the binding button: its tip's Button_0 signs in
+    // on the SDK's WeChat, and the portal binds the player's game account (guestId) to that Tencent user.
+    [Fact]
+    public void TheAccountPagesBindingButtonBindsTheAccountToTheTencentUser()
+    {
+        TencentTests.ThroughTheTutorial("bind41");
+        Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("SettingButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Account/BindingButton"));
+        EngineLoop.RunFor(1);
+        Assert.Contains("Message: " + Localization.Get("TENCENT_19"), GameScene.Print());
+        Assert.True(GameScene.Click("UITip/Button_0"));
+        EngineLoop.RunFor(2);
+        Assert.Contains("Message: " + Localization.Get("NET_14"), GameScene.Print());
+    }
+
     // The pack's title bar (the shop is a child screen of the pack): + diamonds and + coins open the shop on those pages; + energy buys
     // EnergyBuying energy for the energy row's diamonds (its tip's buy button), then refuses while that much is there;
     // with too few diamonds (the debug tools' typed number) the code's own tip says so and nothing is sent.

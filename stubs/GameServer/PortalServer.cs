@@ -3,7 +3,8 @@
 // the login token/check that the game server then accepts (LoginHandlers.ReqLogin, portal form), and gives bill numbers.
 // Baidu's accounts of a device (/pp/bdsingel_account) are the Baidu user signed in on it. The iPhone package has no
 // channel SDK: its accounts (a phone number and a password typed on the game's account page) are the portal's own, an
-// unknown one taken at its first login (/getGlobalServers, then /login).
+// unknown one taken at its first login (/getGlobalServers, then /login). A binding (/pp/user_binding) ties the game account
+// the player is in (guestId) to the channel user signed in on the SDK, one account to a channel user.
 // Plain HTTP/1.0 GET on 127.0.0.1; the answers are the <belravel> documents that PlatformsPortalBase reads.
 using System;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ public class PortalServer
     int m_GamePort;
     int m_BillCount;
     Dictionary<string, string> m_IOSPasswords = new Dictionary<string, string>();
+    Dictionary<string, string> m_Bindings = new Dictionary<string, string>();
 
     public int Port { get; private set; }
 
@@ -89,6 +91,8 @@ public class PortalServer
         }
         if (path.EndsWith("/pp/loginGlobal"))
             return Login(query);
+        if (path.EndsWith("/pp/user_binding"))
+            return Binding(query);
         if (path.EndsWith("/pp/billno"))
             return Bill(query);
         if (path.EndsWith("/pp/bdsingel_account"))
@@ -104,6 +108,14 @@ public class PortalServer
     // openkey, ..., or the userName inside the base64 auth, as Baidu's); the channel tells whose it is.
     string Login(Dictionary<string, string> query)
     {
+        string name = ChannelUser(query);
+        if (name == null)
+            return "<belravel><state value=\"-1\"/></belravel>";
+        return LoginAnswer(name);
+    }
+
+    static string ChannelUser(Dictionary<string, string> query)
+    {
         string name = null;
         foreach (string value in query.Values)
         {
@@ -113,9 +125,25 @@ public class PortalServer
         }
         if (name == null && query.ContainsKey("auth"))
             name = PlatformAccount.NameOfToken(AuthUserName(query["auth"]));
-        if (name == null)
+        return name;
+    }
+
+    // The game account guestId bound to the channel user of the query's session token: -15 when that channel user is
+    // bound to another account already; the answer names the channel user, as its login does.
+    string Binding(Dictionary<string, string> query)
+    {
+        string name = ChannelUser(query);
+        string guestId;
+        if (name == null || !query.TryGetValue("guestId", out guestId) || guestId.Length == 0)
             return "<belravel><state value=\"-1\"/></belravel>";
-        return LoginAnswer(name);
+        lock (m_Bindings)
+        {
+            string bound;
+            if (m_Bindings.TryGetValue(name, out bound) && bound != guestId)
+                return "<belravel><state value=\"-15\"/></belravel>";
+            m_Bindings[name] = guestId;
+        }
+        return "<belravel><state value=\"0\" userName=\"" + name + "\" userId=\"" + PlatformAccount.UserIdOf(name) + "\"/></belravel>";
     }
 
     string LoginAnswer(string name)
