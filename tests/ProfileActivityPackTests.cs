@@ -97,7 +97,7 @@ public class ProfileActivityPackTests
         DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
         GameScene.Click("DebugButton");
         EngineLoop.RunFor(1);
-        GameScene.Type("UIDebug/Input", "item,201,3");     // the debug tools put three energy drinks into the bag
+        GameScene.Type("UIDebug/Input", "item,401,3");     // the debug tools put three roses into the bag (a potion clicked is used)
         GameScene.Click("LocalButton");
         EngineLoop.RunFor(1);
         GameScene.Click("UIDebug/MaskBg");
@@ -105,12 +105,12 @@ public class ProfileActivityPackTests
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("page0/item0"));
         EngineLoop.RunFor(1);
-        Assert.Contains("sellLabel: 卖出 | m_txtSellPrice: 300（单价 100） |", GameScene.Print());
+        Assert.Contains("sellLabel: 卖出 | m_txtSellPrice: 30（单价 10） |", GameScene.Print());
         Assert.True(GameScene.Click("UIItemInfoBox/sellButton"));
         EngineLoop.RunFor(1);
         Assert.False(Play.Shows("UIItemInfoBox"));
-        Assert.Equal(10300UL, tInfo.CoinCount);
-        Assert.Equal(0, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(201));
+        Assert.Equal(10030UL, tInfo.CoinCount);
+        Assert.Equal(0, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(401));
         Assert.Contains("格子数 : 0/100", GameScene.Print());     // the bag's screen lists it no more
     }
 

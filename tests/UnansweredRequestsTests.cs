@@ -20,7 +20,7 @@ public class UnansweredRequestsTests
     [Fact]
     public void ACareerChaptersStarChestIsTakenOnce()
     {
-        Play.ToMainInterface("chest1");
+        Play.ToMainInterface("chapter1");
         for (uint tId = 1001; tId <= 1006; ++tId)
         {
             ReqCalcInstanceResult tResult = new ReqCalcInstanceResult();
@@ -32,7 +32,7 @@ public class UnansweredRequestsTests
             Send(GameEvent.WebEvent.kMSGIDX_REQ_CALC_INSTANCE_RESULT, tResult);
             DataUserManager.Singleton().GetUserInstance().UpdateCarrerInfo(tId, 5);
         }
-        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("chest1");
+        ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("chapter1");
         ulong tCoins = tCharacter.Copper;
         GameScene.Click("UIMainInterface_StartGameButton");
         EngineLoop.RunFor(1);
