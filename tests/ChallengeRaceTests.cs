@@ -77,7 +77,7 @@ public class ChallengeRaceTests
             EngineLoop.RunFor(1);
             Assert.True(GameScene.Click("UIResultCareerReward/RewardButton"));
             EngineLoop.RunFor(3);
-            Assert.Contains("m_PlayerName: [ffffff]daily1 ", GameScene.Print());
+            Assert.Matches("m_NotRankUpLabel: 每日悬赏赛排名未提升 \\| m_PlayerName: \\[ffffff\\]daily1 \\| m_PlayerScore: \\[ffffff\\]得分：[0-9]+分 ", GameScene.Print());
             Assert.True(GameScene.Click("UIResultRankAnimation_B/ContinueButton"));
             EngineLoop.RunFor(3);
             Assert.True(Play.Shows("UIDailyRewardLevelInterface"));

@@ -104,6 +104,9 @@ public class RaceModeTests
         Assert.True(Play.Shows("UIResultCareerReward"));
         Assert.Equal(3, tCharacter.Items.Find(i => i.ItemTypeIdx == 401).Amount);
         Assert.Equal(3, ItemDataManager.Instance.GetHasItemCount(401));
+        Assert.True(GameScene.Click("UIResultCareerReward/RewardButton"));
+        EngineLoop.RunFor(3);
+        Assert.Matches("m_NotRankUpLabel: 接力赛排名未提升 \\| m_PlayerName: \\[ffffff\\]mode_relay \\| m_PlayerScore: \\[ffffff\\][0-9.]+秒 ", GameScene.Print());
     }
 
     // The reward race: the robber (GameSceneMainRob's one enemy) runs from the player, whom --auto drives past it, so
