@@ -193,7 +193,7 @@ public class UILoadingProgress : UIBase
             }
 
         }
-        else
+        else if (UIManager.Singleton().GetCurrentUIWithName(GamePlatformManager.Singleton().GetCurrentLoginUI()) == null)
         {
             GameObject.Find("Main").GetComponent<MainGreenHand>().StartGreenHandLevelAni();
         }
