@@ -46,10 +46,14 @@ public class ChannelPayTests
         tInfo.pSender = System.Convert.ToUInt32(ShopType.Shop_Diamond);
         Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, tInfo);
         EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("0/Items/Item_0/UIShop_BuyButton"));
-        EngineLoop.RunFor(3);
-
-        Assert.True(GameScene.Find("0/Items/Item_0/UIShop_BuyButton").GetComponent<UIButton>().isEnabled);
+        // bought twice: each answer (on a following frame, as a plug-in's) hides the payment's spinner
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.True(GameScene.Click("0/Items/Item_0/UIShop_BuyButton"));
+            EngineLoop.RunFor(3);
+            Assert.DoesNotContain("[UILoadingTransparent]", GameScene.Print());
+            Assert.True(GameScene.Find("0/Items/Item_0/UIShop_BuyButton").GetComponent<UIButton>().isEnabled);
+        }
         Assert.Equal(100ul, DataUserManager.Singleton().GetUserInfo().DiamondCount);
         Assert.Equal(100ul, GameScene.Server.World.FindCharacterByName(tAccount).Gold);
     }

@@ -57,6 +57,7 @@ public class MessageCenterTests
             float tEnergy = DataUserManager.Singleton().GetUserInfo().PhysicalCount;
             Click("UIMessageCenter_RecvButton#1");
             Assert.Contains("Content:   [FFFF00]mcbob[-]送给你体力", GameScene.Print());
+            Assert.Contains("Label: +1 ", GameScene.Print());     // the amount of the read-mail reply
             Click("UiMessageDetail/RecvButton");
             Assert.Equal(tEnergy + 1, DataUserManager.Singleton().GetUserInfo().PhysicalCount);
             Assert.DoesNotContain("好友送你体力", GameScene.Print());

@@ -426,8 +426,8 @@ public static class SocialHandlers
     }
 
     // c2ss.ReqReadMail { ulong mail_message_idx } -> ss2c.RepReadMail { ulong message_idx, byte message_type,
-    // ReadMailNotice { byte message_type, byte item_count[3], byte attr_count[3] } } (the attachments go with the body,
-    // section 2); the mail is read.
+    // ReadMailNotice { byte message_type, byte item_count[3], byte attr_count[3] } } (the amount of each character
+    // change the mail gives, in the order of the list's char_mod_type); the mail is read.
     static void ReqReadMail(GameClient client, ByteArray bin)
     {
         ulong messageIdx;
@@ -446,9 +446,8 @@ public static class SocialHandlers
         ba.Put((byte)0);
         ba.Put((byte)0);
         ba.Put((byte)0);
-        ba.Put((byte)0);
-        ba.Put((byte)0);
-        ba.Put((byte)mail.CharModTypes.Count);
+        for (int i = 0; i < 3; ++i)
+            ba.Put(i < mail.CharModValues.Count ? (byte)mail.CharModValues[i] : (byte)0);
         client.Reply(ServerPacket.End(ba));
         client.Reply(MailCount(social));
     }

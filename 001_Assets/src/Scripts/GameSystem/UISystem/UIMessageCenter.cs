@@ -234,6 +234,7 @@ public class UIMessageCenter : UIBase
             UIMessageItemBase.ItemInfo tItem = new UIMessageItemBase.ItemInfo();
             tItem.mType = EAwardType.CHAR_MOD;
             tItem.mItemType = vMail.char_mod_type[i];
+            tItem.mItemCount = vMail.Main_content != null ? (uint)vMail.Main_content.GetAttrCount(i) : 0;
             tInfo.m_ListAttr.Add(tItem);
         }
         return tInfo;
