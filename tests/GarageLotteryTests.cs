@@ -54,7 +54,7 @@ public class GarageLotteryTests
     }
 
     // The shop's materials tab (Exchange_Type 4, priced in diamonds) names its items; both bought land in the pack,
-    // where the part opens its compose box (the potion is used when clicked: UnansweredRequestsTests).
+    // where the part opens its info box (the potion is used when clicked: UnansweredRequestsTests).
     [Fact]
     public void TheMaterialsTabSellsItemsByNameIntoThePack()
     {
@@ -79,8 +79,8 @@ public class GarageLotteryTests
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("page0/item0"));
         EngineLoop.RunFor(1);
-        Assert.Contains("[UIItemComposeBox] NameLabel: [4cff00]改装零件[-] |", GameScene.Print());
-        GameScene.Click("UIItemComposeBox/CloseButton");
+        Assert.Contains("[UIItemInfoBox] NameLabel: [4cff00]改装零件[-] |", GameScene.Print());
+        GameScene.Click("UIItemInfoBox/ExitButton");
         Assert.Contains("NameLabel: [4cff00]体力药水[-] | LvLabel: Lv1 | NumLabel: 1", GameScene.Print());    // a potion is used when clicked
     }
 

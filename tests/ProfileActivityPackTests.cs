@@ -139,6 +139,36 @@ public class ProfileActivityPackTests
         Assert.Contains("格子数 : 0/100", GameScene.Print());
     }
 
+    // A part's info box (not a piece's compose box) offers its level-up: OkButton opens the part upgrade for the bag
+    // part, which feeds it the other part of its stack (100 experience for 10 coins each) up to 103 (SubUnit.xml).
+    [Fact]
+    public void ABagPartIsUpgradedFromItsInfoBox()
+    {
+        Play.ToMainInterface("bagpart1");
+        GameScene.Click("DebugButton");
+        EngineLoop.RunFor(1);
+        GameScene.Type("UIDebug/Input", "item,101,2");
+        GameScene.Click("LocalButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIDebug/MaskBg");
+        GameScene.Click("UIMainInterface_OpenPackButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIItemInfoBox/OkButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(Play.Shows("UIPartUpGrade"));
+        Assert.True(GameScene.Click("AllSelectButton"));
+        Assert.True(GameScene.Click("UpGradeButton"));
+        EngineLoop.RunFor(2);
+        ServerItem tPart = GameScene.Server.World.FindCharacterByName("bagpart1").Items.Find(i => i.SlotIdx == 0);
+        Assert.Equal(103u, tPart.ItemTypeIdx);
+        Assert.Equal(1, tPart.Amount);
+        Assert.Equal(9000UL, DataUserManager.Singleton().GetUserInfo().CoinCount);
+        Assert.Equal(1, DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(103));
+        Assert.Contains("m_nameLabel: 高级改装零件 | m_lvLabel: Lv2", GameScene.Print());
+    }
+
     [Fact]
     public void ThePlayersNameTheTasksGoButtonAndTheNewGirlsCheckButtonLeadOn()
     {

@@ -37,13 +37,13 @@ public class SettingsItemsTests
         Assert.Equal(0.3f, GlobalValueManager.GetTotalVolume());
     }
 
-    // Five parts (item 101) compose into one drawing (item 102) for 1000 coins (Resources/Compose.xml).
+    // Five part pieces (item 104) compose into one drawing (item 102) for 1000 coins (Resources/Compose.xml).
     static ServerCharacter WithParts(string vAccount, ushort vParts)
     {
         Play.NewPlayer(vAccount);
         ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName(vAccount);
         tCharacter.ClientSettings.client_settings.guide_race_flag = 1;
-        tCharacter.Items.Add(new ServerItem { SlotIdx = 0, ItemTypeIdx = 101, Amount = vParts });
+        tCharacter.Items.Add(new ServerItem { SlotIdx = 0, ItemTypeIdx = 104, Amount = vParts });
         Play.ToLogin();
         Play.LogIn(vAccount, "pw");
         EngineLoop.RunFor(2);
@@ -68,10 +68,10 @@ public class SettingsItemsTests
         EngineLoop.RunFor(2);
         System.Console.WriteLine(GameScene.Print());
         ItemDataManager tItems = DataUserManager.Singleton().GetItemDataManager();
-        Assert.Equal(2, tItems.GetHasItemCount(101));
+        Assert.Equal(2, tItems.GetHasItemCount(104));
         Assert.Equal(1, tItems.GetHasItemCount(102));
         Assert.Equal(ServerWorld.StartCopper - 1000, DataUserManager.Singleton().GetUserInfo().CoinCount);
-        Assert.Equal(2, tCharacter.Items.Find(i => i.ItemTypeIdx == 101).Amount);
+        Assert.Equal(2, tCharacter.Items.Find(i => i.ItemTypeIdx == 104).Amount);
     }
 
     [Fact]
@@ -83,9 +83,9 @@ public class SettingsItemsTests
         Assert.True(GameScene.Click("UIItemComposeBox/ComposeButton"));
         EngineLoop.RunFor(2);
         ItemDataManager tItems = DataUserManager.Singleton().GetItemDataManager();
-        Assert.Equal(4, tItems.GetHasItemCount(101));
+        Assert.Equal(4, tItems.GetHasItemCount(104));
         Assert.Equal(0, tItems.GetHasItemCount(102));
-        Assert.Equal(4, tCharacter.Items.Find(i => i.ItemTypeIdx == 101).Amount);
+        Assert.Equal(4, tCharacter.Items.Find(i => i.ItemTypeIdx == 104).Amount);
     }
 
     // An active girl (小雪, main id 3001) and roses (item 401) in the bag; her level 2 takes 5 roses (Resources/Model.xml).

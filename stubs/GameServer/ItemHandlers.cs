@@ -1,8 +1,8 @@
 // Stand-in for the game's server: the item bag, in the layouts that the game's c2ss/ss2c classes write and read: the
 // bag's list; an item used from the bag (its Item.xml Function_Type/Function_Value pairs: an attribute, ResourceType 3
 // diamonds, 4 coins, 10 energy, and its amount); a car part (Item.xml MainType 2, its SubType the car's part slot + 1)
-// fitted from the bag onto a car and taken off it again (for its SubUnit.xml Remoce_ID/Remoce_Value); a fitted part
-// levelled by feeding it parts from the bag (their ITEM_FUN_TYPE_SWALLOW_UP_EXP experience, for DataSet.xml's
+// fitted from the bag onto a car and taken off it again (for its SubUnit.xml Remoce_ID/Remoce_Value); a fitted (or bag)
+// part levelled by feeding it parts from the bag (their ITEM_FUN_TYPE_SWALLOW_UP_EXP experience, for DataSet.xml's
 // SubUnit/ExpGold coins per experience; SubUnit.xml LevelUp_EXP takes it to its NextID).
 using System.Collections.Generic;
 using System.IO;
@@ -181,10 +181,11 @@ public static class ItemHandlers
 
     // c2ss.ItemCompose { byte levelup_type, UnitID unit_id, byte group, ushort index, ushort count,
     // PartsCompostElem[count] { byte consume_part_group_idx, ushort consume_part_slot_idx, ushort count } }, sent (as
-    // kMSGIDX_REQ_ITEM_COMPOSE) by the part upgrade screen for a car's fitted part by experience: the fed parts leave the
+    // kMSGIDX_REQ_ITEM_COMPOSE) by the part upgrade screen for a car's fitted part (or, opened from the pack, a bag part:
+    // UNIT_PLAYER, its bag slot, which may feed the rest of its own stack) by experience: the fed parts leave the
     // bag, their experience costs its coins and raises the part, a part past its LevelUp_EXP becomes its NextID ->
-    // ss2c.NotifyCharModification, ss2c.NotifyItemList of the fed slots, ss2c.RepItemOperationResult (DATA_CHANGE of the
-    // car's part slot).
+    // ss2c.NotifyCharModification, ss2c.NotifyItemList of the fed slots (and the bag part's), ss2c.RepItemOperationResult
+    // (DATA_CHANGE of the car's part slot or the bag slot).
     static void ReqItemCompose(GameClient client, ByteArray bin)
     {
         ServerCharacter character = client.Character;
@@ -216,10 +217,12 @@ public static class ItemHandlers
             exp += GarageHandlers.MaterialWorth(item.ItemTypeIdx) * amount;
         }
         ServerCar car = character.Cars.Find(c => c.CarIdx == unit.innerUnion.car.car_idx);
+        ServerItem bagPart = unit.type == UnitType.UNIT_PLAYER ? character.Items.Find(it => it.SlotIdx == index) : null;
         string[] expGold = Setting("DataSet/SubUnit/ExpGold").Split('_');
         ulong cost = exp * ulong.Parse(expGold[1]);
-        if ((PartActionTypeLevelUpType)levelUpType != PartActionTypeLevelUpType.PTLUT_EXP || unit.type != UnitType.UNIT_CAR
-            || car == null || index >= car.PartTypes.Length || car.PartTypes[index] == 0 || exp == 0 || character.Copper < cost)
+        if ((PartActionTypeLevelUpType)levelUpType != PartActionTypeLevelUpType.PTLUT_EXP || (bagPart == null && (unit.type != UnitType.UNIT_CAR
+            || car == null || index >= car.PartTypes.Length || car.PartTypes[index] == 0)) || exp == 0 || character.Copper < cost
+            || (bagPart != null && fed.Contains(bagPart) && bagPart.Amount <= amounts[fed.IndexOf(bagPart)]))
             return;
         character.Copper -= cost;
         for (int i = 0; i < fed.Count; ++i)
@@ -228,17 +231,31 @@ public static class ItemHandlers
             if (fed[i].Amount == 0)
                 character.Items.Remove(fed[i]);
         }
-        car.PartExps[index] += exp;
-        XmlElement part = GarageHandlers.Row("SubUnit", "ID", car.PartTypes[index].ToString());
-        while (part != null && part.GetAttribute("NextID") != "0" && car.PartExps[index] >= uint.Parse(part.GetAttribute("LevelUp_EXP")))
+        uint partType = bagPart != null ? bagPart.ItemTypeIdx : car.PartTypes[index];
+        uint partExp = (bagPart != null ? bagPart.Exp : car.PartExps[index]) + exp;
+        XmlElement part = GarageHandlers.Row("SubUnit", "ID", partType.ToString());
+        while (part != null && part.GetAttribute("NextID") != "0" && partExp >= uint.Parse(part.GetAttribute("LevelUp_EXP")))
         {
-            car.PartExps[index] -= uint.Parse(part.GetAttribute("LevelUp_EXP"));
-            car.PartTypes[index] = uint.Parse(part.GetAttribute("NextID"));
-            part = GarageHandlers.Row("SubUnit", "ID", car.PartTypes[index].ToString());
+            partExp -= uint.Parse(part.GetAttribute("LevelUp_EXP"));
+            partType = uint.Parse(part.GetAttribute("NextID"));
+            part = GarageHandlers.Row("SubUnit", "ID", partType.ToString());
+        }
+        if (bagPart != null)
+        {
+            bagPart.ItemTypeIdx = partType;
+            bagPart.Exp = partExp;
+            if (!fed.Contains(bagPart))
+                fed.Add(bagPart);
+        }
+        else
+        {
+            car.PartTypes[index] = partType;
+            car.PartExps[index] = partExp;
         }
         client.Reply(ShopHandlers.MoneyModification(character));
         client.Reply(ItemGirlHandlers.ItemList(fed));
-        client.Reply(Operation(ItemOperationType.ITEM_OPERATION_TYPE_DATA_CHANGE, unit, ItemGroupID.IGI_2_CAR_PART, index, car.PartTypes[index], 1, car.PartExps[index]));
+        client.Reply(Operation(ItemOperationType.ITEM_OPERATION_TYPE_DATA_CHANGE, unit, bagPart != null ? (ItemGroupID)group : ItemGroupID.IGI_2_CAR_PART, index, partType,
+            bagPart != null ? bagPart.Amount : (ushort)1, partExp));
     }
 
     // ss2c.RepItemOperationResult { byte action, ushort amount (1), elem of 27 bytes { byte op_type, UnitID, byte group,

@@ -2,9 +2,10 @@ public enum ItemType
 {
     ItemType_NONE = 0,
     // a car part: the garage lists a part slot's items as main type 2 (UIUpdateCarInterface), the pack fits them
-    // (CARPART) and composes them (CARPEICE with a part's SubType), a part is levelled with main type 2 items (SubUnit.xml)
+    // (CARPART), a part is levelled with main type 2 items (SubUnit.xml)
     ItemType_CARPART = 2,
-    ItemType_CARPEICE = ItemType_CARPART,
     TYPE_DIAMOND,
     TYPE_GOLD,
+    // a car piece (碎片) of a part's SubType: the pack composes it (Compose.xml) and lists it on its pieces tab
+    ItemType_CARPEICE,
 }
