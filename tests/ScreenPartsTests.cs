@@ -172,7 +172,7 @@ public class ScreenPartsTests
     }
 
     // An online race of two (the Player's character from the room screen and a second player, TestClient): the race
-    // screen lists the rival with its name and place, which follows the race.
+    // screen lists the rival with its name and place, which follows the race; the result screen's button leaves it.
     [Fact]
     public void AnOnlineRaceListsTheRivalsPlace()
     {
@@ -199,6 +199,22 @@ public class ScreenPartsTests
             EngineLoop.RunFor(8);
             Assert.Equal(2, tRival.mCurrentRankNumber);
             Assert.Contains("RivalName: pvprank2 | RivalRank: 02 |", GameScene.Print());
+
+            // the rival finishes; when the server's lose timer (8 real seconds) is over the result lists both, and its
+            // button (no reward) leaves it
+            tOther.Finish(tRival.mUserID);
+            for (int i = 0; i < 60 && !Play.Shows("UIResultCount"); i++)
+                EngineLoop.RunFor(1);
+            EngineLoop.RunFor(3);
+            Assert.True(GameScene.Click("UIResultCount/MaskBg"));
+            EngineLoop.RunFor(3);
+            Assert.Contains("[UIResultOnline] m_PlayerName: [6cb5f9]pvprank2 | m_PlayerScore: [faf580]", GameScene.Print());
+            Assert.Contains("m_Rank: 1 | m_PlayerName: [ffffff]pvprank1 | m_PlayerScore: [ffffff]未完成", GameScene.Print());
+            Assert.True(GameScene.Click("UIResultOnline/RewardButton"));
+            EngineLoop.RunFor(2);
+            Assert.False(Play.Shows("UIResultOnline"));
+            Assert.True(Play.Shows("UIMainInterface"));
+            Assert.Equal(1000u, GameSceneManager.Singleton().mCurrentLevel.m_ID);
         }
     }
 }
