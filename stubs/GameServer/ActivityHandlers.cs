@@ -465,22 +465,25 @@ public static class ActivityHandlers
     static readonly Dictionary<string, List<XmlElement>> s_Rows = new Dictionary<string, List<XmlElement>>();
 
     // The rows of a data file of Resources/ (the files the game's DataConfig classes read).
-    static List<XmlElement> Rows(string file, string root)
+    internal static List<XmlElement> Rows(string file, string root)
     {
         List<XmlElement> rows;
-        if (s_Rows.TryGetValue(file, out rows))
-            return rows;
-        rows = new List<XmlElement>();
-        string path = Path.Combine(UnityEngine.Resources.Folder, file);
-        if (File.Exists(path))
+        lock (s_Rows)
         {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(path);
-            foreach (XmlNode node in doc.SelectSingleNode(root).ChildNodes)
-                if (node is XmlElement)
-                    rows.Add((XmlElement)node);
+            if (s_Rows.TryGetValue(file, out rows))
+                return rows;
+            rows = new List<XmlElement>();
+            string path = Path.Combine(UnityEngine.Resources.Folder, file);
+            if (File.Exists(path))
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(path);
+                foreach (XmlNode node in doc.SelectSingleNode(root).ChildNodes)
+                    if (node is XmlElement)
+                        rows.Add((XmlElement)node);
+            }
+            return s_Rows[file] = rows;
         }
-        return s_Rows[file] = rows;
     }
 
     static uint UInt(string s)

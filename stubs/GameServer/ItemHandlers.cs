@@ -101,6 +101,21 @@ public static class ItemHandlers
         }
     }
 
+    // { UnitID src_unit_id, byte scr_group, ushort scr_index, UnitID dst_unit_id, byte dst_group, ushort dst_index }, the
+    // layout of c2ss.ItemEquip and c2ss.ItemUnladeEquip.
+    static void ReadMove(ByteArray bin, out UnitID src, out ushort srcIndex, out UnitID dst, out ushort dstIndex)
+    {
+        byte group;
+        src = new UnitID();
+        dst = new UnitID();
+        src.FromBin(bin);
+        bin.Get_(out group);
+        bin.Get_(out srcIndex);
+        dst.FromBin(bin);
+        bin.Get_(out group);
+        bin.Get_(out dstIndex);
+    }
+
     // c2ss.ItemEquip { UnitID src_unit_id, byte scr_group, ushort scr_index, UnitID dst_unit_id, byte dst_group,
     // ushort dst_index }: one part of the bag's slot onto the car's part slot (a part there goes back to the bag) ->
     // ss2c.NotifyItemList of the bag's slots, ss2c.RepItemOperationResult (ADD_ITEM of the car's part slot).
@@ -109,15 +124,9 @@ public static class ItemHandlers
         ServerCharacter character = client.Character;
         if (character == null)
             return;
-        UnitID src = new UnitID(), dst = new UnitID();
-        byte srcGroup, dstGroup;
+        UnitID src, dst;
         ushort srcIndex, dstIndex;
-        src.FromBin(bin);
-        bin.Get_(out srcGroup);
-        bin.Get_(out srcIndex);
-        dst.FromBin(bin);
-        bin.Get_(out dstGroup);
-        bin.Get_(out dstIndex);
+        ReadMove(bin, out src, out srcIndex, out dst, out dstIndex);
         ServerItem item = character.Items.Find(i => i.SlotIdx == srcIndex);
         ServerCar car = character.Cars.Find(c => c.CarIdx == dst.innerUnion.car.car_idx);
         XmlElement row = item == null ? null : GarageHandlers.Row("Item", "ID", item.ItemTypeIdx.ToString());
@@ -148,15 +157,9 @@ public static class ItemHandlers
         ServerCharacter character = client.Character;
         if (character == null)
             return;
-        UnitID src = new UnitID(), dst = new UnitID();
-        byte srcGroup, dstGroup;
+        UnitID src, dst;
         ushort srcIndex, dstIndex;
-        src.FromBin(bin);
-        bin.Get_(out srcGroup);
-        bin.Get_(out srcIndex);
-        dst.FromBin(bin);
-        bin.Get_(out dstGroup);
-        bin.Get_(out dstIndex);
+        ReadMove(bin, out src, out srcIndex, out dst, out dstIndex);
         ServerCar car = character.Cars.Find(c => c.CarIdx == src.innerUnion.car.car_idx);
         if (car == null || srcIndex >= car.PartTypes.Length || car.PartTypes[srcIndex] == 0
             || character.Items.Exists(i => i.SlotIdx == dstIndex))
@@ -285,7 +288,7 @@ public static class ItemHandlers
     }
 
     // A value of Resources/DataSet.xml by its path.
-    static string Setting(string path)
+    internal static string Setting(string path)
     {
         XmlDocument doc = new XmlDocument();
         doc.Load(Path.Combine(UnityEngine.Resources.Folder, "DataSet.xml"));

@@ -93,9 +93,7 @@ public static class ProfileHandlers
         if (character == null)
             return;
         string name = bin.GetStringData(25);
-        XmlDocument doc = new XmlDocument();
-        doc.Load(Path.Combine(UnityEngine.Resources.Folder, "DataSet.xml"));
-        string[] cost = doc.SelectSingleNode("DataSet/PlayerName/Change").InnerText.Split('_');
+        string[] cost = ItemHandlers.Setting("DataSet/PlayerName/Change").Split('_');
         ulong amount = ulong.Parse(cost[1]);
         bool diamonds = cost[0] == "3";
         bool done = name.Length > 0 && client.World.FindCharacterByName(name) == null

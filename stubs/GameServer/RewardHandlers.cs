@@ -28,7 +28,7 @@ public static class RewardHandlers
             return;
         byte ruleIdx;
         bin.Get_(out ruleIdx);
-        XmlElement gift = Rows("ChaterGift.xml").Find(e => e.GetAttribute("ID") == ruleIdx.ToString());
+        XmlElement gift = ActivityHandlers.Rows("ChaterGift.xml", "ChaterGift").Find(e => e.GetAttribute("ID") == ruleIdx.ToString());
         uint chapter = gift == null ? 0 : UInt(gift.GetAttribute("Chapter_ID"));
         uint mask = chapter == 0 ? 0 : 1u << (int)(chapter - 1);
         int levels = 0, stars = 0;
@@ -72,7 +72,7 @@ public static class RewardHandlers
         byte mask = (byte)(1 << (rule >= (byte)InstanceRuleType.IRT_CLASSICAL_SHORT && rule <= (byte)InstanceRuleType.IRT_CLASSICAL_FINAL
             ? rule - (byte)InstanceRuleType.IRT_CLASSICAL_SHORT : 0));
         uint total = ResultHandlers.ClassicTotal(character, rule);
-        XmlElement row = Rows("Rank.xml").Find(e =>
+        XmlElement row = ActivityHandlers.Rows("Rank.xml", "Rank").Find(e =>
         {
             uint[] rank = UInts(e.GetAttribute("Rank"));
             return UInt(e.GetAttribute("MainType")) == (uint)CompetitionType.CT_CLASSICAL && UInt(e.GetAttribute("ExType")) == rule
@@ -101,26 +101,6 @@ public static class RewardHandlers
         ba.Put((byte)value.Length);
         ba.Put(value);
         return ServerPacket.End(ba);
-    }
-
-    static readonly Dictionary<string, List<XmlElement>> s_Rows = new Dictionary<string, List<XmlElement>>();
-
-    // The rows of a data file of Resources/.
-    static List<XmlElement> Rows(string file)
-    {
-        List<XmlElement> rows;
-        lock (s_Rows)
-        {
-            if (s_Rows.TryGetValue(file, out rows))
-                return rows;
-            rows = new List<XmlElement>();
-            XmlDocument doc = new XmlDocument();
-            doc.Load(Path.Combine(UnityEngine.Resources.Folder, file));
-            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
-                if (node is XmlElement)
-                    rows.Add((XmlElement)node);
-            return s_Rows[file] = rows;
-        }
     }
 
     static uint UInt(string s)

@@ -111,9 +111,7 @@ public static class ShopHandlers
         foreach (XmlElement r in s_Shop.Values)
             if (row == null && Attr(r, "Exchange_Type") == (uint)ShopType.Shop_Power)
                 row = r;
-        XmlDocument set = new XmlDocument();
-        set.Load(Path.Combine(UnityEngine.Resources.Folder, "DataSet.xml"));
-        uint energy = XmlConvert.ToUInt32(set.SelectSingleNode("DataSet/Energy/EnergyBuying").InnerText);
+        uint energy = XmlConvert.ToUInt32(ItemHandlers.Setting("DataSet/Energy/EnergyBuying"));
         ulong cost = (ulong)Attr(row, "Buy_Resource_Value") << character.BuyPhysicalCount;
 
         zenvodor.app.shop.PyhiscalOptResultType result = zenvodor.app.shop.PyhiscalOptResultType.PYHISCAL_OPT_SUCCESSFUL;
@@ -159,9 +157,7 @@ public static class ShopHandlers
             return;
         ulong flag;
         bin.Get_(out flag);
-        XmlDocument vip = new XmlDocument();
-        vip.Load(Path.Combine(UnityEngine.Resources.Folder, "VIP.xml"));
-        foreach (XmlElement row in vip.SelectNodes("VIP/Info"))
+        foreach (XmlElement row in ActivityHandlers.Rows("VIP.xml", "VIP"))
         {
             uint level = Attr(row, "ID");
             if (level == 0 || flag != 1ul << (int)level || level > character.VipLevel || (character.VipRewardFlag & flag) != 0)
