@@ -5,6 +5,21 @@ using Xunit;
 // sell and dismantle, and the buttons that only a prefab calls.
 public class ProfileActivityPackTests
 {
+    // The debug tools put items ("<item id>,<count>") into the bag; the pack's first item is clicked.
+    static void ClickInThePack(string vItems)
+    {
+        GameScene.Click("DebugButton");
+        EngineLoop.RunFor(1);
+        GameScene.Type("UIDebug/Input", "item," + vItems);
+        GameScene.Click("LocalButton");
+        EngineLoop.RunFor(1);
+        GameScene.Click("UIDebug/MaskBg");
+        GameScene.Click("UIMainInterface_OpenPackButton");
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("page0/item0"));
+        EngineLoop.RunFor(1);
+    }
+
     [Fact]
     public void ADrivingSkillIsRaisedForItsDriverXmlCostUpToItsLastLevel()
     {
@@ -95,16 +110,7 @@ public class ProfileActivityPackTests
     {
         Play.ToMainInterface("sell1");
         DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
-        GameScene.Click("DebugButton");
-        EngineLoop.RunFor(1);
-        GameScene.Type("UIDebug/Input", "item,401,3");     // the debug tools put three roses into the bag
-        GameScene.Click("LocalButton");
-        EngineLoop.RunFor(1);
-        GameScene.Click("UIDebug/MaskBg");
-        GameScene.Click("UIMainInterface_OpenPackButton");
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("page0/item0"));
-        EngineLoop.RunFor(1);
+        ClickInThePack("401,3");     // the debug tools put three roses into the bag
         Assert.Contains("sellLabel: 卖出 | m_txtSellPrice: 30（单价 10） |", GameScene.Print());
         Assert.True(GameScene.Click("UIItemInfoBox/sellButton"));
         EngineLoop.RunFor(1);
@@ -120,16 +126,7 @@ public class ProfileActivityPackTests
     public void APartIsSeparatedFromItsInfoBox()
     {
         Play.ToMainInterface("separate1");
-        GameScene.Click("DebugButton");
-        EngineLoop.RunFor(1);
-        GameScene.Type("UIDebug/Input", "item,103,1");     // a level-2 part (101's next level)
-        GameScene.Click("LocalButton");
-        EngineLoop.RunFor(1);
-        GameScene.Click("UIDebug/MaskBg");
-        GameScene.Click("UIMainInterface_OpenPackButton");
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("page0/item0"));
-        EngineLoop.RunFor(1);
+        ClickInThePack("103,1");     // a level-2 part (101's next level)
         Assert.Contains("sellLabel: 分解 |", GameScene.Print());
         Assert.True(GameScene.Click("UIItemInfoBox/sellButton"));
         EngineLoop.RunFor(1);
@@ -145,16 +142,7 @@ public class ProfileActivityPackTests
     public void ABagPartIsUpgradedFromItsInfoBox()
     {
         Play.ToMainInterface("bagpart1");
-        GameScene.Click("DebugButton");
-        EngineLoop.RunFor(1);
-        GameScene.Type("UIDebug/Input", "item,101,2");
-        GameScene.Click("LocalButton");
-        EngineLoop.RunFor(1);
-        GameScene.Click("UIDebug/MaskBg");
-        GameScene.Click("UIMainInterface_OpenPackButton");
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("page0/item0"));
-        EngineLoop.RunFor(1);
+        ClickInThePack("101,2");
         Assert.True(GameScene.Click("UIItemInfoBox/OkButton"));
         EngineLoop.RunFor(1);
         Assert.True(Play.Shows("UIPartUpGrade"));
