@@ -171,8 +171,9 @@ public class UnansweredRequestsTests
     }
 
     // The garage's part tab, the empty engine slot opens the pack with the parts for it; one clicked is fitted onto the
-    // car. The upgrade button opens the part upgrade, which feeds it a part (100 experience for 10 coins each: 1000) up
-    // to its next level (SubUnit.xml 101 -> 103). Its take-off button and tip put it back into the bag for 500 coins.
+    // car, and the pack closes. The upgrade button opens the part upgrade, which feeds it a part (100 experience for 10
+    // coins each: 1000) up to its next level (SubUnit.xml 101 -> 103); its return button closes it. The take-off button
+    // and tip put it back into the bag for 500 coins.
     [Fact]
     public void APartIsFittedUpgradedAndTakenOff()
     {
@@ -193,6 +194,7 @@ public class UnansweredRequestsTests
         Assert.Contains("装备成功！", GameScene.Print());
         Assert.Contains("lvLabel: LV.1", GameScene.Print());
         Assert.True(GameScene.Click("Button_0"));
+        Assert.False(Play.Shows("UIPack"));
 
         Assert.True(GameScene.Click("UpgradeButton"));
         EngineLoop.RunFor(1);
@@ -207,6 +209,9 @@ public class UnansweredRequestsTests
         Assert.Equal(1, ItemDataManager.Instance.GetHasItemCount(101));
         Assert.Contains("m_lvLabel: Lv2", GameScene.Print());
         Assert.Contains("lvLabel: LV.2", GameScene.Print());
+        Assert.True(GameScene.Click("UIPartUpGrade/TitlePanelControl/ReturnButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(Play.Shows("UIPartUpGrade"));
 
         Assert.True(GameScene.Click("btnUnpack"));
         EngineLoop.RunFor(1);

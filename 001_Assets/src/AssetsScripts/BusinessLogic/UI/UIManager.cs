@@ -148,6 +148,17 @@ public class UIManager : Controller
 		UIBase tUI = GetUI(vName);
 		if (tUI == null)
 			return null;
+		// 显示中的界面下面的界面: 返回到它, 它上面的界面隐藏 (从上往下)
+		int tIndex = m_ShowList.IndexOf(tUI);
+		if (tIndex >= 0)
+		{
+			List<UIBase> tAbove = m_ShowList.GetRange(tIndex + 1, m_ShowList.Count - tIndex - 1);
+			for (int i = tAbove.Count - 1; i >= 0; i--)
+			{
+				if (tAbove[i] != null)
+					HideUI(tAbove[i].name);
+			}
+		}
 		m_ShowList.Remove(tUI);
 		m_ShowList.Add(tUI);
 		if (!m_SceneUIList.Contains(tUI))
