@@ -4,7 +4,7 @@ using Xunit;
 // Jobs 01, 02, 03: logging in again after a logout, logging in through a channel's SDK and portal, the texts.
 public class LoginAgainChannelTextTests
 {
-    // Log out from the settings' account page (fleet -> settings) and log in again with the same account: the main
+    // Log out from the settings' account page (fleet -> settings -> Tab4) and log in again with the same account: the main
     // interface waits for the bag and the competition list (GameSceneMainUI) and stays up with the same character.
     [Fact]
     public void LoggingInAgainAfterALogoutKeepsTheMainInterfaceWithTheSameCharacter()
@@ -13,6 +13,8 @@ public class LoginAgainChannelTextTests
         Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("SettingButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Tab4"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("LogoutButton"));
         EngineLoop.RunFor(3);

@@ -88,15 +88,25 @@ public class ScreenPartsTests
         EngineLoop.RunFor(1);
     }
 
-    // The settings' picture page (Tab2's) chooses the quality and its steering page (Tab3's) the way to steer and the
-    // arrow; after a restart of the game the pages show the choices kept.
+    // The settings show only the checked tab's page, the sound page first (as the title bar's settings button asks);
+    // the picture page (Tab2's) chooses the quality and the steering page (Tab3's) the way to steer and the arrow; after
+    // a restart of the game the pages show the choices kept.
     [Fact]
     public void TheSettingsPictureAndSteeringChoicesAreKeptAfterARestart()
     {
         Play.ToMainInterface("set38");
         OpenSettings();
+        Assert.NotNull(GameScene.Find("Sound/m_TotalSoundSlider"));
+        Assert.Null(GameScene.Find("Image/Quality0"));
+        Assert.Null(GameScene.Find("Control/1"));
+        Assert.True(GameScene.Click("Tab2"));
+        EngineLoop.RunFor(1);
+        Assert.Null(GameScene.Find("Sound/m_TotalSoundSlider"));
         Assert.True(GameScene.Click("Image/Quality0"));
         Assert.Equal((int)GlobalConst.EQuality.LOW, GlobalValueManager.GetGlobalQuality());
+        Assert.True(GameScene.Click("Tab3"));
+        EngineLoop.RunFor(1);
+        Assert.Null(GameScene.Find("Image/Quality0"));
         Assert.True(GameScene.Click("Control/1"));
         Assert.True(GameScene.Type("Control/m_Switch/Slider", "0"));
         Assert.Equal(1, GlobalValueManager.GetIsEnableOtherControl());
@@ -107,8 +117,12 @@ public class ScreenPartsTests
         Play.LogIn("set38", "pw");
         EngineLoop.RunFor(3);
         OpenSettings();
+        Assert.True(GameScene.Click("Tab2"));
+        EngineLoop.RunFor(1);
         Assert.True(GameScene.Find("Image/Quality0").GetComponent<UIToggle>().value);
         Assert.False(GameScene.Find("Image/Quality2").GetComponent<UIToggle>().value);
+        Assert.True(GameScene.Click("Tab3"));
+        EngineLoop.RunFor(1);
         Assert.NotNull(GameScene.Find("Control/1/Enable"));
         Assert.Null(GameScene.Find("Control/0/Enable"));
         Assert.Contains("OffLabel: 关 |", GameScene.Print());

@@ -28,7 +28,7 @@ public class TitleBarVipAccountPaintTests
         Assert.Null(GameScene.Find("m_paintPane/m_upBtn"));
     }
 
-    // The settings' account page (fleet -> the title bar's settings): a gift code typed and sent gives its reward once;
+    // The settings' account page (fleet -> the title bar's settings -> Tab4): a gift code typed and sent gives its reward once;
     // sent again, or a code of the wrong length, it is refused by the game's code check (ActivityCodeCheck).
     [Fact]
     public void AGiftCodeOnTheAccountPageGivesItsRewardOnce()
@@ -38,6 +38,8 @@ public class TitleBarVipAccountPaintTests
         Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("SettingButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Tab4"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Type("Account/CodeInput", "607020c2315e46a1"));
         Assert.True(GameScene.Click("Account/SendButton"));
@@ -56,7 +58,7 @@ public class TitleBarVipAccountPaintTests
         Assert.Contains("激活码长度不对", GameScene.Print());
     }
 
-    // A QQ user's account page (fleet -> the title bar's settings) shows the binding button: its tip's Button_0 signs in
+    // A QQ user's account page (fleet -> the title bar's settings -> Tab4) shows the binding button: its tip's Button_0 signs in
     // on the SDK's WeChat, and the portal binds the player's game account (guestId) to that Tencent user.
     [Fact]
     public void TheAccountPagesBindingButtonBindsTheAccountToTheTencentUser()
@@ -65,6 +67,8 @@ public class TitleBarVipAccountPaintTests
         Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("SettingButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("Tab4"));
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("Account/BindingButton"));
         EngineLoop.RunFor(1);
