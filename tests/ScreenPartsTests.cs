@@ -90,7 +90,7 @@ public class ScreenPartsTests
 
     // The settings show only the checked tab's page, the sound page first (as the title bar's settings button asks);
     // the picture page (Tab2's) chooses the quality and the steering page (Tab3's) the way to steer and the arrow; after
-    // a restart of the game the pages show the choices kept.
+    // a restart of the game the pages show the choices kept, and a career race at the kept low quality runs to its result.
     [Fact]
     public void TheSettingsPictureAndSteeringChoicesAreKeptAfterARestart()
     {
@@ -112,7 +112,15 @@ public class ScreenPartsTests
         Assert.Equal(1, GlobalValueManager.GetIsEnableOtherControl());
 
         GameScene.Server.World.FindCharacterByName("set38").ClientSettings.client_settings.guide_race_flag = 1;
-        GameScene.Build();      // the game started again (past the tutorial, whose control choice starts at 0)
+        GameScene.AutoDrive = true;     // the Player's --auto, for the race below
+        try
+        {
+            GameScene.Build();      // the game started again (past the tutorial, whose control choice starts at 0)
+        }
+        finally
+        {
+            GameScene.AutoDrive = false;
+        }
         EngineLoop.RunFor(8);
         Play.LogIn("set38", "pw");
         EngineLoop.RunFor(3);
@@ -126,6 +134,19 @@ public class ScreenPartsTests
         Assert.NotNull(GameScene.Find("Control/1/Enable"));
         Assert.Null(GameScene.Find("Control/0/Enable"));
         Assert.Contains("OffLabel: 关 |", GameScene.Print());
+
+        Assert.True(GameScene.Click("UIGameSettingMainUI/TitlePanelControl/ReturnButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIFleet2/Title/ReturnButton"));
+        EngineLoop.RunFor(1);
+        RaceScreenTests.NoTips();
+        foreach (string tButton in new string[] { "UIMainInterface_StartGameButton", "ScrollView/0/0", "1001", "UICareerRacingPreparation_StartButton" })
+        {
+            Assert.True(GameScene.Click(tButton));
+            EngineLoop.RunFor(1);
+        }
+        Assert.True(EngineLoop.RunUntil(() => Play.Shows("UIResultCount"), 30 * 120));
+        Assert.True(Car().m_IsOver);
     }
 
     // A new player's race of the race selection's item, driven by the Player's --auto, to the count screen and past it.
