@@ -88,30 +88,65 @@ public class ScreenPartsTests
         EngineLoop.RunFor(1);
     }
 
-    // The settings' picture page (Tab2's) chooses the quality and its steering page (Tab3's) the way to steer and the
-    // arrow; after a restart of the game the pages show the choices kept.
+    // The settings show only the checked tab's page, the sound page first (as the title bar's settings button asks);
+    // the picture page (Tab2's) chooses the quality and the steering page (Tab3's) the way to steer and the arrow; after
+    // a restart of the game the pages show the choices kept, and a career race at the kept low quality runs to its result.
     [Fact]
     public void TheSettingsPictureAndSteeringChoicesAreKeptAfterARestart()
     {
         Play.ToMainInterface("set38");
         OpenSettings();
+        Assert.NotNull(GameScene.Find("Sound/m_TotalSoundSlider"));
+        Assert.Null(GameScene.Find("Image/Quality0"));
+        Assert.Null(GameScene.Find("Control/1"));
+        Assert.True(GameScene.Click("Tab2"));
+        EngineLoop.RunFor(1);
+        Assert.Null(GameScene.Find("Sound/m_TotalSoundSlider"));
         Assert.True(GameScene.Click("Image/Quality0"));
         Assert.Equal((int)GlobalConst.EQuality.LOW, GlobalValueManager.GetGlobalQuality());
+        Assert.True(GameScene.Click("Tab3"));
+        EngineLoop.RunFor(1);
+        Assert.Null(GameScene.Find("Image/Quality0"));
         Assert.True(GameScene.Click("Control/1"));
         Assert.True(GameScene.Type("Control/m_Switch/Slider", "0"));
         Assert.Equal(1, GlobalValueManager.GetIsEnableOtherControl());
 
         GameScene.Server.World.FindCharacterByName("set38").ClientSettings.client_settings.guide_race_flag = 1;
-        GameScene.Build();      // the game started again (past the tutorial, whose control choice starts at 0)
+        GameScene.AutoDrive = true;     // the Player's --auto, for the race below
+        try
+        {
+            GameScene.Build();      // the game started again (past the tutorial, whose control choice starts at 0)
+        }
+        finally
+        {
+            GameScene.AutoDrive = false;
+        }
         EngineLoop.RunFor(8);
         Play.LogIn("set38", "pw");
         EngineLoop.RunFor(3);
         OpenSettings();
+        Assert.True(GameScene.Click("Tab2"));
+        EngineLoop.RunFor(1);
         Assert.True(GameScene.Find("Image/Quality0").GetComponent<UIToggle>().value);
         Assert.False(GameScene.Find("Image/Quality2").GetComponent<UIToggle>().value);
+        Assert.True(GameScene.Click("Tab3"));
+        EngineLoop.RunFor(1);
         Assert.NotNull(GameScene.Find("Control/1/Enable"));
         Assert.Null(GameScene.Find("Control/0/Enable"));
         Assert.Contains("OffLabel: 关 |", GameScene.Print());
+
+        Assert.True(GameScene.Click("UIGameSettingMainUI/TitlePanelControl/ReturnButton"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("UIFleet2/Title/ReturnButton"));
+        EngineLoop.RunFor(1);
+        RaceScreenTests.NoTips();
+        foreach (string tButton in new string[] { "UIMainInterface_StartGameButton", "ScrollView/0/0", "1001", "UICareerRacingPreparation_StartButton" })
+        {
+            Assert.True(GameScene.Click(tButton));
+            EngineLoop.RunFor(1);
+        }
+        Assert.True(EngineLoop.RunUntil(() => Play.Shows("UIResultCount"), 30 * 120));
+        Assert.True(Car().m_IsOver);
     }
 
     // A new player's race of the race selection's item, driven by the Player's --auto, to the count screen and past it.
