@@ -292,23 +292,27 @@ public static class GameScene
         return vTrans.parent == null ? vTrans.name : PathOf(vTrans.parent) + "/" + vTrans.name;
     }
 
-    // A screen as the user sees it: each visible screen's name and the texts of its visible labels.
+    // A screen as the user sees it: each visible screen's name and the texts of its visible labels, and a shown guide's
+    // text box (on the guides' own root, UIGuide) as a screen of that name.
     public static string Print()
     {
         StringBuilder tText = new StringBuilder();
         Transform tScreens = UIManager.Singleton().transform;
         for (int i = 0; i < tScreens.childCount; i++)
-        {
-            Transform tScreen = tScreens.GetChild(i);
-            if (!tScreen.gameObject.activeInHierarchy)
-                continue;
-            tText.Append("[" + tScreen.name + "]");
-            foreach (UILabel tLabel in tScreen.GetComponentsInChildren<UILabel>())
-                if (!string.IsNullOrEmpty(tLabel.text))
-                    tText.Append(" " + tLabel.name + ": " + tLabel.text + " |");
-            tText.AppendLine();
-        }
+            Print(tText, tScreens.GetChild(i).name, tScreens.GetChild(i));
+        Print(tText, "UIGuide", UIGuideManager.Singleton().m_guideTxt.transform);
         return tText.ToString();
+    }
+
+    private static void Print(StringBuilder vText, string vName, Transform vScreen)
+    {
+        if (!vScreen.gameObject.activeInHierarchy)
+            return;
+        vText.Append("[" + vName + "]");
+        foreach (UILabel tLabel in vScreen.GetComponentsInChildren<UILabel>())
+            if (!string.IsNullOrEmpty(tLabel.text))
+                vText.Append(" " + tLabel.name + ": " + tLabel.text + " |");
+        vText.AppendLine();
     }
 }
 

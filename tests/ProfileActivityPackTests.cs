@@ -167,13 +167,15 @@ public class ProfileActivityPackTests
         GameScene.Click("UIPlayerDetailInfo/ReturnButton");
         EngineLoop.RunFor(1);
 
-        // the first task's guide (Task.xml GuideID 3) points at the main interface's start button
+        // the first task's guide (Task.xml GuideID 3) points at the main interface's start button; its button ends it
         GameScene.Click("UIMainInterface_MissionButton");
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("GuideButton"));
         EngineLoop.RunFor(1);
         Assert.False(Play.Shows("UITask"));
-        Assert.Equal("点击开始比赛，跑完第一场生涯赛。", UIGuideManager.Singleton().m_guideTxt.m_label.text);
+        Assert.Contains("[UIGuide] m_label: 点击开始比赛，跑完第一场生涯赛。 | m_btnObj: 好的 |", GameScene.Print());
+        Assert.True(GameScene.Click("m_btnObj"));
+        Assert.DoesNotContain("[UIGuide]", GameScene.Print());
 
         ShowUIInfo tNewGirl = new ShowUIInfo();
         tNewGirl.UIName = "UINewGirlOpen";

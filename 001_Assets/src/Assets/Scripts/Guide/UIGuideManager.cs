@@ -55,6 +55,8 @@ public class UIGuideManager : Controller
         if (m_Instance == null)
         {
             m_Instance = GameObject.CreatePlaceholder("UIGuide").AddComponent<UIGuideManager>();
+            // the text box's button (m_btnObj) calls its clickBtn, as in the guide's prefab
+            m_Instance.m_guideTxt.m_btnObj.AddComponent<UIButton>().onClick.Add(new EventDelegate(m_Instance.m_guideTxt, "clickBtn"));
         }
         return m_Instance;
     }
