@@ -66,6 +66,12 @@ public class ActivityTests
         EngineLoop.RunFor(1);
         Assert.Equal(tDiamonds + 30, tInfo.DiamondCount);
         Assert.Contains(Localization.Get("UIActivity_26"), GameScene.Print());
+
+        // the screen's close button goes back to the main interface
+        Assert.True(GameScene.Click("UIActivity/CloseButton"));
+        EngineLoop.RunFor(1);
+        Assert.False(Play.Shows("UIActivity"));
+        Assert.True(Play.Shows("UIMainInterface"));
     }
 
     [Fact]
