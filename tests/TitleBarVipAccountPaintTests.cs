@@ -56,8 +56,8 @@ public class TitleBarVipAccountPaintTests
         Assert.Contains("激活码长度不对", GameScene.Print());
     }
 
-    // A QQ user's account page (fleet -> the title bar's settings) shows the binding button: its tip's Button_0 signs in
-    // on the SDK's WeChat, and the portal binds the player's game account (guestId) to that Tencent user.
+    // A QQ user's account page (fleet -> the title bar's settings) shows the binding button: its tip's Button_0 (微信) or
+    // Button_1 (QQ) signs in on the SDK, and the portal binds the player's game account (guestId) to that Tencent user.
     [Fact]
     public void TheAccountPagesBindingButtonBindsTheAccountToTheTencentUser()
     {
@@ -68,10 +68,11 @@ public class TitleBarVipAccountPaintTests
         EngineLoop.RunFor(1);
         Assert.True(GameScene.Click("Account/BindingButton"));
         EngineLoop.RunFor(1);
-        Assert.Contains("Message: " + Localization.Get("TENCENT_19"), GameScene.Print());
-        Assert.True(GameScene.Click("UITip/Button_0"));
+        Assert.Contains("Message: 请选择要绑定的账号 | Label: 微信 | Label: QQ |", GameScene.Print());
+        Assert.True(GameScene.Click("UITip/Button_1"));
         EngineLoop.RunFor(2);
         Assert.Contains("Message: " + Localization.Get("NET_14"), GameScene.Print());
+        Assert.Equal(EPlatform.ePlatform_QQ, TencentUserDataMgr.Singleton().m_Platform);
     }
 
     // The pack's title bar (the shop is a child screen of the pack): + diamonds and + coins open the shop on those pages; + energy buys
