@@ -208,7 +208,7 @@ public class ScreenPartsTests
             EngineLoop.RunFor(3);
             Assert.True(GameScene.Click("UIResultCount/MaskBg"));
             EngineLoop.RunFor(3);
-            Assert.Contains("[UIResultOnline] m_PlayerName: [6cb5f9]pvprank2 | m_PlayerScore: [faf580]", GameScene.Print());
+            Assert.Matches(@"\[UIResultOnline\] m_PlayerName: \[6cb5f9\]pvprank2 \| m_PlayerScore: \[faf580\][0-9.]+秒 \|", GameScene.Print());
             Assert.Contains("m_Rank: 1 | m_PlayerName: [ffffff]pvprank1 | m_PlayerScore: [ffffff]未完成", GameScene.Print());
             Assert.True(GameScene.Click("UIResultOnline/RewardButton"));
             EngineLoop.RunFor(2);

@@ -25,7 +25,7 @@ namespace zenvodor.app.scene
         SoloTour = CompetitionType_Trains,
         TMode_Competition = CompetitionType_Trains,
         Campaign = CompetitionType_Trains,
-        CompetitionType_Cartel = COMPETITION_LADDER,
+        CompetitionType_Cartel = 44,    // its own kind: under the ladder's value, COMPETITION_LADDER.ToString() printed this name
         kDrivingMaster = CompetitionType_Normal,
         Sport = CompetitionType_Normal,
         Practice = CompetitionType_Normal,
