@@ -10,12 +10,7 @@ public class LoginAgainChannelTextTests
     public void LoggingInAgainAfterALogoutKeepsTheMainInterfaceWithTheSameCharacter()
     {
         Play.ToMainInterface("again1");
-        Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("SettingButton"));
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("Tab4"));
-        EngineLoop.RunFor(1);
+        Play.ToAccountPage();
         Assert.True(GameScene.Click("LogoutButton"));
         EngineLoop.RunFor(3);
         Assert.True(Play.Shows("UILogin"));

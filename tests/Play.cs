@@ -48,6 +48,17 @@ public static class Play
         EngineLoop.RunFor(3);
     }
 
+    // The settings' account page: the fleet screen, its title bar's settings, the account tab (Tab4).
+    public static void ToAccountPage()
+    {
+        Xunit.Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
+        EngineLoop.RunFor(1);
+        Xunit.Assert.True(GameScene.Click("SettingButton"));
+        EngineLoop.RunFor(1);
+        Xunit.Assert.True(GameScene.Click("Tab4"));
+        EngineLoop.RunFor(1);
+    }
+
     public static bool Shows(string vScreen)
     {
         return UIManager.Singleton().GetCurrentUIWithName(vScreen) != null;

@@ -35,12 +35,7 @@ public class TitleBarVipAccountPaintTests
     {
         Play.ToMainInterface("code41");
         DataUserInfo tInfo = DataUserManager.Singleton().GetUserInfo();
-        Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("SettingButton"));
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("Tab4"));
-        EngineLoop.RunFor(1);
+        Play.ToAccountPage();
         Assert.True(GameScene.Type("Account/CodeInput", "607020c2315e46a1"));
         Assert.True(GameScene.Click("Account/SendButton"));
         EngineLoop.RunFor(1);
@@ -64,12 +59,7 @@ public class TitleBarVipAccountPaintTests
     public void TheAccountPagesBindingButtonBindsTheAccountToTheTencentUser()
     {
         TencentTests.ThroughTheTutorial("bind41");
-        Assert.True(GameScene.Click("UIMainInterface_ShowFleetButton"));
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("SettingButton"));
-        EngineLoop.RunFor(1);
-        Assert.True(GameScene.Click("Tab4"));
-        EngineLoop.RunFor(1);
+        Play.ToAccountPage();
         Assert.True(GameScene.Click("Account/BindingButton"));
         EngineLoop.RunFor(1);
         Assert.Contains("Message: 请选择要绑定的账号 | Label: 微信 | Label: QQ |", GameScene.Print());
