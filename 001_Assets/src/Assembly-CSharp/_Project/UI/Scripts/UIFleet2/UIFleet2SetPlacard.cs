@@ -37,7 +37,7 @@ public class UIFleet2SetPlacard : UIBase
     public void OnClickSet()
     {
         // 消息内容
-        string value = m_inputPlacard.label.text;
+        string value = m_inputPlacard.value;
 
         if (value == FleetMyData.Instance().fleet_placard)
         {
