@@ -124,8 +124,11 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
             }
         }
 
-        m_RacingID = carMaster.scene_id;
-        currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
+        if (null != carMaster)
+        {
+            m_RacingID = carMaster.scene_id;
+            currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
+        }
        
         InitControl();
         m_RankData = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.COMPETITION_OWNER);
