@@ -16,6 +16,10 @@ public class UIMainGameCommonTimeOver_No2 : UIMainGameCommonTimeOver
     public override string GetCurrentScoreMessage()
     {
         InstanceRewardConfigInfo lInstanceReward = GetNextLevelReward();
+        if (lInstanceReward == null)
+        {
+            return string.Empty;
+        }
         mTargetScore = lInstanceReward.Function_Value;
         return string.Format(Localization.Get("Classic_02"), m_Player.GetNo2Score(), lInstanceReward.Function_Value - m_Player.GetNo2Score());
     }
@@ -35,6 +39,10 @@ public class UIMainGameCommonTimeOver_No2 : UIMainGameCommonTimeOver
     public override int GetTargetExternCount(uint ItemID)
     {
         InstanceRewardConfigInfo lInstanceReward = GetNextLevelReward();
+        if (lInstanceReward == null)
+        {
+            return 0;
+        }
         for (int i = 0; i < lInstanceReward.RewardID.Length; i++)
         {
             if (lInstanceReward.RewardID[i] == ItemID)
