@@ -76,7 +76,6 @@ public class UIMainGameTimeOver : UIMainGameTimeOver_Base
             if (nRank == -1)
             {
                 mRankNumberLabel.text = Localization.Get("MadMan_01");
-                return;
             }
             else
             {
