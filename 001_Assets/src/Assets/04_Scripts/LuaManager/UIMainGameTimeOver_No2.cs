@@ -52,7 +52,7 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
     {
         base.ShowUI(pSender);
 
-        mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+        mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
         mCostLabel.text = DataConfigGame.Classical_No2_Time_Price[2 - PlayerBuyCount].ToString();
         mTimeLabel.text = "再跑" + DataConfigGame.Classical_No2_Time_Add[2 - PlayerBuyCount].ToString() + "秒";
 
@@ -77,7 +77,6 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
             if (nRank == -1)
             {
                 mRankNumberLabel.text = Localization.Get("MadMan_01");
-                return;
             }
             else
             {
