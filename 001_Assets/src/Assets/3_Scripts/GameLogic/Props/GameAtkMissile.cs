@@ -35,7 +35,8 @@ public class GameAtkMissile : GamePropsBase {
     Vector3 Pos = Vector3.zero;
 
     protected override void Awake() {
-        
+        m_Effect = GetComponentInChildren<EffectCarDestroy>(true);
+        m_Mesh = GetComponentInChildren<MeshFilter>(true);
 
     }
 
