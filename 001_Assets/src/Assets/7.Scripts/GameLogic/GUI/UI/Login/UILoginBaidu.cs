@@ -92,7 +92,7 @@ public class UILoginBaidu : UILoginBase
         int index = 0;
         foreach (var name in mCacheAccount.Keys)
         {
-            if (index == GlobalValueManager.GetLoginAccountID())
+            if (index == 0 || index == GlobalValueManager.GetLoginAccountID())
             {
                 mPopup.value = name;
                 CurrentAccount = name;
