@@ -98,6 +98,8 @@ public class UICarPaintDetailPane :  UIBase{
 		return s;
 	}
 	private void initUIByInfo(){
+		diamond = 0;
+		gold = 0;
 		PaintRaceCarElemInfo info;
 		UILabel label;
 		int index = 0;
