@@ -182,6 +182,7 @@ public class GameCameraPursue : Controller
         if ((RealTime.time - cacheTime) > mRobPos[mCurrentStep].WaitTime)
         {
             mCurrentStep++;
+            cacheTime = RealTime.time;
             AnimationEnd();
             return;
         }
