@@ -181,6 +181,7 @@ public class GameCameraPursuePlane : Controller
         if ((RealTime.time - cacheTime) > mRobPos[mCurrentStep].WaitTime)
         {
             mCurrentStep++;
+            cacheTime = RealTime.time;
             AnimationEnd();
             return;
         }
