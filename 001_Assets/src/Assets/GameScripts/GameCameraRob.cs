@@ -180,6 +180,7 @@ public class GameCameraRob : Controller
         if ((RealTime.time - cacheTime) > mRobPos[mCurrentStep].WaitTime)
         {
             mCurrentStep++;
+            cacheTime = RealTime.time;
             AnimationEnd();
             return;
         }
