@@ -142,6 +142,10 @@ public class UIItemCompose : UIBase
         int hasItemCount = DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(this.m_info.itemConfig.ID);
         this.m_config = this.m_info.itemConfig;
         this.m_composeConfig = DataConfigCompose.Singleton().getConfigInfo(this.m_config.ID);
+        if (this.m_composeConfig == null)
+        {
+            return;
+        }
         ItemConfigInfo itemConfigInfo = DataConfigItem.Singleton().getItemConfigInfo(this.m_composeConfig.Item_ID);
         this.ItemNumLabel.text = ((hasItemCount > 0) ? hasItemCount.ToString() : string.Empty);
         this.NameLabel.text = this.m_config.colorName;
@@ -150,10 +154,6 @@ public class UIItemCompose : UIBase
         this.ItemIcon2.MakePixelPerfect();
         this.ItemIcon.mainTexture = ResourcesManager.Singleton().LoadIconItemTexture(this.m_info.itemConfig.Icon, true);
         this.ItemIcon.MakePixelPerfect();
-        if (this.m_composeConfig == null)
-        {
-            return;
-        }
         this.canComposeNum = (int)(hasItemCount / (long)((ulong)this.m_composeConfig.Com_Num));
         if (this.canComposeNum > 99)
         {
@@ -191,6 +191,10 @@ public class UIItemCompose : UIBase
             this.m_goldObj.transform.localPosition = new Vector3(0f, -50f, 0f);
             this.m_diamondObj.transform.localPosition = new Vector3(0f, 50f, 0f);
         }
+        this.diamondCost = 0;
+        this.goldCost = 0;
+        this.m_diamondObj.SetActive(false);
+        this.m_goldObj.SetActive(false);
         foreach (RewardElemInfo rewardElemInfo in this.m_composeConfig.m_rewardList)
         {
             if (rewardElemInfo.id == 57u)
