@@ -46,6 +46,7 @@ public class UIItemInfoShow : UIBase
         else if (pSender is ItemConfigInfo)
         {
             this.m_config = (pSender as ItemConfigInfo);
+            this.m_info = null;
             this.ShowInfo2();
             this.sellLabel.text = "确定";
             this.sellButton.gameObject.SetActive(true);
