@@ -215,6 +215,11 @@ public class IxvoNoThirdParty : IxvoNo_Statistic
 				Debug.LogError("unhandle platform:" + IxvoNoDef.m_Platform);
 				break;
 		}
+		if (string.IsNullOrEmpty(url))
+		{
+			mCurStep = EStep.ES_Error;
+			return;
+		}
 		LogManager.Log("url:" + url.Split('?')[0]);
 		mCurStep = EStep.ES_Logining;
 		HttpRequest request = HttpRequest.Singleton();
