@@ -281,10 +281,11 @@ public class CarGirlDataManager : DataUserBase
 			return;
 		}
         ModelConfigInfo nextInfo = DataConfigModel.Singleton().GetModelConfigInfo(id);
+        ModelConfigInfo lvUpInfo = DataConfigModel.Singleton().GetModelConfigInfo(nextInfo.NextModelID);
         byte item_group = 0;
 		ushort item_slot = 0;
-		if (nextInfo.upInfo.isItem) {
-            DataItemInfo item = ItemDataManager.Instance.GetItemInfo((int)nextInfo.upInfo.id);
+		if (lvUpInfo.upInfo.isItem) {
+            DataItemInfo item = ItemDataManager.Instance.GetItemInfo((int)lvUpInfo.upInfo.id);
             item_group = item.elem.group;
             item_slot = item.slot;
 		}
