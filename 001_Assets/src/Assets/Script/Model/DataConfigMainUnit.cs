@@ -1,5 +1,6 @@
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class DataConfigMainUnitInfo
@@ -38,13 +39,13 @@ public class DataConfigMainUnitInfo
         Level = XmlConvert.ToUInt32(xe.GetAttribute("Level"));
 
 
-        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-        HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
-        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
+        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+        HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
 
         LevelUp_Resource_Type = int.Parse(xe.GetAttribute("LevelUp_Resource_Type"));
         LevelUp_Resource_Value = int.Parse(xe.GetAttribute("LevelUp_Resource_Value"));
