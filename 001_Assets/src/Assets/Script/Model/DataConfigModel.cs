@@ -88,7 +88,7 @@ public class ModelConfigInfo
         }
         if (xe.HasAttribute("skill_Value"))
         {
-            skill_Value = float.Parse(xe.GetAttribute("skill_Value"));
+            skill_Value = float.Parse(xe.GetAttribute("skill_Value"), System.Globalization.CultureInfo.InvariantCulture);
         }
 
 
