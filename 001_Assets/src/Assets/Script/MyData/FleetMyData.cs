@@ -202,6 +202,7 @@ public class FleetMyData : FleetInfo
                     managerNum -= 1;
                 }
                 memberList.RemoveAt(i);
+                member_count -= 1;
                 return;
             }
         }
