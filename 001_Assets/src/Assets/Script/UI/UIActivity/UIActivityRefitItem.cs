@@ -151,6 +151,9 @@ public class UIActivityRefitItem : Controller
     #region
     void PlayGainAwardEff()
     {
+        if (uiProfile == null)
+            uiProfile = UIManager.Singleton().GetCurrentUIWithName("UIProfile");
+        if (uiProfile == null) return;
         float time = 0.3f;
         Vector3 start_pos = coinSprite.transform.position;
         GameObject eff = UnityEngine.Object.Instantiate(ResourcesManager.Singleton().LoadGameEffectObj(EffectID.GAIN_GOLD)) as GameObject;
