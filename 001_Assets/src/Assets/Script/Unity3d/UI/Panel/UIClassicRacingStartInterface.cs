@@ -293,7 +293,7 @@ public class UIClassicRacingStartControl : UIRaceStartBase
         int personalIndex = 0;
         for (int i = 0; i < ranks.Count; i++)
         {
-            LogManager.Log("排行榜个数：" + ranks.Count + " " + i + ranks[i].char_idx);
+            LogManager.Log("排行榜个数：" + ranks.Count + " " + i + ranks[i]?.char_idx);
             if (ranks[i] == null)
             {
                 continue;
