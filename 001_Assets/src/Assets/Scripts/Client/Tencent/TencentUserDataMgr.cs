@@ -170,6 +170,7 @@ public class TencentUserDataMgr : UIWidgetContainer
             {
                 if (string.IsNullOrEmpty(s))
                 {
+                    index++;
                     continue;
                 }
                 {
