@@ -15,6 +15,14 @@ namespace UnityEngine
 
     public static class Application
     {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        // as in Unity, an exception's message is its type and text, and its stack trace its own; other messages get the logging call's
+        internal static void ReceiveLog(string condition, LogType type, Exception exception)
+        {
+            LogCallback received = logMessageReceived;
+            if (received != null) received(exception != null ? exception.GetType().Name + ": " + exception.Message : condition, exception?.StackTrace ?? new System.Diagnostics.StackTrace(3, false).ToString(), type);
+        }
         internal static RuntimePlatform s_Platform = RuntimePlatform.WindowsPlayer;
         static string s_Persistent;
         public static RuntimePlatform platform { get { return s_Platform; } }
@@ -85,6 +93,7 @@ namespace UnityEngine
                 if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) EngineLoop.Errors.Add(text);
                 EngineLoop.LogOutput?.WriteLine((type == LogType.Log ? "" : "[" + type + "] ") + text);
             }
+            Application.ReceiveLog(text, type, message as Exception);
         }
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }

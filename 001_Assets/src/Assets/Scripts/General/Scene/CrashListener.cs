@@ -8,7 +8,8 @@ public class CrashListener : MonoBehaviour
     int mIsInitBuyly = 0;
     List<string> mCacheList = new List<string>();
     public static CrashListener Singleton() { return m_Interface; }
-    void Awake() { m_Interface = this; }
+    void Awake() { m_Interface = this; Application.logMessageReceived += OnLog; }
+    void OnDestroy() { Application.logMessageReceived -= OnLog; }
     public void Init(int IsInitBuyly)
     {
         mIsInitBuyly = IsInitBuyly;
