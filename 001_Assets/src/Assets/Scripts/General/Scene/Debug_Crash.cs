@@ -60,10 +60,11 @@ public class Debug_Crash : MonoBehaviour
 
     public void UploadInfo(string FileName)
     {
+        bool wasUpLoad = IsUpLoad;
         IsUpLoad = true;
-        mCacheUploadList.Insert(0, FileName);
+        mCacheUploadList.Insert(wasUpLoad ? 1 : 0, FileName);
         InitLocalSave(mCacheUploadList);
-        IsUpLoad = false;
+        IsUpLoad = wasUpLoad;
     }
     private bool CreateFile(string content, out string vOutFileName)
     {
