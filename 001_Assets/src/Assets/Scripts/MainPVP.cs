@@ -104,7 +104,7 @@ public class MainPVP : Controller
 		Senddata.mEnemyInfo = new List<DataLevelEnemySendInfo>();
 		for (int i = 0; i < AICount; ++i)
 		{
-			if (i != Pos)
+			if (i == Pos)
 			{
 				continue;
 			}
