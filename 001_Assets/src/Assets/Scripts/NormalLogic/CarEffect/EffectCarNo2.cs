@@ -130,7 +130,7 @@ public class EffectCarNo2 : MonoBehaviour {
         }
         CurrentStep = No2Step;
 
-        if (!m_No2EffectNode.gameObject.activeSelf) {
+        if (m_No2EffectNode != null && !m_No2EffectNode.gameObject.activeSelf) {
             m_No2EffectNode.gameObject.SetActive(true);
         }
 
@@ -142,7 +142,7 @@ public class EffectCarNo2 : MonoBehaviour {
     }
 
     public void StopNo2Effect() {
-        if (m_No2EffectNode.gameObject.activeSelf) {
+        if (m_No2EffectNode != null && m_No2EffectNode.gameObject.activeSelf) {
             m_No2EffectNode.gameObject.SetActive(false);
         }
         if (m_No2ForwardEffectNode != null && m_No2ForwardEffectNode.gameObject.activeSelf) {
