@@ -54,7 +54,7 @@ public class UIUpdateCarItem :Controller {
 	{
 		string rString = string.Empty;
 		
-		if( int.Parse( m_Father.currentCar.m_Info.SubUnit_OpenArr[(int)m_Pos]) == 0)
+		if( int.Parse( m_Father.currentCar.m_Info.SubUnit_OpenArr[(int)m_Pos]) == 0 || mainUnitConfig == null)
 		{
 			rString = Localization.Get("PART_41");
 			rString = rString.Replace("XX",getPartName());
