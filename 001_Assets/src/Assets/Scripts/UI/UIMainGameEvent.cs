@@ -43,7 +43,7 @@ public class UIMainGameEvent : Controller
 
     string GetEventInfo(EGameHintType TargetType, object TargetValue, object SubValue)
     {
-        if (GameSceneManager.Singleton().mCurrentLevel.m_MainType == 3 && GameSceneManager.Singleton().mCurrentLevel.m_SubType != 10)
+        if (GameSceneManager.Singleton().mCurrentLevel.m_MainType == 3 && GameSceneManager.Singleton().mCurrentLevel.m_SubType != 10 && (GameSceneManager.Singleton().mCurrentLevel.m_SubType != 11 || TargetType != EGameHintType.Special_8))
         {
             if (TargetType == EGameHintType.Special_5)
             {
