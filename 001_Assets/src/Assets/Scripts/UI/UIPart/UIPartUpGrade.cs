@@ -644,6 +644,7 @@ public class UIPartUpGrade : UIBase {
 				}else{
 					compost.count = (ushort)item.elem.amount;
 					info.list.Add(compost);
+					num += (uint)item.elem.amount;
 				}
 			}
 		}
@@ -664,6 +665,7 @@ public class UIPartUpGrade : UIBase {
 				}else{
 					compost.count = (ushort)item.elem.amount;
 					info.list.Add(compost);
+					num += (uint)item.elem.amount;
 				}
 			}
 		}
@@ -681,7 +683,7 @@ public class UIPartUpGrade : UIBase {
 					item.elem.amount ++;
 					hashtable[(int)info.elem.slot_idx] = item;
 				}else{
-					hashtable.Add((int)info.elem.slot_idx,info);
+					hashtable.Add((int)info.elem.slot_idx,new DataItemInfo(new NotifyItemListElem(){amount = info.elem.amount,exp = info.elem.exp,group = info.elem.group,item_flag = info.elem.item_flag,item_type_idx = info.elem.item_type_idx,slot_idx = info.elem.slot_idx}));
 				}
 			}
 		}
