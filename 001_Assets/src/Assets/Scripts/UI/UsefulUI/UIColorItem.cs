@@ -13,7 +13,7 @@ public class UIColorItem : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		m_selectFlag.gameObject.SetActive (false);
+		m_selectFlag.gameObject.SetActive (isSelected);
 	}
 
 	void setColor(ColorRGB rgb)
