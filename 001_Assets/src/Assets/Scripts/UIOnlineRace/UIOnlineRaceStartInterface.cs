@@ -347,7 +347,10 @@ public class UIOnlineRaceStartInterface : UIBase
                     tmpUserInfo.UnitInfo = new DataCarInfo(0,
                         NotifyPvpCarInfoList.elems[i].playerInfo.car_info.template_idx, 0, modules.ToArray(), parts.ToArray());
                 }
-                tmpUserInfo.UnitInfo.m_ColorInfo = NotifyPvpCarInfoList.elems[i].playerInfo.bin_car_color;
+                if (tmpUserInfo.UnitInfo != null)
+                {
+                    tmpUserInfo.UnitInfo.m_ColorInfo = NotifyPvpCarInfoList.elems[i].playerInfo.bin_car_color;
+                }
 
                 mCacheSendInfo.mMainCharacterInfo.Add(tmpUserInfo);
             }
@@ -376,7 +379,10 @@ public class UIOnlineRaceStartInterface : UIBase
                     EnemyInfo.UserName = NotifyPvpCarInfoList.elems[i].playerInfo.name;
                     EnemyInfo.PictureId = NotifyPvpCarInfoList.elems[i].playerInfo.avatar_idx;
                     TempModelID = FriendsDataManager.Instance.GetGirlList(NotifyPvpCarInfoList.elems[i].playerInfo.car_gril_data);
-                    EnemyInfo.UnitInfo.m_ColorInfo = NotifyPvpCarInfoList.elems[i].playerInfo.bin_car_color;
+                    if (EnemyInfo.UnitInfo != null)
+                    {
+                        EnemyInfo.UnitInfo.m_ColorInfo = NotifyPvpCarInfoList.elems[i].playerInfo.bin_car_color;
+                    }
                 }
                 EnemyInfo.ActiveNet = GetPlayerInfo(charID).activeNet;
                 EnemyInfo.ControlID = GetPlayerInfo(charID).beControledID;
