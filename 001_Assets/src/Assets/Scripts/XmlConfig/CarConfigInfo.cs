@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class CarConfigInfo
 {
@@ -84,8 +85,8 @@ public class CarConfigInfo
         PrefabLow = xe.GetAttribute("PrefabLow").Split(',');
         PrefabMiddle = xe.GetAttribute("PrefabMiddle").Split(',');
         Colour_Low_ID = xe.GetAttribute("Colour_Low_ID").Split(',');
-        Break = float.Parse(xe.GetAttribute("Break"));
-        Height = float.Parse(xe.GetAttribute("Height"));
+        Break = float.Parse(xe.GetAttribute("Break"), CultureInfo.InvariantCulture);
+        Height = float.Parse(xe.GetAttribute("Height"), CultureInfo.InvariantCulture);
         BottonLight = xe.GetAttribute("BottonLight");
         EngineSound = xe.GetAttribute("EngineSound");
         Car_FLight = xe.GetAttribute("Car_FLight").Split(',');
@@ -112,27 +113,27 @@ public class CarConfigInfo
         MainUnit_Level_Rang = XmlConvert.ToInt32(xe.GetAttribute("MainUnit_Level_Rang"));
         AI_Attribute = OtherTool.SplitToUInt(xe.GetAttribute("AI_Attribute"), ',');
 
-        Acceleration = float.Parse(xe.GetAttribute("Acceleration"));
-        AccelerationDecay = float.Parse(xe.GetAttribute("AccelerationDecay"));
-        N2OAccelerationUp = float.Parse(xe.GetAttribute("N2OAccelerationUp"));
-        N2OMaxSpeedUp = float.Parse(xe.GetAttribute("N2OMaxSpeedUp"));
-        N2O = float.Parse(xe.GetAttribute("N2O"));
-        N2O_Recover = float.Parse(xe.GetAttribute("N2O_Recover"));
-        N2O_Recover_Rang = float.Parse(xe.GetAttribute("N2O_Recover_Rang"));
-        N2O_Time = float.Parse(xe.GetAttribute("N2O_Time"));
-        N2O_Wastage = float.Parse(xe.GetAttribute("N2O_Wastage"));
-        N2O_OPCarry = float.Parse(xe.GetAttribute("N2O_OPCarry"));
-        Hp = float.Parse(xe.GetAttribute("Hp"));
-        Maxspeed = float.Parse(xe.GetAttribute("Maxspeed"));
-        MaxAcc = float.Parse(xe.GetAttribute("MaxAcc"));
-        MaxHP = float.Parse(xe.GetAttribute("MaxHP"));
-        MaxN2O = float.Parse(xe.GetAttribute("MaxN2O"));
-        MaxN2OAcc = float.Parse(xe.GetAttribute("MaxN2OAcc"));
-        MaxN2OMaxSpeedUp = float.Parse(xe.GetAttribute("MaxN2OMaxSpeedUp"));
-        AccRatio_1 = float.Parse(xe.GetAttribute("AccRatio_1"));
-        Morale = float.Parse(xe.GetAttribute("Morale"));
-        Morale_Ratio = float.Parse(xe.GetAttribute("Morale_Ratio"));
-        Overtake_Reward = float.Parse(xe.GetAttribute("Overtake_Reward"));
+        Acceleration = float.Parse(xe.GetAttribute("Acceleration"), CultureInfo.InvariantCulture);
+        AccelerationDecay = float.Parse(xe.GetAttribute("AccelerationDecay"), CultureInfo.InvariantCulture);
+        N2OAccelerationUp = float.Parse(xe.GetAttribute("N2OAccelerationUp"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUp = float.Parse(xe.GetAttribute("N2OMaxSpeedUp"), CultureInfo.InvariantCulture);
+        N2O = float.Parse(xe.GetAttribute("N2O"), CultureInfo.InvariantCulture);
+        N2O_Recover = float.Parse(xe.GetAttribute("N2O_Recover"), CultureInfo.InvariantCulture);
+        N2O_Recover_Rang = float.Parse(xe.GetAttribute("N2O_Recover_Rang"), CultureInfo.InvariantCulture);
+        N2O_Time = float.Parse(xe.GetAttribute("N2O_Time"), CultureInfo.InvariantCulture);
+        N2O_Wastage = float.Parse(xe.GetAttribute("N2O_Wastage"), CultureInfo.InvariantCulture);
+        N2O_OPCarry = float.Parse(xe.GetAttribute("N2O_OPCarry"), CultureInfo.InvariantCulture);
+        Hp = float.Parse(xe.GetAttribute("Hp"), CultureInfo.InvariantCulture);
+        Maxspeed = float.Parse(xe.GetAttribute("Maxspeed"), CultureInfo.InvariantCulture);
+        MaxAcc = float.Parse(xe.GetAttribute("MaxAcc"), CultureInfo.InvariantCulture);
+        MaxHP = float.Parse(xe.GetAttribute("MaxHP"), CultureInfo.InvariantCulture);
+        MaxN2O = float.Parse(xe.GetAttribute("MaxN2O"), CultureInfo.InvariantCulture);
+        MaxN2OAcc = float.Parse(xe.GetAttribute("MaxN2OAcc"), CultureInfo.InvariantCulture);
+        MaxN2OMaxSpeedUp = float.Parse(xe.GetAttribute("MaxN2OMaxSpeedUp"), CultureInfo.InvariantCulture);
+        AccRatio_1 = float.Parse(xe.GetAttribute("AccRatio_1"), CultureInfo.InvariantCulture);
+        Morale = float.Parse(xe.GetAttribute("Morale"), CultureInfo.InvariantCulture);
+        Morale_Ratio = float.Parse(xe.GetAttribute("Morale_Ratio"), CultureInfo.InvariantCulture);
+        Overtake_Reward = float.Parse(xe.GetAttribute("Overtake_Reward"), CultureInfo.InvariantCulture);
         Gear_Num = int.Parse(xe.GetAttribute("Gear_Num"));
         Gear = OtherTool.SplitToFloat(xe.GetAttribute("Gear"), ',');
         Gear_LowRadio = OtherTool.SplitToFloat(xe.GetAttribute("Gear_LowRadio"), ',');
@@ -140,6 +141,6 @@ public class CarConfigInfo
         Ex_N2O_MaxSp = OtherTool.SplitToFloat(xe.GetAttribute("Ex_N2O_MaxSp"), ',');
         Ex_N2O_MaxSp_Rang = OtherTool.SplitToFloat(xe.GetAttribute("Ex_N2O_MaxSp_Rang"), ',');
         Ope_Param = OtherTool.SplitToFloat(xe.GetAttribute("Ope_Param"), ',');
-        Ope_Param_Rang = float.Parse(xe.GetAttribute("Ope_Param_Rang"));
+        Ope_Param_Rang = float.Parse(xe.GetAttribute("Ope_Param_Rang"), CultureInfo.InvariantCulture);
     }
 }
