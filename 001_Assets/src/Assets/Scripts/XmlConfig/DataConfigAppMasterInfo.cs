@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
@@ -55,7 +56,7 @@ public class DataConfigAppMasterInfo
         Tecncent_Share_desc = xe.GetAttribute("Tecncent_Share_desc");
         Tecncent_Share_shareUrl = xe.GetAttribute("Tecncent_Share_shareUrl");
         Tecncent_Share_imgUrl = xe.GetAttribute("Tecncent_Share_imgUrl");
-        Tecncent_Share_Big_Pic_Quality = float.Parse(xe.GetAttribute("Tecncent_Share_Big_Pic_Quality"));
+        Tecncent_Share_Big_Pic_Quality = float.Parse(xe.GetAttribute("Tecncent_Share_Big_Pic_Quality"), CultureInfo.InvariantCulture);
     }
 
     public uint GetPlatformID() { return PlatformID; }
