@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 public class DriverConfigInfo
@@ -28,7 +29,7 @@ public class DriverConfigInfo
         Name = xe.GetAttribute("Name");
         Icon = xe.GetAttribute("Icon");
         Intro = xe.GetAttribute("Intro");
-        Attribute_Value = float.Parse(xe.GetAttribute("Attribute_Value"));
+        Attribute_Value = float.Parse(xe.GetAttribute("Attribute_Value"), CultureInfo.InvariantCulture);
         UpgradeCost_Value = XmlConvert.ToUInt32(xe.GetAttribute("UpgradeCost_Value"));
         UnLockID = XmlConvert.ToUInt32(xe.GetAttribute("UnLockID"));
         NextID = XmlConvert.ToUInt32(xe.GetAttribute("NextID"));
