@@ -49,8 +49,8 @@ public class InstanceRewardConfigInfo
             rewards.Add(reward);
         }
         CostID = XmlConvert.ToUInt32(xe.GetAttribute("CostID"));
-        string[] costs = xe.GetAttribute("CostValue").Split('|');
-        CostValue = new float[costs.Length];
+        string[] costs = xe.GetAttribute("CostValue").Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (costs.Length > 0) CostValue = new float[costs.Length];
         for (int i = 0; i < costs.Length; i++)
         {
             CostValue[i] = XmlConvert.ToSingle(costs[i]);
@@ -59,7 +59,7 @@ public class InstanceRewardConfigInfo
 
     private static uint[] ToUIntArray(string vText)
     {
-        string[] values = vText.Split('|');
+        string[] values = vText.Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
         uint[] result = new uint[values.Length];
         for (int i = 0; i < values.Length; i++)
         {
