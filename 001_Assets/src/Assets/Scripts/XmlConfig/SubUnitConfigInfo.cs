@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 public class SubUnitConfigInfo
@@ -36,12 +37,12 @@ public class SubUnitConfigInfo
         StarsUp_Unit_Value = XmlConvert.ToUInt32(xe.GetAttribute("StarsUp_Unit_Value"));
         Remoce_ID = XmlConvert.ToUInt32(xe.GetAttribute("Remoce_ID"));
         Remoce_Value = XmlConvert.ToUInt32(xe.GetAttribute("Remoce_Value"));
-        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-        HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
-        Morale = float.Parse(xe.GetAttribute("Morale"));
+        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+        HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
+        Morale = float.Parse(xe.GetAttribute("Morale"), CultureInfo.InvariantCulture);
     }
 }
