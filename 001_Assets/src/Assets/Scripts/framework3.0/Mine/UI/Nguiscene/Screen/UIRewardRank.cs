@@ -39,7 +39,7 @@ public class UIRewardRank : UIBase
             currentLevelRank = DataConfigRank.Singleton().GetTargetRank(currentLevelData.MainType, currentLevelData.ExType);
             LogManager.Log("赛事：" + currentLevelRank.ExType);
         }
-        for (int i = uiGrid.transform.childCount - 1; i > 0; i--)
+        for (int i = uiGrid.transform.childCount - 1; i >= 0; i--)
         {
             GameObject.DestroyImmediate(uiGrid.transform.GetChild(i).gameObject);
         }
