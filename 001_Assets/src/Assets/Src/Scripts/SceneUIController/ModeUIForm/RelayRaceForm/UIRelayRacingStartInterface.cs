@@ -174,7 +174,8 @@ public class UIRelayRacingStartInterface : UIRaceStartBase
         {
             LogManager.LogError("configCarInstance is null!");
         }
-        m_RaceNameLabel.text = DataConfigScene.Singleton().GetTargetSceneName(currentLevelData.MapPrefab);
+        if (currentLevelData != null)
+            m_RaceNameLabel.text = DataConfigScene.Singleton().GetTargetSceneName(currentLevelData.MapPrefab);
 
         m_slectedCarLabel.text = "1、" + configCarInstance.getCarConfigInfo(carIDs[0]).Name + "   2、" + configCarInstance.getCarConfigInfo(carIDs[1]).Name + "   3、" + configCarInstance.getCarConfigInfo(carIDs[2]).Name;
         m_RaceLabel.text = raceData.Name;
@@ -505,6 +506,8 @@ public class UIRelayRacingStartInterface : UIRaceStartBase
                 throw new Exception("ProfileDataManager.Instance is null!\n" + e);
             if(ProfileDataManager.Instance == null)
                 throw new Exception("ProfileDataManager.Instance is null!\n" + e);
+            LogManager.LogError(e.ToString());
+            startButton.SetEnable(true);
             return null;
 		}
 
