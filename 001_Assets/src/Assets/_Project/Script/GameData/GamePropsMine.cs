@@ -16,6 +16,7 @@ public class GamePropsMine : GamePropsBase {
         transform.localPosition = new Vector3(UnityEngine.Random.Range(-4, 4), 20, UnityEngine.Random.Range(-4, 4));
         m_Callback = Callback;
         mIsActiveBomb = false;
+        mDestroyTimer = 0.0f;
         OtherTool.SetLayer(this.gameObject, LayerMask.NameToLayer("Props"));
     }
     public void HitTrigger(GamePropsTrigger Target) {
