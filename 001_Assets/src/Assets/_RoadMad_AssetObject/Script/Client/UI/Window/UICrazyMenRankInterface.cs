@@ -312,6 +312,10 @@ public class UICrazyMenRankInterface : UIRaceStartBase
         }
 
         targetTog.GetComponent<UIToggle>().value = true;
+        if (currentTog != null)
+        {
+            SwitchRaceGrade(targetTog);
+        }
     }
 
     /// <summary>
