@@ -226,10 +226,7 @@ public class UIFriendsRankPanel : Controller
 
        
 
-        if (uiGrid.transform.childCount <= 4)
-        {
-            scrollView.enabled = false;
-        }
+        scrollView.enabled = uiGrid.transform.childCount > 4;
         hasLoaded = true;
     }
 
