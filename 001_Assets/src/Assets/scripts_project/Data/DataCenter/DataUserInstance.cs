@@ -756,13 +756,8 @@ public class DataUserInstance : DataUserBase
 
 			if (tmpInfo.elems[i].competition_type == CompetitionType.SoloTour)
 			{
-				CarrerClientEle aTmpCarrerELe = CarrerList.Find(p => p.pass_info.instance_id == tmpInfo.elems[i].param_1);
+				CarrerClientEle aTmpCarrerELe = CarrerList.Find(p => p.pass_info.instance_id == tmpInfo.elems[i].scene_id);
 				if (aTmpCarrerELe == null)
-				{
-					aTmpCarrerELe = new CarrerClientEle();
-					aTmpCarrerELe.times = tmpInfo.elems[i].param_1;
-				}
-				else
 				{
 					aTmpCarrerELe = new CarrerClientEle();
 					aTmpCarrerELe.pass_info.star = 0;
@@ -772,6 +767,10 @@ public class DataUserInstance : DataUserBase
 					aTmpCarrerELe.times = tmpInfo.elems[i].param_1;
 					aTmpCarrerELe.pass_info.instance_id = tmpInfo.elems[i].scene_id;
 					CarrerList.Add(aTmpCarrerELe);
+				}
+				else
+				{
+					aTmpCarrerELe.times = tmpInfo.elems[i].param_1;
 				}
 			}
 		}
@@ -915,7 +914,7 @@ public class DataUserInstance : DataUserBase
 			if (myLevelRankInfos[i].competitionType != m_CompetitionType ||
 				myLevelRankInfos[i].ID != m_sceneID)
 			{
-				break;
+				continue;
 			}
 
 			for (int j = 0; j < myLevelRankInfos[i].m_RankDataList.Count; j++)
@@ -1204,7 +1203,8 @@ public class DataUserInstance : DataUserBase
 		// 获取更新的关卡
 		LevelDataInfo tTargetInfo = LevelInfos.Find(p => p.ID == CarrerList[CarrerList.Count - 1].pass_info.instance_id);
 
-		if (tTargetInfo.Unlock_Stars <= newStarCount && GetStarCountByID(LevelInfos[CarrerList.Count - 2].ID) >= DataConfigGame.FrontStarOpen)
+		int tTargetIndex = LevelInfos.IndexOf(tTargetInfo);
+		if (tTargetInfo != null && tTargetIndex > 0 && tTargetInfo.Unlock_Stars <= newStarCount && GetStarCountByID(LevelInfos[tTargetIndex - 1].ID) >= DataConfigGame.FrontStarOpen)
 		{
 			unLockCareerInfo.Add(tTargetInfo);
 		}
