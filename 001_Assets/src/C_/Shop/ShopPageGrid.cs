@@ -63,7 +63,7 @@ public class ShopPageGrid : MonoBehaviour {
     {
         if (itemList.Count == 0)
             return;
-        int len = 3;
+        int len = Mathf.Min(3, itemList.Count);
         GameObject gameObj;
         for (int i = 0; i < len; i++)
         {
@@ -125,6 +125,7 @@ public class ShopPageGrid : MonoBehaviour {
             if (m_list.Count > i)
             {
                 info = m_list[i] as ModelConfigInfo;
+                gameObj.SetActive(true);
             }
             else if(gameObj != null)
             {
