@@ -43,6 +43,13 @@ public class ShowTitlePanel : MonoBehaviour {
     private void createTabs()
     {
         m_Obj2InfoDic.Clear();
+        m_id2objDic.Clear();
+        foreach (GameObject old in m_ItemList)
+        {
+            old.transform.parent = null;
+            Destroy(old);
+        }
+        m_ItemList.Clear();
         if (m_infoList.Count <= 0)
         {
             return;
