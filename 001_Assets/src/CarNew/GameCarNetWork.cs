@@ -262,6 +262,7 @@ public class GameCarNetWork : GameCarProps
 			return ;
 		}
 		mSendTimer -= mSendTime;
+		tmpSend = new zenvodor.protocol.c2ss.ReqSyncCarInfo();
 		bool IsCanSend = false;
 		tmpSend.pvp_info.ClearOperate();
 		if (m_No2RunningList.Count != mLastNo2Level) {
