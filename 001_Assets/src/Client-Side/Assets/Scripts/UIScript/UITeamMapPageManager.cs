@@ -34,7 +34,7 @@ public class UITeamMapPageManager : Controller
             TargetArrow.gameObject.SetActive(false);
         for (int i = 0; i < PageInfo.Count; ++i)
         {
-            if (FleetMyData.Instance().GetMyMemberData == null || FleetMyData.Instance().GetMyMemberData.branch_integer.Length <= i)
+            if (FleetMyData.Instance().GetMyMemberData == null || FleetMyData.Instance().GetMyMemberData.branch_integer.Length <= i + 6 * index)
             {
                 break;
             }
