@@ -92,6 +92,7 @@ public class UIShowMapNodeInfo : Controller {
                 parentScrollView.enabled = false;   //关闭滚动条的滚动，直到动画播放完毕
                 mask = OtherTool.GetChildWithName("Mask", parentScrollView.transform.parent).gameObject;   //将蒙板显示出来
                 mask.SetActive(true);
+                toPos = curLevel.position;
                 if (curLevel.ExType%6 == 1)   //暂时 指定关卡号判断
                 {
                     UnLockLevelCallBack(null);
