@@ -282,7 +282,7 @@ public class UIUpdateCarAttributesPanel : UIBase
                     }
                     else
                     {
-                        elem.count = (ushort)(tempValue / item.itemConfig.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_SWALLOW_UP_EXP));
+                        elem.count = (ushort)Math.Ceiling((double)tempValue / item.itemConfig.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_SWALLOW_UP_EXP));
                         msg.list.Add(elem);
                         break;
                     }
