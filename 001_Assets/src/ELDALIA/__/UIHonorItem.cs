@@ -26,9 +26,9 @@ public class UIHonorItem : Controller
     {
         //如果该成就没有被激活过
         //那么点亮第一张图，并且灰化
+        m_icon.SetIsGray(step == 0);
         if(step == 0)
         {
-            m_icon.SetIsGray(true);
             step = 1;
         }
         CheckEffect();
