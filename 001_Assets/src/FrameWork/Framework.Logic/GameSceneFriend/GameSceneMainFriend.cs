@@ -11,6 +11,7 @@ public class GameSceneMainFriend : GameSceneBase
 	public override void InitSceneStart(object pSender)
 	{
 		IsInitScene = true;
+		IsInitOver = true;
 		base.InitSceneStart(pSender);
 		StartCoroutine(WaitToSceneOver(0.15f));
 	}
