@@ -198,6 +198,7 @@ public class UIMainGameHint_OverTake : Controller
             mUpdateTimer = 0.15f;
             UIMainGameHintControl_OverTake TempLabel = ShowLabel();
             TempLabel.InitWithHintType(this, mMainGame.mNo2Pos.position);
+            TempLabel.GetComponentInChildren<UILabel>().text = mCacheList[0];
             
             mCacheList.RemoveAt(0);
         }
