@@ -8,7 +8,7 @@ public class GameCarAICollider : GameCarNetWork {
     protected override void OnHandleCarCollisionEnter(Collision CollisionInfo) {
         Vector3 ContactNormal = MakeContactNormal(CollisionInfo.contacts);
         Vector3 ContactPoint = MakeContactPoint(CollisionInfo.contacts) - m_CurrentTransform.position;
-        float DamagePoint = -(Mathf.Abs(mCurrenMoveSpeed - Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / mCurrenMoveSpeed) 
+        float DamagePoint = -(Mathf.Abs(mCurrenMoveSpeed - Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / Mathf.Max(1.0f, mCurrenMoveSpeed)) 
                                 * (Mathf.Abs(Vector3.Angle(mCarMoveDirector, ContactNormal) - 90) / 90) + 10f);
         SetHP(mHP + DamagePoint);
 
