@@ -306,6 +306,7 @@ public class GameCarAI : GameCarOverTake {
         if (Right.collider == null) {
             m_AIDiscreet.mAngle = Mathf.Lerp(m_AIDiscreet.mAngle, 19.0f, Time.deltaTime * 3);
             m_AIDiscreet.mDirector = EAIDiscreetDirector.Right;
+            return;
         }
         if (mRayPoint.Count > 4) {
             RaycastHit OutLeft = RaycastWithRayPoint(mRayPoint[4], mRayOtherDistance * 0.8f);
@@ -320,6 +321,7 @@ public class GameCarAI : GameCarOverTake {
             if (OutRight.collider == null) {
                 m_AIDiscreet.mAngle = Mathf.Lerp(m_AIDiscreet.mAngle, 25.0f, Time.deltaTime * 3);
                 m_AIDiscreet.mDirector = EAIDiscreetDirector.Right;
+                return;
             }
         }
         Vector3 TempDistance = Vector3.zero;
