@@ -75,7 +75,7 @@ public class UIGirl : UIBase
                 break;
             pageShowCount++;
         }
-        itemSpace = (widthReal - pageShowCount * itemW) / Mathf.Max(0, pageShowCount - 1);
+        itemSpace = (widthReal - pageShowCount * itemW) / Mathf.Max(1, pageShowCount - 1);
         m_myGrid.cellWidth = (itemSpace + itemW);
         LogManager.Log("<color=yellow>item space ==== :" + itemSpace + "</color>");
         float gridRealWidth = itemW * pageShowCount + itemSpace * Mathf.Max(0, pageShowCount - 1);
