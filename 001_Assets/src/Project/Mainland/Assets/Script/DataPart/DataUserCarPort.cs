@@ -330,7 +330,7 @@ public class DataUserCarPort : DataUserBase
                                     UpdateInfo.exp = 0;
                                 }
                                 //埋点：判断升级或升星的路径
-                                compareInfo(carData.m_SubUnit[(int)elemResult.item_data.item_info.slot_idx].m_ID, elemResult.item_data.item_info.item_type_idx, (ItemGroupID)elemResult.item_data.item_info.group);
+                                compareInfo(((ItemGroupID)elemResult.item_data.item_info.group == ItemGroupID.Group_Main ? carData.m_MainUnit : carData.m_SubUnit)[(int)elemResult.item_data.item_info.slot_idx].m_ID, elemResult.item_data.item_info.item_type_idx, (ItemGroupID)elemResult.item_data.item_info.group);
                                 if ((ItemGroupID)elemResult.item_data.item_info.group == ItemGroupID.Group_Main)
                                 {
                                     carData.UpdateMainUnitInfo(elemResult.item_data.item_info.slot_idx, UpdateInfo);
