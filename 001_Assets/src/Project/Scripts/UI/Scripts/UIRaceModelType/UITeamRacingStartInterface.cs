@@ -29,6 +29,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase {
     List<ClientCompetitionEle> TeamData;
     uint m_CurrentCostType;
     uint m_CurrentLevelEntryfee;
+    bool m_ClipRegionScaled;
 
     protected override void OnEnable() {
         base.OnEnable();
@@ -100,7 +101,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase {
     }
 
     void InitEnterFee() {
-        InstanceRewardConfigInfo singleInstanceConfig = DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType((uint)CompetitionType.FLEET, 0, hk.id);
+        InstanceRewardConfigInfo singleInstanceConfig = hk != null ? DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType((uint)CompetitionType.FLEET, 0, hk.id) : null;
         if (singleInstanceConfig != null && hk!= null && hk.times != 0) {
             m_CurrentCostType = singleInstanceConfig.CostID;
             m_CurrentLevelEntryfee = (uint)(singleInstanceConfig.CostValue[0] * Mathf.Pow(singleInstanceConfig.CostValue[1], hk.times - 1));
@@ -208,9 +209,12 @@ public class UITeamRacingStartInterface : UIRaceStartBase {
             return;
         }
 
-        UIPanel tmpPanel = scrollView.gameObject.GetComponent<UIPanel>();
-        Vector4 tmpRegion = tmpPanel.baseClipRegion;
-        tmpPanel.baseClipRegion = new Vector4(tmpRegion.x, tmpRegion.y, tmpRegion.z * scale_x, tmpRegion.w);
+        if (!m_ClipRegionScaled) {
+            UIPanel tmpPanel = scrollView.gameObject.GetComponent<UIPanel>();
+            Vector4 tmpRegion = tmpPanel.baseClipRegion;
+            tmpPanel.baseClipRegion = new Vector4(tmpRegion.x, tmpRegion.y, tmpRegion.z * scale_x, tmpRegion.w);
+            m_ClipRegionScaled = true;
+        }
         if (teamData == null) {
             teamData = FleetMyData.Instance();
         }
