@@ -94,7 +94,7 @@ public class UIMainGameCommonTimeOver : UIMainGameTimeOver_Base
  	    base.ShowUI(pSender);
 
         // 设置货币icon
-        mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+        mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
         //设置价格
         mCostLabel.text = GetTimePrice().ToString();
         //设置增加时间
