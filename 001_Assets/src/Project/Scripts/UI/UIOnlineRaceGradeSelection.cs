@@ -59,6 +59,7 @@ public class UIOnlineRaceGradeSelection : UIBase
 
     void OnEnable()
     {
+        reqTime = repTime;
         RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_PING, OnHandleRepPingInfo);
     }
 
@@ -184,6 +185,9 @@ public class UIOnlineRaceGradeSelection : UIBase
     
     private void ReqPingInfo()
     {
+        if (reqTime > repTime) {
+            return;
+        }
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_PING, elemPing);
         reqTime = Time.realtimeSinceStartup;
     }
