@@ -53,6 +53,7 @@ public class UIFleet2List : Controller
     {
         UIFleet2Item item_temp;
         bool hasList = false;
+        HideList();
         for (int i = 0; i < fleet_list.Count; i++)
         {
             if (!m_itemDic.TryGetValue(i, out item_temp))
