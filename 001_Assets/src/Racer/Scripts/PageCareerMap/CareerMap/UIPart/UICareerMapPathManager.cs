@@ -40,6 +40,10 @@ public class UICareerMapPathManager : MonoBehaviour
                 EventDelegate.Set(tPoint.onFinished, OnAniOver);
             }
         }
+        if (IsAni && CreateCount == 0)
+        {
+            OnAniOver();
+        }
     }
 
     private void OnAniOver()
