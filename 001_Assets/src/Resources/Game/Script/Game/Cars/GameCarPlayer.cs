@@ -103,7 +103,8 @@ public class GameCarPlayer : GameCarHint
 
         if (tQualiy < 1)
         {
-            Transform tCarMesh = m_CarMesh.GetComponentInChildren<MeshCollider>().transform;
+            MeshCollider tCarCollider = m_CarMesh.GetComponentInChildren<MeshCollider>();
+            Transform tCarMesh = tCarCollider != null ? tCarCollider.transform : null;
             if (tCarMesh!=null)
             {
                 Debug.Log(tCarMesh.name);
@@ -368,7 +369,7 @@ public class GameCarPlayer : GameCarHint
         float tHP = mHP;
         base.SetHP(HPValue);
 
-        if (tHP != mHP)
+        if (tHP != mHP && mHPBar != null)
         {
             mHPBar.SetHP(mHP - tHP,mHP, mParameter.GetMaxHP());
         }
