@@ -77,11 +77,11 @@ public class LapManager : MonoBehaviour
 	}
 	public string GetCurrentStringTime()
 	{
-		return intToDataTimeStr((int)playerCurrentTime);
+		return intToDataTimeStr((int)(playerCurrentTime * 100));
 	}
 	public string GetBsetStringTime()
 	{
-		return intToDataTimeStr((int)playerBestTime);	
+		return intToDataTimeStr((int)(playerBestTime * 100));	
 	}
 	
 	public string intToDataTimeStr(int time)
