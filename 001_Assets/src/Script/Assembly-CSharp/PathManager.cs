@@ -52,6 +52,7 @@ public class PathManager : MonoBehaviour
                 {
                     Transform TmpTrans = transform.GetChild(i);
                     GameObjectTool.GetAddComponent<PathNode>(TmpTrans.gameObject);
+                    path.Add(TmpTrans);
                 }
             }
         }	
