@@ -111,6 +111,7 @@ public class UIMainGameHintConst : Controller
                 mShowAction_A.ResetToBeginning();
                 mShowAction_B.ResetToBeginning();
             }
+            mIsShowHint = false;
         }
 
 
