@@ -40,7 +40,7 @@ public class UIResultScrollViewMgrBase : Controller
         catch (System.Exception)
         {
             Debug.LogWarning("Transform child out of bounds index:" + vIndex);
-            return m_Grid.transform.GetChild(0).gameObject;
+            return null;
         }
     }
 }
