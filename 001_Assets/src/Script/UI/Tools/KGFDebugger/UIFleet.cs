@@ -32,8 +32,11 @@ public class UIFleet : Controller
 
     void Start()
     {
-        m_txtTip.SetActive(true);
-        m_txtTitle.SetActive(false);
+        if (m_itemDic.Count == 0)
+        {
+            m_txtTip.SetActive(true);
+            m_txtTitle.SetActive(false);
+        }
     }
 
     void OnEnable()
