@@ -42,10 +42,14 @@ public class YWScrollView : MonoBehaviour
                 continue;
             if (tCell != tOld)
             {
-                tCell.transform.parent = transform;
-                tCell.transform.localScale = Vector3.one;
                 if (tOld != null)
+                {
+                    tOld.transform.parent = null;
                     Destroy(tOld);
+                }
+                tCell.transform.parent = transform;
+                tCell.transform.SetSiblingIndex(i);
+                tCell.transform.localScale = Vector3.one;
             }
             tCell.transform.localPosition = new Vector3(0, -i * m_CellHeight, 0);
             tCell.SetActive(true);
