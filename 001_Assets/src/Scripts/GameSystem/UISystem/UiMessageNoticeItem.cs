@@ -49,6 +49,11 @@ public class UIMessageNoticeItem : UIMessageItemBase
                 {
                     case EAwardType.ITEM:
                         ItemConfigInfo tItemInfo = DataConfigItem.Singleton().getItemConfigInfo(tItemId);
+                        if (tItemInfo == null)
+                        {
+                            LogManager.LogError("物品id错误:" + tItemId);
+                            continue;
+                        }
                         this.m_ListItemTexture[i].mainTexture = ResourcesManager.Singleton().LoadIconItemTexture(tItemInfo.Icon);
                         break;
                     case EAwardType.ATTR:
