@@ -55,7 +55,7 @@ public class UIMainGame_SubInfo_Career : Controller
             }
         }
 
-        if (IsSuccess)
+        if (IsCheckSuccess && IsSuccess)
         {
             IsCheckSuccess = false;
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_FINISH_ALL_STAR, null);
