@@ -55,6 +55,7 @@ public class UIMainGame_SubInfo_Career_Item : MonoBehaviour
         }
         else
         {
+            mIsActiveStarAni = false;
             mLabelAni.PlayReverse();
 
             mStarHideAni.ResetToBeginning();
