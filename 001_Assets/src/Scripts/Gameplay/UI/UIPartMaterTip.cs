@@ -50,6 +50,12 @@ public class UIPartMaterTip : UIBase
         m_upObj.transform.localPosition = new Vector3(0,8+160*item_num,0);
         GameObject itemGo;
         ItemConfigInfo info;
+        for (int c = m_grid.transform.childCount - 1; c >= 0; c--)
+        {
+            Transform child = m_grid.transform.GetChild(c);
+            child.parent = null;
+            Destroy(child.gameObject);
+        }
         //创建道具
         for (int i = 0; i < item_num; i++)
         {
