@@ -170,7 +170,7 @@ public class UIAchievementItem : Controller {
 				
 		Vector3 goldPos = coinSprite.transform.position;
 		GameObject GoldEffectObj = Instantiate(ResourcesManager.Singleton().LoadGameEffectObj(EffectID.GAIN_GOLD)) as GameObject;
-		GoldEffectObj.AddComponent("EffectAutoDestroy");
+		GoldEffectObj.AddComponent<EffectAutoDestroy>();
 		GoldEffectObj.GetComponent<EffectAutoDestroy>().TimeOut = duration;
 		GameObjectTool.AttachToFatherWithRestore(GoldEffectObj, gameObject);
 		NGUITools.SetLayer(GoldEffectObj, gameObject.layer);
