@@ -54,7 +54,7 @@ public class UIPlayerInfoPanel : UIBase
 		pSendInfo.MapPrefab = "Scene_Player";
 		this.SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL,pSendInfo);
 		
-		girlCount = Mathf.Max(DataConfigModel.Singleton().m_typeList.Count,m_girlGrid.transform.childCount);
+		girlCount = Mathf.Min(DataConfigModel.Singleton().m_typeList.Count,m_girlGrid.transform.childCount);
 	}
 
 	// Use this for initialization
