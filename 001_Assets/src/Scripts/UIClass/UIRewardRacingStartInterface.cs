@@ -89,6 +89,9 @@ public class UIRewardRacingStartInterface :UIRaceStartBase {
         }
         LogManager.Log("更新悬赏赛数据！");
         m_ServerGoldInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.REWARD);
+        if (m_ServerGoldInfo.Count == 0) {
+            return null;
+        }
         m_CurrentGoldInfo = m_ServerGoldInfo[0];
         m_RacingID = m_CurrentGoldInfo.scene_id;
         currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
@@ -101,7 +104,7 @@ public class UIRewardRacingStartInterface :UIRaceStartBase {
         RepTotalOfferRewardTimes msg = pSender as RepTotalOfferRewardTimes;
         LogManager.Log("全服悬赏次数：" + msg.times);
         rewardCountLabel.text = msg.times.ToString();
-        if (currentLevelData.MatchParam_Type[3] == 4) {
+        if (currentLevelData != null && currentLevelData.MatchParam_Type[3] == 4) {
             rewardCountLabel.text += "/" + currentLevelData.MatchParam_Value[3];
         }
         return null;
