@@ -81,7 +81,7 @@ public class UIMainGame_GreenHand : UIMainGame_B
     /// <summary>
     /// 喷氮气
     /// </summary>
-    virtual public void OnPressNo2()
+    override public void OnPressNo2()
     {
         if (m_IsEnableNo2 == false)
             return;
