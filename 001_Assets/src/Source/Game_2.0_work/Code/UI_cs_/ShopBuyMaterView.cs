@@ -77,7 +77,8 @@ public class ShopBuyMaterView : UIBase
 		}
 		else
 		{
-			strInfo = ShopDataManager.getCostString((ResourceType)m_info.Buy_Resource_Type, (int)m_info.Buy_Resource_Value * m_num);
+			cost = (int)m_info.Buy_Resource_Value * m_num;
+			strInfo = ShopDataManager.getCostString((ResourceType)m_info.Buy_Resource_Type, cost);
 		}
 		m_introLabel.text = strInfo;
     }
@@ -105,6 +106,10 @@ public class ShopBuyMaterView : UIBase
     object BuyMaterButtonOnClick(object arg)
     {
         LogManager.Log("购买！");
+        if (IsInvoking("BuyItemExt"))
+        {
+            return null;
+        }
 		
 		uint type = m_info.ID/1000;
 		string strErr = string.Empty;
