@@ -397,7 +397,7 @@ public class FleetDataManager : DataUserBase
 			applyMemberDic.Add(char_id, vInfo);
 		}
 				
-		if (nRec.is_over != 0) {
+		if (nRec.is_over != 0 && nRec.num > 0 && nRec.elems[nRec.num-1] != null) {
 			last_list_id = nRec.elems[nRec.num-1].time_char_idx;
 		}
 		this.applyMemberList=new List<FleetMemberInfo>(this.applyMemberDic.Values);
@@ -577,9 +577,11 @@ public class FleetDataManager : DataUserBase
 		{
 			this.last_list_id=0;
 			applyMemberList.Clear();
+			applyMemberDic.Clear();
 			tmpApplyDic.Clear();
 			return;
 		}
+		applyMemberDic.Remove(char_id);
 		int count = applyMemberList.Count;
 		for (int i=0; i<count; i++) {
 			if (applyMemberList[i].char_idx == char_id) {
