@@ -45,6 +45,11 @@ public class TaskInfo
     /// </summary>
     private void SetFinishRate()
     {
+        if (config == null)
+        {
+            this.m_progressRate = 0;
+            return;
+        }
         int length = config.targetValue.Length;
         float total = 0;
         for (int i = 0; i < progress.Length; i++)
