@@ -435,7 +435,7 @@ public class LoadProgressManager : Controller
 		StartCoroutine(DataConfigFleetLv.Singleton().InitWithName("Team", IsLocal));
 
 		//InstanceReward
-		StartCoroutine(DataConfigInstanceReward.Singleton().InitWithName("InstanceReward", false));
+		StartCoroutine(DataConfigInstanceReward.Singleton().InitWithName("InstanceReward", IsLocal));
 	}
 
 	#region //////////  UI事件回调  ////////////////////////////////////
