@@ -4,6 +4,7 @@ using System.Collections;
 public class UICareerMapNode_Star : MonoBehaviour
 {
     RegistFunction m_Callback;
+    int m_MaxStar;
     public Transform CenterPos;  //圆心点    
     public Transform LookPos;    //发射射线
     public float RadiuDistance;
@@ -29,6 +30,7 @@ public class UICareerMapNode_Star : MonoBehaviour
     {
         RefreshStarPosWithCount(MaxStar);
         m_Callback = Callbcak;
+        m_MaxStar = MaxStar;
         m_IndexLabel.text = IndexID + "";
         m_NorLabel.text = IndexID + "";
 
@@ -79,7 +81,7 @@ public class UICareerMapNode_Star : MonoBehaviour
     {
         yield return new WaitForSeconds(StarCount * 0.12f);
         //播放动效
-        if (StarCount >= 5)
+        if (StarCount >= m_MaxStar)
         {
             //Much lightly than using TweenScale to play ani            
             m_FiveStarSprite.enabled = true;
@@ -87,10 +89,10 @@ public class UICareerMapNode_Star : MonoBehaviour
             m_FiveStarAni.enabled = true;
             yield return new WaitForSeconds(0.4f);
             m_IndexLabel.gameObject.SetActive(true);
-            if (m_Callback != null)
-            {
-                m_Callback(null);
-            }
+        }
+        if (m_Callback != null)
+        {
+            m_Callback(null);
         }
     }
 
