@@ -24,6 +24,10 @@ public class UI_Tool_Scroll_Label : MonoBehaviour
         m_SpaceTime = SpaceTime;
         m_CallBack = CallBack;
         CurrentStopIndex = 0;
+        foreach (UILabel tmp_OldLabel in mScrollList)
+        {
+            Destroy(tmp_OldLabel.gameObject);
+        }
         mScrollList.Clear();
         mScrollNumber.Clear();
         StartScroll();
@@ -32,7 +36,7 @@ public class UI_Tool_Scroll_Label : MonoBehaviour
 
         for (int i = 0; i < tmp_CurrentNumberBit; i++)
         {
-            InitNewChild(i, Value % 10);
+            InitNewChild(tmp_CurrentNumberBit - 1 - i, Value % 10);
             Value /= 10;
         }
     }
