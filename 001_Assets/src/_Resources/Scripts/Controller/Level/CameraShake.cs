@@ -248,6 +248,7 @@ public class CameraShake : Controller
 
         if (m_ShakeTime <= 0)
         {
+            m_ShakeAmount = Vector3.zero;
             m_CurrentCamera.transform.localPosition = Vector3.zero;
             m_IsShack = false;
             mIsStartRotate = false;
