@@ -90,7 +90,7 @@ public class UIFleet2Award : UIBase
         {
             max = min + 1;                  //最大值
             maxValue = rankInfo.RankUInt[i];
-            canDraw = FleetMyData.Instance().rank >= max && FleetMyData.Instance().rank <= maxValue;
+            canDraw = FleetMyData.Instance().rank >= max && (maxValue == 0 || FleetMyData.Instance().rank <= maxValue);
 
             if (canDraw)
             {
