@@ -163,7 +163,7 @@ public class UILotteryNew : UIBase
 			result = LotteryDataManager.instance.reqTreasure(TreasureModeType.TYPE_2,true);
 		}
 
-		m_canControlMap = false;
+		m_canControlMap = !result;
 		MoveMap();
 
 		if (result) {
@@ -355,6 +355,7 @@ public class UILotteryNew : UIBase
 	private void PlayDiceAnimation()
 	{
 		if (m_moveStep <= 0) {
+			m_canControlMap = true;
 			return;
 		}
 
@@ -413,6 +414,10 @@ public class UILotteryNew : UIBase
 			m_car.m_IsOwnCar = tPrize != null && tPrize.isCar && DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(tPrize.Item_ID);
 
 			PlayDiceAnimation();
+		}
+		else
+		{
+			m_canControlMap = true;
 		}
 		m_waittingServer = false;
 
