@@ -77,7 +77,10 @@ public class UILotteryNode : MonoBehaviour
 		else
 		{
 			m_pointBG.gameObject.SetActive(false);
-			m_eff.gameObject.SetActive(false);
+			if(m_eff!=null)
+			{
+				m_eff.gameObject.SetActive(false);
+			}
 			m_txtName.gameObject.SetActive(false);
 			m_awardIcon.gameObject.SetActive(false);
 			this.gameObject.SetActive(false);
