@@ -118,6 +118,10 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
         currentCompete = instance.GetDailyRewardCompition((uint)raceInfo.carQuality, (uint)raceInfo.param);
         m_RacingID = currentCompete.scene_id;
         currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
+        if (currentLevelData != null)
+        {
+            InitCostPanel();
+        }
         InitControl();
 
         return null;
