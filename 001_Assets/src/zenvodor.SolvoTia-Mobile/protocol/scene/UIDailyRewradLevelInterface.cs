@@ -142,7 +142,7 @@ public class UIDailyRewradLevelInterface : UIRaceBase
                 GameObject tempPageObj = Instantiate(PagePrefab) as GameObject;
                 UIGreatMapPageManager page = tempPageObj.GetComponent<UIGreatMapPageManager>();
                 OtherTool.FixTransformParent(InitPos.transform, page.transform);
-                page.name = ((i + 1) % m_ColumnLimit).ToString();
+                page.name = (i / m_ColumnLimit).ToString();
                 page.InitLevelWithInfoList((i + 1) / 6 + (GetSubStationID() > 2 ? 6 : 0), infos, this, GetSubStationID(), mPath);
                 infos.Clear();
             }
