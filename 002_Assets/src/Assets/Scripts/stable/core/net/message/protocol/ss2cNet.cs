@@ -2937,6 +2937,7 @@ namespace zenvodor.protocol
 
             public override void FromBin(ByteArray bin)
             {
+                base.FromBin(bin);
                 bin.Get_(out result);
             }
         }
