@@ -43,7 +43,7 @@ public static class CommonFunction
         {
             for (int i = 0; i < stringArray.Length; ++i)
             {
-                list.Add((T)(object)float.Parse(stringArray[i]));
+                list.Add((T)(object)float.Parse(stringArray[i], System.Globalization.CultureInfo.InvariantCulture));
             }
         }
         else if (typeof(T) == typeof(string))
