@@ -140,7 +140,7 @@ public class OtherTool : MonoBehaviour
         string[] Temp = TargetStr.Split(TargetSplit);
         if (Temp.Length>=3)
         {
-            Resutl = new Vector3(int.Parse(Temp[0]), int.Parse(Temp[1]), int.Parse(Temp[2]));
+            Resutl = new Vector3(float.Parse(Temp[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(Temp[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(Temp[2], System.Globalization.CultureInfo.InvariantCulture));
         }
         return Resutl;
     }
@@ -219,7 +219,7 @@ public class OtherTool : MonoBehaviour
     /// <returns></returns>
     public static float ScreenGeometryWidth()
     {
-        float Result = Screen.currentResolution.width/Screen.dpi;
+        float Result = Screen.currentResolution.width/GetScreenDpi();
         return (float)System.Math.Round(Result,2);
     }
     /// <summary>
@@ -228,7 +228,7 @@ public class OtherTool : MonoBehaviour
     /// <returns></returns>
     public static float ScreenGeometryHeight()
     {
-        float Result = Screen.currentResolution.height / Screen.dpi;
+        float Result = Screen.currentResolution.height / GetScreenDpi();
         return (float)System.Math.Round(Result, 2);
     }
     /// <summary>
