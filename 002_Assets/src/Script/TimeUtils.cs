@@ -159,7 +159,7 @@ public class TimeUtils
         get 
         {
             DateTime time1970 = new DateTime(1970, 1, 1);
-            TimeSpan timeSpan = DateTime.Now - time1970;
+            TimeSpan timeSpan = DateTime.UtcNow - time1970;
             uint sec = (uint)(timeSpan.Seconds + timeSpan.Minutes * 60 + timeSpan.Hours * 3600 + timeSpan.Days * 86400);
             return sec;
         }
