@@ -8,6 +8,13 @@ namespace UnityEngine
 		{
 		}
 
+		public void CallStatic(string methodName, params object[] args)
+		{
+			if (mJavaObject == null)
+				throw new System.Exception("java.lang.ClassNotFoundException");
+			mJavaObject.Invoke(methodName, args);
+		}
+
 		// The activities' static getInstance() gives the one activity object of that class.
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{

@@ -34,6 +34,16 @@ public class PlatformSDK
         }
         try
         {
+            if (isStatic)
+            {
+                AndroidJavaClass sdkClass = new AndroidJavaClass(mSDKClassName);
+                if (typeof(T) == typeof(object))
+                {
+                    sdkClass.CallStatic(methodName, param);
+                    return default(T);
+                }
+                return sdkClass.CallStatic<T>(methodName, param);
+            }
             AndroidJavaObject sdk = GetSDKInstance();
             if (typeof(T) == typeof(object))
             {
