@@ -66,7 +66,7 @@ public static class Program
                         else if (tHow == "release") EngineLoop.ReleaseKey(tKey);
                         if (tKey == KeyCode.LeftArrow || tKey == KeyCode.RightArrow)
                             EngineLoop.Acceleration = new Vector3(tHow != "hold" ? 0f : tKey == KeyCode.LeftArrow ? -1f : 1f, 0f, -1f);
-                        else if (tHow == "press") EngineLoop.PressKey(tKey);
+                        if (tHow == "press") EngineLoop.PressKey(tKey);
                         EngineLoop.Step();
                         break;
                     }
