@@ -12,6 +12,26 @@ public class DataTests
     }
 
     [Fact]
+    public void OnADeviceWithADecimalCommaTheDataFilesDecimalsReadAlike()
+    {
+        System.Globalization.CultureInfo tCulture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Play.ToLogin();
+            Assert.Equal(0.9f, DataConfigCar.Singleton().getCarConfigInfo(1001).Break);
+            Assert.Equal(new float[] { 0.4f, 0.7f, 1f }, DataConfigCar.Singleton().getCarConfigInfo(1001).Gear);
+            Assert.Equal(6.5f, DataConfigDriver.Singleton().GetConfigInfo(101).Attribute_Value);
+            Assert.Equal(0.05f, DataConfigModel.Singleton().GetModelConfigInfo(300101).skill_Value);
+            Assert.Equal(0.5f, DataConfigMainUnit.Singleton().getMainUnitConfigInfo(100111).AccelerationAdd);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = tCulture;
+        }
+    }
+
+    [Fact]
     public void AClientBelowTheMinimumVersionStopsAtTheUpdateTip()
     {
         string tVersion = GlobalValueManager.GetClientVersion();
