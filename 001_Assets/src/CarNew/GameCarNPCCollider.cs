@@ -43,7 +43,7 @@ public class GameCarNPCCollider : GameCarCollider
 		Vector3 tmpNormal = MakeContactNormal(CollisionInfo.contacts);
 		Vector3 tmpPointDir = MakeContactPoint(CollisionInfo.contacts) - m_CurrentTransform.position;
 
-		float tmpAngle = -(Mathf.Abs(mCurrenMoveSpeed - Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / mCurrenMoveSpeed) 
+		float tmpAngle = -(Mathf.Abs(mCurrenMoveSpeed - Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / Mathf.Max(1.0f, mCurrenMoveSpeed)) 
 		                   * (Mathf.Abs(Vector3.Angle(mCarMoveDirector, tmpNormal) - 90f) / 90f) + 10f);
 		if (tmpAngle < -150 && Vector3.Dot(tmpNormal, mCarAngle) > 0) {
 			SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_PERFECT_COLLIDE, CollisionInfo.gameObject);
