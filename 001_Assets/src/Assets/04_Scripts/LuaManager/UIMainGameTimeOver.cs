@@ -52,7 +52,7 @@ public class UIMainGameTimeOver : UIMainGameTimeOver_Base
     {
         base.ShowUI(pSender);
 
-        mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+        mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
         mCostLabel.text = DataConfigGame.Classical_Distance_Time_Price[2 - PlayerBuyCount].ToString();
         mTimeLabel.text = "再跑" + DataConfigGame.Classical_Distance_Time_Add[2 - PlayerBuyCount].ToString() + "秒";
 
