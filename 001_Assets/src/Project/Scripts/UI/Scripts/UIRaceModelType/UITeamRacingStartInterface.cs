@@ -143,6 +143,9 @@ public class UITeamRacingStartInterface : UIRaceStartBase {
                 times = hk.param_1;
             }
         }
+        if (hk == null) {
+            return null;
+        }
 
         m_RacingID = hk.scene_id;
         currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
