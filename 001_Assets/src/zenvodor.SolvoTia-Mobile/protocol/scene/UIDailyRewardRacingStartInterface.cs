@@ -36,6 +36,7 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
     ClientCompetitionEle currentCompete;
     LevelRankInfo currentRankInfo;
     int subStationID;
+    bool m_ClipRegionScaled;
     protected override void OnEnable()
     {
         base.OnEnable();
@@ -189,9 +190,13 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
             LogManager.Log("没有获取到关卡" + m_RacingID + "的数据！");
             return;
         }
-        UIPanel panel = scrollView.gameObject.GetComponent<UIPanel>();
-        Vector4 baseVector = panel.baseClipRegion;
-        scrollView.gameObject.GetComponent<UIPanel>().baseClipRegion = new Vector4(baseVector.x, baseVector.y, baseVector.z * scale_x, baseVector.w);
+        if (!m_ClipRegionScaled)
+        {
+            UIPanel panel = scrollView.gameObject.GetComponent<UIPanel>();
+            Vector4 baseVector = panel.baseClipRegion;
+            scrollView.gameObject.GetComponent<UIPanel>().baseClipRegion = new Vector4(baseVector.x, baseVector.y, baseVector.z * scale_x, baseVector.w);
+            m_ClipRegionScaled = true;
+        }
         m_RaceNameLabel.text = DataConfigScene.Singleton().GetTargetSceneName(currentLevelData.MapPrefab);
         if (currentCompete.param_2 == 0)
         {
