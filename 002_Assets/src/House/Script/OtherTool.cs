@@ -123,7 +123,7 @@ public class OtherTool : MonoBehaviour
         List<float> Rank = new List<float>();
         for (int i = 0; i < Temp.Length; i++)
         {
-            Rank.Add(float.Parse(Temp[i]));
+            Rank.Add(float.Parse(Temp[i], System.Globalization.CultureInfo.InvariantCulture));
         }
         return Rank.ToArray();
     }

@@ -31,7 +31,7 @@ public class DataConfigScoreInfo
         Score = new Single[arrayScore.Length];
         for (int i = 0; i < arrayScore.Length; i++)
         {
-            Score[i] = Single.Parse(arrayScore[i]);
+            Score[i] = Single.Parse(arrayScore[i], System.Globalization.CultureInfo.InvariantCulture);
         }
     }
     /// <summary>
