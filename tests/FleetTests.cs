@@ -62,4 +62,36 @@ public class FleetTests
         Assert.Equal(30u, FleetHandlers.Of(GameScene.Server.World).ById[tFleetId].Funds);
         Assert.Equal(tDiamonds - 30, DataUserManager.Singleton().GetUserInfo().DiamondCount);
     }
+
+    // A fleet that verifies who joins: the leader lets an applicant in, and the apply list asked for again lacks him.
+    [Fact]
+    public void AnApplicantLetInLeavesTheApplyList()
+    {
+        Play.NewPlayer("fleet4a");
+        Assert.True(FleetDataManager.Instance.ReqCreateWorldFleet("Epsilon", 0));
+        EngineLoop.RunFor(1);
+        uint tFleetId = DataUserManager.Singleton().GetUserInfo().group;
+        FleetDataManager.Instance.ReqChangeJoinStyle(zenvodor.app.team.GroupJoinType.GROUP_JOIN_TYPE_VERIFY_INSTANT, false);
+        EngineLoop.RunFor(1);
+        Play.NewPlayer("fleet4b");
+        uint tApplicant = DataUserManager.Singleton().GetUserInfo().ID;
+        FleetDataManager.Instance.ReqGlobalFleetList(false);
+        EngineLoop.RunFor(1);
+        FleetDataManager.Instance.ReqJoinFleet(tFleetId, true, false);
+        EngineLoop.RunFor(1);
+
+        Play.ToLogin();
+        Play.LogIn("fleet4a", "pw");
+        FleetDataManager.Instance.ReqMyFleetData(false);
+        EngineLoop.RunFor(1);
+        FleetDataManager.Instance.ReqFleetApplyList(0, 0, false);
+        EngineLoop.RunFor(1);
+        Assert.Contains(FleetDataManager.Instance.applyMemberList, m => m.char_idx == tApplicant);
+        FleetDataManager.Instance.ReqCheckPassJoinFleet(tApplicant, false);
+        EngineLoop.RunFor(1);
+        Assert.NotNull(FleetMyData.Instance().GetMemberData(tApplicant));
+        FleetDataManager.Instance.ReqFleetApplyList(0, 0, false);
+        EngineLoop.RunFor(1);
+        Assert.DoesNotContain(FleetDataManager.Instance.applyMemberList, m => m.char_idx == tApplicant);
+    }
 }
