@@ -55,7 +55,12 @@ public class UIMainGameCommonTimeOver_No2 : UIMainGameCommonTimeOver
 
     public override void SetTargetScore(int CurrentBuyCount)
     {
-        ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).SetTimeScore(3 - CurrentBuyCount, 1, (float)GetNextLevelReward().Function_Value);
+        InstanceRewardConfigInfo lInstanceReward = GetNextLevelReward();
+        if (lInstanceReward == null)
+        {
+            return;
+        }
+        ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).SetTimeScore(3 - CurrentBuyCount, 1, (float)lInstanceReward.Function_Value);
     }
 
     protected override InstanceRewardConfigInfo GetNextLevelReward()

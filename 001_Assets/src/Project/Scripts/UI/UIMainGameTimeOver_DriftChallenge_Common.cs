@@ -31,6 +31,10 @@ public class UIMainGameCommonTimeOver_Drift : UIMainGameCommonTimeOver
     public override string GetCurrentScoreMessage()
     {
         InstanceRewardConfigInfo info = GetNextLevelReward();
+        if (info == null)
+        {
+            return string.Empty;
+        }
 
         mTargetScore = info.Function_Value;
 
@@ -68,6 +72,10 @@ public class UIMainGameCommonTimeOver_Drift : UIMainGameCommonTimeOver
     public override int GetTargetExternCount(uint ItemID)
     {
         InstanceRewardConfigInfo info = GetNextLevelReward();
+        if (info == null)
+        {
+            return 0;
+        }
 
         for (int i = 0; i < info.RewardID.Length; i++)
         {
@@ -86,7 +94,12 @@ public class UIMainGameCommonTimeOver_Drift : UIMainGameCommonTimeOver
     /// </summary>
     public override void SetTargetScore(int CurrentBuyCount)
     {
-        (GameSceneManager.Singleton().mCurrentLevel as GameSceneMainGame).SetTimeScore(3 - CurrentBuyCount, 2, GetNextLevelReward().Function_Value);
+        InstanceRewardConfigInfo info = GetNextLevelReward();
+        if (info == null)
+        {
+            return;
+        }
+        (GameSceneManager.Singleton().mCurrentLevel as GameSceneMainGame).SetTimeScore(3 - CurrentBuyCount, 2, info.Function_Value);
     }
 
     protected override InstanceRewardConfigInfo GetNextLevelReward()
