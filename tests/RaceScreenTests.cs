@@ -50,7 +50,7 @@ public class RaceScreenTests
 
     // A logged-in player's timed classic race (as MainGame starts one on Main): its time runs out, the time-over screen
     // sells more time for diamonds and the race goes on.
-    static GameCarPlayer TimedRace(string vAccount)
+    static GameCarPlayer TimedRace(string vAccount, int vLaps = 2, int vTime = 2)
     {
         Play.NewPlayer(vAccount);
         NoTips();
@@ -61,8 +61,8 @@ public class RaceScreenTests
         tGame.LevelID = 1001;
         tGame.mCarInfo = new TmpMainGameCarInfo[] { new TmpMainGameCarInfo { CarID = 1001, CarMainUnit = new int[0], CarSubUnit = new int[0] } };
         tGame.ModelID = new int[0];
-        tGame.LimitLap = 2;
-        tGame.LimitTime = 2;    // runs out before the first time checkpoint (500 m on)
+        tGame.LimitLap = vLaps;
+        tGame.LimitTime = vTime;    // 2 s runs out before the first time checkpoint (500 m on)
         tGame.LimitBossHP = -1;
         tGame.AICount = 0;
         tGame.AutoDrive = true;
@@ -86,5 +86,18 @@ public class RaceScreenTests
         float tTime = tCar.mCurrentMoveTime;
         EngineLoop.RunFor(3);
         Assert.True(tCar.mCurrentMoveTime > tTime);
+    }
+
+    // Time runs out past the last reward level (InstanceReward.xml's 3000 m): the screen still sells more time.
+    [Fact]
+    public void BuyingMoreTimePastTheLastRewardLevelContinuesTheRace()
+    {
+        GameCarPlayer tCar = TimedRace("hud_buytime2", 10, 70);
+        Assert.True(EngineLoop.RunUntil(() => Play.Shows("UIMainGameCommonTimeOver_Distance"), 30 * 200));
+        Assert.True(tCar.mCurrentMoveDistance > 3000);
+        Assert.True(GameScene.Click("Buy"));
+        EngineLoop.RunFor(2);
+        Assert.False(Play.Shows("UIMainGameCommonTimeOver_Distance"));
+        Assert.False(tCar.m_IsOver);
     }
 }
