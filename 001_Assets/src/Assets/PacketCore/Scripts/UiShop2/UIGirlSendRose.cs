@@ -21,7 +21,7 @@ public class UIGirlSendRose : UIBase
         {
             // 下一阶段模型， 表里面有升级需要经验值
             ModelConfigInfo config1 = DataConfigModel.Singleton().GetModelConfigInfo(m_config.NextModelID);
-            DataItemInfo itemInfo = ItemDataManager.Instance.GetItemInfo((int)m_config.upInfo.id);
+            DataItemInfo itemInfo = ItemDataManager.Instance.GetItemInfo((int)config1.upInfo.id);
             m_maxNum = (int)itemInfo.elem.amount;
 
             DataGirlInfo dataInfo = CarGirlDataManager.Singleton().GetGirlInfo(m_config.MainID);
