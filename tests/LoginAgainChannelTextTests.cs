@@ -61,6 +61,17 @@ public class LoginAgainChannelTextTests
         Assert.True(GameScene.Server.World.Accounts.ContainsKey(tAccount));
     }
 
+    // Baidu: the device's account list no longer has the account signed in last (the second); its first signs in.
+    [Fact]
+    public void ABaiduDeviceWithoutTheAccountSignedInLastSignsInWithItsFirst()
+    {
+        ToChannelLogin("Baidu", "sdkbaidu2", "pw", 1);
+        Assert.True(GameScene.Click("Login"));
+        EngineLoop.RunFor(3);
+        Assert.True(Play.Shows("UICreateCharacter"));
+        Assert.Equal("sdkbaidu2", GlobalCacheValueManager.account);
+    }
+
     // The iPhone package: the account page's phone number and password, the portal's server list, then its login.
     [Fact]
     public void ANewIPhoneAccountSignsInFromTheAccountPage()
@@ -98,14 +109,16 @@ public class LoginAgainChannelTextTests
         Assert.Contains("[UITip] Title: 提示 | Message: 客户端版本过低，请更新 | Label: 确定 |", GameScene.Print());
     }
 
-    static void ToChannelLogin(string vChannel, string vName, string vPassword)
+    static void ToChannelLogin(string vChannel, string vName, string vPassword, int vLastAccount = 0)
     {
         GameScene.Channel = vChannel;
         PlatformAccount.TypedName = vName;
         PlatformAccount.TypedPassword = vPassword;
         try
         {
-            Play.ToLogin();
+            Play.Start();
+            GlobalValueManager.SetLoginAccountID(vLastAccount);
+            EngineLoop.RunFor(8);
         }
         finally
         {
