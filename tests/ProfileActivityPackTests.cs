@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 39: the profile's driving ability, signature and name, the activity page's points and chests, the pack's
+// The profile's driving ability, signature and name, the activity page's points and chests, the pack's
 // sell and dismantle, and the buttons that only a prefab calls.
 public class ProfileActivityPackTests
 {

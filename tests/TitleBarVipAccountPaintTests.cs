@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 41: the title bar's add buttons and VIP badge, the profile's VIP page, the settings' account page, the paint
+// The title bar's add buttons and VIP badge, the profile's VIP page, the settings' account page, the paint
 // list's paging.
 public class TitleBarVipAccountPaintTests
 {

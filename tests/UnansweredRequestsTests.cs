@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static zenvodor.protocol.c2ss;
 
-// Requests that screens send and the server answers (issue 40): a career chapter's star chest, the classic map's
+// Requests that screens send and the server answers: a career chapter's star chest, the classic map's
 // total-score reward, an item used from the pack, a part fitted from the pack and upgraded, and leaving a two-player
 // room while waiting.
 public class UnansweredRequestsTests
