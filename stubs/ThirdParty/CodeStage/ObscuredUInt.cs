@@ -12,16 +12,16 @@ namespace CodeStage
 
 		ObscuredUInt(uint v) { hiddenValue = Encrypt(v); inited = true; }
 
-		static uint Encrypt(uint v) { return v ^ (uint)cryptoKey; }
-		static uint Decrypt(uint e) { return e ^ (uint)cryptoKey; }
+		static uint Encrypt(uint v) { return v ^ cryptoKey; }
+		static uint Decrypt(uint e) { return e ^ cryptoKey; }
 
 		uint Value { get { return inited ? Decrypt(hiddenValue) : default(uint); } }
 
 		public static implicit operator ObscuredUInt(uint value) { return new ObscuredUInt(value); }
 		public static implicit operator uint(ObscuredUInt value) { return value.Value; }
 
-	public static ObscuredUInt operator ++(ObscuredUInt o) { return new ObscuredUInt((uint)(o.Value + 1)); }
-	public static ObscuredUInt operator --(ObscuredUInt o) { return new ObscuredUInt((uint)(o.Value - 1)); }
+	public static ObscuredUInt operator ++(ObscuredUInt o) { return new ObscuredUInt(o.Value + 1); }
+	public static ObscuredUInt operator --(ObscuredUInt o) { return new ObscuredUInt(o.Value - 1); }
 
 		public bool Equals(ObscuredUInt other) { return Value == other.Value; }
 		public override bool Equals(object obj) { return obj is ObscuredUInt && Equals((ObscuredUInt)obj); }

@@ -12,16 +12,16 @@ namespace CodeStage
 
 		ObscuredULong(ulong v) { hiddenValue = Encrypt(v); inited = true; }
 
-		static ulong Encrypt(ulong v) { return v ^ (ulong)cryptoKey; }
-		static ulong Decrypt(ulong e) { return e ^ (ulong)cryptoKey; }
+		static ulong Encrypt(ulong v) { return v ^ cryptoKey; }
+		static ulong Decrypt(ulong e) { return e ^ cryptoKey; }
 
 		ulong Value { get { return inited ? Decrypt(hiddenValue) : default(ulong); } }
 
 		public static implicit operator ObscuredULong(ulong value) { return new ObscuredULong(value); }
 		public static implicit operator ulong(ObscuredULong value) { return value.Value; }
 
-	public static ObscuredULong operator ++(ObscuredULong o) { return new ObscuredULong((ulong)(o.Value + 1)); }
-	public static ObscuredULong operator --(ObscuredULong o) { return new ObscuredULong((ulong)(o.Value - 1)); }
+	public static ObscuredULong operator ++(ObscuredULong o) { return new ObscuredULong(o.Value + 1); }
+	public static ObscuredULong operator --(ObscuredULong o) { return new ObscuredULong(o.Value - 1); }
 
 		public bool Equals(ObscuredULong other) { return Value == other.Value; }
 		public override bool Equals(object obj) { return obj is ObscuredULong && Equals((ObscuredULong)obj); }

@@ -27,7 +27,7 @@ namespace zenvodor.protocol
             ByteArray _ba = new ByteArray();
             _ba.Put(header);
             _ba.Put((ushort)0);
-            _ba.appendMargin((byte)RESERVED_SIZE);
+            _ba.appendMargin(RESERVED_SIZE);
             return _ba.GetData();
         }
 

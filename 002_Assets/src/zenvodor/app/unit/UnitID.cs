@@ -49,7 +49,7 @@ namespace zenvodor.app.unit
         {
             ByteArray _ba = new ByteArray();
             _ba.Put((byte)type);
-            _ba.Put(IsCar ? innerUnion.car.car_idx : (ulong)innerUnion.player.char_idx);
+            _ba.Put(IsCar ? innerUnion.car.car_idx : innerUnion.player.char_idx);
             return _ba.GetData();
         }
     }
