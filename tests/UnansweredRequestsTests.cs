@@ -69,7 +69,7 @@ public class UnansweredRequestsTests
         tResult.result.instance_type_idx = 400001;
         tResult.result.total_distance = 100;
         Send(GameEvent.WebEvent.kMSGIDX_REQ_CALC_INSTANCE_RESULT, tResult);
-        DataUserManager.Singleton().GetUserInstance().UpdateCompetitionEleInfo(zenvodor.app.scene.CompetitionType.ClassicRace, 400001, (byte)100);
+        DataUserManager.Singleton().GetUserInstance().UpdateCompetitionEleInfo(zenvodor.app.scene.CompetitionType.ClassicRace, 400001, 100);
         ServerCharacter tCharacter = GameScene.Server.World.FindCharacterByName("classicr1");
         ulong tCoins = tCharacter.Copper;
         GameScene.Click("UIMainInterface_StartGameButton");

@@ -143,7 +143,7 @@ public static class ActivityHandlers
         uint count;
         state.Active.TryGetValue((byte)type, out count);
         state.Active[(byte)type] = ++count;
-        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CHANGE);
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CHANGE);
         ba.Put((byte)type);
         ba.Put((byte)ActiveUpdataEvent.UPDATA_ACTIVE_EVENT_PROGRESS_COUNT);
         ba.Put(count);
@@ -190,7 +190,7 @@ public static class ActivityHandlers
         if (character == null)
             return;
         State state = Of(character);
-        ByteArray active = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
+        ByteArray active = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
         active.Put((byte)1);
         active.Put((ushort)state.Active.Count);
         foreach (KeyValuePair<byte, uint> count in state.Active)
@@ -324,7 +324,7 @@ public static class ActivityHandlers
                 Credit(character, 3, diamonds),
                 Mod(UnitModType.Type_Code_Key_Flag, BitConverter.GetBytes(state.CodeKeyFlag)) }));
         }
-        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT);
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT);
         ba.Put(result);
         client.Reply(ServerPacket.End(ba));
     }

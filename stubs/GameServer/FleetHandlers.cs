@@ -737,7 +737,7 @@ public static class FleetHandlers
         ServerCharacter character = client.Character;
         uint group = character == null ? 0 : GroupOf(character);
         List<ChatLine> lines = group == 0 ? new List<ChatLine>() : Of(client.World).ById[group].ChatLines;
-        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_CAR_BAND_CHAT_LIST);
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_CAR_BAND_CHAT_LIST);
         ba.Put((ushort)lines.Count);
         foreach (ChatLine line in lines)
         {

@@ -380,7 +380,7 @@ public static class ItemGirlHandlers
         character.Items.RemoveAll(it => it.Amount == 0);
         client.Reply(ItemList(new List<ServerItem> { item }));
         client.Reply(AmountUpdate(character, group, item));
-        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_INDIANA_RESULT);
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_INDIANA_RESULT);
         ba.Put((ushort)0);
         client.Reply(ServerPacket.End(ba));
     }
@@ -405,7 +405,7 @@ public static class ItemGirlHandlers
 
     static void Result(GameClient client, byte error, uint itemTypeIdx, uint itemCount)
     {
-        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_ITEM_CLIENT_RESULT);
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_ITEM_CLIENT_RESULT);
         ba.Put((byte)ItemAction.ITEM_ACTION_HANDCRAFT);
         ba.Put(error);
         if (error == 0)

@@ -80,7 +80,7 @@ public static class ProfileHandlers
         if (character == null)
             return;
         character.SignName = bin.GetStringData(91);
-        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_SIGN_NAME_OP_RESULT);
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_SIGN_NAME_OP_RESULT);
         ba.Put((byte)1);
         client.Reply(ServerPacket.End(ba));
     }
@@ -107,7 +107,7 @@ public static class ProfileHandlers
             character.Name = name;
             client.Reply(ShopHandlers.MoneyModification(character));
         }
-        ByteArray ba = ServerPacket.Begin((uint)GameEvent.WebEvent.kMSGIDX_REP_CHANGE_NAME_OP_RESULT);
+        ByteArray ba = ServerPacket.Begin(GameEvent.WebEvent.kMSGIDX_REP_CHANGE_NAME_OP_RESULT);
         ba.Put((byte)(done ? 1 : 0));
         client.Reply(ServerPacket.End(ba));
     }
