@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 03: a shop purchase (real money) through each channel's own pay path answers unpaid and gives nothing; the shop's
+// A shop purchase (real money) through each channel's own pay path answers unpaid and gives nothing; the shop's
 // buy buttons, greyed while the payment runs, come back when the channel says it is not finished.
 // The paths: the portal's bill then the SDK manager's Java pay (UC), the 360 SDK's wrapper (doSdkPay), Vivo's own portal
 // callback, PP's helper, Belravel's SDK wrapper, and the iPhone package's App Store (StoreKit) with no portal bill.

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 and 16 through their screens: a fleet's leader promotes a member and opens the rank reward screen; a player
+// The fleet and the friends through their screens: a fleet's leader promotes a member and opens the rank reward screen; a player
 // searches another by id and asks for his friendship from his profile.
 public class FleetFriendTests
 {

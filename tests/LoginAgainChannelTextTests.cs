@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 01, 02, 03: logging in again after a logout, logging in through a channel's SDK and portal, the texts.
+// Logging in again after a logout, logging in through a channel's SDK and portal, the texts.
 public class LoginAgainChannelTextTests
 {
     // Log out from the settings' account page (fleet -> settings -> Tab4) and log in again with the same account: the main

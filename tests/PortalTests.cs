@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 03: logging in and paying through a channel SDK and the platform portal (the scene's channel setting).
+// Logging in and paying through a channel SDK and the platform portal (the scene's channel setting).
 public class PortalTests
 {
     // The Player's --platform/--sdk-account: the scene's channel and what the user types into the SDK's own dialog.

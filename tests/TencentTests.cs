@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 25: a new QQ user (the Tencent channel, whose login screen has no tutorial box) plays the tutorial, clicks through
+// A new QQ user (the Tencent channel, whose login screen has no tutorial box) plays the tutorial, clicks through
 // its end to the main interface, then invites QQ friends and shares the car show's picture through the Tencent SDK.
 public class TencentTests
 {

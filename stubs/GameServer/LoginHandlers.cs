@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the login sequence (network.md "Login sequence"). Each handler reads the request in
+// Stand-in for the game's server: the login sequence. Each handler reads the request in
 // the layout that the game's c2fep/c2ls/c2ws ToBin writes and answers in the layout that the fep2c/ls2c/ws2c/ss2c
 // FromBin reads.
 using System;
