@@ -11,6 +11,7 @@ using zenvodor.app.task;
 using zenvodor.app.achievement;
 using zenvodor.app.unit;
 using zenvodor.app.activity;
+using zenvodor.protocol;
 
 public static class ActivityHandlers
 {
@@ -456,7 +457,7 @@ public static class ActivityHandlers
             body.Put(mod);
         byte[] data = body.GetData();
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + data.Length));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + data.Length));
         ba.Put((ushort)mods.Count);
         ba.Put(data);
         return ServerPacket.End(ba);

@@ -9,6 +9,7 @@ using System;
 using System.Text;
 using Net;
 using zenvodor.app.unit;
+using zenvodor.protocol;
 
 public static class DebugHandlers
 {
@@ -86,7 +87,7 @@ public static class DebugHandlers
         }
         byte[] body = mod.GetData();
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + body.Length));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + body.Length));
         ba.Put((ushort)1);
         ba.Put(body);
         client.Reply(ServerPacket.End(ba));

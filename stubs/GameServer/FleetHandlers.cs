@@ -9,6 +9,7 @@ using System.Runtime.CompilerServices;
 using System.Xml;
 using Net;
 using zenvodor.app.team;
+using zenvodor.protocol;
 
 public static class FleetHandlers
 {
@@ -603,7 +604,7 @@ public static class FleetHandlers
     static byte[] GroupModification(uint group)
     {
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + 2 + 1 + 4));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + 2 + 1 + 4));
         ba.Put((ushort)1);
         ba.Put((ushort)zenvodor.app.unit.UnitModType.Type_Car_Team_Id);
         ba.Put((byte)4);

@@ -10,6 +10,7 @@ using System.Xml;
 using Net;
 using zenvodor.app.item;
 using zenvodor.app.unit;
+using zenvodor.protocol;
 
 public static class ItemHandlers
 {
@@ -67,7 +68,7 @@ public static class ItemHandlers
 
         byte[] body = mods.GetData();
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + body.Length));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + body.Length));
         ba.Put((ushort)types.Length);
         ba.Put(body);
         client.Reply(ServerPacket.End(ba));

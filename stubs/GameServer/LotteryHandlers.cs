@@ -8,6 +8,7 @@ using System.IO;
 using System.Xml;
 using Net;
 using zenvodor.app.treasure;
+using zenvodor.protocol;
 
 public static class LotteryHandlers
 {
@@ -116,7 +117,7 @@ public static class LotteryHandlers
         byte[] buffer = mods.GetData();
 
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + buffer.Length));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + buffer.Length));
         ba.Put((ushort)2);
         ba.Put(buffer);
         return ServerPacket.End(ba);

@@ -5,6 +5,7 @@ using System.IO;
 using System.Xml;
 using Net;
 using zenvodor.app.unit;
+using zenvodor.protocol;
 
 public static class ProfileHandlers
 {
@@ -65,7 +66,7 @@ public static class ProfileHandlers
     static byte[] LevelModification(byte driveType, byte level)
     {
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + 4));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + 4));
         ba.Put((ushort)1);
         ba.Put((ushort)(UnitModType.Type_React + driveType));
         ba.Put((byte)1);

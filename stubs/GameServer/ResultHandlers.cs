@@ -11,6 +11,7 @@ using System.Xml;
 using Net;
 using zenvodor.app.scene;
 using zenvodor.app.unit;
+using zenvodor.protocol;
 
 public static class ResultHandlers
 {
@@ -293,7 +294,7 @@ public static class ResultHandlers
         }
         byte[] body = mods.GetData();
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + body.Length));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + body.Length));
         ba.Put((ushort)(cups ? 2 : 1));
         ba.Put(body);
         return ServerPacket.End(ba);

@@ -12,6 +12,7 @@ using System.Xml;
 using Net;
 using zenvodor.app.scene;
 using zenvodor.app.unit;
+using zenvodor.protocol;
 
 public static class RewardHandlers
 {
@@ -95,7 +96,7 @@ public static class RewardHandlers
     static byte[] Modification(UnitModType type, byte[] value)
     {
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + 3 + value.Length));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + 3 + value.Length));
         ba.Put((ushort)1);
         ba.Put((ushort)type);
         ba.Put((byte)value.Length);

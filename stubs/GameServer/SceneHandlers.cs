@@ -4,6 +4,7 @@
 // one energy (going back to the main scene, GlobalCacheValueManager.MainUISceneId, takes none), tells the client its energy
 // and answers ss2c.EnterScene with that level.
 using Net;
+using zenvodor.protocol;
 
 public static class SceneHandlers
 {
@@ -62,7 +63,7 @@ public static class SceneHandlers
     static byte[] PhysicalModification(ServerCharacter character)
     {
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + 2 + 1 + 1));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + 2 + 1 + 1));
         ba.Put((ushort)1);
         ba.Put((ushort)zenvodor.app.unit.UnitModType.Type_Physical);
         ba.Put((byte)1);

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using Net;
+using zenvodor.protocol;
 
 public static class ShopHandlers
 {
@@ -136,7 +137,7 @@ public static class ShopHandlers
             mods.Put(character.BuyPhysicalCount);
             byte[] buffer = mods.GetData();
             ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-            ba.Put((ushort)(10 + 2 + 2 + buffer.Length));
+            ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + buffer.Length));
             ba.Put((ushort)3);
             ba.Put(buffer);
             client.Reply(ServerPacket.End(ba));
@@ -171,7 +172,7 @@ public static class ShopHandlers
             client.Reply(MoneyModification(character));
         }
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + 2 + 1 + 8));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + 2 + 1 + 8));
         ba.Put((ushort)1);
         ba.Put((ushort)zenvodor.app.unit.UnitModType.Type_VIP_Forever_Reward_Flag);
         ba.Put((byte)8);
@@ -230,7 +231,7 @@ public static class ShopHandlers
         byte[] buffer = mods.GetData();
 
         ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-        ba.Put((ushort)(10 + 2 + 2 + buffer.Length));
+        ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + buffer.Length));
         ba.Put((ushort)2);
         ba.Put(buffer);
         return ServerPacket.End(ba);

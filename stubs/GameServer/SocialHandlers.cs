@@ -8,6 +8,7 @@ using zenvodor.app.chat;
 using zenvodor.app.game_notice;
 using zenvodor.app.mail;
 using zenvodor.app.unit;
+using zenvodor.protocol;
 
 public static class SocialHandlers
 {
@@ -475,7 +476,7 @@ public static class SocialHandlers
                 PutCharMod(mods, character, (UnitModType)mail.CharModTypes[i], mail.CharModValues[i]);
             byte[] body = mods.GetData();
             ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-            ba.Put((ushort)(10 + 2 + 2 + body.Length));
+            ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + body.Length));
             ba.Put((ushort)mail.CharModTypes.Count);
             ba.Put(body);
             client.Reply(ServerPacket.End(ba));
@@ -605,7 +606,7 @@ public static class SocialHandlers
             PutCharMod(mods, character, notice.RewardType, notice.RewardValue);
             byte[] body = mods.GetData();
             ByteArray ba = ServerPacket.Begin((uint)EventWebEnum.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-            ba.Put((ushort)(10 + 2 + 2 + body.Length));
+            ba.Put((ushort)(PacketBase.HEAD_SIZE + 2 + 2 + body.Length));
             ba.Put((ushort)1);
             ba.Put(body);
             client.Reply(ServerPacket.End(ba));
