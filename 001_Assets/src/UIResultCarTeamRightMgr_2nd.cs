@@ -22,7 +22,7 @@ public class UIResultCarTeamRightMgr_2nd : UIResultRight2ndMgrBase
     private void InitGridItem()
     {
         //次数兑换奖品排名规则
-        RankDataInfo vRankData = DataConfigRank.Singleton().GetTargetRank(CompetitionType.ECT_CAR, (uint)1);
+        RankDataInfo vRankData = DataConfigRank.Singleton().GetTargetRank(CompetitionType.ECT_CAR, 1);
 
         int vRank = CarTeamDataManager.Instance.GetCarTeamRankIndex(FleetMyData.Instance().fleet_id);
         int vIndex = vRankData.IndexByRankValue(vRank);

@@ -26,7 +26,7 @@ public class GameSceneGreenHandAni : GameSceneBase
 	private void InitCarPlayer()
 	{
 		m_Car.gameObject.SetActive(true);
-		m_Car.InitCar((uint)1017, 1,
+		m_Car.InitCar(1017, 1,
 			0,
 			0,
 			null,

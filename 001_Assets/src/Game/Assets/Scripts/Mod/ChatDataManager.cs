@@ -248,7 +248,7 @@ public class ChatDataManager : DataUserBase
     object OnHandleGagResult(object pSender)
     {
         RepGagResult repInfo = pSender as RepGagResult;
-        if (repInfo.status == (byte)1)
+        if (repInfo.status == 1)
         {
             //show tip
             ChatInfo info = getChatInfoInPool();

@@ -361,7 +361,7 @@ public class UISelectCarInterface : UIBase
 			return null;
 		}
 		
-		GameObject item = (GameObject)(GameObject)Instantiate (itemPrefab);
+		GameObject item = (GameObject)Instantiate (itemPrefab);
 		item.transform.parent = parentTrans;
 		NGUITools.SetLayer (item, parentTrans.gameObject.layer);
 		item.transform.localPosition = Vector3.zero;
@@ -379,7 +379,7 @@ public class UISelectCarInterface : UIBase
 			return null;
 		}
 		
-		GameObject item = (GameObject)(GameObject)Instantiate (item_AlphaPrefab);
+		GameObject item = (GameObject)Instantiate (item_AlphaPrefab);
 		item.transform.parent = parentTrans;
 		NGUITools.SetLayer (item, parentTrans.gameObject.layer);
 		item.transform.localPosition = Vector3.zero;

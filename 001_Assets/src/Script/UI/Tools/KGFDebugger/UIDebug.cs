@@ -333,7 +333,7 @@ public class UIDebug : UIBase
             m_DebugLabel.text = "please input friend ID";
             return;
         }
-        FriendsDataManager.Instance.ReqCarePlayer(uint.Parse(m_DebugLabel.text),(byte)1,true);
+        FriendsDataManager.Instance.ReqCarePlayer(uint.Parse(m_DebugLabel.text),1,true);
     }
 
     public void OnDelFriend()

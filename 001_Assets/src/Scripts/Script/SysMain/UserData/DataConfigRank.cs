@@ -41,7 +41,7 @@ public class RankDataInfo
         for (int i = 0; i < RankUInt.Length; i++)
         {
             orderIndex = (i - 1);
-            if (orderIndex < (int)0)
+            if (orderIndex < 0)
             {
                 RankNear = 0;
             }

@@ -174,7 +174,7 @@ public class UIOnlineSelectCar : UIBase
                 toggle_5.transform.localPosition = new Vector3(-865, -256, 0);
                 toggle_5.value = true;
 
-                List<uint> allCarQuality = new List<uint>() { (uint)4, (uint)5, (uint)6 };
+                List<uint> allCarQuality = new List<uint>() { 4, 5, 6 };
                 selectedCarIDs = UICarPort.Singleton().GetCarWithPerformance(allCarQuality);
                 tempCars = configCarInstance.GetCarConfigsWithQuality(4 * 100 + 5 * 10 + 6);
                 ShowCarsInfo(tempCars);
