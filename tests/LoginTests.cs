@@ -22,6 +22,32 @@ public class LoginTests
         Assert.False(Play.Shows("UIMainInterface"));
     }
 
+    // The iPhone package's phone-number account: its password goes to the portal as one query value, so a password
+    // with '&' is kept whole, and its first part alone is refused.
+    [Fact]
+    public void AniPhoneAccountsPasswordWithAnAmpersandIsKeptWhole()
+    {
+        foreach (string tPassword in new[] { "secret&51", "secret" })
+        {
+            GameScene.Channel = "iOS";
+            try
+            {
+                Play.ToLogin();
+            }
+            finally
+            {
+                GameScene.Channel = string.Empty;
+            }
+            GameScene.Click("iOSAccountLogin");
+            EngineLoop.RunFor(1);
+            GameScene.Type("m_Input_Account", "13900000051");
+            GameScene.Type("m_Input_Password", tPassword);
+            GameScene.Click("LoginButton");
+            EngineLoop.RunFor(3);
+            Assert.Equal(tPassword == "secret&51", Play.Shows("UICreateCharacter"));
+        }
+    }
+
     // The iPhone package's account screens (UILoginiOS's account button, UILoginAccount): the register page checks the
     // phone number on the client only; with none typed it stays on its page and shows its warning.
     [Fact]

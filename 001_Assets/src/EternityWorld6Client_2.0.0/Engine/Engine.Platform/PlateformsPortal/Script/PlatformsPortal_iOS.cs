@@ -309,7 +309,7 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
 		LogManager.Log("passwordKey generated");
 		LogManager.Log("verify = " + verify);
 		string url = string.Format("{0}/login?req=dologin&auth={1}&verify={2}&gameName={3}&time={4}&operator={5}&password={6}&platform={7}",
-		                           mURL, auth, verify, GlobalConst.gameName, time, oper, GlobalCacheValueManager.password, platformID);
+		                           mURL, auth, verify, GlobalConst.gameName, time, oper, WWW.EscapeURL(GlobalCacheValueManager.password), platformID);
 		return url;
 	}
 
