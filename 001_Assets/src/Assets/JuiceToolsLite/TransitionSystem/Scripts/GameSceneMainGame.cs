@@ -773,7 +773,7 @@ public class GameSceneMainGame : GameSceneBase
         tmpInfo.result.master_drift_distance = (uint)(m_GameCarPlayer.mCurrentMasterDriftDistance * 100);
         tmpInfo.result.perfect_drive_distance = (uint)(m_GameCarPlayer.mCurrentPerfectDriveDistance * 100);
         tmpInfo.result.drift_count = (ushort)m_GameCarPlayer.mCurrentDriftTimes;
-        tmpInfo.result.perfect_drift_distance = (uint)(m_GameCarPlayer.mCurrentPerfectDriftTimes * 100);
+        tmpInfo.result.perfect_drift_distance = (uint)(m_GameCarPlayer.mCurrentPerfectDriftDistance * 100);
         tmpInfo.result.buy_finish_count = (byte)GetFinishScoreIndex();
         /*---------------------分按物品类型计算-------------*/
         Dictionary<int, int> tmpPlayerPickDic = m_GameCarPlayer.GetPickItemList();
