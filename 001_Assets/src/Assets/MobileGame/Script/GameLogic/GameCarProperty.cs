@@ -472,7 +472,7 @@ public class GameCarProperty : GameCarBase
 
     public virtual void EndDrift()
     {
-        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_DRIFT_START, this);
+        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_DRIFT_END, this);
     }
     public float GetDriftDistance()
     {
