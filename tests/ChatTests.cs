@@ -21,7 +21,7 @@ public class ChatTests
 
     // The chat screen from the main interface: an empty line sends nothing, a second line within the world cool-down
     // (DataSet.xml Chat/WorldInterval) is held with a hint, a line after it goes out; the other player's line shows in the
-    // chat screen and on the main interface's chat line.
+    // chat screen and on the main interface's chat line, but not on the horn tab.
     [Fact]
     public void AnEmptyLineSendsNothingTheCoolDownHoldsALineAndTheOtherPlayersLineIsShown()
     {
@@ -53,6 +53,8 @@ public class ChatTests
             string tScreen = GameScene.Print();
             Assert.Contains("Name: [ffffff]【chathal】 | Text: [ffffff] hi ann", tScreen);
             Assert.Contains("m_InfoLabel: [ffffff] hi ann", tScreen);
+            Click("HornTab");
+            Assert.DoesNotContain("Text: [ffffff] hi ann", GameScene.Print());
         }
     }
 

@@ -116,6 +116,9 @@ public class UIChat : UIBase
             case ChatType.kGangChat:
                 tList = ChatDataManager.Singleton().mGuildChatInfoList;
                 break;
+            case ChatType.kWorldHornChat:
+                tList = ChatDataManager.Singleton().mWorldChatInfoList.FindAll(p => p.chat_type == ChatType.kWorldHornChat);
+                break;
             default:
                 tList = ChatDataManager.Singleton().mWorldChatInfoList;
                 break;
