@@ -109,6 +109,21 @@ public class RaceModeTests
         Assert.Matches("m_NotRankUpLabel: 接力赛排名未提升 \\| m_PlayerName: \\[ffffff\\]mode_relay \\| m_PlayerScore: \\[ffffff\\][0-9.]+秒 ", GameScene.Print());
     }
 
+    // The relay's car selection on a quality with no cars (Car.xml has none of quality 4) keeps no page dots of the
+    // previous tab to turn to.
+    [Fact]
+    public void TheRelayCarSelectionsEmptyQualityHasNoPages()
+    {
+        ToRaceSelection("sel_relay_empty");
+        Assert.True(GameScene.Click("ScrollView/0/4"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("button_1"));
+        EngineLoop.RunFor(1);
+        Assert.True(GameScene.Click("toggle_5"));
+        EngineLoop.RunFor(1);
+        Assert.False(GameScene.Click("Point_2"));
+    }
+
     // The reward race: the robber (GameSceneMainRob's one enemy) runs from the player, whom --auto drives past it, so
     // it escapes and the reward (paid for a destroyed robber) is not paid; a VIP 0 player has one reward race, so the
     // next start (its times come with the competitions at the next login) is refused with the game's words.

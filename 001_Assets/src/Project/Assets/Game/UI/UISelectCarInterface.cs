@@ -152,6 +152,9 @@ public class UISelectCarInterface : UIBase
 
 
 		if (cars == null || cars.Count == 0) {
+			allCar.Clear ();
+			if (showPageScript != null)
+				showPageScript.PageCount = 0;
 			centerScript.Recenter ();
 			return;
 		}
