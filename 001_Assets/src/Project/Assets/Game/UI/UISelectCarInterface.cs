@@ -78,7 +78,8 @@ public class UISelectCarInterface : UIBase
 	{
 		currentPage = Convert.ToInt32 (centerObj.name);
 
-		showPageScript.CurrentPage = currentPage;
+		if (showPageScript != null)
+			showPageScript.CurrentPage = currentPage;
 	}
 
 	void ChangePage (int m_Page)
@@ -188,7 +189,8 @@ public class UISelectCarInterface : UIBase
 
 
 
-		showPageScript.PageCount = gridCount;
+		if (showPageScript != null)
+			showPageScript.PageCount = gridCount;
 
 		if (scrollView.transform.childCount > 0) {
 			centerScript.CenterOn (scrollView.transform.GetChild (0).transform);
