@@ -68,6 +68,25 @@ public class PvpTests
         }
     }
 
+    // A room that waits more than 15 seconds for its second player is not left with the no-answer tip: the race starts.
+    [Fact]
+    public void ARoomFilledAfterMoreThan15SecondsStillStartsTheRace()
+    {
+        ToRoom("onlinewait1");
+        EngineLoop.RunFor(16);
+        Assert.DoesNotContain(Localization.Get("RACE_ONLINE_CANNOTENTER"), GameScene.Print());
+        using (TestClient tOther = new TestClient("onlinewait2"))
+        {
+            tOther.Join();
+            EngineLoop.RunFor(1);
+            Assert.Contains("参赛人数[0fa1df] 2/2", GameScene.Print());
+            EngineLoop.RunFor(6);
+            tOther.Receive<EnterScene>((ushort)EventWebEnum.kMSGIDX_REP_ENTER_SCENE);
+            EngineLoop.RunFor(3);
+            Assert.IsType<GameSceneMainPVP>(GameSceneManager.Singleton().mCurrentLevel);
+        }
+    }
+
     // The rank comes from the finish reports: the first to finish wins and gets the copper of PVPReward.xml
     // (two players, a grade-1 car: 600).
     [Fact]

@@ -208,6 +208,7 @@ public class UIOnlineRaceStartInterface : UIBase
         zenvodor.protocol.ss2c.RepPvpGroupAdd GroupMemberInfo = pSender as zenvodor.protocol.ss2c.RepPvpGroupAdd;
         if (GroupMemberInfo != null)
         {
+            CancelInvoke("NoRepEnterScene");
             OnlinePlayerInfo player;
 
             for (int i = 0; i < GroupMemberInfo.amount; i++)
