@@ -99,9 +99,13 @@ public class UIDailyRewradLevelInterface : UIRaceBase
         m_ServerRewardInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.CHAPTER_REWARD, level);
         gridCount = 0;
         InitScrollViewItem();
-        showPageScript.PageCount = gridCount;
-        centerScript.Recenter();
-        centerScript.mSelectIndex = currentPage;
+        if (showPageScript != null)
+            showPageScript.PageCount = gridCount;
+        if (centerScript != null)
+        {
+            centerScript.Recenter();
+            centerScript.mSelectIndex = currentPage;
+        }
 
         return null;
     }
