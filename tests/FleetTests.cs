@@ -36,6 +36,17 @@ public class FleetTests
         Assert.Contains(FleetDataManager.Instance.fleetLvList, f => f.name == "Alpha");
     }
 
+    // The fleet point rank list: its leader's id of a fleet (the portrait of a fleet's row on the fleet race's result).
+    [Fact]
+    public void TheFleetPointRankListGivesAFleetsLeader()
+    {
+        uint tFleetId = CreateAndJoin("daily-fleet-a", "daily-fleet-b", "DailyLead");
+
+        FleetDataManager.Instance.ReqFleetPointList(false);
+        EngineLoop.RunFor(1);
+        Assert.Equal(GameScene.Server.World.FindCharacterByName("daily-fleet-a").CharId, FleetDataManager.Instance.GetCarMasterInfoForce(tFleetId));
+    }
+
     [Fact]
     public void AMemberWithoutTheRightCannotSetThePlacard()
     {

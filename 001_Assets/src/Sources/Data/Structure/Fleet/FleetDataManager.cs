@@ -1712,7 +1712,7 @@ public class FleetDataManager : DataUserBase
 	{
 		RankItemInfo info = GetCarTeamRankInfo(vIdx);
 		if (info != null) {
-			return info.char_idx;
+			return ((FleetPointInfo)info.param).leader_id;
 		}
 		if (FleetMyData.Instance().fleet_id == vIdx) {
 			return FleetMyData.Instance().leader_id;
