@@ -29,17 +29,7 @@ public class LoginTests
     {
         foreach (string tPassword in new[] { "secret&51", "secret" })
         {
-            GameScene.Channel = "iOS";
-            try
-            {
-                Play.ToLogin();
-            }
-            finally
-            {
-                GameScene.Channel = string.Empty;
-            }
-            GameScene.Click("iOSAccountLogin");
-            EngineLoop.RunFor(1);
+            ToiOSAccountPage();
             GameScene.Type("m_Input_Account", "13900000051");
             GameScene.Type("m_Input_Password", tPassword);
             GameScene.Click("LoginButton");
@@ -53,6 +43,17 @@ public class LoginTests
     [Fact]
     public void RegisteringWithAnEmptyPhoneNumberEndsAtTheWarning()
     {
+        ToiOSAccountPage();
+        GameScene.Click("RegisterButton");
+        GameScene.Click("NextButton");
+        EngineLoop.RunFor(1);
+        Assert.Contains("m_Label_PhoneNo: 请输入手机号，获取验证码 | m_Label_Warn: ", GameScene.Print());
+        Assert.DoesNotContain("m_Label_PhoneNo_Validation", GameScene.Print());
+    }
+
+    // The iPhone package's login screen (UILoginiOS) and its account button's page (UILoginAccount).
+    static void ToiOSAccountPage()
+    {
         GameScene.Channel = "iOS";
         try
         {
@@ -64,10 +65,5 @@ public class LoginTests
         }
         GameScene.Click("iOSAccountLogin");
         EngineLoop.RunFor(1);
-        GameScene.Click("RegisterButton");
-        GameScene.Click("NextButton");
-        EngineLoop.RunFor(1);
-        Assert.Contains("m_Label_PhoneNo: 请输入手机号，获取验证码 | m_Label_Warn: ", GameScene.Print());
-        Assert.DoesNotContain("m_Label_PhoneNo_Validation", GameScene.Print());
     }
 }
